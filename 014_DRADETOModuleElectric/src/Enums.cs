@@ -1,0 +1,123 @@
+using ProtoBuf;
+
+using SelreFen.Application.Core;
+
+namespace DRADETO.Module.Electric
+{
+    /// <summary>
+    /// Values are implicit and depend on declaration order, so new members go before None or at the
+    /// end to keep existing numbers.
+    /// </summary>
+    public enum ElectricalChannelCode
+    {
+        mA_1,
+        mA_2,
+        mV_1,
+        mV_2,
+        RCold_1,
+        RCold_2,
+        R400_2W_1,
+        R400_2W_2,
+        R400_3W_1,
+        R400_3W_2,
+        R400_4W_1,
+        R400_4W_2,
+        R4k_2W_1,
+        R4k_2W_2,
+        R4k_3W_1,
+        R4k_3W_2,
+        R4k_4W_1,
+        R4k_4W_2,
+        REF_R400_4W,
+
+        Switch_1,
+        Switch_2,
+
+        HART_1,
+        HART_2,
+
+        V12_1,
+        V12_2,
+        V30_1,
+        V30_2,
+
+        Switch_NPN_1,
+        Switch_NPN_2,
+        Switch_PNP_1,
+        Switch_PNP_2,
+        Switch_V_1,
+        Switch_V_2,
+
+        mV_1_Meterage,
+        mV_2_Meterage,
+
+        /// <summary>
+        /// Set far apart from the implicit values so it cannot collide with a real channel.
+        /// </summary>
+        None = 0xFFFF
+    }
+    /// <summary>
+    /// Numbers are explicit and not continuous; R400 to HART follow on from mV = 3, and CJC and Ref
+    /// follow on from RTD = 11.
+    /// </summary>
+    public enum ElectricalChannelItem
+    {
+        None = -1,
+        V = 0,
+        mA = 2,
+        mV = 3,
+        R400,
+        R4k,
+        Switch,
+        HART,
+
+        RTD = 11,
+        CJC,
+        Ref,
+        TC = 20,
+    }
+    public enum HartProcessItem
+    {
+        [EnumDescription("DRADETO_HART_PV")]
+        PV,
+        [EnumDescription("DRADETO_HART_PVAO")]
+        PVAO,
+        [EnumDescription("DRADETO_HART_Percent_Of_Range")]
+        PercentOfRange,
+        [EnumDescription("DRADETO_HART_SV")]
+        SV,
+        [EnumDescription("DRADETO_HART_TV")]
+        TV,
+        [EnumDescription("DRADETO_HART_FV")]
+        FV,
+        [EnumDescription("DRADETO_HART_Loop_Current")]
+        LoopCurrent,
+    }
+
+    /// <summary>
+    /// Marked as a protobuf contract, so the order and values of the members must stay stable.
+    /// </summary>
+    [ProtoContract]
+    public enum CJCType
+    {
+        [EnumDescription("Int CJC")]
+        Auto,
+        [EnumDescription("Ext CJC")]
+        Fixed,
+    }
+    public enum TransferFunctionType
+    {
+        Linear,
+        Square_Root,
+    }
+
+    /// <summary>
+    /// Each value equals its number of wires.
+    /// </summary>
+    public enum Wires
+    {
+        Two = 2,
+        Three = 3,
+        Four = 4,
+    }
+}

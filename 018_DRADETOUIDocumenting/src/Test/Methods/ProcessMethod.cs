@@ -1,0 +1,34 @@
+using System.Collections.Generic;
+using DRADETO.Compare;
+using DRADETO.Documenting;
+using DRADETO.Documenting.Compare;
+using DRADETO.Documenting.Formular;
+using DRADETO.Documenting.Runtime;
+using DRADETO.InputDevices;
+using DRADETO.UI.Documenting.Test.MyForms;
+using DRADETO.UI.Documenting.Test.Specific;
+using DRADETO.UI.Resources;
+using SelreFen.Application.Core;
+using DRADETO.Module.Electricity;
+using DRADETO.Utility;
+using DRADETO.UI.Documenting.Datas;
+using DRADETO.Documenting.Color;
+using DRADETO.UI.Documenting.Utility;
+using System.Windows.Forms;
+using SelreFen.IO.Log;
+using DRADETO.Documenting.Runtime.Result;
+using DRADETO.DeviceUnits;
+using DRADETO.InputDevices.Drivers;
+using DRADETO.UI.Documenting.Test.ProcessMethods;
+using DRADETO.UI.Documenting.Test.ViewControls;
+using DRADETO.FieldBus.HART;
+
+
+namespace DRADETO.UI.Documenting.Test.Methods
+{
+    /// <summary>
+    /// Raised when a process running point is recorded. It carries two separate result lists, the
+    /// first and the second, both of process result points, beside the method and the point.
+    /// </summary>
+    internal delegate void ProcessRunningPointRecordedHandler(TestMethod testMethod, TProcessRunningPoint processRunningPoint, List<TRunningProcessResultPoint> firstResultList, List<TRunningProcessResultPoint> secondResultList);
+}

@@ -1,0 +1,51 @@
+namespace DRADETO.UI.Documenting.Test.TestingViews
+{
+    partial class ucTableHead
+    {
+        /// <summary>
+        /// 必需的设计器变量。
+        /// </summary>
+        private System.ComponentModel.IContainer components = null;
+
+        /// <summary>
+        /// 清理所有正在使用的资源。
+        /// </summary>
+        /// <param name="disposing">如果应释放托管资源，为 true；否则为 false。</param>
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && (components != null))
+            {
+                components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
+        #region 组件设计器生成的代码
+
+        private bool _IsSingleIndication = true;
+        public bool IsSingleIndication
+        {
+            get { return _IsSingleIndication; }
+            private set { _IsSingleIndication = value; }
+        }
+        /// <summary>
+        /// 设计器支持所需的方法 - 不要
+        /// 使用代码编辑器修改此方法的内容。
+        /// </summary>
+        private void InitializeComponent()
+        {
+            this.SuspendLayout();
+            // 
+            // ucTableHead
+            // 
+            this.AutoScaleDimensions = new System.Drawing.SizeF(96F, 96F);
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Dpi;
+            this.Name = "ucTableHead";
+            this.Size = new System.Drawing.Size(538, 90);
+            this.ResumeLayout(false);
+
+        }
+
+        #endregion
+    }
+}

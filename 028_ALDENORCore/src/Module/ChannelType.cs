@@ -1,0 +1,19 @@
+using SelreFen.Application.Core;
+
+namespace ALDENOR.Core.Module
+{
+    /// <summary>
+    /// 通道类型
+    /// </summary>
+    public enum ChannelType
+    {
+        /// <summary>
+        /// 输入输出
+        /// </summary>
+        Normal,
+        /// <summary>
+        /// 只读
+        /// </summary>
+        Indication,
+    }
+}
