@@ -9,9 +9,7 @@ using SelreFen.Protocols.SCPI;
 using DRADETO.Core;
 using DRADETO.Core.Settings;
 using DRADETO.Core.Module;
-using DRADETO.Core.Protocol;
 using DRADETO.Core.ControllerCalibration;
-using DRADETO.Core.SDC;
 using DRADETO.Module.Controller;
 using DRADETO.Module.Electric;
 using DRADETO.UI.Setup.Service.ControllerCal;
@@ -28,15 +26,13 @@ using DRADETO.Documenting;
 using SelreFen.Application.Core;
 using SelreFen.Comm;
 using DRADETO.Wlan;
-using SelreFen.CRC;
 
 using SelreFen.Conversion;
 using DRADETO.UI.Base.Utility;
 
 using DRADETO.Apps.AppBase;
 using DRADETO.CloudClient;
-using DRADETO.Marketing.Authorization;
-using SelreFen.Application.Exception;
+using DRADETO.Marketing.Authoriaztion;
 
 namespace DRADETO.SCPI
 {

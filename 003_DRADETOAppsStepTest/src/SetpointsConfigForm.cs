@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using DRADETO.Resources;
 using DRADETO.UI.Base.Application.StepTest;
 using DRADETO.Windows.Forms;
-using DRADETO.Windows.Forms.Extensions;
 using DRADETO.UI.Components;
 using SelreFen.Application.Core;
 

@@ -4,11 +4,9 @@ using System.Drawing;
 using System.Windows.Forms;
 
 using DRADETO.UI.Base;
-using DRADETO.Core.Calibration;
 using DRADETO.Core.Module;
 using DRADETO.Windows.Forms;
 using DRADETO.Resources;
-using DRADETO.Core.Measurements;
 using DRADETO.UI.Components;
 using DRADETO.Core.Settings;
 using DRADETO.UI.Base.Main.ElectricChannels;
@@ -16,7 +14,6 @@ using DRADETO.Module.Electric;
 using TempController = DRADETO.Module.Controller.Controller;
 
 using SelreFen.Application.Core;
-using SelreFen.Drawing;
 
 namespace DRADETO.Apps.TemperatureControlDataLogging
 {

@@ -9,7 +9,6 @@ using System.IO;
 
 using DRADETO.Windows.Forms;
 using DRADETO.Core.Module;
-using DRADETO.Core.Device;
 
 
 using DRADETO.UI.Components;

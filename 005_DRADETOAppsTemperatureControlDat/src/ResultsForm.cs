@@ -13,7 +13,6 @@ using DRADETO.Core.Module;
 
 using DRADETO.Resources;
 using SelreFen.OS;
-using DRADETO.Core.Device;
 using SelreFen.Application.Core;
 #endregion
 

@@ -428,7 +428,7 @@ namespace DRADETO.Module.Controller
 		/// </summary>
 		/// <param name="controllerInfo">已将错误码置好</param>
 		/// <returns></returns>
-		public bool GetPtSensorInfo(out InnerPtSensorInfo controllerInfo)
+		public bool GetPtSensorInfo(ref InnerPtSensorInfo controllerInfo)
 		{
 			controllerInfo = new InnerPtSensorInfo();
 			iCppiTelegram telegram = base.Dispatcher.Execute(
@@ -460,7 +460,7 @@ namespace DRADETO.Module.Controller
 			else return false;
 		}
 
-		public bool GetPtSensorSN(out string SN)
+		public bool GetPtSensorSN(ref string SN)
 		{
 			SN = string.Empty;
 			iCppiTelegram telegram = base.Dispatcher.Execute(

@@ -1,4 +1,3 @@
-using SelreFen.Application.Exception;
 
 
 namespace DRADETO.Module.Electric

@@ -5,12 +5,11 @@ using DRADETO.Resources;
 using DRADETO.Module.Electric;
 using DRADETO.Module.Electric.Enums;
 using DRADETO.Module.Electric.Parameters;
-using DRADETO.Module.Electricity.Entity;
 
 using SelreFen.Application.Core;
 using SelreFen.Conversion;
 using SelreFen.Formulae.Temperature;
-using SelreFen.Formulae.Temperature.TCs;
+using SelreFen.Formulae.Temperature.TCS;
 using SelreFen.OS;
 using DRADETO.Core.Settings;
 

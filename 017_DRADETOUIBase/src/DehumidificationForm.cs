@@ -3,7 +3,7 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using System.Drawing;
 using System.Threading;
-using DRADETO.Module.Electricity;
+using DRADETO.Module.Electric;
 using DRADETO.Core.Module;
 using DRADETO.Module.Controller;
 using DRADETO.Core;

@@ -2,7 +2,7 @@ using System;
 using System.Linq;
 using SelreFen.IO.Profile;
 using DRADETO.Core;
-using DRADETO.Module.Electric.Electricity;
+using DRADETO.Module.Electric;
 using DRADETO.Module.Electric;
 
 namespace DRADETO.UI.Base

@@ -8,12 +8,13 @@ using DRADETO.UI.Base;
 using DRADETO.UI.Components;
 using DRADETO.Resources;
 using DRADETO.Wlan;
-using DRADETO.Communication;
+using Comm = DRADETO.Communication.Comm;
 using DRADETO.BTLE;
 using DRADETO.Wlan.BT.Lrd;
 using DRADETO.Module.Electric;
 
 using SelreFen.IO.Log;
+using Settings = DRADETO.Core.Settings;
 
 namespace DRADETO.UI.Setup
 {

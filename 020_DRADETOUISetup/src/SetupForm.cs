@@ -16,7 +16,6 @@ using DRADETO.Diagnosis;
 using DRADETO.Module.Controller;
 using DRADETO.Module.Electric;
 using DRADETO.CloudClient;
-using SelreFen.IO.Zip;
 using SelreFen.IO.Log;
 using SelreFen.IO.Profile;
 using SelreFen.SensorLib;

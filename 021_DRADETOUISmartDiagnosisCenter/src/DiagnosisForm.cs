@@ -12,7 +12,6 @@ using DRADETO.UI.SmartDiagnosisCenter.DiagnosisFuncs;
 using System.Reflection;
 using DRADETO.UI.SmartDiagnosisCenter.NewTypes;
 using SelreFen.Application.Core;
-using SelreFen.Application.Exception;
 
 namespace DRADETO.UI.SmartDiagnosisCenter
 {

@@ -1,4 +1,4 @@
-namespace ALDENOR.Resources
+namespace DRADETO.Resources
 {
     public class ThemesManager
     {

@@ -5,7 +5,6 @@ using SelreFen.OS;
 using DRADETO.Diagnosis;
 using DRADETO.Resources;
 using DRADETO.Core.Settings;
-using DRADETO.Core.State;
 
 namespace DRADETO.Module.Controller.Diagnosis
 {

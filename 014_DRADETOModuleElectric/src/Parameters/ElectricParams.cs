@@ -14,6 +14,8 @@ namespace DRADETO.Module.Electric.Parameters
     public enum VoltageType
     {
         Voltage12 = 0,
-        Voltage30
+        Voltage30,
+        Volt12 = Voltage12,
+        Volt30 = Voltage30,
     }
 }

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 
-using DRADETO.Module.Electric.Extensions;
 using DRADETO.Module.Electric.Enums;
 
 using SelreFen.Application.Core;

@@ -1,7 +1,4 @@
 using DRADETO.Module.Electric.Enums;
-using SelreFen.IO.Profile.Convention;
-using SelreFen.IO.Profile.Task;
-using SelreFen.IO.Profile.Task.Generics;
 
 namespace DRADETO.Module.Electric.Parameters {
 	[SelreFen.IO.Profile.iProfileContract]

@@ -36,7 +36,7 @@ namespace DRADETO.UI.Base.Block
             // block instead of opening calibration.
             this.lbBlocks.OnItemClicked = isSelect ? new ucListBox.OnItemClickedHanlder(this.listSelected) : new ucListBox.OnItemClickedHanlder(this.PageList_OnItemClicked);
             this.lbBlocks.Visible = true;
-            this.lbBlocks.GetTailImage = new ucListBox.GetTailImageHandler(this.GetTailImage);
+            this.lbBlocks.GetTailImage = new ucListBox.GetTailImageHandler(GetTailImage);
             this.lbBlocks.Name = "lbBlocks";
 
             // Add and delete are hidden in selection mode.

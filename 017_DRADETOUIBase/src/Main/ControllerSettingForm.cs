@@ -393,11 +393,11 @@ namespace DRADETO.UI.Base.Main
             // EXT.
             this.liSensorSelect.OptionCount = DRADETOHost.TopExtEnable ? 3 : 2;
 
-            // The option index maps to the reference: 0 is INT, 1 is EXT, anything else is TOP.
+            // The option index maps to the reference: 0 is Internal, 1 is External, anything else is Diff.
             // liSensorSelect_OnOptionsSelectedChanged applies the same mapping back, so the two
             // must stay in step.
-            this.liSensorSelect.SelectedIndex = Controller.Entity.TempReference == TemperatureReference.INT ? 0 :
-                (Controller.Entity.TempReference == TemperatureReference.EXT ? 1 : 2);
+            this.liSensorSelect.SelectedIndex = Controller.Entity.TempReference == TemperatureReference.Internal ? 0 :
+                (Controller.Entity.TempReference == TemperatureReference.External ? 1 : 2);
             // When the external channel is offline, the offline handler runs now. It hides the
             // external items and disables reference selection before the first layout pass.
             if (!IsExternalEnable)
@@ -815,15 +815,15 @@ namespace DRADETO.UI.Base.Main
         {
             if (this.liSensorSelect.SelectedIndex == 0)
             {
-                config = TemperatureReference.INT;
+                config = TemperatureReference.Internal;
             }
             else if (this.liSensorSelect.SelectedIndex == 1)
             {
-                config = TemperatureReference.EXT;
+                config = TemperatureReference.External;
             }
             else
             {
-                config = TemperatureReference.TOP;
+                config = TemperatureReference.Diff;
             }
         }
 
@@ -980,7 +980,7 @@ namespace DRADETO.UI.Base.Main
         private static readonly string[] RefResutions = new string[] { "1", "0.1", "0.01", "0.001" };
 
         private DRADETO.Module.Controller.Controller _controller = Controller.Entity;
-        private TemperatureReference config = TemperatureReference.INT;
+        private TemperatureReference config = TemperatureReference.Internal;
         private ControlOptions newControlOptions = new ControlOptions();
         private InnerPtSensorInfo innerSensorInfo = new InnerPtSensorInfo();
 

@@ -10,6 +10,7 @@ using SelreFen.Application.Core;
 using SelreFen.Conversion;
 using SelreFen.OS;
 using SelreFen.SensorLib;
+using SelreFen.SensorLib.Enums;
 using SelreFen.SensorLib.DataAccess;
 using DRADETO.Core;
 using DRADETO.Core.Module;

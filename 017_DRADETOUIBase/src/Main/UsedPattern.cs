@@ -1,4 +1,3 @@
-using DRADETO.Core.Defs;
  
 namespace DRADETO.UI.Base.Main
 {

@@ -7,7 +7,6 @@ using System.Linq;
 using System.Text;
 using System.Windows.Forms;
 using DRADETO.Core;
-using DRADETO.Core.Model;
 using DRADETO.Module.Controller;
 using DRADETO.Resources;
 using DRADETO.UI.Components;

@@ -1,6 +1,6 @@
 using DRADETO.Core;
 using DRADETO.Core.Settings;
-using DRADETO.Module.Electric.Electricity;
+using DRADETO.Module.Electric;
 using DRADETO.Resources;
 using DRADETO.UI.Components;
 using DRADETO.Windows.Forms;

@@ -1,6 +1,6 @@
 using DRADETO.Core;
 using DRADETO.Documenting.Types;
-using DRADETO.Module.Electricity;
+using DRADETO.Module.Electric;
 using Newtonsoft.Json;
 
 namespace DRADETO.UI.Documenting.Common

@@ -9,7 +9,6 @@ using DRADETO.Windows.Forms;
 using DRADETO.Documenting;
 using DRADETO.Resources;
 using SelreFen.Application.Core;
-using SelreFen.Conversion.Core;
 
 namespace DRADETO.UI.Documenting.Datas
 {
@@ -170,7 +169,7 @@ namespace DRADETO.UI.Documenting.Datas
             this.toolBar.AutoScroll = true;
             this.toolBar.Location = new System.Drawing.Point(540, 0);
             this.toolBar.Name = "toolBar";
-            this.toolBar.TitleButtons = DRADETO.UI.Components.TitleButtons.닫기확인;
+            this.toolBar.TitleButtons = DRADETO.UI.Components.TitleButtons.All;
             // 
             // pnl
             // 

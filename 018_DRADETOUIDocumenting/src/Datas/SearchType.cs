@@ -1,13 +1,10 @@
 using DRADETO.Documenting;
 using SelreFen.Application.Core;
 using System.Runtime.CompilerServices;
-using DRADETO.Module.Electricity;
+using DRADETO.Module.Electric;
 using DRADETO.UI.Documenting.Common;
 using System.Windows.Forms;
 using DRADETO.Model.Dictionary;
-using DRADETO.Catalog;
-using DRADETO.InputDevices;
-using DRADETO.DeviceUnits;
 
 namespace DRADETO.UI.Documenting.Datas
 {

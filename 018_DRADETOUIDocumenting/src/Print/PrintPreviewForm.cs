@@ -13,7 +13,6 @@ using DRADETO.Documenting.Print;
 using DRADETO.Documenting.Results;
 
 using SelreFen.OS;
-using SelreFen.OS.Native;
 
 namespace DRADETO.UI.Documenting.Print
 {

@@ -248,7 +248,7 @@ namespace DRADETO.UI.Documenting.Results
             this.toolBar.Controls.Add(this.btnDeleteAll);
             this.toolBar.Location = new System.Drawing.Point(540, 0);
             this.toolBar.Name = "toolBar";
-            this.toolBar.TitleButtons = DRADETO.UI.Components.TitleButtons.확인;
+            this.toolBar.TitleButtons = DRADETO.UI.Components.TitleButtons.Bottom;
             // 
             // btnDeleteAll
             //

@@ -1,7 +1,6 @@
 using DRADETO.Documenting;
 using DRADETO.Documenting.Runtime;
-using DRADETO.InputDevices;
-using DRADETO.Module.Electricity;
+using DRADETO.Module.Electric;
 using DRADETO.Module.Electricity.Result;
 using DRADETO.UI.Resources;
 using DRADETO.UI.Documenting.Test;

@@ -6,11 +6,8 @@ using System.Windows.Forms;
 using System.ComponentModel;
 using System.Drawing;
 
-using SelreFen.IO.File;
 
 using DRADETO.Core;
-using DRADETO.Core.Transactioning;
-using DRADETO.Device;
 using DRADETO.Windows.Forms;
 using SelreFen.OS;
 using DRADETO.Resources;

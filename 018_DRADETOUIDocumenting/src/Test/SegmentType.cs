@@ -1,15 +1,12 @@
 using DRADETO.Documenting;
 using DRADETO.Documenting.Color;
 using DRADETO.Documenting.Figures;
-using DRADETO.Formulae;
-using DRADETO.Module.Electricity;
+using DRADETO.Module.Electric;
 using DRADETO.Resources.Strings;
 using DRADETO.UI.Documenting.Datas;
 using DRADETO.UI.Documenting.Test.FigureAdapter;
 using System.Windows.Forms;
 using DRADETO.UI.Documenting.Utility;
-using DRADETO.Catalog;
-using DRADETO.DeviceUnits;
 
 namespace DRADETO.UI.Documenting.Test
 {

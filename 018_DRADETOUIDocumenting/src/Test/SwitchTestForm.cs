@@ -15,7 +15,6 @@ using SelreFen.Application.Core;
 using DRADETO.UI.Components;
 using DRADETO.Documenting.Types;
 using DRADETO.Core.Module;
-using DRADETO.Core.Instrument;
 
 namespace DRADETO.UI.Documenting.Test
 {
@@ -253,7 +252,7 @@ namespace DRADETO.UI.Documenting.Test
             //标记当前动作点
             double t = (Native.GetTickCount() - _startTick) * 0.001;
             //保存动作点
-            if (action.Status == SwitchStatus.Opened)
+            if (action.Status == SwitchStatus.Open)
             {
                 // Action values are rounded to the input's decimal count and tagged with the ramp
                 // direction in which they occurred.
@@ -461,11 +460,11 @@ namespace DRADETO.UI.Documenting.Test
                     for (int i = 0; i < count; i++)
                     {
                         if (_openPoints.Count - 1 >= i)
-                            this.RunningInfo.ContactRunningResultPointListArray[0][i, SwitchStatus.Opened] =
-                                new TRunningContactResultPoint(this._runningPoint, SwitchStatus.Opened, _openPoints[i].ActionValue, i, _openPoints[i].Direction);
+                            this.RunningInfo.ContactRunningResultPointListArray[0][i, SwitchStatus.Open] =
+                                new TRunningContactResultPoint(this._runningPoint, SwitchStatus.Open, _openPoints[i].ActionValue, i, _openPoints[i].Direction);
                         if (_closePoints.Count - 1 >= i)
-                            this.RunningInfo.ContactRunningResultPointListArray[0][i, SwitchStatus.Closed] =
-                                new TRunningContactResultPoint(this._runningPoint, SwitchStatus.Closed, _closePoints[i].ActionValue, i, _closePoints[i].Direction);
+                            this.RunningInfo.ContactRunningResultPointListArray[0][i, SwitchStatus.Close] =
+                                new TRunningContactResultPoint(this._runningPoint, SwitchStatus.Close, _closePoints[i].ActionValue, i, _closePoints[i].Direction);
                     }
                 }
                 else
@@ -476,11 +475,11 @@ namespace DRADETO.UI.Documenting.Test
                         // shorter list is aligned to the same row window and may leave the last
                         // row empty for that kind.
                         if (count - _repeats + i < _openPoints.Count)
-                            this.RunningInfo.ContactRunningResultPointListArray[0][i, SwitchStatus.Opened] =
-                                new TRunningContactResultPoint(this._runningPoint, SwitchStatus.Opened, _openPoints[count - _repeats + i].ActionValue, i, _openPoints[count - _repeats + i].Direction);
+                            this.RunningInfo.ContactRunningResultPointListArray[0][i, SwitchStatus.Open] =
+                                new TRunningContactResultPoint(this._runningPoint, SwitchStatus.Open, _openPoints[count - _repeats + i].ActionValue, i, _openPoints[count - _repeats + i].Direction);
                         if (count - _repeats + i < _closePoints.Count)
-                            this.RunningInfo.ContactRunningResultPointListArray[0][i, SwitchStatus.Closed] =
-                                new TRunningContactResultPoint(this._runningPoint, SwitchStatus.Closed, _closePoints[count - _repeats + i].ActionValue, i, _closePoints[count - _repeats + i].Direction);
+                            this.RunningInfo.ContactRunningResultPointListArray[0][i, SwitchStatus.Close] =
+                                new TRunningContactResultPoint(this._runningPoint, SwitchStatus.Close, _closePoints[count - _repeats + i].ActionValue, i, _closePoints[count - _repeats + i].Direction);
                     }
                 }
             }

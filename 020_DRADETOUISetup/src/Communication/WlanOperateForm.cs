@@ -8,9 +8,6 @@ using DRADETO.Resources;
 using DRADETO.UI.Components;
 using DRADETO.Wlan.WIFI.Lrd;
 using DRADETO.Resources.Themes;
-using DRADETO.Core.Build;
-using DRADETO.Core.Types;
-using DRADETO.ColdJunction;
 using DRADETO.Module.Controller;
 using DRADETO.UI.Base.Common.Enums;
 

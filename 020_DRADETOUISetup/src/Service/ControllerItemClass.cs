@@ -2,9 +2,10 @@ using DRADETO.UI.Components;
 using DRADETO.Core;
 using DRADETO.Resources;
 using DRADETO.Module.Controller;
-using DRADETO.Module.Controller.LiveData;
+using static DRADETO.Module.Controller.LiveData;
 using DRADETO.Windows.Forms;
 using SelreFen.Conversion;
+using SelreFen.Application.Core;
 using DRADETO.Core.Settings;
 
 namespace DRADETO.UI.Setup.Service

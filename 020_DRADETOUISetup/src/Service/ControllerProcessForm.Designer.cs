@@ -6,7 +6,6 @@ namespace DRADETO.UI.Setup.Service {
     using System.Windows.Forms;
 
     using DRADETO.Core;
-    using DRADETO.Core.HardwareProfile;
     using DRADETO.Core.Module;
     using DRADETO.Module.Controller;
     using DRADETO.UI.Components;

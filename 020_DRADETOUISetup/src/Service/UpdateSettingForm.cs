@@ -11,6 +11,7 @@ using DRADETO.UI.Setup.Service.Update;
 using DRADETO.Windows.Forms;
 using Newtonsoft.Json;
 using SelreFen.OS;
+using Settings = DRADETO.Core.Settings;
 
 namespace DRADETO.UI.Setup.Service
 {

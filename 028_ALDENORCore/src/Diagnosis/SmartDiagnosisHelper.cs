@@ -1,6 +1,6 @@
 using SelreFen.OS;
 
-namespace ALDENOR.Core.Diagnosis
+namespace DRADETO.Core.Diagnosis
 {
     /// <summary>
     /// 智能诊断辅助类

@@ -1,6 +1,6 @@
 using SelreFen.Application.Core;
 
-namespace ALDENOR.Core.Module
+namespace DRADETO.Core.Module
 {
     /// <summary>
     /// 通道类型
@@ -15,5 +15,9 @@ namespace ALDENOR.Core.Module
         /// 只读
         /// </summary>
         Indication,
+        /// <summary>
+        /// 虚拟参考
+        /// </summary>
+        VirtualReference,
     }
 }

@@ -2,7 +2,7 @@ using System;
 using SelreFen.Application.Core;
 using SelreFen.Comm;
 
-namespace ALDENOR.Core.Module
+namespace DRADETO.Core.Module
 {
     /// <summary>
     /// 通道类

@@ -1,4 +1,3 @@
-using DRADETO.Device.ElectricityConvertor;
 
 namespace DRADETO.UI.Base.Application.StepTest
 {       

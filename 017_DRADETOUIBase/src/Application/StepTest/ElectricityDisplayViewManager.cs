@@ -1,8 +1,7 @@
 using System.Windows.Forms;
 using DRADETO.Resources;
 using DRADETO.Windows.Forms;
-using DRADETO.Module.Electric.Electricity;
-using DRADETO.Core.Defs;
+using DRADETO.Module.Electric;
 using DRADETO.Module.Electric;
 using DRADETO.Module.PressureController;
 

@@ -1,7 +1,7 @@
 using System.Drawing;
 using System.Windows.Forms;
 using DRADETO.Module.Electric;
-using DRADETO.Module.Electric.Electricity;
+using DRADETO.Module.Electric;
 using DRADETO.Resources;
 using DRADETO.Windows.Forms;
 

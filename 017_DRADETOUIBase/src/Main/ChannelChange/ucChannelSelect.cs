@@ -9,7 +9,6 @@ using DRADETO.Resources;
 using DRADETO.Module.Electric.Parameters;
 using DRADETO.Module.Electric;
 using DRADETO.Module.Electric.Enums;
-using DRADETO.Formulae;
 using DRADETO.Core;
 
 

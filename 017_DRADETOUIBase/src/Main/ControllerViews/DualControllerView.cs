@@ -1,6 +1,5 @@
 using System.Drawing;
 using System.Windows.Forms;
-using DRADETO.Core.Language;
 using DRADETO.Core.Module;
 using DRADETO.Module.Controller;
 using DRADETO.Module.Controller.Parameters;

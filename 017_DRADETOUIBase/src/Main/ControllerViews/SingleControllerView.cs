@@ -1,6 +1,5 @@
 using DRADETO.Resources;
 using DRADETO.Module.Controller;
-using DRADETO.Logging;
 using SelreFen.IO;
 using DRADETO.Windows;
 using System;

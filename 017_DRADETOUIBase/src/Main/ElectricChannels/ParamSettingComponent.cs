@@ -1,5 +1,4 @@
 using DRADETO.Resources;
-using DRADETO.Logging;
 using SelreFen.IO;
 using DRADETO.Windows;
 using System.Windows.Forms;

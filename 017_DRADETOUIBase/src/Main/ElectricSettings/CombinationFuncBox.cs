@@ -2,7 +2,6 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using DRADETO.Resources;
-using exSens = SelreFen.Formulae.Exceptions;
 using SelreFen.OS;
 using DRADETO.Windows.Forms;
 using DRADETO.UI.Components;

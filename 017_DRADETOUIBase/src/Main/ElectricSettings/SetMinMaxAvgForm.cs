@@ -9,7 +9,7 @@ using DRADETO.Module.Controller;
 using DRADETO.Module.Electric;
 using SelreFen.Application.Core;
 using DRADETO.Module.Electric.Parameters;
-using DRADETO.Module.Electricity;
+using DRADETO.Module.Electric;
 
 namespace DRADETO.UI.Base.Main.ElectricSettings
 {

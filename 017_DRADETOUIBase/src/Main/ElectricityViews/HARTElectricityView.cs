@@ -1,7 +1,6 @@
 using System;
 using System.Drawing;
 using SelreFen.IO;
-using DRADETO.Core.Language;
 using DRADETO.Core.Module;
 using DRADETO.Module.Electric;
 using DRADETO.Module.Electric.Enums;

@@ -1,4 +1,4 @@
-using DRADETO.Module.Electricity;
+using DRADETO.Module.Electric;
 
 namespace DRADETO.UI.Base.Main.ElectricityViews
 {

@@ -5,7 +5,7 @@ using DRADETO.Documenting.Instruments;
 using DRADETO.Documenting.Checkers;
 using DRADETO.UI.Components;
 using System.IO;
-using DRADETO.Windows;
+using DRADETO.Windows.Forms;
 using DRADETO.Documenting.Tools;
 using DRADETO.Documenting.Types;
 using DRADETO.UI.Documenting.Instrument.Profile;

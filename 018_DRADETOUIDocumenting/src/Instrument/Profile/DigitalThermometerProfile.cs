@@ -1,7 +1,6 @@
 using System.IO;
 using Newtonsoft.Json;
 using DRADETO.Core;
-using SelreFen.Conversion.Value;
 using DRADETO.Documenting.Types;
 
 namespace DRADETO.UI.Documenting.Instrument.Profile

@@ -7,7 +7,6 @@ using DRADETO.Resources;
 using DRADETO.Documenting.Types;
 
 using DRADETO.Documenting.Instrument;
-using DRADETO.CalibrationProfile;
 using DRADETO.FieldBus.HART.Constants;
 
 using ValueType = DRADETO.Documenting.Types.ValueType;

@@ -4,10 +4,8 @@ using DRADETO.Core;
 using DRADETO.Module;
 using DRADETO.Documenting.Types;
 
-using DRADETO.CalibrationProfile;
 using DRADETO.FieldBus.HART.Constants;
 
-using EnumClass = DRADETO.Core.EnumClass;
 
 namespace DRADETO.UI.Documenting.Tasks.Profile
 {

@@ -10,7 +10,6 @@ using DRADETO.Documenting.Types;
 using DRADETO.Resources;
 using DRADETO.UI.Components;
 using DRADETO.Windows.Forms;
-using DRADETO.Windows.Forms.Properties;
 using SelreFen.Application.Core;
 
 namespace DRADETO.UI.Documenting.Tasks.TaskDetail

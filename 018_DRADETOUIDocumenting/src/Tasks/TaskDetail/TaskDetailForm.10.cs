@@ -25,10 +25,10 @@ using DRADETO.UI.Components;
 using DRADETO.UI.Documenting.Common;
 using DRADETO.UI.Documenting.Test;
 using DRADETO.Windows.Forms;
-using DRADETO.Windows.Forms.Enums;
 using Newtonsoft.Json;
 using SelreFen.Application.Core;
 using SelreFen.Formulae.Temperature;
+using TCS = SelreFen.Formulae.Temperature.TCS;
 using SelreFen.OS;
 
 using DRADETO.UI.Documenting.Tasks.Profile;
@@ -75,7 +75,7 @@ namespace DRADETO.UI.Documenting.Tasks.TaskDetail
             if(_controlRefType == 1)
                 controllerRefType = TemperatureReference.External;
             else if(_controlRefType == 2)
-                controllerRefType = TemperatureReference.Field;
+                controllerRefType = TemperatureReference.Diff;
 
             if(!Controller.Entity.SetControlTemperatureReference(controllerRefType))
             {

@@ -61,11 +61,11 @@ namespace DRADETO.UI.Documenting.Tasks.TaskDetail
 
     private bool LoadRTDCH()
     {
-      TemperatureReference tempRef = TemperatureReference.Control;
+      TemperatureReference tempRef = TemperatureReference.Internal;
       if (_controlRefType == 1)
-        tempRef = TemperatureReference.ExtA;
+        tempRef = TemperatureReference.External;
       else if (_controlRefType == 2)
-        tempRef = TemperatureReference.ExtB;
+        tempRef = TemperatureReference.Diff;
       // The control reference is switched before any channel is loaded, so a refusal here stops
       // the run with no channel touched. _controlRefType 0 keeps the internal control sensor, 1
       // selects ExtA and 2 selects ExtB.
@@ -78,7 +78,7 @@ namespace DRADETO.UI.Documenting.Tasks.TaskDetail
       else
       {
         int decimal_ = 0;
-        if (tempRef == TemperatureReference.Control)
+        if (tempRef == TemperatureReference.Internal)
         {
           decimal_ = (_instrumentDecimal + 1) > 2 ? 2 : (_instrumentDecimal + 1);
           // Control-reference resolution is capped at 2 decimals and external-reference resolution

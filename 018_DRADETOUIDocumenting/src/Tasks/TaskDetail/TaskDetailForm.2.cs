@@ -111,7 +111,7 @@ namespace DRADETO.UI.Documenting.Tasks.TaskDetail
             // other value falls back to Internal.
             TemperatureReference loadReferenceType = TemperatureReference.Internal;
             if (_controlRefType == 1) loadReferenceType = TemperatureReference.External;
-            else if (_controlRefType == 2) loadReferenceType = TemperatureReference.DRADETOUnit;
+            else if (_controlRefType == 2) loadReferenceType = TemperatureReference.Diff;
 
             // The reference is switched before the resolution is set, because the decimals are
             // applied to the reference that is now active.

@@ -43,11 +43,11 @@ namespace DRADETO.UI.Documenting.Tasks.TaskDetail
         {
             // _controlRefType selects the reference: 0 is the thermometer, 1 is Grads10 and 2 is
             // Grads50. Any other value falls back to the thermometer.
-            TemperatureReference tmpRef = TemperatureReference.Thermometer;
+            TemperatureReference tmpRef = TemperatureReference.Internal;
             if (_controlRefType == 1)
-                tmpRef = TemperatureReference.Grads10;
+                tmpRef = TemperatureReference.External;
             else if (_controlRefType == 2)
-                tmpRef = TemperatureReference.Grads50;
+                tmpRef = TemperatureReference.Diff;
             // If the reference cannot be set, nothing below runs: no decimals, unit or channels
             // are changed. The message uses the inner text for type 0 and the external text
             // otherwise.
@@ -61,7 +61,7 @@ namespace DRADETO.UI.Documenting.Tasks.TaskDetail
             else
             {
                 int decimals;
-                if (tmpRef == TemperatureReference.Thermometer)
+                if (tmpRef == TemperatureReference.Internal)
                 {
                     // Decimals are the instrument's decimals plus one, capped at 2 for the
                     // built-in thermometer reference. For example, instrument decimals 1 gives 2,

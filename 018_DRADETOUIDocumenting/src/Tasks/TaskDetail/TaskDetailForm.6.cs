@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Linq;
-using DRADETO.Core.Instruments;
 using DRADETO.Core.Module;
 using DRADETO.Core.Settings;
 using DRADETO.Documenting.DataAccess;
@@ -39,8 +38,8 @@ using DRADETO.Documenting.Tasks.Sequence.Status;
 using DRADETO.UI.Documenting.Tasks.Profile;
 using DRADETO.UI.Documenting.Common;
 using DRADETO;
-using DRADETO.Module.Electricity.Parameters;
-using DRADETO.Module.Electricity;
+using DRADETO.Module.Electric.Parameters;
+using DRADETO.Module.Electric;
 using DRADETO.UI.Documenting.Recorders;
 
 #endregion
@@ -171,9 +170,9 @@ namespace DRADETO.UI.Documenting.Tasks.TaskDetail
             // Reference type 0, and any value other than 1 or 2, maps to the internal (Obligate)
             // reference. The failure message below picks its text on whether the value is exactly
             // 0.
-            TemperatureReference reference = TemperatureReference.Obligate;
+            TemperatureReference reference = TemperatureReference.Internal;
             if (_controlRefType == 1) reference = TemperatureReference.External;
-            else if (_controlRefType == 2) reference = TemperatureReference.DUT;
+            else if (_controlRefType == 2) reference = TemperatureReference.Diff;
 
             if (!Controller.Entity.SetControlTemperatureReference(reference))
             {
@@ -182,7 +181,7 @@ namespace DRADETO.UI.Documenting.Tasks.TaskDetail
                 return false;
             }
 
-            if (reference == TemperatureReference.Obligate)
+            if (reference == TemperatureReference.Internal)
             {
                 // The controller shows one more decimal than the instrument, capped at 2 for the
                 // internal reference. For example, 0 instrument decimals gives 1 digit, and 3

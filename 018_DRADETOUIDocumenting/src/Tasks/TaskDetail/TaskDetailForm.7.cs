@@ -24,7 +24,6 @@ using DRADETO.Windows.Forms;
 using Newtonsoft.Json;
 using SelreFen.OS;
 using SelreFen.IO.Log;
-using SelreFen.Application.Configuration;
 using DRADETO.Core.Settings;
 using SelreFen.Application.Core;
 
@@ -304,9 +303,9 @@ namespace DRADETO.UI.Documenting.Tasks.TaskDetail
             #region 1加载Controller
             // ControllerRefType 1 maps to External and 2 to PresentedExternal. Any other value,
             // including 0, falls back to the internal reference.
-            TemperatureReference temperatureReference = TemperatureReference.Inner;
+            TemperatureReference temperatureReference = TemperatureReference.Internal;
             if (this._controlRefType == 1) temperatureReference = TemperatureReference.External;
-            else if (this._controlRefType == 2) temperatureReference = TemperatureReference.PresentedExternal;
+            else if (this._controlRefType == 2) temperatureReference = TemperatureReference.Diff;
 
             if (!Controller.Entity.SetControlTemperatureReference(temperatureReference))
             {
@@ -319,7 +318,7 @@ namespace DRADETO.UI.Documenting.Tasks.TaskDetail
             #region 设置控制器控制输出分辨率
             {
                 // 温控解析度最大显示2位，外部输入最大3位
-                if (temperatureReference == TemperatureReference.Inner)
+                if (temperatureReference == TemperatureReference.Internal)
                 {
                     // The resolution is the instrument decimals plus one, capped at 2 for the
                     // internal reference. For example, 0 decimals gives 1 and 3 decimals gives 2.

@@ -125,10 +125,10 @@ namespace DRADETO.UI.Documenting.Tasks.TaskDetail
             DRADETO.Core.Module.TemperatureReference controlRefType = DRADETO.Core.Module.TemperatureReference.Internal;
             if (_controlRefType == 1)
                 //IRT
-                controlRefType = DRADETO.Core.Module.TemperatureReference.Radiation;
+                controlRefType = DRADETO.Core.Module.TemperatureReference.External;
             else if (_controlRefType == 2)
                 //Probe
-                controlRefType = DRADETO.Core.Module.TemperatureReference.Probe;
+                controlRefType = DRADETO.Core.Module.TemperatureReference.Diff;
 
             if (!Controller.Entity.SetControlTemperatureReference(controlRefType))
             {

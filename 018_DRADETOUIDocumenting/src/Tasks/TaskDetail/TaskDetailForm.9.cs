@@ -44,9 +44,9 @@ namespace DRADETO.UI.Documenting.Tasks.TaskDetail
         {
             // _controlRefType maps 1 to RTD, 2 to TC and anything else to the thermistor
             // reference. The failure message below only treats 0 as the inner reference.
-            TemperatureReference tempRef = TemperatureReference.Thermistor;
-            if (this._controlRefType == 1) tempRef = TemperatureReference.RTD;
-            else if (this._controlRefType == 2) tempRef = TemperatureReference.TC;
+            TemperatureReference tempRef = TemperatureReference.Internal;
+            if (this._controlRefType == 1) tempRef = TemperatureReference.External;
+            else if (this._controlRefType == 2) tempRef = TemperatureReference.Diff;
             bool load = Controller.Entity.SetControlTemperatureReference(tempRef);
             if (!load)
             {
@@ -55,7 +55,7 @@ namespace DRADETO.UI.Documenting.Tasks.TaskDetail
             }
 
             int controlResolution;
-            if (tempRef == TemperatureReference.Thermistor)
+            if (tempRef == TemperatureReference.Internal)
             {
                 // Controller decimals are one more than the instrument decimals, capped at 2 for
                 // the inner thermistor reference. For example, 0 gives 1, 1 gives 2, and 3 still

@@ -38,9 +38,9 @@ namespace DRADETO.UI.Documenting.Tasks.TaskDetail
             // the internal reference.
             TemperatureReference controlReference = TemperatureReference.Internal;
             if (_controlRefType == 1)
-                controlReference = TemperatureReference.EXTcontrol;
+                controlReference = TemperatureReference.External;
             else if (_controlRefType == 2)
-                controlReference = TemperatureReference.EXTmeasure;
+                controlReference = TemperatureReference.Diff;
             // The reference must be switched before the resolution is set, because the decimals
             // call below goes to either the internal or the external resolution depending on this
             // choice.

@@ -103,16 +103,16 @@ namespace DRADETO.UI.Documenting.Tasks.TaskDetail
         private bool LoadFilledCH()
         {
             // A control reference type other than 1 or 2 falls back to the inner NTC resistor.
-            var controlRef = TemperatureReference.InnerNTCResistor;
+            var controlRef = TemperatureReference.Internal;
             if(_controlRefType == 1)
-                controlRef = TemperatureReference.InnerRTD;
+                controlRef = TemperatureReference.External;
             else if(_controlRefType == 2)
-                controlRef = TemperatureReference.ExternalRTD;
+                controlRef = TemperatureReference.Diff;
             if (Controller.Entity.SetControlTemperatureReference(controlRef) == false)
             {
                 // The message picks inner or external wording from the raw type value, so an inner
                 // RTD failure shows the external text.
-                IMessageBox.Show(StringsManager.GetString(_controlRefType == (int)TemperatureReference.InnerNTCResistor ? "DRADETO_Task_LoadInnerFailed" : "DRADETO_Task_LoadExtFailed"), StringsManager.GetString("DRADETO_Task_Title"), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                IMessageBox.Show(StringsManager.GetString(_controlRefType == (int)TemperatureReference.Internal ? "DRADETO_Task_LoadInnerFailed" : "DRADETO_Task_LoadExtFailed"), StringsManager.GetString("DRADETO_Task_Title"), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                 return false;
             }
 
@@ -120,7 +120,7 @@ namespace DRADETO.UI.Documenting.Tasks.TaskDetail
             // reference and 3 for RTD references; an instrument with 2 decimals gives 3 on RTD but
             // 2 on NTC.
             int resolution;
-            if (controlRef == TemperatureReference.InnerNTCResistor)
+            if (controlRef == TemperatureReference.Internal)
             {
                 resolution = _instrumentDecimal + 1 > 2 ? 2 : _instrumentDecimal + 1;
                 ControlConfigSettings.ControlResolution = resolution;

@@ -191,7 +191,7 @@ namespace DRADETO.UI.Documenting.Tasks.TaskDetail
             if (_controlRefType == 1)
                 controlReference = TemperatureReference.External;
             else if (_controlRefType == 2)
-                controlReference = TemperatureReference.ExternalWithLimitation;
+                controlReference = TemperatureReference.Diff;
 
             if (!Controller.Entity.SetControlTemperatureReference(controlReference))
             {

@@ -206,14 +206,14 @@ namespace DRADETO.UI.Documenting.Tasks.TaskDetail
             TransmitterInstrument instrument = this._firstInstrument as TransmitterInstrument;
             // A control reference type of 1 selects DStandard and 2 selects EStandard; 0 and any
             // other value stay on the controller.
-            TemperatureReference type = TemperatureReference.Controller;
+            TemperatureReference type = TemperatureReference.Internal;
             if (this._controlRefType == 1)
             {
-                type = TemperatureReference.DStandard;
+                type = TemperatureReference.External;
             }
             else if (this._controlRefType == 2)
             {
-                type = TemperatureReference.EStandard;
+                type = TemperatureReference.Diff;
             }
             if (!Controller.Entity.SetControlTemperatureReference(type))
             {
@@ -221,7 +221,7 @@ namespace DRADETO.UI.Documenting.Tasks.TaskDetail
                 return false;
             }
             int resolution = 0;
-            if (type == TemperatureReference.Controller)
+            if (type == TemperatureReference.Internal)
             {
                 // On the internal controller, resolution is one more than the instrument's
                 // decimals, capped at 2; external standards allow up to 3. Example: 1 decimal

@@ -1,6 +1,5 @@
 using System;
 using DRADETO.Core.Module;
-using DRADETO.Core.Tests;
 using DRADETO.Documenting.Controls;
 using DRADETO.Documenting.Runtime;
 using DRADETO.Documenting.Types;

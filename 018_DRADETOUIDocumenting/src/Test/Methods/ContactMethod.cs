@@ -1,10 +1,8 @@
-using DRADETO.Compare;
 using DRADETO.Documenting;
 using DRADETO.Documenting.Compare;
 using DRADETO.Documenting.Color;
 using DRADETO.Documenting.Formular;
 using DRADETO.Documenting.Runtime;
-using DRADETO.InputDevices;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using SelreFen.Application.Core;

@@ -3,7 +3,6 @@ using System;
 using DRADETO.Resources;
 using DRADETO.Windows.Forms;
 using System.Windows.Forms;
-using DRADETO.Print;
 using DRADETO.Documenting.Types;
 
 namespace DRADETO.UI.Documenting.Test.StateViews

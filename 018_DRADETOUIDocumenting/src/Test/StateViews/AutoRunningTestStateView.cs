@@ -2,7 +2,6 @@ using System;
 using DRADETO.Resources;
 using DRADETO.Windows.Forms;
 using System.Windows.Forms;
-using DRADETO.Device;
 using DRADETO.Core;
 
 using SelreFen.OS;
@@ -10,8 +9,6 @@ using DRADETO.Module.Controller.Commands;
 using DRADETO.Module.Controller.Enums;
 using DRADETO.Documenting.Communication;
 using DRADETO.UI.Createing;
-using DRADETO.Core.Checking;
-using DRADETO.Core.Diagnosing;
 using SelreFen.IO.Log;
 using DRADETO.Documenting.Helper;
 

@@ -7,8 +7,6 @@ using DRADETO.UI.Documenting.Test.Channels;
 using DRADETO.UI.Components;
 using DRADETO.Documenting.Runtime;
 using DRADETO.Windows.Forms;
-using DRADETO.Windows.Interface;
-using DRADETO.Windows.Core;
 using SelreFen.OS;
 
 namespace DRADETO.UI.Documenting.Test.TestingViews

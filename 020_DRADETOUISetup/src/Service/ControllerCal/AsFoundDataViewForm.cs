@@ -3,7 +3,6 @@ using System.Text;
 using System.Windows.Forms;
 using System.Drawing;
 using DRADETO.Core.Module;
-using DRADETO.Core.Sensor;
 using DRADETO.Module.Controller;
 using DRADETO.UI.Components;
 using DRADETO.Resources;
@@ -12,7 +11,7 @@ using SelreFen.Application.Core;
 using DRADETO.Core;
 using SelreFen.Conversion;
 using DRADETO.Core.Settings;
-using DRADETO.Module.Controller.LiveData;
+using static DRADETO.Module.Controller.LiveData;
 
 namespace DRADETO.UI.Setup.Service.ControllerCal
 {

@@ -105,7 +105,7 @@ namespace DRADETO.UI.Setup.Service.ControllerCal
             int getCount = index + count > srcCount ? srcCount - index : count;
             List<CalibrationHeader> headers = source.GetRange(index, getCount);
             // The list box takes plain objects, so the headers are passed on unchanged as object.
-            List<object> list = headers.ConvertAll(delegate(CalibrationHeader x) {return x;});
+            List<object> list = headers.ConvertAll<object>(delegate(CalibrationHeader x) {return x;});
             return list;
         }
 

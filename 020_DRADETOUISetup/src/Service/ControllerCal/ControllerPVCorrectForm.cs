@@ -296,7 +296,7 @@ namespace DRADETO.UI.Setup.Service.ControllerCal
                     controller.SetControlParams(options);
                     // Control runs on the internal reference during calibration. The Closing
                     // handler sets the same reference again.
-                    controller.SetControlTemperatureReference(TemperatureReference.Int);
+                    controller.SetControlTemperatureReference(TemperatureReference.Internal);
 
                     // Points already recorded in caledIndexed are skipped on the first start.
                     // Because StopCalibrate resets calIndex but not this list, restarting resumes
@@ -1160,7 +1160,7 @@ namespace DRADETO.UI.Setup.Service.ControllerCal
         private void ControllerPVCorrectForm_Closing(object sender, System.ComponentModel.CancelEventArgs e)
         {
             RegisterEvents(false);
-            controller.SetControlTemperatureReference(TemperatureReference.Int);
+            controller.SetControlTemperatureReference(TemperatureReference.Internal);
         }
     }
 }

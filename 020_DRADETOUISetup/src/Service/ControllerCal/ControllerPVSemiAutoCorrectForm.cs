@@ -238,7 +238,7 @@ namespace DRADETO.UI.Setup.Service.ControllerCal
                     // The PV handler is attached before the target is set, so readings for the new
                     // point reach this row.
                     RegisterEvents(true);
-                    controller.SetControlTemperatureReference(DRADETO.Core.Module.TemperatureReference.Inner);
+                    controller.SetControlTemperatureReference(DRADETO.Core.Module.TemperatureReference.Internal);
                     // The target is sent in the system unit, converted from the Celsius setpoint.
                     controller.SetTargetValue(sysUnit.ConvertFromCelsius(setpoints[calIndex]));
                     this.SuspendLayout();

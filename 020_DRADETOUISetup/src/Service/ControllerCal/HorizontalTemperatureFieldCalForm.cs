@@ -2,7 +2,7 @@ using DRADETO.Communication;
 using DRADETO.Core;
 using DRADETO.Core.Module;
 using DRADETO.Module.Controller;
-using DRADETO.Module.Controller.LiveData;
+using static DRADETO.Module.Controller.LiveData;
 using DRADETO.Module.Electric;
 using DRADETO.Resources;
 using DRADETO.UI.Base.VirtualReference;
@@ -752,7 +752,7 @@ namespace DRADETO.UI.Setup.Service.ControllerCal
                 // The virtual reference is switched to the external and moving channels.
                 // ControlStop, the end of the run and Closing all switch it back to the internal
                 // sensor.
-                VirtualReferenceChannel.Entity.SetExtReferenceControl(true, extChannel, moveChannel, TemperatureReference.VirtualReference);
+                VirtualReferenceChannel.Entity.SetExtReferenceControl(true, extChannel, moveChannel, TemperatureReference.Diff);
 
                 // Points already in caledIndexes are skipped, so a resumed run starts at the first
                 // unmeasured setpoint. If every point is recorded, calIndex reaches calpointsCount
@@ -868,7 +868,7 @@ namespace DRADETO.UI.Setup.Service.ControllerCal
                     // The running-data log is closed at the end of the run. It is also closed
                     // again on form close.
                     TempCalRunningDataSave.Entity.Close(); 
-                    VirtualReferenceChannel.Entity.SetExtReferenceControl(false, extChannel, moveChannel, TemperatureReference.InternalSensor);
+                    VirtualReferenceChannel.Entity.SetExtReferenceControl(false, extChannel, moveChannel, TemperatureReference.Internal);
                     this.btnAutoTest.Image = ImagesManager.AutoTest;
                     // The button is rewired to btnDataSave_Click, and btnDataSave_Click removes
                     // that handler again once the operator confirms.
@@ -941,7 +941,7 @@ namespace DRADETO.UI.Setup.Service.ControllerCal
         private void ControlStop()
         {
             RegisterEvents(false);
-            VirtualReferenceChannel.Entity.SetExtReferenceControl(false,extChannel, moveChannel, TemperatureReference.InternalSensor);
+            VirtualReferenceChannel.Entity.SetExtReferenceControl(false,extChannel, moveChannel, TemperatureReference.Internal);
             // The cell colours are reset on the UI thread, while calIndex is cleared at once on
             // the calling thread. The lambda reads calIndex later, so it may already be -1 when it
             // runs.
@@ -1089,7 +1089,7 @@ namespace DRADETO.UI.Setup.Service.ControllerCal
         private void HorizontalTemperatureFieldCalForm_Closing(object sender, CancelEventArgs e)
         {
             RegisterEvents(false);
-            VirtualReferenceChannel.Entity.SetExtReferenceControl(false, extChannel, moveChannel, TemperatureReference.InternalSensor);
+            VirtualReferenceChannel.Entity.SetExtReferenceControl(false, extChannel, moveChannel, TemperatureReference.Internal);
             TempCalRunningDataSave.Entity.Close();
         }
 

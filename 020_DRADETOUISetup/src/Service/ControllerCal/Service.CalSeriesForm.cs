@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using DRADETO.Core;
 using DRADETO.UI.Components;
 using SelreFen.Application.Core;
-using SelreFen.Formulae.Pressure;
 using DRADETO.Core.ControllerCalibration;
 using DRADETO.Module.Controller;
 using DRADETO.Resources;

@@ -7,7 +7,6 @@ namespace DRADETO.UI.Setup.Service.ControllerCal
     using System.Text;
     using System.IO;
     using System.Threading;
-    using SelreFen.OS.Platform;
 
     #endregion
 

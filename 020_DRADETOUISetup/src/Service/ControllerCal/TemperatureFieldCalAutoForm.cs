@@ -1081,14 +1081,14 @@ namespace DRADETO.UI.Setup.Service.ControllerCal
                 VirtualReferenceChannel.Entity.OnPVValueChanged -= new OnPVValueChangedEventHandler(VirtualChannel_OnPVValueChanged);
                 VirtualReferenceChannel.Entity.OnPVValueChanged += new OnPVValueChangedEventHandler(VirtualChannel_OnPVValueChanged);
 
-                VirtualReferenceChannel.Entity.SetExtReferenceControl(value, channelExt, channelMove, TemperatureReference.ExtRefAndMove);
+                VirtualReferenceChannel.Entity.SetExtReferenceControl(value, channelExt, channelMove, TemperatureReference.Diff);
 
             }
             else
             {
                 controller.OnPVValueChanged -= new OnPVValueChangedEventHandler(controller_OnPVValueChanged);
                 VirtualReferenceChannel.Entity.OnPVValueChanged -= new OnPVValueChangedEventHandler(VirtualChannel_OnPVValueChanged);
-                VirtualReferenceChannel.Entity.SetExtReferenceControl(value, channelExt, channelMove, TemperatureReference.Stop);
+                VirtualReferenceChannel.Entity.SetExtReferenceControl(value, channelExt, channelMove, TemperatureReference.Internal);
             }           
         }
 
@@ -1271,7 +1271,7 @@ namespace DRADETO.UI.Setup.Service.ControllerCal
             toolBar.BottomButton.Active = false;
 
             RegisterControlArrivedEvent(false);
-            VirtualReferenceChannel.Entity.SetExtReferenceControl(false, channelExt, channelMove, TemperatureReference.Stop);
+            VirtualReferenceChannel.Entity.SetExtReferenceControl(false, channelExt, channelMove, TemperatureReference.Internal);
             controller.SetMeasure();
 
             ClearStableCheck();
@@ -1500,7 +1500,7 @@ namespace DRADETO.UI.Setup.Service.ControllerCal
                     optionsCtrl.SetpointLimits.Enabled = false;
 
                     Controller.Entity.SetControlParams(optionsCtrl);
-                    VirtualReferenceChannel.Entity.SetExtReferenceControl(true, channelExt, channelMove, TemperatureReference.ExtRefAndMove);
+                    VirtualReferenceChannel.Entity.SetExtReferenceControl(true, channelExt, channelMove, TemperatureReference.Diff);
 
                     // Rows already holding valid data, from a reload or manual entry, are skipped.
                     // Only the missing rows are run.
@@ -1563,7 +1563,7 @@ namespace DRADETO.UI.Setup.Service.ControllerCal
                         TempCalRunningDataSave.Entity.Close();
 
                         RegisterControlArrivedEvent(false);
-                        VirtualReferenceChannel.Entity.SetExtReferenceControl(false, channelExt, channelMove, TemperatureReference.Stop);
+                        VirtualReferenceChannel.Entity.SetExtReferenceControl(false, channelExt, channelMove, TemperatureReference.Internal);
                         UIHelper.UIThread(this, () =>
                         {
                             btnStop.Enabled = false;
@@ -1675,7 +1675,7 @@ namespace DRADETO.UI.Setup.Service.ControllerCal
                     TempCalRunningDataSave.Entity.Close();
 
                     RegisterControlArrivedEvent(false);
-                    VirtualReferenceChannel.Entity.SetExtReferenceControl(false, channelExt, channelMove, TemperatureReference.Stop);
+                    VirtualReferenceChannel.Entity.SetExtReferenceControl(false, channelExt, channelMove, TemperatureReference.Internal);
 
                     UIHelper.UIThread(this, () =>
                     {
@@ -2185,7 +2185,7 @@ float.IsInfinity(dataSave.IntShowValues[index]) || float.IsNaN(dataSave.IntShowV
             ExitThread();
             RegisterEvents(false);
             RegisterControlArrivedEvent(false);
-            VirtualReferenceChannel.Entity.SetExtReferenceControl(false, channelExt, channelMove, TemperatureReference.Stop);
+            VirtualReferenceChannel.Entity.SetExtReferenceControl(false, channelExt, channelMove, TemperatureReference.Internal);
             controller.SetMeasure();
             TempCalRunningDataSave.Entity.Close();
         }

@@ -13,13 +13,8 @@ using DRADETO.UI.Base.Main.ChannelChange.Submain;
 using DRADETO.Module.Electric.Parameters;
 using DRADETO.Windows;
 using DRADETO.Communication;
-using DRADETO.Communication.Adapter;
-using DRADETO.Core.Forms;
-using DRADETO.ColdJunction;
 using DRADETO.Core;
-using DRADETO.Communication.Adapter.UART;
 using DRADETO.UI;
-using SelreFen.Formulae.Humidity;
 using SelreFen.SensorLib.DataAccess;
 using SelreFen.SensorLib;
 

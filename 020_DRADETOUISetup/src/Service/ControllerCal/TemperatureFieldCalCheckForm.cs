@@ -8,7 +8,6 @@ using System.Data;
 using System.Drawing;
 using System.Windows.Forms;
 
-using SelreFen.Text;
 using DRADETO.Windows.Forms;
 using DRADETO.UI.Components;
 using DRADETO.Core;
@@ -16,7 +15,6 @@ using DRADETO.Core.Module;
 using System.Drawing.Imaging;
 using DRADETO.Resources;
 using SelreFen.IO.Log;
-using SelreFen.IO.CsvFile;
 using DRADETO.UI.Setup.Service.HumiditySensor;
 using DRADETO.Module.Controller;
 using DRADETO.Module.Electric;

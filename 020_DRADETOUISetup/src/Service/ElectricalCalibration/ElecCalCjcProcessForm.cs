@@ -9,6 +9,7 @@ using SelreFen.OS;
 using DRADETO.Core;
 using DRADETO.Module.Electric.Enums;
 using DRADETO.Resources;
+using Settings = DRADETO.Core.Settings;
 namespace DRADETO.UI.Setup.Service.ElectricalCalibration
 {
     public partial class ElecCalCjcProcessForm : DRADETO.Windows.Forms.ucForm

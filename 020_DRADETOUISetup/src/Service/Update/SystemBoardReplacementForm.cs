@@ -6,7 +6,7 @@ using SelreFen.IO;
 using SelreFen.OS;
 
 using DRADETO.Module.Controller;
-using DRADETO.Module.Electricity;
+using DRADETO.Module.Electric;
 using DRADETO.UI.Components;
 using DRADETO.Windows.Forms;
 using DRADETO.Core;

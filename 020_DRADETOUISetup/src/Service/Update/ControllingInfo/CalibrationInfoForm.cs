@@ -1,6 +1,6 @@
 using System.Windows.Forms;
 using DRADETO.Core.Module;
-using DRADETO.Module.Electricity;
+using DRADETO.Module.Electric;
 using SelreFen.Conversion;
 using SelreFen.OS;
 using DRADETO.Module.Controller;

@@ -7,7 +7,7 @@ using SelreFen.OS;
 using DRADETO.UI.Components;
 using DRADETO.Windows.Forms;
 using SelreFen.Conversion;
-using DRADETO.Module.Electricity;
+using DRADETO.Module.Electric;
 using DRADETO.Module.Controller;
 using DRADETO.Core.Module;
 

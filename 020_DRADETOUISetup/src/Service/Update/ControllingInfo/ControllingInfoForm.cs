@@ -2,7 +2,7 @@ using DRADETO.UI.Components;
 using DRADETO.Windows.Forms;
 using DRADETO.Core.Module;
 using DRADETO.Module.Controller;
-using DRADETO.Module.Controller.LiveData;
+using static DRADETO.Module.Controller.LiveData;
 using SelreFen.Conversion;
 using SelreFen.OS;
 

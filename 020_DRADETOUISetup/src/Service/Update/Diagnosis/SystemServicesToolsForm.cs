@@ -4,7 +4,7 @@ using System.IO;
 using System.Windows.Forms;
 using SelreFen.Application.Core;
 using DRADETO.CloudClient;
-using DRADETO.Communication;
+using Comm = DRADETO.Communication.Comm;
 using DRADETO.LiveDataLog;
 using DRADETO.Module.Controller;
 using DRADETO.Module.Electric;
@@ -12,14 +12,10 @@ using DRADETO.RemoteUpdate;
 using DRADETO.RemoteUpdate.Entity;
 using DRADETO.Resources;
 using DRADETO.UI.Components;
-using DRADETO.Utility;
 using DRADETO.Windows.Forms;
 using SelreFen.Comm;
 using SelreFen.IO.Profile;
-using SelreFen.OS.Forms;
-using SelreFen.OS.Platform;
 using SelreFen.Resources;
-using SelreFen.IO.Zip;
 using DRADETO.UI.Setup;
 
 namespace DRADETO.UI.Setup.Service.Update.Diagnosis

@@ -1,0 +1,11 @@
+using System;
+
+namespace DRADETO.Module.Electric
+{
+    /// <summary>
+    /// A fault of the electrical board.
+    /// </summary>
+    public class ElectricException : Exception
+    {
+    }
+}

@@ -1,0 +1,325 @@
+using System.Threading;
+using DRADETO.Communication.Comm;
+using DRADETO.Module.Electric.Enums;
+using DRADETO.Module.Electric.Parameters;
+using SelreFen.Comm.Core;
+
+namespace DRADETO.Module.Electric
+{
+    /// <summary>
+    /// 电测模块: the electrical board with its two measuring channels CH1 (CHA) and CH2 (CHB),
+    /// the cold junction sensors and the PRT reference input. It tells the board what each channel
+    /// measures, polls the readings and hands them to the channels, which convert them (RTD, TC
+    /// with CJC, ...).
+    /// </summary>
+    public class Electricity
+    {
+        /// <summary>
+        /// Raised once the first contact with the board ended (true when it answered).
+        /// </summary>
+        public delegate void OnElectricityInitializedHandle(bool bInitialized);
+
+        /// <summary>
+        /// Bus address of the electrical board.
+        /// </summary>
+        private const byte BoardAddress = 0x01;
+
+        private const int PollInterval = 500;
+
+        private static readonly Electricity _entity = new Electricity();
+        private static ElectricCommands _commands;
+        private static Thread _pollThread;
+        private static volatile bool _sleeping;
+
+        public static event OnElectricityInitializedHandle OnElectricityInitialized;
+
+        public event OnChannelChangedEventHandler OnChannelChanged;
+        public event OnChannelChangedEventHandler OnChannelParamsChanged;
+        public event OnMeasuringValueChangedEventHandler OnMeasuringValueChanged;
+        public event OnMeasureValueOverrangedEventHandler OnMeasureValueOverranged;
+
+        private readonly object _sync = new object();
+        private ElectricalChannel _savedA;
+        private ElectricalChannel _savedB;
+        private ElectricChannelParams _savedParamsA;
+        private ElectricChannelParams _savedParamsB;
+        private bool _overA;
+        private bool _overB;
+
+        private Electricity()
+        {
+            CHA = ElectricalChannel.CHA_None;
+            CHB = ElectricalChannel.CHB_None;
+        }
+
+        #region Static members
+
+        /// <summary>
+        /// The one electrical module.
+        /// </summary>
+        public static Electricity Entity
+        {
+            get { return _entity; }
+        }
+
+        /// <summary>
+        /// The client of the electrical board (from the program's communication clients).
+        /// </summary>
+        public static iSerialCommClient CommClient
+        {
+            get { return CommClients.ElectricityClient; }
+        }
+
+        /// <summary>
+        /// The board's command set over CommClient.
+        /// </summary>
+        public static ElectricCommands Commands
+        {
+            get
+            {
+                if (_commands == null) _commands = new ElectricCommands(CommClient, BoardAddress);
+                return _commands;
+            }
+        }
+
+        /// <summary>
+        /// True while the board answers.
+        /// </summary>
+        public static bool Enabled { get; private set; }
+
+        public static bool IsElectricityInitializedFinish { get; private set; }
+
+        public static bool IsElectricityInitializedOk { get; private set; }
+
+        /// <summary>
+        /// Opens the board's client, sets the channels and starts polling the readings. Called
+        /// once at the program's start.
+        /// </summary>
+        public static bool Initialize()
+        {
+            bool ok = CommClient.Connect() && Entity.SendChannels();
+            Enabled = ok;
+            if (_pollThread == null)
+            {
+                _pollThread = new Thread(PollLoop);
+                _pollThread.IsBackground = true;
+                _pollThread.Name = "Electricity readings";
+                _pollThread.Start();
+            }
+            IsElectricityInitializedOk = ok;
+            IsElectricityInitializedFinish = true;
+            OnElectricityInitializedHandle handler = OnElectricityInitialized;
+            if (handler != null) handler(ok);
+            return ok;
+        }
+
+        /// <summary>
+        /// Stops the polling (the client may then be closed).
+        /// </summary>
+        public static void Sleep()
+        {
+            _sleeping = true;
+        }
+
+        /// <summary>
+        /// Resumes the polling.
+        /// </summary>
+        public static void WakeUp()
+        {
+            _sleeping = false;
+        }
+
+        private static void PollLoop()
+        {
+            while (true)
+            {
+                if (!_sleeping) Entity.Poll();
+                Thread.Sleep(PollInterval);
+            }
+        }
+
+        #endregion
+
+        #region Channels
+
+        /// <summary>
+        /// CH1
+        /// </summary>
+        public ElectricalChannel CHA { get; private set; }
+
+        /// <summary>
+        /// CH2
+        /// </summary>
+        public ElectricalChannel CHB { get; private set; }
+
+        /// <summary>
+        /// True while the board answers the reading requests.
+        /// </summary>
+        public bool IsOnline { get; private set; }
+
+        /// <summary>
+        /// 测量模式 of the mV item.
+        /// </summary>
+        public ElectricCategory Category { get; set; } = ElectricCategory.Normal;
+
+        /// <summary>
+        /// True when CH1 and CH2 measure as a pair.
+        /// </summary>
+        public bool IsTwoChannelsAttached
+        {
+            get { return ElectricitySettings.ElectricChannelsAttached; }
+        }
+
+        /// <summary>
+        /// Sets CH1 to a channel with its parameters (CH2 stays).
+        /// </summary>
+        public bool LoadChannels(ElectricalChannel chA, ElectricChannelParams paramsA)
+        {
+            return LoadChannels(chA, paramsA, CHB, null, false);
+        }
+
+        public bool LoadChannels(ElectricalChannel chA, ElectricChannelParams paramsA, ElectricalChannel chB, ElectricChannelParams paramsB)
+        {
+            return LoadChannels(chA, paramsA, chB, paramsB, false);
+        }
+
+        /// <summary>
+        /// Sets CH1 and CH2 (a null channel switches it off, null parameters keep the channel's) and
+        /// tells the board; with isWhetherConfigurationToSave the parameters are kept in the profile.
+        /// </summary>
+        public bool LoadChannels(ElectricalChannel chA, ElectricChannelParams paramsA, ElectricalChannel chB, ElectricChannelParams paramsB, bool isWhetherConfigurationToSave)
+        {
+            lock (_sync)
+            {
+                ElectricalChannel newA = chA ?? ElectricalChannel.CHA_None;
+                ElectricalChannel newB = chB ?? ElectricalChannel.CHB_None;
+                if (paramsA != null) newA.Load(paramsA, isWhetherConfigurationToSave, true);
+                if (paramsB != null) newB.Load(paramsB, isWhetherConfigurationToSave, true);
+                bool changedA = newA != CHA;
+                bool changedB = newB != CHB;
+                CHA = newA;
+                CHB = newB;
+                bool ok = SendChannels();
+                if (changedA || changedB)
+                {
+                    OnChannelChangedEventHandler handler = OnChannelChanged;
+                    if (handler != null) handler(this, changedA, changedB);
+                }
+                if (paramsA != null || paramsB != null)
+                {
+                    OnChannelChangedEventHandler handler = OnChannelParamsChanged;
+                    if (handler != null) handler(this, paramsA != null, paramsB != null);
+                }
+                return ok;
+            }
+        }
+
+        /// <summary>
+        /// Switches CH1 and CH2 on or off at the board (the channels are kept).
+        /// </summary>
+        public bool SetChannelsEnable(bool chAEnabled, bool chBEnabled)
+        {
+            return Commands.SetChannels(chAEnabled ? CHA.ChannelCode : ElectricalChannelCode.None,
+                chBEnabled ? CHB.ChannelCode : ElectricalChannelCode.None);
+        }
+
+        /// <summary>
+        /// Keeps the present channels and parameters, so ReloadChannels can put them back after an
+        /// application changed them.
+        /// </summary>
+        public void SaveLoadChannels(bool saveA, bool saveB, bool saveAttached)
+        {
+            _savedA = saveA ? CHA : null;
+            _savedB = saveB ? CHB : null;
+            _savedParamsA = saveA && CHA.ChannelParams != null ? CHA.ChannelParams.Clone() : null;
+            _savedParamsB = saveB && CHB.ChannelParams != null ? CHB.ChannelParams.Clone() : null;
+        }
+
+        /// <summary>
+        /// Puts back the channels kept by SaveLoadChannels.
+        /// </summary>
+        public bool ReloadChannels()
+        {
+            return LoadChannels(_savedA ?? CHA, _savedParamsA, _savedB ?? CHB, _savedParamsB, false);
+        }
+
+        /// <summary>
+        /// Zeroes a measurement at its present reading.
+        /// </summary>
+        public bool Zero(ElectricalChannelCode code)
+        {
+            return Commands.Zero(code, false);
+        }
+
+        /// <summary>
+        /// Cancels the zero of a measurement.
+        /// </summary>
+        public bool CancelZero(ElectricalChannelCode code)
+        {
+            return Commands.Zero(code, true);
+        }
+
+        #endregion
+
+        #region Supply
+
+        /// <summary>
+        /// True while the 24 V loop supply is on.
+        /// </summary>
+        public bool Supply24VEnabled { get; private set; }
+
+        /// <summary>
+        /// Switches the 24 V loop supply.
+        /// </summary>
+        public bool SetSupply24VState(bool enabled)
+        {
+            if (!Commands.SetSupply24V(enabled)) return false;
+            Supply24VEnabled = enabled;
+            return true;
+        }
+
+        #endregion
+
+        #region Readings
+
+        private bool SendChannels()
+        {
+            return Commands.SetChannels(CHA.ChannelCode, CHB.ChannelCode);
+        }
+
+        /// <summary>
+        /// Reads the board once and hands the readings to the channels: CJC first, so the
+        /// thermocouples compensate with the new cold junction temperature.
+        /// </summary>
+        private void Poll()
+        {
+            float[] v;
+            ElectricalChannel chA, chB;
+            lock (_sync)
+            {
+                IsOnline = Commands.GetReadings(out v);
+                chA = CHA;
+                chB = CHB;
+            }
+            Enabled = IsOnline;
+            if (!IsOnline) return;
+            ElectricalChannel.CJCA.SetProcessValues(v[2], v[2], 0);
+            ElectricalChannel.CJCB.SetProcessValues(v[3], v[3], 0);
+            if (chA.Item != ElectricalChannelItem.None) chA.SetProcessValues(v[0], v[0], 0, 0);
+            if (chB.Item != ElectricalChannelItem.None) chB.SetProcessValues(v[1], v[1], 0, 0);
+            OnMeasuringValueChangedEventHandler handler = OnMeasuringValueChanged;
+            if (handler != null) handler(this, chA.PV, chB.PV, ElectricalChannel.CJCA.PV, ElectricalChannel.CJCB.PV);
+            bool overA = chA.Item != ElectricalChannelItem.None && chA.IsPVOverRange;
+            bool overB = chB.Item != ElectricalChannelItem.None && chB.IsPVOverRange;
+            if (overA != _overA || overB != _overB)
+            {
+                _overA = overA;
+                _overB = overB;
+                OnMeasureValueOverrangedEventHandler overHandler = OnMeasureValueOverranged;
+                if (overHandler != null) overHandler(this, overA, overB);
+            }
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,12 @@
+namespace DRADETO.Windows.Forms
+{
+    /// <summary>
+    /// Vertical place of a list item's head text.
+    /// </summary>
+    public enum VerticalAlignment
+    {
+        Top,
+        Center,
+        Middle = Center,
+    }
+}

@@ -1,0 +1,90 @@
+using System.Globalization;
+using System.Windows.Forms;
+
+namespace DRADETO.Core.Platform
+{
+    /// <summary>
+    /// The main board's services: restarting, and the supply voltages its ADC channels read
+    /// (channel 0: 3.3 V, 1: 24 V system supply, 2: 12 V, 3: 5 V). This machine has no main-board
+    /// ADC, so the channels give the rails' nominal voltages.
+    /// </summary>
+    public static class PlatformHelper
+    {
+        /// <summary>
+        /// Restarts the program (the instrument restarts its system).
+        /// </summary>
+        public static void ReBoot()
+        {
+            Application.Restart();
+        }
+
+        /// <summary>
+        /// The 3.3 V rail in volts.
+        /// </summary>
+        public static float ADCChannel0Voltage
+        {
+            get { return 3.3f; }
+        }
+
+        /// <summary>
+        /// The system (24 V) supply in volts.
+        /// </summary>
+        public static float ADCChannel1Voltage
+        {
+            get { return 24f; }
+        }
+
+        /// <summary>
+        /// The 12 V rail in volts.
+        /// </summary>
+        public static float ADCChannel2Voltage
+        {
+            get { return 12f; }
+        }
+
+        /// <summary>
+        /// The 5 V rail in volts.
+        /// </summary>
+        public static float ADCChannel3Voltage
+        {
+            get { return 5f; }
+        }
+
+        /// <summary>
+        /// The 3.3 V rail as text, e.g. "3.30V".
+        /// </summary>
+        public static string ADCChannel0VoltageText
+        {
+            get { return VoltageText(ADCChannel0Voltage); }
+        }
+
+        /// <summary>
+        /// The system (24 V) supply as text, e.g. "24.00V".
+        /// </summary>
+        public static string ADCChannel1VoltageText
+        {
+            get { return VoltageText(ADCChannel1Voltage); }
+        }
+
+        /// <summary>
+        /// The 12 V rail as text, e.g. "12.00V".
+        /// </summary>
+        public static string ADCChannel2VoltageText
+        {
+            get { return VoltageText(ADCChannel2Voltage); }
+        }
+
+        /// <summary>
+        /// The 5 V rail as text, e.g. "5.00V".
+        /// </summary>
+        public static string ADCChannel3VoltageText
+        {
+            get { return VoltageText(ADCChannel3Voltage); }
+        }
+
+        static string VoltageText(float volts)
+        {
+            return volts.ToString("0.00", CultureInfo.InvariantCulture) + "V";
+        }
+    }
+}

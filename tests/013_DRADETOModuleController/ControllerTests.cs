@@ -1,0 +1,140 @@
+using System;
+using System.Diagnostics;
+using System.Threading;
+using Devices;
+using DRADETO.Module.Controller;
+using SelreFen.Comm.Core;
+using Xunit;
+
+namespace Tests.Controller
+{
+    public class ControllerTests
+    {
+        private static readonly ControllerBoard Board = new ControllerBoard(1200);
+        private static readonly object Started = Start();
+
+        /// <summary>
+        /// Puts the board stand-in on the controller's port and starts the controller once.
+        /// </summary>
+        private static object Start()
+        {
+            VirtualPorts.Register(DRADETO.Module.Controller.Controller.CommClient.PortName ?? string.Empty, Board);
+            DRADETO.Module.Controller.Controller.Initialize();
+            return new object();
+        }
+
+        private static ControlCommands NewCommands(string port, iVirtualDevice device)
+        {
+            VirtualPorts.Register(port, device);
+            iSerialCommClient client = new iSerialCommClient(port);
+            Assert.True(client.Connect());
+            return new ControlCommands(client, 0);
+        }
+
+        private static bool WaitFor(Func<bool> condition, int seconds)
+        {
+            Stopwatch watch = Stopwatch.StartNew();
+            while (!condition() && watch.Elapsed.TotalSeconds < seconds) Thread.Sleep(100);
+            return condition();
+        }
+
+        [Fact]
+        public void SetpointIsReachedAndReportedStable()
+        {
+            Assert.NotNull(Started);
+            var c = DRADETO.Module.Controller.Controller.Entity;
+            Assert.True(DRADETO.Module.Controller.Controller.IsControllerInitializedOk);
+            ControlOptions options = new ControlOptions(c.CtrlOptions);
+            options.StabilizationDwellMinutes = 1.0 / 60;
+            options.TargetTolerance = 0.1;
+            options.StabilityTolerance = 0.05;
+            Assert.True(c.SetControlParams(options));
+
+            Assert.True(c.SetTargetValue(60));
+
+            Assert.Equal(ControlStatus.Control, c.Status);
+            ControlParams sent;
+            Assert.True(DRADETO.Module.Controller.Controller.Commands.GetControlParams(out sent));
+            Assert.Equal(60f, ((AutoControlParams)sent).SetpointCelsius);
+            Assert.True(WaitFor(() => c.IsStabled, 30));
+            Assert.True(c.TargetArrived);
+            Assert.InRange(c.PV, 59.9, 60.1);
+
+            Assert.False(c.SetTargetValue(c.SetpointUpper + 1));
+            Assert.True(c.SetMeasure());
+            Assert.Equal(ControlStatus.Measure, c.Status);
+            Assert.True(WaitFor(() => !c.TargetArrived, 5));
+        }
+
+        [Fact]
+        public void LiveDataFaultBitsReachTheExceptionData()
+        {
+            Assert.NotNull(Started);
+            var c = DRADETO.Module.Controller.Controller.Entity;
+            Board.SetFaults(0x08, 0x02);
+            try
+            {
+                Assert.True(WaitFor(() => c.Livedata.ExceptionData.IsOverTemperature, 5));
+                Assert.True(c.Livedata.ExceptionData.IsDCVoltageError);
+                Assert.False(c.Livedata.ExceptionData.IsStorageError);
+            }
+            finally
+            {
+                Board.SetFaults(0, 0);
+            }
+        }
+
+        [Fact]
+        public void ParametersAreSentAndReadBack()
+        {
+            ControlCommands commands = NewCommands("TEST-CB-ROUNDTRIP", new ControllerBoard());
+
+            Assert.True(commands.SetControlUnderlyingParams(0.5f, 20f, 6f, 100f, 8f, 1.5f));
+            float d, t, kp, ti, td, tf;
+            Assert.True(commands.GetControlUnderlyingParams(out d, out t, out kp, out ti, out td, out tf));
+            Assert.Equal(new[] { 0.5f, 20f, 6f, 100f, 8f, 1.5f }, new[] { d, t, kp, ti, td, tf });
+
+            ControllerCalibrationData cal = new ControllerCalibrationData(1001, new[] { 0f, 100f }, new[] { 0.1f, 99.8f }, new DateTime(2026, 3, 4));
+            Assert.True(commands.SetSelfCalibrationAbsolute(cal, SelreFen.Application.Core.CalibrationRole.Measure));
+            ControllerCalibrationData back;
+            Assert.True(commands.GetSelfCalibrationFinally(out back, SelreFen.Application.Core.CalibrationRole.Measure));
+            Assert.Equal(cal.Actuals, back.Actuals);
+            Assert.Equal(new DateTime(2026, 3, 4), back.Date);
+        }
+
+        [Fact]
+        public void RangeLowerIsWrittenOnlyBehindTheGuardWord()
+        {
+            ControlCommands commands = NewCommands("TEST-CB-FRAM", new ControllerBoard());
+
+            Assert.True(commands.SetControllerRangeLower(-20f));
+            float lrv, urv;
+            Assert.True(commands.GetControllerRange(out lrv, out urv));
+            Assert.Equal(-20f, lrv);
+
+            Assert.True(commands.WriteFRAMSection(1796, new byte[4]));
+            Assert.False(commands.SetControllerRangeLower(-10f));
+        }
+
+        [Fact]
+        public void RefusedTelegramAndSilentBoardGiveFalse()
+        {
+            ControlCommands commands = NewCommands("TEST-CB-REFUSE", new ControllerBoard());
+            Assert.True(commands.SetPowerVoltage(2));
+            Assert.False(commands.SetPowerVoltage(7));
+
+            ControlCommands silent = NewCommands("TEST-CB-SILENT", new SilentDevice());
+            Stopwatch watch = Stopwatch.StartNew();
+            Assert.False(silent.SetPowerVoltage(1));
+            Assert.InRange(watch.ElapsedMilliseconds, 900, 5000);
+        }
+
+        private class SilentDevice : iVirtualDevice
+        {
+            public byte[] Exchange(byte[] request)
+            {
+                return null;
+            }
+        }
+    }
+}

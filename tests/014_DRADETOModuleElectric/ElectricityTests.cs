@@ -1,0 +1,84 @@
+using System;
+using System.Diagnostics;
+using System.Threading;
+using Devices;
+using DRADETO.Module.Controller;
+using DRADETO.Module.Electric;
+using DRADETO.Module.Electric.Enums;
+using DRADETO.Module.Electric.Parameters;
+using SelreFen.Application.Core;
+using SelreFen.Comm.Core;
+using SelreFen.Formulae.Temperature.RTDS;
+using Xunit;
+
+namespace Tests.Electric
+{
+    public class ElectricityTests
+    {
+        private static readonly object Started = Start();
+
+        /// <summary>
+        /// Puts the electrical board stand-in on the module's port, with its unit under test in a
+        /// block stand-in held at 150 °C, and starts the module once.
+        /// </summary>
+        private static object Start()
+        {
+            ControllerBoard block = new ControllerBoard(6000);
+            VirtualPorts.Register("TEST-EB-BLOCK", block);
+            iSerialCommClient client = new iSerialCommClient("TEST-EB-BLOCK");
+            client.Connect();
+            ControlCommands blockCommands = new ControlCommands(client, 0);
+            Assert.True(blockCommands.SetControlParams(new AutoControlParams(ControlStatus.Control, 150f, 0f, 0f)));
+            VirtualPorts.Register(Electricity.CommClient.PortName ?? string.Empty, new ElectricalBoard(block));
+            Electricity.Initialize();
+            Thread.Sleep(2000);
+            return new object();
+        }
+
+        private static bool WaitFor(Func<bool> condition, int seconds)
+        {
+            Stopwatch watch = Stopwatch.StartNew();
+            while (!condition() && watch.Elapsed.TotalSeconds < seconds) Thread.Sleep(100);
+            return condition();
+        }
+
+        [Fact]
+        public void ReadingsFollowTheUnitUnderTest()
+        {
+            Assert.NotNull(Started);
+            Electricity e = Electricity.Entity;
+            Assert.True(Electricity.IsElectricityInitializedOk);
+
+            // 4-20 mA transmitter for 0..200 °C at 150 °C gives 16 mA.
+            Assert.True(e.LoadChannels(ElectricalChannel.CHA_mA, null, ElectricalChannel.CHB_RTD, new RTDParams(ChannelGroup.CHB, Wires.Four, RTD.Pt100_385)));
+            Assert.True(WaitFor(() => Math.Abs(e.CHA.PV - 16.0) < 0.01 && Math.Abs(e.CHB.PV - 150.0) < 0.05, 5));
+            Assert.InRange(e.CHB.SV, 157.3, 157.4);
+
+            // Type K thermocouple, cold junction measured by the board's CJC sensor at 23 °C.
+            Assert.True(e.LoadChannels(ElectricalChannel.CHA_TC, new TCParams(ChannelGroup.CHA), ElectricalChannel.CHB_None, null));
+            Assert.True(WaitFor(() => Math.Abs(e.CHA.PV - 150.0) < 0.05, 5));
+            Assert.InRange(ElectricalChannel.CJCA.PV, 22.95, 23.05);
+            Assert.InRange(e.CHA.SV, 5.1, 5.3);
+        }
+
+        [Fact]
+        public void CalibrationDataIsWrittenAndReadBack()
+        {
+            Assert.NotNull(Started);
+            ElectricCalibrationData data = new ElectricCalibrationData((ushort)ElectricalChannelCode.CHA_mA, (ushort)ElectricUnit.mA.Id,
+                new[] { 4f, 12f, 20f }, new[] { 4.001f, 12.002f, 19.998f }, new DateTime(2026, 5, 6));
+            Assert.True(Electricity.Commands.SetCalibrationData(CalibrationRole.User, data));
+
+            bool isCalibrated;
+            ElectricCalibrationData back;
+            Assert.True(Electricity.Commands.GetCalibrationData(CalibrationRole.User, ElectricalChannelCode.CHA_mA, out isCalibrated, out back));
+            Assert.True(isCalibrated);
+            Assert.Equal(data.Actuals, back.Actuals);
+            Assert.Equal(2026, back.Date.Year);
+
+            Assert.True(Electricity.Commands.RestoreCalibration((ushort)ElectricalChannelCode.CHA_mA));
+            Assert.True(Electricity.Commands.GetCalibrationData(CalibrationRole.User, ElectricalChannelCode.CHA_mA, out isCalibrated, out back));
+            Assert.False(isCalibrated);
+        }
+    }
+}

@@ -1,0 +1,64 @@
+using System.Collections.Generic;
+using System.Drawing;
+using System.Reflection;
+using System.Windows.Forms;
+
+namespace Tests.Windows
+{
+    /// <summary>
+    /// Touches controls as a finger does: a press and a release at a point, through the control's
+    /// own mouse handlers.
+    /// </summary>
+    internal static class Finger
+    {
+        public static void Tap(Control control, Point p)
+        {
+            MouseEventArgs e = new MouseEventArgs(MouseButtons.Left, 1, p.X, p.Y, 0);
+            Invoke(control, "OnMouseDown", e);
+            Invoke(control, "OnMouseUp", e);
+        }
+
+        public static void Tap(Control control)
+        {
+            Tap(control, new Point(control.Width / 2, control.Height / 2));
+        }
+
+        /// <summary>
+        /// Presses at from, moves to to in a few steps and lifts there (points as they were on
+        /// the control when pressed; the control may move under the finger).
+        /// </summary>
+        public static void Drag(Control control, Point from, Point to)
+        {
+            Point origin = control.Location;
+            Invoke(control, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, from.X, from.Y, 0));
+            Point p = from;
+            for (int i = 1; i <= 4; i++)
+            {
+                p = new Point(from.X + (to.X - from.X) * i / 4 + origin.X - control.Left,
+                    from.Y + (to.Y - from.Y) * i / 4 + origin.Y - control.Top);
+                Invoke(control, "OnMouseMove", new MouseEventArgs(MouseButtons.Left, 0, p.X, p.Y, 0));
+            }
+            Invoke(control, "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, p.X, p.Y, 0));
+        }
+
+        /// <summary>
+        /// All controls of the type inside the parent, in depth-first order.
+        /// </summary>
+        public static List<T> FindAll<T>(Control parent) where T : Control
+        {
+            List<T> found = new List<T>();
+            foreach (Control c in parent.Controls)
+            {
+                if (c is T) found.Add((T)c);
+                found.AddRange(FindAll<T>(c));
+            }
+            return found;
+        }
+
+        private static void Invoke(Control control, string method, MouseEventArgs e)
+        {
+            typeof(Control).GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic)
+                .Invoke(control, new object[] { e });
+        }
+    }
+}

@@ -1,0 +1,97 @@
+using System;
+using System.Drawing;
+using System.Windows.Forms;
+using DRADETO.Resources;
+using DRADETO.UI.Components;
+using DRADETO.Windows.Forms;
+using Tests.Windows;
+using Xunit;
+
+namespace Tests.Components
+{
+    [Collection("Language")]
+    public class UIComponentsTests
+    {
+        /// <summary>
+        /// Taps the key of the numeric key pad at the row and column (4x4 keys: 7 8 9 ←, 4 5 6 C,
+        /// 1 2 3 -, 0 . E OK).
+        /// </summary>
+        private static void TapKey(ucNumericKeyPad pad, int row, int col)
+        {
+            Finger.Tap(pad, new Point(col * (pad.Width / 4) + pad.Width / 8, row * (pad.Height / 4) + pad.Height / 8));
+        }
+
+        [Fact]
+        public void MessageBoxAnswersTheButtonTapped()
+        {
+            Timer timer = new Timer { Interval = 200 };
+            timer.Tick += delegate
+            {
+                foreach (Form f in Application.OpenForms)
+                {
+                    if (f is IMessageBox)
+                    {
+                        timer.Stop();
+                        Finger.Tap(f.Controls["btnNo"]);
+                        return;
+                    }
+                }
+            };
+            timer.Start();
+            DialogResult answer = IMessageBox.Show("Delete?", "Test", MessageBoxButtons.YesNo, MessageBoxIcon.Question);
+            timer.Dispose();
+            Assert.Equal(DialogResult.No, answer);
+        }
+
+        [Fact]
+        public void MessageBoxWithTimeLimitClosesItselfWithCancel()
+        {
+            Assert.Equal(DialogResult.Cancel, IMessageBox.Show("Wait", "Test", MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question, 300));
+        }
+
+        [Fact]
+        public void NumericBoxRefusesANumberOutsideItsRange()
+        {
+            using (NumericBox box = new NumericBox())
+            {
+                box.Style = TextStyle.Integer;
+                box.LowLimit = 1;
+                box.HighLimit = 240;
+                box.Value = 5;
+                box.Decimals = 0;
+                box.TextSelected = true;
+                ucNumericKeyPad pad = Finger.FindAll<ucNumericKeyPad>(box)[0];
+
+                TapKey(pad, 2, 2);  // 3
+                TapKey(pad, 3, 0);  // 0
+                TapKey(pad, 3, 0);  // 0
+                TapKey(pad, 3, 3);  // OK: 300 is above 240
+                Assert.Equal(DialogResult.None, box.DialogResult);
+                Assert.Equal(5, box.Value);
+
+                TapKey(pad, 1, 3);  // C
+                TapKey(pad, 2, 0);  // 1
+                TapKey(pad, 1, 1);  // 5
+                TapKey(pad, 3, 3);  // OK
+                Assert.Equal(DialogResult.OK, box.DialogResult);
+                Assert.Equal(15, box.Value);
+                Assert.Equal("15", box.ValueText);
+            }
+        }
+
+        [Fact]
+        public void TitleBarShowsTheEnglishTextOfItsKey()
+        {
+            StringsManager.SetCurrentLanguage("en");
+            using (ucTitleBar bar = new ucTitleBar())
+            {
+                bar.LocalizableTitleKeyword = "DRADETO_Applications_PowerQuality";
+                Assert.Equal("Power quality", bar.Title);
+                // The designer's empty title keeps the key's text.
+                bar.Title = "";
+                Assert.Equal("Power quality", bar.Title);
+            }
+            Assert.Equal("Yes", StringsManager.GetString("DRADETO_Yes"));
+        }
+    }
+}
