@@ -566,6 +566,7 @@ namespace DRADETO.Module.Controller
                 _tempReference = live.MeasureConfig;
             }
             ChangeStatus(live.Status);
+            ExternalReferenceChannel.Entity.Update(!live.ExceptionData.IsExtRefTemError && !float.IsNaN(live.ExtRefTemperature), live.ExtRefTemperature);
             double pvCelsius = live.Temperature;
             UpdateArrival(pvCelsius);
             SetProcessValues(TemperatureUnit.ConvertFromCelsius(pvCelsius, TemperatureUnit));

@@ -216,6 +216,37 @@ namespace DRADETO.Module.Electric
         public int FVDecimals { get; protected set; }
 
         /// <summary>
+        /// True while an application tests the switch on this channel.
+        /// </summary>
+        public bool IsSwitchTesting { get; internal set; }
+
+        /// <summary>
+        /// True when the stability of the readings is evaluated (all measuring items but the switch).
+        /// </summary>
+        public bool PVStabledEnabled
+        {
+            get { return Item != ElectricalChannelItem.None && Item != ElectricalChannelItem.Switch; }
+        }
+
+        public bool IsPVOverUpperLimit
+        {
+            get { return PV > UpperLimit; }
+        }
+
+        public bool IsPVOverLowerLimit
+        {
+            get { return PV < LowerLimit; }
+        }
+
+        /// <summary>
+        /// The board's channels only measure; none sources automatically.
+        /// </summary>
+        public bool IsCanAutoSource
+        {
+            get { return false; }
+        }
+
+        /// <summary>
         /// The electrical value.
         /// </summary>
         public double TV

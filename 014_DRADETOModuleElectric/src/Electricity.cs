@@ -259,6 +259,38 @@ namespace DRADETO.Module.Electric
             return Commands.Zero(code, true);
         }
 
+        /// <summary>
+        /// Decimals of the temperatures of CH1 (shared with CH2).
+        /// </summary>
+        public void SetCH1TempDecimals(int decimals)
+        {
+            ElectricitySettings.CHTemperatureResolution = decimals;
+        }
+
+        /// <summary>
+        /// Decimals of the temperatures of CH2 (shared with CH1).
+        /// </summary>
+        public void SetCH2TempDecimals(int decimals)
+        {
+            ElectricitySettings.CHTemperatureResolution = decimals;
+        }
+
+        /// <summary>
+        /// Decimals of voltages (shared with currents).
+        /// </summary>
+        public void SetVoltageDecimals(int decimals)
+        {
+            ElectricitySettings.CurrentVoltageResolution = decimals;
+        }
+
+        /// <summary>
+        /// Decimals of currents (shared with voltages).
+        /// </summary>
+        public void SetMilliAmpereDecimals(int decimals)
+        {
+            ElectricitySettings.CurrentVoltageResolution = decimals;
+        }
+
         #endregion
 
         #region Supply

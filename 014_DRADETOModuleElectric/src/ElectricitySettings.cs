@@ -80,20 +80,14 @@ namespace DRADETO.Module.Electric
         public static ElectricityStabilityOptions ChannelElecStabilityOptions { get; set; } = ElectricityStabilityOptions.ElectricalOptions;
 
         /// <summary>
-        /// Whether CH1 is shown.
+        /// Whether CH1 is shown (set by the main screen's view mode).
         /// </summary>
-        public static bool CHAVisible
-        {
-            get { return true; }
-        }
+        public static bool CHAVisible { get; set; } = true;
 
         /// <summary>
-        /// Whether CH2 is shown (not while it works as a pair with CH1).
+        /// Whether CH2 is shown (set by the main screen's view mode).
         /// </summary>
-        public static bool CHBVisible
-        {
-            get { return !ElectricChannelsAttached; }
-        }
+        public static bool CHBVisible { get; set; } = true;
 
         private static double Read(string key, double defaultValue)
         {

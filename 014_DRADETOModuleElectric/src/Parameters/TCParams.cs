@@ -18,6 +18,13 @@ namespace DRADETO.Module.Electric.Parameters
         {
         }
 
+        public TCParams(ChannelGroup isCHAGroup, CJCType cjcType, double fixedCelsius, TemperatureSensor sensor)
+            : base(isCHAGroup, Wires.Two, sensor ?? TC.K)
+        {
+            CJCType = cjcType;
+            FixedCelsius = fixedCelsius;
+        }
+
         /// <summary>
         /// 冷端补偿方式
         /// </summary>
@@ -51,10 +58,7 @@ namespace DRADETO.Module.Electric.Parameters
 
         public override ElectricChannelParams Clone()
         {
-            TCParams p = new TCParams(IsCHAGroup);
-            p.Sensor = Sensor;
-            p.CJCType = CJCType;
-            p.FixedCelsius = FixedCelsius;
+            TCParams p = new TCParams(IsCHAGroup, CJCType, FixedCelsius, Sensor);
             p.Unit = Unit;
             return p;
         }

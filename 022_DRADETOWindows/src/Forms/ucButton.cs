@@ -80,14 +80,18 @@ namespace DRADETO.Windows.Forms
         [DefaultValue(DialogResult.None)]
         public DialogResult DialogResult { get; set; }
 
+        /// <summary>
+        /// As a Windows Forms button: the form gets the result first, so a Tapped handler may
+        /// still keep it open by setting the form's DialogResult to None.
+        /// </summary>
         protected override void OnTapped(System.EventArgs e)
         {
-            base.OnTapped(e);
             if (DialogResult != DialogResult.None)
             {
                 Form form = FindForm();
                 if (form != null) form.DialogResult = DialogResult;
             }
+            base.OnTapped(e);
         }
 
         protected override void OnPaintBackground(PaintEventArgs e)

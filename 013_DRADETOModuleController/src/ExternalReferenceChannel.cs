@@ -1,0 +1,136 @@
+using System;
+using DRADETO.Core.Module;
+using DRADETO.Module.Electric;
+using DRADETO.Module.Electric.Enums;
+using SelreFen.Application.Core;
+using SelreFen.SensorLib;
+
+namespace DRADETO.Module.Controller
+{
+    /// <summary>
+    /// 外部参考通道: the reference sensor plugged into the controller's external reference input.
+    /// The controller hands on the temperature the board measures on it; when a sensor comes
+    /// online with none chosen, the user is asked which one it is.
+    /// </summary>
+    public class ExternalReferenceChannel : TemperatureSensorChannel
+    {
+        private static readonly ExternalReferenceChannel _entity = new ExternalReferenceChannel();
+
+        private ExternalRefTemperatureParams _params;
+        private Guid _sensorId = Guid.Empty;
+
+        public event OnlineStatusChangedHandler OnlineStatusChanged;
+        public event OnExtChannelParamsChangedHandler OnExtChannelParamsChanged;
+        public event OnSensorSelectionUINotifyHandler OnSensorSelectionUINotify;
+        public event OnSmartSensorInfoAbnormalUINotifyHandler OnSmartSensorInfoAbnormalUINotify;
+
+        private ExternalReferenceChannel()
+            : base(ElectricalChannelItem.Ref, ChannelGroup.CHRef, "Ext", 1001, -200, 660, -200, 660, 7, 5, 7, 3, string.Empty, null, null)
+        {
+        }
+
+        /// <summary>
+        /// The one external reference.
+        /// </summary>
+        public static ExternalReferenceChannel Entity
+        {
+            get { return _entity; }
+        }
+
+        /// <summary>
+        /// The sensor on the input (null until one is chosen).
+        /// </summary>
+        public new ExternalRefTemperatureParams TemperatureParams
+        {
+            get { return _params; }
+            set
+            {
+                _params = value;
+                if (value != null) ChannelParams = value;
+                OnExtChannelParamsChangedHandler handler = OnExtChannelParamsChanged;
+                if (handler != null) handler(this, value);
+            }
+        }
+
+        /// <summary>
+        /// True while a sensor is plugged in.
+        /// </summary>
+        public bool IsOnline { get; private set; }
+
+        /// <summary>
+        /// True when the sensor came online again without being unplugged (board restart).
+        /// </summary>
+        public bool IsSoftReOnline { get; private set; }
+
+        /// <summary>
+        /// The kind of sensor expected on the input.
+        /// </summary>
+        public ReferenceSensorType RefSensorType { get; set; } = ReferenceSensorType.SPRT;
+
+        /// <summary>
+        /// Where the reference reading comes from.
+        /// </summary>
+        public ReferenceSensorCategory ReferenceCategory
+        {
+            get { return IsOnline ? ReferenceSensorCategory.ExtReference : ReferenceSensorCategory.Unknown; }
+        }
+
+        /// <summary>
+        /// End of the sensor's calibration validity.
+        /// </summary>
+        public DateTime ValidityTimeEnd { get; set; } = DateTime.MaxValue;
+
+        /// <summary>
+        /// The reading in °C.
+        /// </summary>
+        public double PVRawCelsuis { get; private set; } = double.NaN;
+
+        /// <summary>
+        /// True when the library sensor with this id is the one in use.
+        /// </summary>
+        public bool IsSensorUnderUse(Guid sensorId)
+        {
+            return _params != null && sensorId == _sensorId;
+        }
+
+        /// <summary>
+        /// Decimals of the reading.
+        /// </summary>
+        public void SetExChannelDecimal(int decimals)
+        {
+            Decimals = decimals;
+        }
+
+        /// <summary>
+        /// Takes the board's reading of the input (°C) and whether a sensor is on it.
+        /// </summary>
+        internal void Update(bool online, double celsius)
+        {
+            if (online != IsOnline)
+            {
+                IsSoftReOnline = false;
+                IsOnline = online;
+                OnlineStatusChangedHandler handler = OnlineStatusChanged;
+                if (handler != null) handler(this, online);
+                if (online && _params == null) AskSensor();
+            }
+            if (!online) return;
+            PVRawCelsuis = celsius;
+            double value = TemperatureUnit.ConvertFromCelsius(celsius, TemperatureUnit);
+            SetProcessValues(value, value);
+        }
+
+        /// <summary>
+        /// Asks the user for the sensor just plugged in and takes it.
+        /// </summary>
+        private void AskSensor()
+        {
+            OnSensorSelectionUINotifyHandler ask = OnSensorSelectionUINotify;
+            TemperatureSensorInfo info = ask != null ? ask(this) : null;
+            if (info == null) return;
+            _sensorId = info.Id;
+            ValidityTimeEnd = info.NextCalDate;
+            TemperatureParams = new ExternalRefTemperatureParams(SensorInfosMgr.GetSensor(info));
+        }
+    }
+}
