@@ -1,3 +1,4 @@
+using SelreFen.Formulae.Temperature.RTDS;
 using SelreFen.IO.Profile;
 
 using DRADETO.Core;
@@ -26,7 +27,7 @@ namespace DRADETO.Apps.ThermalCalculator
         static string SectionName = "ThermalCalculator";
 
         static int _iSensorType = 1;
-        static string _sensorName = string.Empty;
+        static string _sensorName = RTD.Pt100_385.Name;
 
         /// <summary>
         /// The sensor family: 0 thermocouple, 1 RTD.
@@ -65,7 +66,7 @@ namespace DRADETO.Apps.ThermalCalculator
             try
             {
                 _iSensorType = int.Parse(Profile.GetValue(SectionName, "SensorType", "1"));
-                _sensorName = Profile.GetValue(SectionName, "SensorName", string.Empty);
+                _sensorName = Profile.GetValue(SectionName, "SensorName", RTD.Pt100_385.Name);
             }
             catch
             {

@@ -265,6 +265,15 @@ namespace DRADETO.Module.Electric
         }
 
         /// <summary>
+        /// Hands a switch action on to the listeners.
+        /// </summary>
+        internal void RaiseSwitchStatusChanged(ref SwitchAction action)
+        {
+            OnSwitchStatusChangedEventHandler handler = OnSwitchStatusChanged;
+            if (handler != null) handler(this, ref action);
+        }
+
+        /// <summary>
         /// Takes new parameters; with isWhetherConfigurationToSave they are kept in the profile.
         /// </summary>
         internal virtual bool Load(ElectricChannelParams chParams, bool isWhetherConfigurationToSave, bool isChannelCodeTransforming)

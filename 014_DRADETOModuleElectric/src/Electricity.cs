@@ -1,5 +1,6 @@
 using System.Threading;
 using DRADETO.Communication.Comm;
+using DRADETO.Core.Module;
 using DRADETO.Module.Electric.Enums;
 using DRADETO.Module.Electric.Parameters;
 using SelreFen.Comm.Core;
@@ -337,8 +338,8 @@ namespace DRADETO.Module.Electric
             if (!IsOnline) return;
             ElectricalChannel.CJCA.SetProcessValues(v[2], v[2], 0);
             ElectricalChannel.CJCB.SetProcessValues(v[3], v[3], 0);
-            if (chA.Item != ElectricalChannelItem.None) chA.SetProcessValues(v[0], v[0], 0, 0);
-            if (chB.Item != ElectricalChannelItem.None) chB.SetProcessValues(v[1], v[1], 0, 0);
+            Hand(chA, v[0]);
+            Hand(chB, v[1]);
             OnMeasuringValueChangedEventHandler handler = OnMeasuringValueChanged;
             if (handler != null) handler(this, chA.PV, chB.PV, ElectricalChannel.CJCA.PV, ElectricalChannel.CJCB.PV);
             bool overA = chA.Item != ElectricalChannelItem.None && chA.IsPVOverRange;
@@ -350,6 +351,24 @@ namespace DRADETO.Module.Electric
                 OnMeasureValueOverrangedEventHandler overHandler = OnMeasureValueOverranged;
                 if (overHandler != null) overHandler(this, overA, overB);
             }
+        }
+
+        /// <summary>
+        /// Hands a reading to a channel; a switch that changes state records the action with the
+        /// block temperature of the moment and tells the listeners.
+        /// </summary>
+        private static void Hand(ElectricalChannel ch, double value)
+        {
+            if (ch.Item == ElectricalChannelItem.None) return;
+            SwitchChannel sw = ch as SwitchChannel;
+            SwitchStatus before = sw != null ? sw.SwichStatu : SwitchStatus.Close;
+            bool known = sw != null && !double.IsNaN(sw.PV);
+            ch.SetProcessValues(value, value, 0, 0);
+            if (sw == null || !known || sw.SwichStatu == before) return;
+            Controller.Controller c = Controller.Controller.Entity;
+            SwitchAction action = new SwitchAction(sw.SwichStatu, c.PV, c.Decimals, c.TemperatureUnit);
+            sw.AddSwitchAction(action);
+            sw.RaiseSwitchStatusChanged(ref action);
         }
 
         #endregion

@@ -1,15 +1,60 @@
 using System;
 using System.Windows.Forms;
+using DRADETO.Communication.Comm;
+using DRADETO.Core;
+using DRADETO.Core.Settings;
+using DRADETO.Marketing.Authoriaztion;
+using DRADETO.Module.Controller;
+using DRADETO.Module.Electric;
+using DRADETO.Resources;
+using DRADETO.UI.Components;
+using SelreFen.Comm.Core;
 
 namespace DRADETO.UI
 {
     static class Program
     {
+        /// <summary>
+        /// The program's start: sets the language, refuses to run once the authorization has
+        /// expired, connects the boards, asks for the boot password when it is enabled and runs
+        /// the main window.
+        /// </summary>
         [STAThread]
         static void Main()
         {
             Application.EnableVisualStyles();
+
+            StringsManager.SetCurrentLanguage(Helper.GetCurrentLanguageName());
+
+            if (AuthorizationExpiration.IsExpired)
+            {
+                IMessageBox.Show("The authorization of this instrument has expired.", "DRADETO",
+                    MessageBoxButtons.OK, MessageBoxIcon.Stop);
+                return;
+            }
+
+            RegisterBoards();
+            Controller.Initialize();
+            Electricity.Initialize();
+
+            if (DRADETOHost.BootUpPasswordProtectionEnable
+                && !AuthorityManagerHelper.CheckDataSecurityPassword(null))
+            {
+                return;
+            }
+
             Application.Run(new MainForm());
+        }
+
+        /// <summary>
+        /// This machine has no controller and electrical boards: their stand-ins answer on the
+        /// port names the host settings give the boards' clients.
+        /// </summary>
+        static void RegisterBoards()
+        {
+            Devices.ControllerBoard block = new Devices.ControllerBoard();
+            VirtualPorts.Register(CommClients.ControllerClient.PortName, block);
+            VirtualPorts.Register(CommClients.ElectricityClient.PortName, new Devices.ElectricalBoard(block));
         }
     }
 }

@@ -3,7 +3,7 @@
 // electric command set with readings of a simple simulated unit under test placed in the block of
 // the controller board stand-in: a 4-20 mA (1-5 V) transmitter for 0..200 °C, a type K
 // thermocouple, a Pt100 (Pt1000 on the 4 kΩ range) and the PRT reference, and a switch that opens
-// above 100 °C; the cold junction sensors read a Pt100 at 23 °C. It keeps the calibration data,
+// above 100 °C (reading 0 closed, 1 open); the cold junction sensors read a Pt100 at 23 °C. It keeps the calibration data,
 // CJC R0 values and smart probe memory it is sent.
 // Codes are the board's channel codes; numbers are in the byte order the program's commands use.
 using System;
@@ -147,7 +147,7 @@ namespace Devices
             else if (code <= 5) value = Pt(Terminals, 100);
             else if (code <= 11 || code == 18) value = Pt(t, 100);
             else if (code <= 17) value = Pt(t, 1000);
-            else if (code == 19 || code == 20 || (code >= 27 && code <= 32)) value = t < SwitchPoint ? 0.05 : 10000;
+            else if (code == 19 || code == 20 || (code >= 27 && code <= 32)) value = t < SwitchPoint ? 0 : 1;
             else if (code >= 23 && code <= 26) value = 1 + 4 * span;
             else return double.NaN;
             double offset;

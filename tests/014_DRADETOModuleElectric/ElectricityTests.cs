@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics;
 using System.Threading;
 using Devices;
+using DRADETO.Core.Module;
 using DRADETO.Module.Controller;
 using DRADETO.Module.Electric;
 using DRADETO.Module.Electric.Enums;
@@ -15,6 +16,7 @@ namespace Tests.Electric
 {
     public class ElectricityTests
     {
+        private static ControlCommands blockCommands;
         private static readonly object Started = Start();
 
         /// <summary>
@@ -27,7 +29,7 @@ namespace Tests.Electric
             VirtualPorts.Register("TEST-EB-BLOCK", block);
             iSerialCommClient client = new iSerialCommClient("TEST-EB-BLOCK");
             client.Connect();
-            ControlCommands blockCommands = new ControlCommands(client, 0);
+            blockCommands = new ControlCommands(client, 0);
             Assert.True(blockCommands.SetControlParams(new AutoControlParams(ControlStatus.Control, 150f, 0f, 0f)));
             VirtualPorts.Register(Electricity.CommClient.PortName ?? string.Empty, new ElectricalBoard(block));
             Electricity.Initialize();
@@ -59,6 +61,34 @@ namespace Tests.Electric
             Assert.True(WaitFor(() => Math.Abs(e.CHA.PV - 150.0) < 0.05, 5));
             Assert.InRange(ElectricalChannel.CJCA.PV, 22.95, 23.05);
             Assert.InRange(e.CHA.SV, 5.1, 5.3);
+        }
+
+        [Fact]
+        public void SwitchOpeningAboveItsPointIsReported()
+        {
+            Assert.NotNull(Started);
+            Electricity e = Electricity.Entity;
+            SwitchStatus reported = SwitchStatus.Close;
+            int actions = 0;
+            ElectricalChannel.CHB_Switch.OnSwitchStatusChanged += (object sender, ref SwitchAction a) => { reported = a.Status; actions++; };
+            try
+            {
+                Assert.True(blockCommands.SetControlParams(new AutoControlParams(ControlStatus.Control, 80f, 0f, 0f)));
+                Assert.True(e.LoadChannels(e.CHA, null, ElectricalChannel.CHB_Switch, null));
+                SwitchChannel sw = (SwitchChannel)ElectricalChannel.CHB_Switch;
+                Assert.True(WaitFor(() => sw.PV == 0, 5));
+                actions = 0;
+
+                Assert.True(blockCommands.SetControlParams(new AutoControlParams(ControlStatus.Control, 120f, 0f, 0f)));
+                Assert.True(WaitFor(() => actions > 0, 5));
+                Assert.Equal(SwitchStatus.Open, reported);
+                Assert.Equal(SwitchStatus.Open, sw.SwichStatu);
+            }
+            finally
+            {
+                Assert.True(blockCommands.SetControlParams(new AutoControlParams(ControlStatus.Control, 150f, 0f, 0f)));
+                e.LoadChannels(e.CHA, null, ElectricalChannel.CHB_None, null);
+            }
         }
 
         [Fact]

@@ -10,6 +10,7 @@ using Xunit;
 
 namespace Tests.SensorLib
 {
+    [Collection("Sensor library file")]
     public class TableUUTSensorTests
     {
         public TableUUTSensorTests()

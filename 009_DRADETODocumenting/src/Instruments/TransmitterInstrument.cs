@@ -67,11 +67,11 @@ namespace DRADETO.Documenting.Instruments
                 switch (_hartProcessType)
                 {
                     case HartProcessType.PERCENT:
-                        return HartProcessItem.PERCENT;
+                        return HartProcessItem.PercentOfRange;
                     case HartProcessType.AO:
-                        return HartProcessItem.IOut;
+                        return HartProcessItem.PVAO;
                     case HartProcessType.CA:
-                        return HartProcessItem.Source;
+                        return HartProcessItem.LoopCurrent;
                     case HartProcessType.PV:
                     default:
                         return HartProcessItem.PV;

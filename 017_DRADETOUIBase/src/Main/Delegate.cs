@@ -1,4 +1,4 @@
-using DRADETO.CloudClient.Messages;
+
 
 namespace DRADETO.UI.Base.Main
 {

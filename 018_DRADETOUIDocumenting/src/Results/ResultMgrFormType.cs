@@ -2,7 +2,6 @@ using DRADETO.Documenting;
 using DRADETO.Documenting.Runtime;
 using DRADETO.Module.Electric;
 using DRADETO.Module.Electricity.Result;
-using DRADETO.UI.Resources;
 using DRADETO.UI.Documenting.Test;
 using DRADETO.UI.Documenting.Utility;
 using DRADETO.UI.HART.Configurator;

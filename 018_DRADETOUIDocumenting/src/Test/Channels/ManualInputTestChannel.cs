@@ -3,7 +3,6 @@ using DRADETO.Core.Module;
 using DRADETO.Documenting.Controls;
 using DRADETO.Documenting.Runtime;
 using DRADETO.Documenting.Types;
-using DRADETO.UI.Resources;
 using SelreFen.Application.Core;
 using System.Drawing;
 

@@ -5,7 +5,6 @@ using DRADETO.Documenting.Formular;
 using DRADETO.Documenting.Runtime;
 using DRADETO.UI.Documenting.Test.MyForms;
 using DRADETO.UI.Documenting.Test.Specific;
-using DRADETO.UI.Resources;
 using SelreFen.Application.Core;
 using DRADETO.Module.Electric;
 using DRADETO.UI.Documenting.Datas;
