@@ -12,7 +12,7 @@ namespace DRADETO.Module.Electric
     /// 0x0100 channels, 0x0101 readings, 0x0102 24 V supply, 0x0103 zero, 0x0104 cancel zero,
     /// 0x0110/0x0111/0x0112 calibration get/set/restore, 0x0113/0x0114 CJC R0 get/set,
     /// 0x0115 PRT info, 0x0116 item diagnosis, 0x0117/0x0118 smart probe memory get/set,
-    /// 0x0119 power status.
+    /// 0x0119 power status, 0x011A board status.
     /// </summary>
     public class ElectricCommands : CppiCommands
     {
@@ -163,7 +163,7 @@ namespace DRADETO.Module.Electric
         }
 
         /// <summary>
-        /// Reads the rails: +5 V, -5 V, +2.5 V, -2.5 V, CH1 24 V, CH2 24 V, 5.8 V, 3.3 V.
+        /// Reads the rails: +5 V, -5 V, +2.5 V, -2.5 V, CH1 24 V, CH2 24 V, 5.8 V, +24 V supply.
         /// </summary>
         public bool GetPowerStatus(out float[] powerStatus)
         {
@@ -175,6 +175,20 @@ namespace DRADETO.Module.Electric
             {
                 powerStatus[i] = IBitConverter.ToSingle(reply.Block, i * 4, false);
             }
+            return true;
+        }
+
+        /// <summary>
+        /// Reads the board status: the AD converter temperature (°C) and the fault bits.
+        /// </summary>
+        public bool GetBoardStatus(out float adTemperature, out ushort faultBits)
+        {
+            adTemperature = float.NaN;
+            faultBits = 0;
+            iCppiTelegram reply = Execute(0x011A, new byte[0]);
+            if (!IsOk(reply) || reply.Block.Length < 6) return false;
+            adTemperature = IBitConverter.ToSingle(reply.Block, 0, false);
+            faultBits = (ushort)(reply.Block[4] << 8 | reply.Block[5]);
             return true;
         }
 

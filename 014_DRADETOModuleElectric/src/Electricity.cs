@@ -46,6 +46,7 @@ namespace DRADETO.Module.Electric
         private ElectricChannelParams _savedParamsB;
         private bool _overA;
         private bool _overB;
+        private int _pollCount;
 
         private Electricity()
         {
@@ -294,7 +295,7 @@ namespace DRADETO.Module.Electric
 
         #endregion
 
-        #region Supply
+        #region Supply and board state
 
         /// <summary>
         /// True while the 24 V loop supply is on.
@@ -302,13 +303,61 @@ namespace DRADETO.Module.Electric
         public bool Supply24VEnabled { get; private set; }
 
         /// <summary>
+        /// Set when the 24 V supply (of CH1, of CH2) was switched, so the diagnosis skips one
+        /// out-of-limit reading of it.
+        /// </summary>
+        public bool Supply24VOperatedCH { get; set; }
+        public bool Supply24VOperatedCH1 { get; set; }
+        public bool Supply24VOperatedCH2 { get; set; }
+
+        /// <summary>
+        /// The last rails of the board.
+        /// </summary>
+        public ElectricityVoltageValue VoltageValue { get; private set; } = new ElectricityVoltageValue(new float[] { float.NaN, float.NaN, float.NaN, float.NaN, float.NaN, float.NaN, float.NaN, float.NaN });
+
+        /// <summary>
+        /// The +24 V supply before it is switched to the channels.
+        /// </summary>
+        public float Total24VValue
+        {
+            get { return VoltageValue.V24Value; }
+        }
+
+        /// <summary>
+        /// Temperature (°C) of the AD converter.
+        /// </summary>
+        public float ADTemperature { get; private set; } = float.NaN;
+
+        /// <summary>
+        /// The last fault bits of the board.
+        /// </summary>
+        public ElectricityExceptionData Exception { get; private set; } = new ElectricityExceptionData(0);
+
+        /// <summary>
         /// Switches the 24 V loop supply.
         /// </summary>
         public bool SetSupply24VState(bool enabled)
         {
             if (!Commands.SetSupply24V(enabled)) return false;
+            Supply24VOperatedCH = Supply24VOperatedCH1 = Supply24VOperatedCH2 = true;
             Supply24VEnabled = enabled;
             return true;
+        }
+
+        /// <summary>
+        /// Reads the rails, the AD temperature and the fault bits.
+        /// </summary>
+        private void PollBoardState()
+        {
+            float[] rails;
+            if (Commands.GetPowerStatus(out rails) && rails.Length >= 8) VoltageValue = new ElectricityVoltageValue(rails);
+            float adTemperature;
+            ushort faults;
+            if (Commands.GetBoardStatus(out adTemperature, out faults))
+            {
+                ADTemperature = adTemperature;
+                Exception = new ElectricityExceptionData(faults);
+            }
         }
 
         #endregion
@@ -336,6 +385,7 @@ namespace DRADETO.Module.Electric
             }
             Enabled = IsOnline;
             if (!IsOnline) return;
+            if (++_pollCount % 10 == 1) PollBoardState();
             ElectricalChannel.CJCA.SetProcessValues(v[2], v[2], 0);
             ElectricalChannel.CJCB.SetProcessValues(v[3], v[3], 0);
             Hand(chA, v[0]);

@@ -126,7 +126,13 @@ namespace Devices
                     return true;
                 case 0x0119:
                     float rail = supply24V ? 24.0f : 0.2f;
-                    reply = Floats(5.0f, -5.0f, 2.5f, -2.5f, rail, rail, 5.8f, 3.3f);
+                    reply = Floats(5.0f, -5.0f, 2.5f, -2.5f, rail, rail, 5.8f, 24.0f);
+                    return true;
+                case 0x011A:
+                    List<byte> status = new List<byte>(Floats(31.5f));
+                    status.Add(0);
+                    status.Add(0);
+                    reply = status.ToArray();
                     return true;
             }
             return false;

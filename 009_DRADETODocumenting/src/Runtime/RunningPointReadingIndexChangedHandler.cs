@@ -1,0 +1,4 @@
+namespace DRADETO.Documenting.Runtime
+{
+    public delegate void RunningPointReadingIndexChangedHandler(TRunningPoint runningPoint, int readingIndex);
+}
