@@ -17,7 +17,6 @@ namespace DRADETO.Module.Controller
         private static readonly ExternalReferenceChannel _entity = new ExternalReferenceChannel();
 
         private ExternalRefTemperatureParams _params;
-        private Guid _sensorId = Guid.Empty;
 
         public event OnlineStatusChangedHandler OnlineStatusChanged;
         public event OnExtChannelParamsChangedHandler OnExtChannelParamsChanged;
@@ -90,7 +89,7 @@ namespace DRADETO.Module.Controller
         /// </summary>
         public bool IsSensorUnderUse(Guid sensorId)
         {
-            return _params != null && sensorId == _sensorId;
+            return _params != null && _params.Sensor != null && _params.Sensor.Id == sensorId.ToString();
         }
 
         /// <summary>
@@ -128,7 +127,6 @@ namespace DRADETO.Module.Controller
             OnSensorSelectionUINotifyHandler ask = OnSensorSelectionUINotify;
             TemperatureSensorInfo info = ask != null ? ask(this) : null;
             if (info == null) return;
-            _sensorId = info.Id;
             ValidityTimeEnd = info.NextCalDate;
             TemperatureParams = new ExternalRefTemperatureParams(SensorInfosMgr.GetSensor(info));
         }

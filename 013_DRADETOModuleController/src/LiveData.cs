@@ -6,7 +6,8 @@ namespace DRADETO.Module.Controller
 {
     /// <summary>
     /// 实时数据: one live data reply of the controller board (telegram 503/603).
-    /// Block: status(1), measure config(1), flags(1: bit0 stable, bit1 set point reached),
+    /// Block: status(1), measure config(1), flags(1: bit0 stable, bit1 set point reached; the
+    /// controller judges both itself from its options),
     /// fault bytes(4), then 24 floats: internal reference, internal reference user raw, difference,
     /// external reference, environment, barometric pressure, low/middle/high outputs, fan output,
     /// fan speed, air valve opening, supply voltage, supply current, PCB temperature, millivolt,
@@ -22,8 +23,6 @@ namespace DRADETO.Module.Controller
 
         public ControlStatus Status { get; private set; } = ControlStatus.Unkown;
         public TemperatureReference MeasureConfig { get; private set; }
-        public bool IsStabled { get; private set; }
-        public bool IsArrived { get; private set; }
         public ControlExceptionData ExceptionData { get; private set; } = new ControlExceptionData(new byte[4]);
 
         /// <summary>
@@ -75,8 +74,6 @@ namespace DRADETO.Module.Controller
             }
             live.Status = (ControlStatus)block[0];
             live.MeasureConfig = (TemperatureReference)block[1];
-            live.IsStabled = (block[2] & 0x01) != 0;
-            live.IsArrived = (block[2] & 0x02) != 0;
             byte[] faults = new byte[4];
             Array.Copy(block, 3, faults, 0, 4);
             live.ExceptionData = new ControlExceptionData(faults);

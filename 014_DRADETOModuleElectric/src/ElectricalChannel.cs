@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 using DRADETO.Core.Module;
 using DRADETO.Module.Electric.Enums;
@@ -262,6 +263,40 @@ namespace DRADETO.Module.Electric
         public virtual string SVText
         {
             get { return TrimF(SV, SVDecimals); }
+        }
+
+        private readonly Queue<KeyValuePair<DateTime, double>> _samples = new Queue<KeyValuePair<DateTime, double>>();
+
+        /// <summary>
+        /// Judges the stability of the PV: stable when, over the last stabilization time, the
+        /// readings stayed within ± tolerance of their middle (both in the PV's unit).
+        /// </summary>
+        internal void UpdateStability(double tolerance, double seconds)
+        {
+            DateTime now = DateTime.Now;
+            if (double.IsNaN(PV) || double.IsInfinity(PV))
+            {
+                ClearSamples();
+                return;
+            }
+            _samples.Enqueue(new KeyValuePair<DateTime, double>(now, PV));
+            while ((now - _samples.Peek().Key).TotalSeconds > seconds + 1) _samples.Dequeue();
+            double min = double.MaxValue, max = double.MinValue;
+            foreach (KeyValuePair<DateTime, double> sample in _samples)
+            {
+                min = Math.Min(min, sample.Value);
+                max = Math.Max(max, sample.Value);
+            }
+            PVStabled = (now - _samples.Peek().Key).TotalSeconds >= seconds && (max - min) / 2 <= tolerance;
+        }
+
+        /// <summary>
+        /// Forgets the readings the stability was judged on.
+        /// </summary>
+        internal void ClearSamples()
+        {
+            _samples.Clear();
+            PVStabled = false;
         }
 
         /// <summary>

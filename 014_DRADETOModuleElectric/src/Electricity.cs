@@ -246,6 +246,20 @@ namespace DRADETO.Module.Electric
         }
 
         /// <summary>
+        /// True when CH1 or CH2 measures with the library sensor of this id.
+        /// </summary>
+        public bool IsSensorUnderUse(System.Guid sensorId)
+        {
+            return UsesSensor(CHA, sensorId) || UsesSensor(CHB, sensorId);
+        }
+
+        private static bool UsesSensor(ElectricalChannel ch, System.Guid sensorId)
+        {
+            TemperatureSensorChannel t = ch as TemperatureSensorChannel;
+            return t != null && t.Sensor != null && t.Sensor.Id == sensorId.ToString();
+        }
+
+        /// <summary>
         /// Zeroes a measurement at its present reading.
         /// </summary>
         public bool Zero(ElectricalChannelCode code)
@@ -404,6 +418,36 @@ namespace DRADETO.Module.Electric
         }
 
         /// <summary>
+        /// Judges the stability again from new readings (after the stability options changed).
+        /// </summary>
+        public void ReUpdateSamples()
+        {
+            CHA.ClearSamples();
+            CHB.ClearSamples();
+        }
+
+        /// <summary>
+        /// The stability options of a channel: the temperature ones for channels that give a
+        /// temperature, the electrical ones otherwise.
+        /// </summary>
+        private static ElectricityStabilityOptions Options(ElectricalChannel ch)
+        {
+            TemperatureSensorChannel t = ch as TemperatureSensorChannel;
+            return t != null && t.IsTemperatureConvertible ? ElectricitySettings.ChannelStabilityOptions : ElectricitySettings.ChannelElecStabilityOptions;
+        }
+
+        /// <summary>
+        /// The stability tolerance of a channel in the unit of its PV.
+        /// </summary>
+        private static double Tolerance(ElectricalChannel ch)
+        {
+            TemperatureSensorChannel t = ch as TemperatureSensorChannel;
+            if (t != null && t.IsTemperatureConvertible)
+                return SelreFen.Application.Core.TemperatureUnit.ConvertDiffFromCelsius(Options(ch).StabilityToleranceCelsius, t.TemperatureUnit);
+            return Options(ch).StabilityToleranceCelsius;
+        }
+
+        /// <summary>
         /// Hands a reading to a channel; a switch that changes state records the action with the
         /// block temperature of the moment and tells the listeners.
         /// </summary>
@@ -414,6 +458,7 @@ namespace DRADETO.Module.Electric
             SwitchStatus before = sw != null ? sw.SwichStatu : SwitchStatus.Close;
             bool known = sw != null && !double.IsNaN(sw.PV);
             ch.SetProcessValues(value, value, 0, 0);
+            if (ch.PVStabledEnabled) ch.UpdateStability(Tolerance(ch), Options(ch).StabilizationTime * 60.0);
             if (sw == null || !known || sw.SwichStatu == before) return;
             Controller.Controller c = Controller.Controller.Entity;
             SwitchAction action = new SwitchAction(sw.SwichStatu, c.PV, c.Decimals, c.TemperatureUnit);

@@ -136,6 +136,29 @@ namespace DRADETO.Module.Electric
         CJC,
         Ref,
         TC = 20,
+
+        // The names other parts use for the same items.
+        NONE = None,
+        Volt = V,
+        Vlot = V,
+        CHA_V = V,
+        MA = mA,
+        I = mA,
+        CUR = mA,
+        CHA_mA = mA,
+        MV = mV,
+        mv = mV,
+        Ohm = R400,
+        Resistance_400 = R400,
+        Resistance_4k = R4k,
+        CHA_SWITCH = Switch,
+        CHA_Switch = Switch,
+        Hart = HART,
+        CHA_HART = HART,
+        CHA_RTD = RTD,
+        CHA_4WIRE_RTDR = RTD,
+        PRT = Ref,
+        CHA_TC = TC,
     }
     public enum HartProcessItem
     {

@@ -9,9 +9,7 @@ using DRADETO.Core;
 using DRADETO.Core.Settings;
 using SelreFen.Conversion;
 using DRADETO.Module.Controller;
-using DRADETO.Module.Controller.Property;
 using SelreFen.Application.Core;
-using MathPaser;
 
 namespace DRADETO.UI.Base
 {

@@ -132,6 +132,7 @@ namespace DRADETO.UI.Setup
             this.liFacRestore.Size = new System.Drawing.Size(530, 55);
             this.liFacRestore.TabIndex = 7;
             this.liFacRestore.Text = "ucListItem1";
+            this.liFacRestore.Tapped += new System.EventHandler(this.liFacRestore_Click);
             // 
             // liPowerGrid
             // 
@@ -321,6 +322,24 @@ namespace DRADETO.UI.Setup
             if (!SetPassword)
             {
                 AuthorityManager.SetAuthorityDataPassword(oldPwd);
+            }
+        }
+
+        /// <summary>
+        /// Asks for the password (the data password, or the factory or super manager's) and
+        /// restores the factory state: the factory admin password restores at Administrator level,
+        /// any other at Technician level.
+        /// </summary>
+        private void liFacRestore_Click(object sender, EventArgs e)
+        {
+            var fArr = new[] { AuthorityManager.FacturerAdminPassword, AuthorityManager.SuperManagePassword };
+            using (NumericBox box = new NumericBox(AuthorityManager.ComparePassword, AuthorityManager.DataPassword, fArr))
+            {
+                box.Title = this.liFacRestore.HeadText;
+                if (box.ShowDialog() != DialogResult.OK) return;
+                if (IMessageBox.Show(StringsManager.GetString("DRADETO_ResetParameterTip"), this.liFacRestore.HeadText,
+                    MessageBoxButtons.OKCancel, MessageBoxIcon.Question) != DialogResult.OK) return;
+                FactoryRestore.Reset(box.ValueText);
             }
         }
 

@@ -9,7 +9,6 @@ using DRADETO.Diagnosis;
 using DRADETO.Resources;
 using DRADETO.UI.Components;
 using DRADETO.Windows.Forms;
-using DRADETO.Wlan;
 
 namespace DRADETO.UI.SmartDiagnosisCenter
 {

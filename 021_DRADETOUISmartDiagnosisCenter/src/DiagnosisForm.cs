@@ -80,7 +80,7 @@ namespace DRADETO.UI.SmartDiagnosisCenter
         /// </summary>
         private void DiagnosisForm_Load(object sender, EventArgs e)
         {
-            JsonHelper.ReadJson<StatesOfSystem>(Core.Diagnosis.SmartDiagnosisHelper.SelfDiagnosisDataPath, out system);
+            JsonHelper.ReadJson(Core.Diagnosis.SmartDiagnosisHelper.SelfDiagnosisDataPath, out system);
             GetItemsByReflect(system, 2, 0);
             LoadFuncs();
         }
@@ -92,7 +92,7 @@ namespace DRADETO.UI.SmartDiagnosisCenter
         void timer_Tick(object sender, EventArgs e)
         {
             timer.Enabled = false;
-            JsonHelper.ReadJson<StatesOfSystem>(Core.Diagnosis.SmartDiagnosisHelper.SelfDiagnosisDataPath, out system);
+            JsonHelper.ReadJson(Core.Diagnosis.SmartDiagnosisHelper.SelfDiagnosisDataPath, out system);
             GetItemsByReflect(system, 2, 0);
             panel.InitializeScrollBar();
             panel.Refresh();
@@ -465,7 +465,7 @@ namespace DRADETO.UI.SmartDiagnosisCenter
                         SubItems[i].ItemStyle = ListItemStyle.Sub;
                     }
 
-                    JsonHelper.SaveJson<StatesOfSystem>(Core.Diagnosis.SmartDiagnosisHelper.SelfDiagnosisDataPath, system);
+                    JsonHelper.SaveJson(Core.Diagnosis.SmartDiagnosisHelper.SelfDiagnosisDataPath, system);
                 }
             }
         }
@@ -710,7 +710,7 @@ namespace DRADETO.UI.SmartDiagnosisCenter
                 }
                 UIThread(this, lastUi);
                 runFlag = false;
-                JsonHelper.SaveJson<StatesOfSystem>(Core.Diagnosis.SmartDiagnosisHelper.SelfDiagnosisDataPath, system);
+                JsonHelper.SaveJson(Core.Diagnosis.SmartDiagnosisHelper.SelfDiagnosisDataPath, system);
             }
         }
 

@@ -142,6 +142,8 @@ namespace DRADETO.Documenting.Errors
                 t = input.Value;
                 decimals = Math.Max(input.Decimals, output.Decimals);
             }
+            // The error is judged as it is shown, at its decimals.
+            error = Math.Round(error, Math.Min(Math.Max(decimals, 0), 15));
             double tolerance = GetTolerance(t);
             double deviation = ErrorEvaluation.GetErrorDeviation(-tolerance, tolerance, error);
             bool passed = Math.Abs(error) <= tolerance;

@@ -16,7 +16,7 @@ namespace DRADETO.UI.Base.Sensors
     /// The screen shared by the sensor library editors whose sensors are given by coefficients
     /// (CVD, SPRT, NTC, standard TC, smart probes): name, serial number, temperature range,
     /// calibration date, validity, note and the sensor's coefficients. A new sensor or a copy is
-    /// added to the library on OK, an existing one updated; a read-only record is only shown.
+    /// added to the library on OK, an existing one updated; with readOnly the screen only shows it.
     /// </summary>
     public class SensorInfoFormBase : ucForm
     {
@@ -112,6 +112,11 @@ namespace DRADETO.UI.Base.Sensors
         }
 
         /// <summary>
+        /// True once a value was changed on the screen.
+        /// </summary>
+        protected bool IsChanged { get; private set; }
+
+        /// <summary>
         /// Adds a row for a coefficient of the sensor, read by get and written back by set on OK.
         /// </summary>
         protected void AddCoefficient(string headText, Func<double> get, Action<double> set)
@@ -188,19 +193,19 @@ namespace DRADETO.UI.Base.Sensors
         private void liName_Click(object sender, EventArgs e)
         {
             string text = EditText(liName, 14);
-            if (text != null) liName.TailText = text;
+            if (text != null) { liName.TailText = text; IsChanged = true; }
         }
 
         private void liSN_Click(object sender, EventArgs e)
         {
             string text = EditText(liSN, 14);
-            if (text != null) liSN.TailText = text;
+            if (text != null) { liSN.TailText = text; IsChanged = true; }
         }
 
         private void liNote_Click(object sender, EventArgs e)
         {
             string text = EditText(liNote, 14);
-            if (text != null) liNote.TailText = text;
+            if (text != null) { liNote.TailText = text; IsChanged = true; }
         }
 
         private void liTRange_Click(object sender, EventArgs e)
@@ -221,6 +226,7 @@ namespace DRADETO.UI.Base.Sensors
                     tMin = unit.ConvertToCelsius(dialog.Lower);
                     tMax = unit.ConvertToCelsius(dialog.Upper);
                     ShowRange();
+                    IsChanged = true;
                 }
             }
         }
@@ -234,6 +240,7 @@ namespace DRADETO.UI.Base.Sensors
                 {
                     calDate = dialog.CurrentDate.Date;
                     ShowDates();
+                    IsChanged = true;
                 }
             }
         }
@@ -247,6 +254,7 @@ namespace DRADETO.UI.Base.Sensors
                 {
                     indateDays = (int)(dialog.CurrentDate.Date - calDate).TotalDays;
                     ShowDates();
+                    IsChanged = true;
                 }
             }
         }
@@ -264,6 +272,7 @@ namespace DRADETO.UI.Base.Sensors
                 if (dialog.ShowDialog() == DialogResult.OK)
                 {
                     item.TailText = dialog.Value.ToString("G10");
+                    IsChanged = true;
                 }
             }
         }
@@ -299,7 +308,6 @@ namespace DRADETO.UI.Base.Sensors
             if (isNew)
             {
                 sensor.Id = Guid.NewGuid();
-                sensor.IsReadOnly = false;
                 saved = TableUUTSensor.AddSensor(sensor);
             }
             else

@@ -725,7 +725,7 @@ namespace DRADETO.UI.Base.Sensors
             // while referenced.
             if (!isNew)
             {
-                if (Entity.IsSensorUnderUse(this.TemperatureSensorInfo.Id))
+                if (Electricity.Entity.IsSensorUnderUse(this.TemperatureSensorInfo.Id))
                 {
                     IMessageBox.Show(StringsManager.GetString("DRADETO_Sensor_MsgInUse"), TemperatureSensorInfo.Name, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                     return;
@@ -743,7 +743,7 @@ namespace DRADETO.UI.Base.Sensors
         {
             if (!isNew)
             {
-                if (Entity.IsSensorUnderUse(this.TemperatureSensorInfo.Id))
+                if (Electricity.Entity.IsSensorUnderUse(this.TemperatureSensorInfo.Id))
                 {
                     IMessageBox.Show(StringsManager.GetString("DRADETO_Sensor_MsgInUse"), TemperatureSensorInfo.Name, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                     return;

@@ -7,6 +7,7 @@ using DRADETO.Resources;
 using DRADETO.UI.Components;
 using SelreFen.Application.Core;
 using DRADETO.Core;
+using ControllerCalibration = DRADETO.Core.ControllerCalibration;
 
 
 namespace DRADETO.UI.Setup.Service
@@ -216,7 +217,7 @@ namespace DRADETO.UI.Setup.Service
         {
             // The final argument is true here and false for self calibration, so the same means
             // form serves both items.
-            using (DRADETO.UI.Setup.Service.ControllerCal.TempCalMeansSelectForm tempCalMeansForm = new Service.ControllerCal.TempCalMeansSelectForm(ControllerCalibration.DataType.Temperature, _role, true))
+            using (DRADETO.UI.Setup.Service.ControllerCal.TempCalMeansSelectForm tempCalMeansForm = new Service.ControllerCal.TempCalMeansSelectForm(ControllerCalibration.DataType.PV, _role, true))
             {
                 tempCalMeansForm.Title = liTempCal.HeadText;
                 if (tempCalMeansForm.ShowDialog() == DialogResult.OK)
@@ -228,7 +229,7 @@ namespace DRADETO.UI.Setup.Service
 
         private void liAxialUniformityCal_Click(object sender, EventArgs e)
         {
-            using (DRADETO.UI.Setup.Service.ControllerCal.TempCalMeansSelectForm tempCalMeansForm = new Service.ControllerCal.TempCalMeansSelectForm(ControllerCalibration.DataType.AxialUniformity, _role, true))
+            using (DRADETO.UI.Setup.Service.ControllerCal.TempCalMeansSelectForm tempCalMeansForm = new Service.ControllerCal.TempCalMeansSelectForm(ControllerCalibration.DataType.TempField, _role, true))
             {
                 tempCalMeansForm.Title = liAxialUniformityCal.HeadText;
                 if (tempCalMeansForm.ShowDialog() == DialogResult.OK)
@@ -252,7 +253,7 @@ namespace DRADETO.UI.Setup.Service
 
         private void liSelfCal_Tapped(object sender, EventArgs e)
         {
-            using (DRADETO.UI.Setup.Service.ControllerCal.TempCalMeansSelectForm tempCalMeansForm = new Service.ControllerCal.TempCalMeansSelectForm(ControllerCalibration.DataType.Temperature, _role, false))
+            using (DRADETO.UI.Setup.Service.ControllerCal.TempCalMeansSelectForm tempCalMeansForm = new Service.ControllerCal.TempCalMeansSelectForm(ControllerCalibration.DataType.PV, _role, false))
             {
                 tempCalMeansForm.Title = liSelfCal.HeadText;
                 if (tempCalMeansForm.ShowDialog() == DialogResult.OK)
@@ -287,7 +288,7 @@ namespace DRADETO.UI.Setup.Service
             switch (selectCalType)
             {
                 case 0:
-                    using (DRADETO.UI.Setup.Service.ControllerCal.TempCalSetpointsCheckForm setpointsCheck = new Service.ControllerCal.TempCalSetpointsCheckForm(_role, ControllerCalibration.DataType.Temperature))
+                    using (DRADETO.UI.Setup.Service.ControllerCal.TempCalSetpointsCheckForm setpointsCheck = new Service.ControllerCal.TempCalSetpointsCheckForm(_role, ControllerCalibration.DataType.PV))
                     {
                         setpointsCheck.Title = form;
                         if (setpointsCheck.ShowDialog() == DialogResult.OK)
@@ -307,7 +308,7 @@ namespace DRADETO.UI.Setup.Service
                     }
                     break;
                 case 1:
-                    using (DRADETO.UI.Setup.Service.ControllerCal.TempCalSetpointsCheckForm setpointsCheck = new Service.ControllerCal.TempCalSetpointsCheckForm(_role,  ControllerCalibration.DataType.AxialUniformity))
+                    using (DRADETO.UI.Setup.Service.ControllerCal.TempCalSetpointsCheckForm setpointsCheck = new Service.ControllerCal.TempCalSetpointsCheckForm(_role,  ControllerCalibration.DataType.Field))
                     {
                         setpointsCheck.Title = form;
                         if (setpointsCheck.ShowDialog() == DialogResult.OK)

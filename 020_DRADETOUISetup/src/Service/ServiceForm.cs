@@ -89,15 +89,24 @@ namespace DRADETO.UI.Setup.Service
         {
             _role = role;
             SuspendLayout();
-            liMaintenance.Visible = role == CalibrationRole.Engineer || role == CalibrationRole.Marketer;
-            liRunInfo.Visible = role == CalibrationRole.FACTORY || role == CalibrationRole.Engineer;
-            liCalInterval.Visible = role == CalibrationRole.FACTORY || role == CalibrationRole.CalService;
-            int top = liCalibration.Top;
-            foreach (ucListItem item in new ucListItem[] { liCalibration, liMaintenance, liRunInfo, liCalInterval, liUpdate })
+            // The flags, not the rows' Visible, decide the stacking: a row of a form not yet shown
+            // reads as hidden.
+            bool[] shown = new bool[]
             {
-                if (!item.Visible) continue;
-                item.Top = top;
-                top = item.Bottom;
+                true,
+                role == CalibrationRole.Engineer || role == CalibrationRole.Marketer,
+                role == CalibrationRole.FACTORY || role == CalibrationRole.Engineer,
+                role == CalibrationRole.FACTORY || role == CalibrationRole.CalService,
+                true
+            };
+            ucListItem[] rows = new ucListItem[] { liCalibration, liMaintenance, liRunInfo, liCalInterval, liUpdate };
+            int top = 60;
+            for (int i = 0; i < rows.Length; i++)
+            {
+                rows[i].Visible = shown[i];
+                if (!shown[i]) continue;
+                rows[i].Top = top;
+                top = rows[i].Bottom;
             }
             ResumeLayout(false);
         }

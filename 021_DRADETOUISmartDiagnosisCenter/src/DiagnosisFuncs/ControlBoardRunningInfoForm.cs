@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using System.Collections.Generic;
 using DRADETO.Module.Controller;
 using DRADETO.UI.Components;
-using DRADETO.Wlan;
 using DRADETO.Diagnosis;
 using DRADETO.Resources;
 

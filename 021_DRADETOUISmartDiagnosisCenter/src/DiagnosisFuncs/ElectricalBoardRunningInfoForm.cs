@@ -10,7 +10,6 @@ using SelreFen.Application.Core;
 using SelreFen.OS;
 using SelreFen.Application.ExceptionV2;
 using SelreFen.Conversion;
-using DRADETO.Wlan;
 
 namespace DRADETO.UI.SmartDiagnosisCenter.DiagnosisFuncs
 {

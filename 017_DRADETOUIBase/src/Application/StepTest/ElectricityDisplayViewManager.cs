@@ -3,7 +3,6 @@ using DRADETO.Resources;
 using DRADETO.Windows.Forms;
 using DRADETO.Module.Electric;
 using DRADETO.Module.Electric;
-using DRADETO.Module.PressureController;
 
 namespace DRADETO.UI.Base.Application.StepTest
 {

@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using DRADETO.Windows.Forms;
 using DRADETO.Core;
 using DRADETO.Resources;
-using DRADETO.Module.PressureController;
 using SelreFen.IO.Profile;
 
 namespace DRADETO.UI.Base.Application.StepTest

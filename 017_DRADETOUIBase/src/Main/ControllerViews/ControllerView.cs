@@ -1,5 +1,4 @@
 using System.Drawing;
-using DRADETO.UI.Main;
 
 namespace DRADETO.UI.Base.Main.ControllerViews
 {

@@ -2,7 +2,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using DRADETO.Core.Module;
 using DRADETO.Module.Controller;
-using DRADETO.Module.Controller.Parameters;
 using DRADETO.Resources;
 using DRADETO.Windows.Forms;
 using SelreFen.SensorLib;

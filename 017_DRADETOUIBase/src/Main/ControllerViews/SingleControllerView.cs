@@ -10,7 +10,6 @@ using System.Drawing;
 using DRADETO.Module.Controller;
 
 using System.Windows.Forms;
-using DRADETO.Wlan;
 using DRADETO.Core;
 
 namespace DRADETO.UI.Base.Main.ControllerViews

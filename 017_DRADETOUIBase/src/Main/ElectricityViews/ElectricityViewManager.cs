@@ -1,8 +1,8 @@
 namespace DRADETO.UI.Base.Main.ElectricityViews
 {
 	/// <summary>
-	/// SingleA and SingleB share one view class that receives the mode. Any unlisted mode gets the
-	/// empty view instead of an exception.
+	/// SingleA, SingleB and Combine (shown as CH1) share one view class that receives the mode. Any
+	/// unlisted mode gets the empty view instead of an exception.
 	/// </summary>
 	internal static class ElectricityViewManager
 	{
@@ -12,6 +12,7 @@ namespace DRADETO.UI.Base.Main.ElectricityViews
 			{
 				case ElectricityViewMode.SingleA:
 				case ElectricityViewMode.SingleB:
+				case ElectricityViewMode.Combine:
 					return new SingleElectricityView(uElectricity, viewMode);
 
 				case ElectricityViewMode.Dual:

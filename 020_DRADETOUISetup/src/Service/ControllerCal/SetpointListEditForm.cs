@@ -1,4 +1,3 @@
-using DRADETO.Resources.Strings;
 using DRADETO.Resources;
 using DRADETO.Windows.Forms;
 using System;

@@ -4,6 +4,7 @@ using System.IO;
 using System.Text;
 using System.Windows.Forms;
 using DRADETO.Core;
+using ControllerCalibration = DRADETO.Core.ControllerCalibration;
 using DRADETO.Core.Module;
 using DRADETO.Module.Controller;
 using DRADETO.Module.Electric;

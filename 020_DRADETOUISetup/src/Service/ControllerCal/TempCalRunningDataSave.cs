@@ -355,7 +355,7 @@ namespace DRADETO.UI.Setup.Service.ControllerCal
         /// <![CDATA[0=温度良好0设定;
         /// 1=外景温度; 2=温度良好; 3=Tint[0]; 4=Tint[1]; 5=Tint[2]; 6=Dt; 7=Tair; 8=Output高位;
         /// 9=Output低位; 10=Of; 11=U; 12=I]]></param>
-        public void AddDataMessage(Double[] values)
+        public void AddDataMessage(params Double[] values)
         {
             // Rows are dropped silently when no Initialize method has started the thread.
             if (this.RunEnable && isRunning)

@@ -21,7 +21,6 @@ using SelreFen.OS;
 using SelreFen.Formulae;
 using DRADETO.Core.Module;
 using SelreFen.Application.Core;
-using DRADETO.UI.Base.Resources;
 using DRADETO.UI.Base.VirtualReference; 
 using DRADETO.Core;
 #endregion

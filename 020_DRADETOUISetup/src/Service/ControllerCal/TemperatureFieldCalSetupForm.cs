@@ -15,7 +15,6 @@ using DRADETO.Core.Module;
 using System.Drawing.Imaging;
 using DRADETO.Resources;
 using SelreFen.IO.Log;
-using DRADETO.UI.Setup.Service.HumiditySensor;
 using DRADETO.Module.Controller;
 using DRADETO.Module.Electric;
 using SelreFen.Application.Core;

@@ -27,6 +27,40 @@ namespace DRADETO.UI.Setup.Service.ElectricalCalibration
         private bool isCalibrated;
         private SelreFen.Formulae.Temperature.RTDS.RTD bSensor;
 
+        /// <summary>
+        /// Calibrates the cold junction of channel A or B against a standard temperature read
+        /// through the channel's thermocouple; the CJC resistor is read as a Pt100(385).
+        /// </summary>
+        public ElecCalCjcProcessForm(CalibrationRole role, CjcChType chCjc, string title, System.Drawing.Image image)
+        {
+            InitializeComponent();
+            calRole = role;
+            ChCJC = chCjc;
+            _Electricity = Module.Electric.Electricity.Entity;
+            tcChannel = (Module.Electric.TemperatureSensorChannel)(chCjc == CjcChType.CHA ? Module.Electric.ElectricalChannel.CHA_TC : Module.Electric.ElectricalChannel.CHB_TC);
+            cjcChannel = chCjc == CjcChType.CHA ? Module.Electric.ElectricalChannel.CJCA : Module.Electric.ElectricalChannel.CJCB;
+            bSensor = SelreFen.Formulae.Temperature.RTDS.RTD.Pt100_385;
+            calData = new Module.Electric.ElectricCalibrationData();
+
+            this.SuspendLayout();
+            titleBar.Image = image;
+            titleBar.Title = title;
+            lblChannelName.Text = chCjc == CjcChType.CHA ? "CH-1" : "CH-2";
+            string calDate = chCjc == CjcChType.CHA ? Settings.SystemSettings.CJCA_CalDate : Settings.SystemSettings.CJCB_CalDate;
+            lblCalDate.Text = string.IsNullOrEmpty(calDate) ? NotExistString : calDate;
+            liSensor.TailText = tcChannel.Sensor != null ? tcChannel.Sensor.Name : string.Empty;
+
+            toolBar.TopButton.DialogResult = DialogResult.None;
+            toolBar.TopButton.Tapped += Cancel_Click;
+            toolBar.BottomButton.Visible = true;
+            toolBar.BottomButton.DialogResult = DialogResult.None;
+            toolBar.BottomButton.Image = ImagesManager.File_Save;
+            toolBar.BottomButton.Tapped += new EventHandler(btnSave_Click);
+            this.ResumeLayout(false);
+
+            RegisterEvents(true);
+        }
+
         public string Title
         {
             get

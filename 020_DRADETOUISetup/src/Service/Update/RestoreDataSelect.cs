@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using Microsoft.Win32;
 
 using DRADETO.Resources;
-using DRADETO.UI.Core;
 using DRADETO.UI.Components;
 using DRADETO.Windows.Forms;
 using System.IO;

@@ -13,19 +13,21 @@ namespace SelreFen.Application.ExceptionV2
     public static class DiagnosisManager
     {
         private static readonly object sync = new object();
-        private static readonly List<IDiagnosisable> items = new List<IDiagnosisable>();
+        // The registered lists themselves: the mappings register their list once and fill it
+        // later (InitDiagItems, InitItems), so each tick reads what the lists hold then.
+        private static readonly List<List<IDiagnosisable>> lists = new List<List<IDiagnosisable>>();
         private static Timer timer;
         private static bool suspended;
         private static int running;
 
         /// <summary>
-        /// Adds checks to run.
+        /// Adds a list of checks to run (the list is kept, so checks added to it later run too).
         /// </summary>
         public static void Register(List<IDiagnosisable> diagnosables)
         {
             lock (sync)
             {
-                items.AddRange(diagnosables);
+                lists.Add(diagnosables);
             }
         }
 
@@ -59,10 +61,11 @@ namespace SelreFen.Application.ExceptionV2
                 return;
             try
             {
-                List<IDiagnosisable> list;
+                List<IDiagnosisable> list = new List<IDiagnosisable>();
                 lock (sync)
                 {
-                    list = new List<IDiagnosisable>(items);
+                    foreach (List<IDiagnosisable> registered in lists)
+                        list.AddRange(registered);
                 }
                 foreach (IDiagnosisable item in list)
                 {

@@ -2,7 +2,6 @@ using System;
 using DRADETO.Core;
 using DRADETO.Resources;
 using DRADETO.UI.Components;
-using DRADETO.UI.Core;
 using DRADETO.Windows.Forms;
 using System.Collections.Generic;
 using System.ComponentModel;

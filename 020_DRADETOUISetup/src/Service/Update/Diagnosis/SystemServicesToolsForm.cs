@@ -3,7 +3,7 @@ using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
 using SelreFen.Application.Core;
-using DRADETO.CloudClient;
+using LinkToServer = DRADETO.CloudClient.LinkToServer;
 using Comm = DRADETO.Communication.Comm;
 using DRADETO.LiveDataLog;
 using DRADETO.Module.Controller;
