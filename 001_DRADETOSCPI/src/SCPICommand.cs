@@ -3,7 +3,7 @@ using System.Diagnostics;
 using System.Drawing.Drawing2D;
 using System.Windows.Forms;
 using DRADETO.Apps.AppBase;
-using DRADETO.BLE;
+using DRADETO.BTLE;
 using DRADETO.CloudClient;
 using DRADETO.CloudClient.BusinessObjects;
 using DRADETO.CloudClient.IO;

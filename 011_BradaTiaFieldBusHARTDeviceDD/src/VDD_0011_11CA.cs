@@ -313,7 +313,7 @@ namespace BradaTia.FieldBus.HART.Device.DD
             get
             {
                 float value = 0;
-                HartError error = ReadVolatileTV(false, ref value);
+                HartError error = ReadVolatileTV(false, out value);
                 ManagerPropertyHartError("SensorValue01", error, false);
                 return value;
             }
@@ -324,7 +324,7 @@ namespace BradaTia.FieldBus.HART.Device.DD
             get
             {
                 float value = 0;
-                HartError error = ReadVolatileFV(false, ref value);
+                HartError error = ReadVolatileFV(false, out value);
                 ManagerPropertyHartError("SensorValue02", error, false);
                 return value;
             }

@@ -375,7 +375,7 @@ namespace BradaTia.FieldBus.HART.Device.DD
                 Byte value = 0;
                 // Reads the PV unit code. The value starts at 0, so if the read fails the getter
                 // returns 0.
-                HartError returnError = ReadPVUnitCode(false, ref value);
+                HartError returnError = ReadPVUnitCode(false, out value);
 
                 ManagerPropertyHartError("SensorUnit01", returnError, false);
                 return value;
@@ -395,7 +395,7 @@ namespace BradaTia.FieldBus.HART.Device.DD
             {
                 Byte value = 0;
                 // This reads and writes the same PV unit as SensorUnit01.
-                HartError returnError = ReadPVUnitCode(false, ref value);
+                HartError returnError = ReadPVUnitCode(false, out value);
 
                 ManagerPropertyHartError("SensorUnit02", returnError, false);
                 return value;

@@ -188,14 +188,14 @@ namespace BradaTia.FieldBus.HART.Device.DD
                 // the last command 140 or write.
                 if (_iSensor_Type_02.Value > 0)
                 {
-                    err = ReadVolatileSV(false, ref value1);
+                    err = ReadVolatileSV(false, out value1);
                     ManagerPropertyHartError("SensorValue01", err, false);
 
                     return value1;
                 }
                 else
                 {
-                    err = ReadVolatilePV(ref value1);
+                    err = ReadVolatilePV(out value1);
                     ManagerPropertyHartError("SensorValue01", err, false);
 
                     return value1;
@@ -211,7 +211,7 @@ namespace BradaTia.FieldBus.HART.Device.DD
 
                 if (_iSensor_Type_02.Value > 0)
                 {
-                    HartError err = ReadVolatileTV(false, ref value1);
+                    HartError err = ReadVolatileTV(false, out value1);
                     ManagerPropertyHartError("SensorValue02", err, false);
 
                     return value1;
@@ -227,7 +227,7 @@ namespace BradaTia.FieldBus.HART.Device.DD
             get
             {
                 byte value = 0;
-                HartError err = ReadPVUnitCode(false, ref value);
+                HartError err = ReadPVUnitCode(false, out value);
                 ManagerPropertyHartError("SensorUnit01", err, false);
 
                 return value;

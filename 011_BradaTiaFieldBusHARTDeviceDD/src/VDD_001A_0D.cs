@@ -270,7 +270,7 @@ namespace BradaTia.FieldBus.HART.Device.DD
             get
             {
                 float rValue = 0.0f;
-                HartError rCode = this.ReadPV(true, ref rValue);
+                HartError rCode = this.ReadPV(true, out rValue);
                 ManagerPropertyHartError("SensorValue01", rCode);
                 return rValue;
             }
@@ -280,7 +280,7 @@ namespace BradaTia.FieldBus.HART.Device.DD
             get
             {
                 byte rValue = 0;
-                HartError rCode = this.ReadPVUnitCode(false, ref rValue);
+                HartError rCode = this.ReadPVUnitCode(false, out rValue);
                 ManagerPropertyHartError("SensorUnit01", rCode);
                 return rValue;
             }

@@ -317,7 +317,7 @@ namespace BradaTia.FieldBus.HART.Device.DD
             get
             {
                 float value = 0f;
-                HartError err = this.ReadVolatileSV(false, ref value);
+                HartError err = this.ReadVolatileSV(false, out value);
                 this.ManagerPropertyHartError("SensorValue01", err, false);
                 return value;
             }
@@ -331,7 +331,7 @@ namespace BradaTia.FieldBus.HART.Device.DD
             get
             {
                 float value = 0f;
-                HartError err = this.ReadVolatileTV(false, ref value);
+                HartError err = this.ReadVolatileTV(false, out value);
                 this.ManagerPropertyHartError("SensorValue02", err, false);
                 return value;
             }
@@ -345,7 +345,7 @@ namespace BradaTia.FieldBus.HART.Device.DD
             get
             {
                 byte value = 0;
-                HartError err = this.ReadSVUnitCode(false, ref value);
+                HartError err = this.ReadSVUnitCode(false, out value);
                 this.ManagerPropertyHartError("SensorUnit01", err, false);
                 return value;
             }
@@ -364,7 +364,7 @@ namespace BradaTia.FieldBus.HART.Device.DD
             get
             {
                 byte value = 0;
-                HartError err = this.ReadTVUnitCode(false, ref value);
+                HartError err = this.ReadTVUnitCode(false, out value);
                 this.ManagerPropertyHartError("SensorUnit02", err, false);
                 return value;
             }
@@ -471,7 +471,7 @@ namespace BradaTia.FieldBus.HART.Device.DD
             get
             {
                 float value = float.NaN;
-                HartError err = this.ReadDamping(false, ref value);
+                HartError err = this.ReadDamping(false, out value);
                 this.ManagerPropertyHartError("SensorDamping01", err, false);
                 return value;
             }
@@ -987,8 +987,8 @@ namespace BradaTia.FieldBus.HART.Device.DD
                 System.Threading.Thread.Sleep(500);
                 // The device's default limits jump after this change, so the sensor limits are
                 // re-read and then written as the range.
-                this.ReadSensorLowerLimit(true, ref Temp_OldLower);
-                this.ReadSensorUpperLimit(true, ref Temp_OldUpper);
+                this.ReadSensorLowerLimit(true, out Temp_OldLower);
+                this.ReadSensorUpperLimit(true, out Temp_OldUpper);
 
                 // The command 35 payload is the PV unit, then the upper value, then the lower
                 // value, each a big-endian float, for 9 bytes in total.
@@ -1562,13 +1562,13 @@ namespace BradaTia.FieldBus.HART.Device.DD
                     }
                     else if (class1 == SensorClass.Thermocouple && class2 == SensorClass.RTD)
                     {
-                        this.ReadSensorLowerLimit(true, ref LSL);
-                        this.ReadSensorUpperLimit(true, ref USU);
+                        this.ReadSensorLowerLimit(true, out LSL);
+                        this.ReadSensorUpperLimit(true, out USU);
                     }
                     else
                     {
-                        this.ReadSensorLowerLimit(true, ref LSL);
-                        this.ReadSensorUpperLimit(true, ref USU);
+                        this.ReadSensorLowerLimit(true, out LSL);
+                        this.ReadSensorUpperLimit(true, out USU);
                     }
 
                     // The trim window margin is 5% of the span on each side. Example: LSL = -200

@@ -169,7 +169,7 @@ namespace BradaTia.FieldBus.HART.Device.DD
         /// UnknownType. Code 17 ("custom") is supported but matches no case, so it also gives
         /// UnknownType.
         /// </summary>
-        protected virtual DRADETO.FieldBus.HART.SensorClass GetSensorClass(byte sensorType)
+        protected override DRADETO.FieldBus.HART.SensorClass GetSensorClass(byte sensorType)
         {
             if (!supportSensors.ContainsKey(sensorType))
                 return DRADETO.FieldBus.HART.SensorClass.UnknownType;

@@ -317,7 +317,7 @@ namespace BradaTia.FieldBus.HART.Device.DD
             get
             {
                 byte value = 0;
-                HartError err = this.ReadPVUnitCode(out value, false);
+                HartError err = this.ReadPVUnitCode(false, out value);
                 this.ManagerPropertyHartError("SensorUnit01", err);
                 return value;
             }

@@ -546,7 +546,7 @@ namespace BradaTia.FieldBus.HART.Device.DD
             float temp = default(float);
             // The PV read triggers the command 3 reply, whose parser fills the sensor 01 value and
             // unit. The returned PV itself is discarded.
-            return ReadVolatilePV(ref temp);
+            return ReadVolatilePV(out temp);
         }
 
         private HartError WriteSensorUnit(byte unit)
@@ -576,7 +576,7 @@ namespace BradaTia.FieldBus.HART.Device.DD
             byte temp = default(byte);
             // The unit-code read triggers the command 14 reply, whose parser mirrors the serial
             // number, unit, limits and minimum span into the sensor 01 fields.
-            return this.ReadSensorUnitCode(true, ref temp);
+            return this.ReadSensorUnitCode(true, out temp);
         }
 
         private HartError WriteSensorSN(uint snValue)
@@ -600,7 +600,7 @@ namespace BradaTia.FieldBus.HART.Device.DD
             _iSensor_Damping_01.Status = HValueStatus.Bad;
 
             float temp = default(float);
-            return ReadLRV(true, ref temp);
+            return ReadLRV(true, out temp);
         }
 
         private HartError WriteSensorDamping(float value)

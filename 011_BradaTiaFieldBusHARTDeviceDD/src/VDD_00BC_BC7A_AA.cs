@@ -928,7 +928,7 @@ namespace BradaTia.FieldBus.HART.Device.DD
             // holding old values that still look good.
             _iSensor_Unit_01.Status = _iSensor_Unit_02.Status = _iSensor_Value_01.Status = _iSensor_Value_02.Status = HValueStatus.IsDirty;
             float pvValue = 0;
-            return ReadVolatilePV(ref pvValue);
+            return ReadVolatilePV(out pvValue);
         }
 
         /// <summary>
@@ -1305,7 +1305,7 @@ namespace BradaTia.FieldBus.HART.Device.DD
             byte unitCode = 0;
             // The base sensor-info read fills the generic fields, which Command14_ParseData then
             // copies to the channel 1 fields.
-            return ReadSensorUnitCode(true, ref unitCode);
+            return ReadSensorUnitCode(true, out unitCode);
         }
 
         private HartError WriteSensorSN(uint snValue)
@@ -1337,7 +1337,7 @@ namespace BradaTia.FieldBus.HART.Device.DD
             _iSensor_Damping_01.Status = HValueStatus.IsDirty;
             float lrv = 0;
             // Damping is refreshed as a side effect of the base LRV read.
-            return ReadLRV(true, ref lrv);
+            return ReadLRV(true, out lrv);
         }
 
         /// <summary>

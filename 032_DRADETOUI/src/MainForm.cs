@@ -5,9 +5,14 @@ using System.Linq;
 using System.Windows.Forms;
 using DRADETO.Apps.AppBase;
 using DRADETO.Core.Module;
+using DRADETO.Core.Settings;
 using DRADETO.Resources;
+using DRADETO.UI.Base;
 using DRADETO.UI.Components;
+using DRADETO.UI.SmartDiagnosisCenter;
 using DRADETO.Windows.Forms;
+using DRADETO.Wlan.WIFI.Lrd;
+using SelreFen.OS;
 
 namespace DRADETO.UI
 {
@@ -21,6 +26,9 @@ namespace DRADETO.UI
 
         private ucPanel pnlBar;
         private ucButton btnApps;
+        private ucButton btnDiagnosis;
+        private ucButton btnNotification;
+        private ucWLANSignalIndicator wlanIndicator;
 
         public MainForm()
         {
@@ -38,9 +46,31 @@ namespace DRADETO.UI
             pnlBar.Name = "pnlBar";
 
             btnApps = AddBarButton("Apps", 0, btnApps_Tapped);
+            btnDiagnosis = AddBarButton("Diagnosis", 1, btnDiagnosis_Tapped);
+            btnNotification = AddBarButton("Notice", 2, btnNotification_Tapped);
+
+            wlanIndicator = new ucWLANSignalIndicator();
+            wlanIndicator.Location = new Point(640 - BarHeight, 4);
+            wlanIndicator.Size = new Size(BarHeight - 8, BarHeight - 8);
+            wlanIndicator.Name = "wlanIndicator";
+            wlanIndicator.Visible = DRADETOHost.WLANEnable;
+            pnlBar.Controls.Add(wlanIndicator);
+            WLAN.Entity.OnWLanConnectionStatusChanged += new OnWLanConnectionStatusChangedEventHandler(WLAN_OnWLanConnectionStatusChanged);
 
             Controls.Add(pnlBar);
             ResumeLayout(false);
+        }
+
+        /// <summary>
+        /// The status bar's WLAN icon follows the connection and its signal.
+        /// </summary>
+        private void WLAN_OnWLanConnectionStatusChanged(object sender, WLANConnectionStatus connectionStatus)
+        {
+            UIHelper.UIThread(this, () =>
+            {
+                wlanIndicator.SignalStrength = SignalConverter.DBToStrength(WLAN.Entity.Rssi);
+                wlanIndicator.Invalidate();
+            });
         }
 
         /// <summary>
@@ -56,6 +86,28 @@ namespace DRADETO.UI
             btn.Tapped += tapped;
             pnlBar.Controls.Add(btn);
             return btn;
+        }
+
+        /// <summary>
+        /// Opens the smart diagnosis center.
+        /// </summary>
+        private void btnDiagnosis_Tapped(object sender, EventArgs e)
+        {
+            using (DiagnosisCenterForm frm = new DiagnosisCenterForm())
+            {
+                frm.ShowDialog();
+            }
+        }
+
+        /// <summary>
+        /// Opens the notifications (the diagnosis messages of the instrument).
+        /// </summary>
+        private void btnNotification_Tapped(object sender, EventArgs e)
+        {
+            using (NotificationForm frm = new NotificationForm())
+            {
+                frm.ShowDialog();
+            }
         }
 
         /// <summary>

@@ -135,6 +135,7 @@ namespace Devices
                     reply = status.ToArray();
                     return true;
             }
+            if (HartModem.For(block).Handle(command, data, out reply)) return true;
             return false;
         }
 

@@ -1,10 +1,10 @@
 using System;
 using System.Diagnostics;
+using System.Runtime.CompilerServices;
 using System.Threading;
 using Devices;
 using DRADETO.Diagnosis;
 using DRADETO.Module.Controller.Diagnosis;
-using SelreFen.Application.ExceptionV2;
 using SelreFen.Comm.Core;
 using Xunit;
 
@@ -21,23 +21,19 @@ namespace Tests.Diagnosis
         private static readonly object Started = Start();
 
         /// <summary>
-        /// Starts the controller on its board stand-in (or takes the one already there), registers
-        /// the controller board's checks and starts the running diagnosis, as the program's start
-        /// does.
+        /// Takes the controller the controller tests start on their board stand-in, registers the
+        /// controller board's checks and starts the running diagnosis, as the program's start
+        /// does; each test resumes it and suspends it at its end.
         /// </summary>
         private static object Start()
         {
-            string port = DRADETO.Module.Controller.Controller.CommClient.PortName ?? string.Empty;
+            RuntimeHelpers.RunClassConstructor(typeof(Tests.Controller.ControllerTests).TypeHandle);
             iVirtualDevice device;
-            board = VirtualPorts.TryGet(port, out device) ? device as ControllerBoard : null;
-            if (board == null)
-            {
-                board = new ControllerBoard();
-                VirtualPorts.Register(port, board);
-                DRADETO.Module.Controller.Controller.Initialize();
-            }
+            VirtualPorts.TryGet(DRADETO.Module.Controller.Controller.CommClient.PortName ?? string.Empty, out device);
+            board = (ControllerBoard)device;
             ControlBoardMapping.InitDiagItems();
-            SelfTestManager.InitialRunningDiagnosis((int)DeviceType.LowTemperatureDryBlock);
+            SelfTestManager.InitialRunningDiagnosis((int)DRADETO.Module.Controller.Controller.Entity.ControllerType);
+            SelfTestManager.SuspendRunningDiagnosis();
             return new object();
         }
 
@@ -52,19 +48,24 @@ namespace Tests.Diagnosis
         public void ControllerFaultBitRaisesAndClearsANotification()
         {
             Assert.NotNull(Started);
+            // Byte 0 bit 0 of the live data is the storage fault, code 201.
+            board.SetFaults(0x01);
+            SelfTestManager.StartRunningDiagnosis();
             try
             {
-                // Byte 0 bit 0 of the live data is the storage fault, code 201.
-                board.SetFaults(0x01);
-                Assert.True(WaitFor(() => SmartDiagnosisCore.Exceptions.ContainsKey(201), 15));
+                // Each check runs when it is due, every 20 s.
+                Assert.True(WaitFor(() => SmartDiagnosisCore.Exceptions.ContainsKey(201), 30));
                 Assert.Equal("201", SmartDiagnosisCore.Exceptions[201].Name);
                 Assert.Equal(LogLevel.Warn, SmartDiagnosisCore.Exceptions[201].Level);
+
+                board.SetFaults(0);
+                Assert.True(WaitFor(() => !SmartDiagnosisCore.Exceptions.ContainsKey(201), 30));
             }
             finally
             {
                 board.SetFaults(0);
+                SelfTestManager.SuspendRunningDiagnosis();
             }
-            Assert.True(WaitFor(() => !SmartDiagnosisCore.Exceptions.ContainsKey(201), 15));
         }
 
         [Fact]
@@ -78,22 +79,24 @@ namespace Tests.Diagnosis
                 if (infos.TryGetValue(210, out item)) notified = item;
             };
             SmartDiagnosisCore.OnNotifyInfosChanged += handler;
+            VirtualDiagnosisManager.SetItemState(210, true);
+            VirtualDiagnosisManager.IsVirtualStateOn = true;
+            SelfTestManager.StartRunningDiagnosis();
             try
             {
-                VirtualDiagnosisManager.SetItemState(210, true);
-                VirtualDiagnosisManager.IsVirtualStateOn = true;
                 // The inner RTD fault prompts the user, so it is shown as an error.
-                Assert.True(WaitFor(() => notified != null, 15));
+                Assert.True(WaitFor(() => notified != null, 30));
                 Assert.Equal(LogLevel.Error, notified.Level);
 
                 VirtualDiagnosisManager.SetItemState(210, false);
-                Assert.True(WaitFor(() => !SmartDiagnosisCore.Exceptions.ContainsKey(210), 15));
+                Assert.True(WaitFor(() => !SmartDiagnosisCore.Exceptions.ContainsKey(210), 30));
             }
             finally
             {
                 SmartDiagnosisCore.OnNotifyInfosChanged -= handler;
                 VirtualDiagnosisManager.IsVirtualStateOn = false;
                 VirtualDiagnosisManager.SetItemState(210, false);
+                SelfTestManager.SuspendRunningDiagnosis();
             }
         }
     }

@@ -152,5 +152,30 @@ namespace Tests.Documenting
             Assert.True(InstrumentManager.Load(instrument.Id).IsExecuted);
             Assert.Equal(1, InstrumentManager.GetSearchInstrumentCount(new InstrumentSearchCondition { SearchAll = false, IsExecuted = true }));
         }
+
+        [Fact]
+        public void InstrumentIsSavedFoundAndLoadedWithItsKind()
+        {
+            TRange range = new TRange(IOType.Temperature, new TValue(0.01, 2), -50, 400, TemperatureUnit.C);
+            TErrorDataInfo tolerance = new TErrorDataInfo(InstrumentCategory.RTD, ErrorSegmentMethod.Simple, ErrorMode.Absolute,
+                null, new[] { "± (0.15+0.002*|t|) °C" }, null, ErrorType.Normal, null);
+            RTDInstrument rtd = new RTDInstrument(InstrumentCategory.RTD, "PT-3", "R-0003", "Lab", "QA", "", CreationFlag.None, range, "A",
+                tolerance, DateTime.Now, DateTime.Now, Wire.Four, RTDSensorType.Pt_385, 100.02, 0, 0, 0, 0.01);
+            InstrumentManager.Add(rtd);
+            InstrumentManager.Add(NewTransmitter("TT3"));
+
+            InstrumentSearchCondition condition = new InstrumentSearchCondition { SearchAll = false, Category = (int)InstrumentCategory.RTD };
+            Assert.Equal(1, InstrumentManager.GetSearchInstrumentCount(condition));
+            Assert.Equal(2, InstrumentManager.GetInstrumentCount());
+            Guid id = InstrumentManager.LoadSearchInstrumentHeaders(0, 10, condition)[0].Id;
+
+            RTDInstrument loaded = Assert.IsType<RTDInstrument>(InstrumentManager.Load(id));
+            Assert.Equal(Wire.Four, loaded.RTDWiredType);
+            Assert.Equal(100.02, loaded.SensorInfo.R0);
+            Assert.Equal(0.95, loaded.ErrorInfo.MaxTolerance.Value, 6);
+
+            InstrumentManager.DeleteInstruments(new[] { id.ToString() });
+            Assert.Null(InstrumentManager.Load(id));
+        }
     }
 }

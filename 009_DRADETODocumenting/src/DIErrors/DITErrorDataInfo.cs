@@ -35,5 +35,23 @@ namespace DRADETO.Documenting.DIErrors
 
         [ProtoBuf.ProtoMember(9)]
         public DITErrorTolerances ErrorTolerances { get; set; }
+
+        /// <summary>
+        /// Name of a tolerance of the library.
+        /// </summary>
+        [ProtoBuf.ProtoMember(10)]
+        public string Name { get; set; }
+
+        /// <summary>
+        /// The standard a library tolerance comes from.
+        /// </summary>
+        [ProtoBuf.ProtoMember(11)]
+        public string Mark { get; set; }
+
+        /// <summary>
+        /// The accuracy class of a library tolerance.
+        /// </summary>
+        [ProtoBuf.ProtoMember(12)]
+        public string Level { get; set; }
     }
 }

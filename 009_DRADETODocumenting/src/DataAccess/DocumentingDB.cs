@@ -7,7 +7,8 @@ using DRADETO.Core;
 namespace DRADETO.Documenting.DataAccess
 {
     /// <summary>
-    /// The SQLite database of the documenting records (tasks, instruments, results). Each
+    /// The SQLite database of the documenting records (tasks, instruments, results, the
+    /// tolerance library). Each
     /// table keeps the columns the lists search and sort by, and the whole record as protobuf
     /// bytes (column Data).
     /// </summary>
@@ -21,7 +22,8 @@ namespace DRADETO.Documenting.DataAccess
         {
             { "Tasks", "Id TEXT PRIMARY KEY, Name TEXT, DeviceNames TEXT, DeviceSNs TEXT, IsExecuted INTEGER, CreateTime INTEGER, UpdateTime INTEGER, Data BLOB" },
             { "Instruments", "Id TEXT PRIMARY KEY, Name TEXT, SN TEXT, Category INTEGER, IsExecuted INTEGER, CreateTime INTEGER, UpdateTime INTEGER, Data BLOB" },
-            { "Results", "Id TEXT PRIMARY KEY, TaskId TEXT, DUTId TEXT, TaskName TEXT, DUTName TEXT, DUTSN TEXT, Category INTEGER, Operator TEXT, IsPassed INTEGER, ResultType INTEGER, ExecuteDateTime INTEGER, Data BLOB" }
+            { "Results", "Id TEXT PRIMARY KEY, TaskId TEXT, DUTId TEXT, TaskName TEXT, DUTName TEXT, DUTSN TEXT, Category INTEGER, Operator TEXT, IsPassed INTEGER, ResultType INTEGER, ExecuteDateTime INTEGER, Data BLOB" },
+            { "Errors", "Id TEXT PRIMARY KEY, Category INTEGER, Mark TEXT, Level TEXT, Name TEXT, Data BLOB" }
         };
 
         /// <summary>

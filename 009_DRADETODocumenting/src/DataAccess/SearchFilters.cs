@@ -1,7 +1,10 @@
 using System;
 using DRADETO.Documenting.Serialization.DIInstruments;
 using DRADETO.Documenting.Serialization.DIResults;
+using DRADETO.Documenting.Instruments;
+using DRADETO.Documenting.Results;
 using DRADETO.Documenting.Serialization.DITasks;
+using DRADETO.Documenting.Tasks;
 
 namespace DRADETO.Documenting.DataAccess
 {

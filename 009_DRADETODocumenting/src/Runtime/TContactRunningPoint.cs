@@ -27,12 +27,32 @@ namespace DRADETO.Documenting.Runtime
 
         public TErrorInfo ErrorInfo { get; set; }
 
+        /// <summary>
+        /// How the block runs through the contact band.
+        /// </summary>
+        public ProcessMode ProcessMode { get; set; }
+
         public TContactRunningPoint(Guid id, TValue setValue, double lowLimit, double highLimit, double slewRate)
             : base(id, setValue, 0, 0, ProcessDirection.UP, 0, 1, 0)
         {
             LowLimit = lowLimit;
             HighLimit = highLimit;
             SlewRate = slewRate;
+        }
+
+        public TContactRunningPoint(Guid id, TValue setValue, ProcessDirection direction, int repeatIndex, bool isAutoSkipped,
+            SwitchType switchType, double lowLimit, double highLimit, double slewRate, ProcessMode processMode, int processIndex,
+            BaseChannel swChannel, TErrorInfo errorInfo)
+            : this(id, setValue, lowLimit, highLimit, slewRate)
+        {
+            ProcessDirection = direction;
+            RepeatIndex = repeatIndex;
+            IsAutoSkipped = isAutoSkipped;
+            SwitchType = switchType;
+            ProcessMode = processMode;
+            ProcessIndex = processIndex;
+            SWChannel = swChannel;
+            ErrorInfo = errorInfo;
         }
     }
 }

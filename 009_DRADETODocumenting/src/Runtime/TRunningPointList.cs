@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using SelreFen.Application.Core;
+using DRADETO.Core.Module;
+using DRADETO.Documenting.Errors;
 using DRADETO.Documenting.Types;
 
 namespace DRADETO.Documenting.Runtime
@@ -59,6 +61,58 @@ namespace DRADETO.Documenting.Runtime
                 TProcessRunningPoint pb = b == null ? null : new TProcessRunningPoint(Guid.NewGuid(), b.SetValue, planned.Repeat, planned.Index,
                     planned.Direction, dwellTimeSeconds, readingTimes, readingIntervalSeconds, RunningPointUUTType.SecondUUTWithRef);
                 Add(new TCompositionRunningPoint(pa, pb));
+            }
+        }
+
+        /// <summary>
+        /// One contact point, tested once on the switch channel.
+        /// </summary>
+        public TRunningPointList(TContactRunningPoint point, SwitchType switchType, BaseChannel switchChannel, TErrorInfo errorInfo,
+            double lowerLimit, double upperLimit)
+        {
+            if (point != null && IsInLimits(point.SetValue, lowerLimit, upperLimit))
+            {
+                point.SwitchType = switchType;
+                point.SWChannel = switchChannel ?? point.SWChannel;
+                point.ErrorInfo = errorInfo;
+                Add(point);
+            }
+        }
+
+        /// <summary>
+        /// Contact points within the limits, each tested once per repeat.
+        /// </summary>
+        public TRunningPointList(List<TContactRunningPoint> contactPoints, ushort repeats, ProcessMode processMode, SwitchType switchType,
+            TErrorInfo errorInfo, double lowerLimit, double upperLimit)
+        {
+            AddContactPoints(contactPoints, repeats, switchType, errorInfo, lowerLimit, upperLimit);
+        }
+
+        /// <summary>
+        /// The process points of the setpoints first, then the contact points.
+        /// </summary>
+        public TRunningPointList(List<TPoint> setpoints, List<TContactRunningPoint> contactPoints, ProcessMode processMode, ushort repeats,
+            ushort dwellTimeSeconds, ushort readingTimes, ushort readingIntervalSeconds, SwitchType switchType, TErrorInfo errorInfo,
+            double lowerLimit, double upperLimit)
+            : this(setpoints, processMode, repeats, dwellTimeSeconds, readingTimes, readingIntervalSeconds, lowerLimit, upperLimit)
+        {
+            AddContactPoints(contactPoints, repeats, switchType, errorInfo, lowerLimit, upperLimit);
+        }
+
+        private void AddContactPoints(List<TContactRunningPoint> contactPoints, ushort repeats, SwitchType switchType,
+            TErrorInfo errorInfo, double lowerLimit, double upperLimit)
+        {
+            if (contactPoints == null) return;
+            int repeatCount = Math.Max((int)repeats, 1);
+            for (int r = 0; r < repeatCount; r++)
+            {
+                for (int i = 0; i < contactPoints.Count; i++)
+                {
+                    TContactRunningPoint source = contactPoints[i];
+                    if (source == null || !IsInLimits(source.SetValue, lowerLimit, upperLimit)) continue;
+                    Add(new TContactRunningPoint(Guid.NewGuid(), source.SetValue, source.ProcessDirection, r, false, switchType,
+                        source.LowLimit, source.HighLimit, source.SlewRate, source.ProcessMode, i, source.SWChannel, errorInfo));
+                }
             }
         }
 
@@ -152,8 +206,12 @@ namespace DRADETO.Documenting.Runtime
 
         private static bool IsUsable(TPoint point, double lowerLimit, double upperLimit)
         {
-            return point != null && point.IsValid && point.SetValue != null && !point.SetValue.IsIllegalValue
-                && point.SetValue.Value >= lowerLimit && point.SetValue.Value <= upperLimit;
+            return point != null && point.IsValid && IsInLimits(point.SetValue, lowerLimit, upperLimit);
+        }
+
+        private static bool IsInLimits(TValue value, double lowerLimit, double upperLimit)
+        {
+            return value != null && !value.IsIllegalValue && value.Value >= lowerLimit && value.Value <= upperLimit;
         }
 
         private static List<TPoint> ValidPoints(List<TPoint> setpoints, double lowerLimit, double upperLimit)

@@ -1,8 +1,11 @@
 using System;
 using System.Collections.Generic;
+using System.Drawing;
 using System.Text.RegularExpressions;
 using SelreFen.Application.Core;
 using DRADETO.Documenting.Types;
+using DRADETO.Module.Controller;
+using DRADETO.Resources;
 
 namespace DRADETO.Documenting.Tools
 {
@@ -75,6 +78,60 @@ namespace DRADETO.Documenting.Tools
                     if (point != null && point.IsValid) texts.Add(point.SetValue.ToString());
             }
             return string.Join(separator, texts.ToArray());
+        }
+
+        /// <summary>
+        /// count points evenly spaced from lower plus the lower margin to upper minus the upper
+        /// margin, rounded to the decimals (e.g. 0, 100, 0, 3, 0, 0 gives 0, 50, 100); one point
+        /// gives the lower end, none gives none.
+        /// </summary>
+        public static double[] GetTestPoints(double lower, double upper, int decimals, int count, double lowerMargin, double upperMargin)
+        {
+            if (count <= 0) return new double[0];
+            double from = lower + lowerMargin;
+            double to = upper - upperMargin;
+            double[] points = new double[count];
+            for (int i = 0; i < count; i++)
+            {
+                double value = count == 1 ? from : from + (to - from) * i / (count - 1);
+                points[i] = Math.Round(value, Math.Min(Math.Max(decimals, 0), 15));
+            }
+            return points;
+        }
+
+        /// <summary>
+        /// The standards of a run for its result: the temperature source (its type, serial number
+        /// and the reference it controlled on). None without a source.
+        /// </summary>
+        public static List<TStandard> GetTaskStandardInfo(Controller controller)
+        {
+            List<TStandard> standards = new List<TStandard>();
+            if (controller != null)
+                standards.Add(new TStandard(controller.ControllerType.ToString(), controller.SN, controller.TempReference.ToString()));
+            return standards;
+        }
+
+        /// <summary>
+        /// The picture of the instrument category; null for an unknown one.
+        /// </summary>
+        public static Image GetTaskInstrumentImage(InstrumentCategory category)
+        {
+            switch (category)
+            {
+                case InstrumentCategory.RTD: return ImagesManager.RTD;
+                case InstrumentCategory.TC: return ImagesManager.TC;
+                case InstrumentCategory.Thermistor: return ImagesManager.Thermistor;
+                case InstrumentCategory.Transmitter: return ImagesManager.Transmitter;
+                case InstrumentCategory.Switch: return ImagesManager.Switch;
+                case InstrumentCategory.LiquidInGlassThermometer: return ImagesManager.LiquidInGlassThermometer;
+                case InstrumentCategory.TemperatureController: return ImagesManager.TemperatureController;
+                case InstrumentCategory.BimetallicThermometer: return ImagesManager.BimetallicThermometer;
+                case InstrumentCategory.FilledSystemThermometer: return ImagesManager.FilledSystemThermometer;
+                case InstrumentCategory.ThermometersForTransformerWindings: return ImagesManager.ThermometersForTransformerWindings;
+                case InstrumentCategory.SurfaceThermometer: return ImagesManager.SurfaceThermometer;
+                case InstrumentCategory.DigitalThermometer: return ImagesManager.DigitalThermometer;
+                default: return null;
+            }
         }
     }
 }

@@ -75,6 +75,14 @@ namespace DRADETO.Documenting.Types
         }
 
         /// <summary>
+        /// The resolution's decimals are those of its shortest text (0.01 gives 2).
+        /// </summary>
+        public TRange(IOType ioType, double resolution, double lrv, double urv, Unit unit)
+            : this(ioType, (TValue)resolution, lrv, urv, unit)
+        {
+        }
+
+        /// <summary>
         /// A range without a kind; decimals are the larger of both limits' decimals.
         /// </summary>
         public TRange(TValue lrv, TValue urv, Unit unit)

@@ -156,7 +156,7 @@ namespace DRADETO.FieldBus.HART
 
                 for (pp = 0; pp < 4; ++pp, ++j)
                 {
-                    ascs[j] = (byte)((code >> (3 - pp) * 6));
+                    ascs[j] = (byte)((code >> (3 - pp) * 6) & 0x3F);
                     if ((ascs[j] & 0x20) == 0)
                         ascs[j] = (byte)(ascs[j] + 0x40);
                     ascs[j] &= 0x7F;

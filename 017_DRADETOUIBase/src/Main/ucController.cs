@@ -440,6 +440,11 @@ namespace DRADETO.UI.Base.Main
         // 手动控制
         void OnMenuManualControlClick(object sender, EventArgs e)
         {
+            using (DRADETO.UI.Setup.Service.Update.Diagnosis.ManualControlForm frm = new DRADETO.UI.Setup.Service.Update.Diagnosis.ManualControlForm())
+            {
+                frm.Title = menu.menuManualControl.Text;
+                frm.ShowDialog();
+            }
         }
 
         //EX RefClick

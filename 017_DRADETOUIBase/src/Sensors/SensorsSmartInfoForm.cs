@@ -1,4 +1,3 @@
-using System;
 using System.Windows.Forms;
 using DRADETO.Core.Module;
 using DRADETO.Core.Settings;
@@ -14,7 +13,6 @@ namespace DRADETO.UI.Base.Sensors
     public class SensorsSmartInfoForm : SensorInfoFormBase
     {
         private readonly SmartReferenceSensorInfo probeInfo;
-        private SmartReferenceSensorInfo smartInfo;
 
         /// <summary>
         /// A new smart probe record (CVD).
@@ -69,16 +67,11 @@ namespace DRADETO.UI.Base.Sensors
         /// </summary>
         public SmartReferenceSensorInfo CurrentSmartSensorInfo
         {
-            get { return smartInfo; }
-        }
-
-        protected override void OnClosed(EventArgs e)
-        {
-            if (DialogResult == DialogResult.OK)
+            get
             {
-                smartInfo = probeInfo != null && !IsChanged ? probeInfo : SensorInfosMgr.GetSmartSensorInfo(CurrentSensorInfo);
+                if (DialogResult != DialogResult.OK) return null;
+                return probeInfo != null && !IsChanged ? probeInfo : SensorInfosMgr.GetSmartSensorInfo(CurrentSensorInfo);
             }
-            base.OnClosed(e);
         }
 
         private void AddCoefficients(TemperatureSensorInfo sensor)

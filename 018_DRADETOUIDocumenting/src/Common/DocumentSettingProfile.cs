@@ -18,21 +18,21 @@ namespace DRADETO.UI.Documenting.Common
             if(!System.IO.Directory.Exists(string.Format("{0}\\task", FilePath.Profiles)))
                 System.IO.Directory.CreateDirectory(string.Format("{0}\\task", FilePath.Profiles));
         }
-        private Documenting.Types.StabilityCriteria _stableType;
+        private StabilityCriteria _stableType;
         /// <summary>
         /// 稳定性类型
         /// </summary>
-        public Documenting.Types.StabilityCriteria StableType
+        public StabilityCriteria StableType
         {
             get { return _stableType; }
             set { _stableType = value; }
         }
         /// <summary>
-        /// New settings default to the same-point stability criterion.
+        /// New settings default to the reference stability criterion.
         /// </summary>
         public DocumentSettingProfile()
         {
-            StableType = StabilityCriteria.SamePoint;
+            StableType = StabilityCriteria.Reference;
         }
     }
 }

@@ -12,7 +12,7 @@ namespace DRADETO.UI.Setup.Communication
     using DRADETO.Core.Settings;
     using DRADETO.Communication.Comm;
     using System.ComponentModel;
-    using BTLE.BLE;
+    using DRADETO.BTLE;
     /// <summary>
     /// Class CommunicationForm.
     /// </summary>

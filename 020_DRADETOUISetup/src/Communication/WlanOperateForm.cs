@@ -9,7 +9,6 @@ using DRADETO.UI.Components;
 using DRADETO.Wlan.WIFI.Lrd;
 using DRADETO.Resources.Themes;
 using DRADETO.Module.Controller;
-using DRADETO.UI.Base.Common.Enums;
 
 namespace DRADETO.UI.Setup.Communication
 {

@@ -11,10 +11,9 @@ namespace DRADETO.UI.Setup.Communication
 	public partial class WlanSettingsForm : DRADETO.Windows.Forms.ucForm
 	{
 		/// <summary>
-		/// Never assigned in this file, so every handler that reads it needs it set before the form
-		/// is shown.
+		/// The WLAN radio's network adapter.
 		/// </summary>
-		SelreFen.OS.Net.EthernetClass adapter=null;
+		SelreFen.OS.Net.EthernetClass adapter=WIFIAdapter.Entity;
 		
 		public WlanSettingsForm()
 		{
@@ -22,6 +21,12 @@ namespace DRADETO.UI.Setup.Communication
 			// The InitializeComponent() call is required for Windows Forms designer support.
 			//
 			InitializeComponent();
+			// As on the Ethernet screen: OK applies the settings and then closes the form, and the
+			// address rows start from the adapter's mode.
+			this.toolBar.BottomButton.DialogResult = DialogResult.None;
+			this.toolBar.BottomButton.Tapped += new EventHandler(this.Ok_Click);
+			this.liAddressType.SelectedIndex = adapter.DhcpEnabled ? 0 : 1;
+			this.liAddressType_OnOptionsSelectedChanged(this.liAddressType, EventArgs.Empty);
 		}
 		
 		void liAddressType_OnOptionsSelectedChanged(object sender, EventArgs e)

@@ -1,13 +1,17 @@
 using System;
+using System.Collections.Generic;
+using System.IO;
 using System.Drawing;
 using System.Windows.Forms;
 using DRADETO.Core;
+using DRADETO.Core.Settings;
 using DRADETO.Resources;
 using DRADETO.UI.Components;
 using DRADETO.UI.Setup.Service.Maintenance;
 using DRADETO.UI.Setup.Service.Update;
 using DRADETO.Windows.Forms;
 using SelreFen.Application.Core;
+using SelreFen.Resources.Strings;
 
 namespace DRADETO.UI.Setup.Service
 {
@@ -15,7 +19,8 @@ namespace DRADETO.UI.Setup.Service
     /// The service menu of the setup screen. It asks for the service password first, takes the role
     /// that password belongs to, and lists what that role may open: calibration and update for
     /// every role, maintenance for engineers, running info and factory tools for the factory and
-    /// engineers, the calibration interval for the factory and the calibration service.
+    /// engineers, the calibration interval for the factory and the calibration service, the
+    /// language packages the instrument offers for the factory.
     /// </summary>
     public class ServiceForm : ucForm
     {
@@ -26,6 +31,7 @@ namespace DRADETO.UI.Setup.Service
         private ucListItem liRunInfo;
         private ucListItem liUpdate;
         private ucListItem liCalInterval;
+        private ucListItem liLanguage;
 
         private System.ComponentModel.IContainer components = null;
 
@@ -97,9 +103,10 @@ namespace DRADETO.UI.Setup.Service
                 role == CalibrationRole.Engineer || role == CalibrationRole.Marketer,
                 role == CalibrationRole.FACTORY || role == CalibrationRole.Engineer,
                 role == CalibrationRole.FACTORY || role == CalibrationRole.CalService,
+                role == CalibrationRole.FACTORY,
                 true
             };
-            ucListItem[] rows = new ucListItem[] { liCalibration, liMaintenance, liRunInfo, liCalInterval, liUpdate };
+            ucListItem[] rows = new ucListItem[] { liCalibration, liMaintenance, liRunInfo, liCalInterval, liLanguage, liUpdate };
             int top = 60;
             for (int i = 0; i < rows.Length; i++)
             {
@@ -152,6 +159,37 @@ namespace DRADETO.UI.Setup.Service
             }
         }
 
+        /// <summary>
+        /// Lists the language files beside the program; the ones kept checked become the
+        /// languages the instrument offers.
+        /// </summary>
+        private void liLanguage_Tapped(object sender, EventArgs e)
+        {
+            List<StringResource> langs = new List<StringResource>();
+            string folder = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "lang");
+            if (Directory.Exists(folder))
+            {
+                foreach (string file in Directory.GetFiles(folder, "*.xml"))
+                {
+                    try
+                    {
+                        langs.Add(StringResource.Load(file, true));
+                    }
+                    catch
+                    {
+                        // A file that is no language file is not listed.
+                    }
+                }
+            }
+            using (LanguagePackageSelect form = new LanguagePackageSelect(langs))
+            {
+                if (form.ShowDialog() == DialogResult.OK && form.SelectedItems.Count > 0)
+                {
+                    DRADETOHost.Write("Language", string.Join(",", form.SelectedItems.ConvertAll(Path.GetFileNameWithoutExtension).ToArray()));
+                }
+            }
+        }
+
         protected override void Dispose(bool disposing)
         {
             if (disposing && (components != null))
@@ -170,6 +208,7 @@ namespace DRADETO.UI.Setup.Service
             this.liRunInfo = new ucListItem();
             this.liUpdate = new ucListItem();
             this.liCalInterval = new ucListItem();
+            this.liLanguage = new ucListItem();
             this.SuspendLayout();
             // 
             // titleBar
@@ -228,14 +267,24 @@ namespace DRADETO.UI.Setup.Service
             this.liCalInterval.TabIndex = 5;
             this.liCalInterval.Tapped += new EventHandler(this.liCalInterval_Tapped);
             // 
+            // liLanguage
+            // 
+            this.liLanguage.HeadText = "Language";
+            this.liLanguage.LocalizableHeadTextKeyword = "DRADETO_Setup_Language";
+            this.liLanguage.Location = new Point(5, 280);
+            this.liLanguage.Name = "liLanguage";
+            this.liLanguage.Size = new Size(530, 55);
+            this.liLanguage.TabIndex = 6;
+            this.liLanguage.Tapped += new EventHandler(this.liLanguage_Tapped);
+            // 
             // liUpdate
             // 
             this.liUpdate.HeadText = "Update";
             this.liUpdate.LocalizableHeadTextKeyword = "DRADETO_Services_Update";
-            this.liUpdate.Location = new Point(5, 280);
+            this.liUpdate.Location = new Point(5, 335);
             this.liUpdate.Name = "liUpdate";
             this.liUpdate.Size = new Size(530, 55);
-            this.liUpdate.TabIndex = 6;
+            this.liUpdate.TabIndex = 7;
             this.liUpdate.Tapped += new EventHandler(this.liUpdate_Tapped);
             // 
             // ServiceForm
@@ -244,6 +293,7 @@ namespace DRADETO.UI.Setup.Service
             this.AutoScaleMode = AutoScaleMode.Dpi;
             this.ClientSize = new Size(640, 480);
             this.Controls.Add(this.liUpdate);
+            this.Controls.Add(this.liLanguage);
             this.Controls.Add(this.liCalInterval);
             this.Controls.Add(this.liRunInfo);
             this.Controls.Add(this.liMaintenance);

@@ -181,6 +181,7 @@ namespace DRADETO.CloudClient.LinkToServer
                 }
                 Thread.Sleep(500);
             }
+            SetState(DevState.StateIdle);
         }
 
         private static bool Connect()

@@ -9,6 +9,12 @@ namespace DRADETO.Documenting.Serialization.DIInstruments
     /// </summary>
     [ProtoBuf.ProtoContract]
     [ProtoBuf.ProtoInclude(100, typeof(DIInstrumentTransmitter))]
+    [ProtoBuf.ProtoInclude(101, typeof(DIInstrumentRTD))]
+    [ProtoBuf.ProtoInclude(102, typeof(DIInstrumentTC))]
+    [ProtoBuf.ProtoInclude(103, typeof(DIInstrumentSwitch))]
+    [ProtoBuf.ProtoInclude(104, typeof(DIInstrumentSurface))]
+    [ProtoBuf.ProtoInclude(105, typeof(DIContactThermometerInstrument))]
+    [ProtoBuf.ProtoInclude(106, typeof(DIInstrumentThermistor))]
     public class DIInstrument
     {
         [ProtoBuf.ProtoMember(1)]

@@ -1,7 +1,4 @@
 using System;
-using DRADETO.FieldBus.HART.Common.Prototype;
-using DRADETO.FieldBus.HART.Application.Prototype;
-using DRADETO.FieldBus.HART.Application.Response;
 
 namespace DRADETO.FieldBus.HART.Common
 {

@@ -151,7 +151,7 @@ namespace DRADETO.UI.Documenting.Instrument.Creation
             // The input range is rebuilt as RTD using the resolution derived from the scale
             // interval. Decimals and display formatting follow from it, so rebuild it whenever
             // scaleInterval changes.
-            inputRange = new TRange(IOType.RTD, resolution, inputRange.Lrv, inputRange.Urv, inputRange.Unit);
+            inputRange = new TRange(IOType.Temperature, resolution, inputRange.Lrv, inputRange.Urv, inputRange.Unit);
 
             ReLayout(true);
         }
@@ -294,9 +294,9 @@ namespace DRADETO.UI.Documenting.Instrument.Creation
 				return;
 			}
 
-			var cat = InstrumentCategory.DigitGauge;
-			var errSegMethod = ErrorSegmentMethod.Equal;
-			var errMode = ErrorMode.InputValue;
+			var cat = InstrumentCategory.DigitalThermometer;
+			var errSegMethod = ErrorSegmentMethod.Simple;
+			var errMode = ErrorMode.Absolute;
 			// The sensor error uses ErrorType.Normal and the analog error uses ErrorType.Offset.
 			// Both are "± n%*FS" in their range's unit.
 			var errorInfoSensor = new TErrorDataInfo(cat, errSegMethod, errMode, null
@@ -308,7 +308,7 @@ namespace DRADETO.UI.Documenting.Instrument.Creation
 			                                        ,new string[] { string.Format("± {0}%*FS {1}", analogAccuracy, analogOutputRange.UnitText) }
 			                                        ,ErrorType.Offset, null);
 			var newInstrument = new DigitGaugeInstrument(
-                                                        InstrumentCategory.DigitGauge,
+                                                        InstrumentCategory.DigitalThermometer,
 				                                        TaskName,
 				                                        liSN.TailText,
 				                                        liLocation.TailText,
@@ -386,7 +386,7 @@ namespace DRADETO.UI.Documenting.Instrument.Creation
             Unit beforeSelected = inputRange.Unit;
 			inputRange = EditRange(inputRange, liInput.HeadText);
 			// The range returned by EditRange is rebuilt as RTD with the current resolution.
-			inputRange = new TRange(IOType.RTD, resolution, inputRange.Lrv, inputRange.Urv, inputRange.Unit);
+			inputRange = new TRange(IOType.Temperature, resolution, inputRange.Lrv, inputRange.Urv, inputRange.Unit);
 			// Contact values are converted only on a real unit change. For example, 100 in °C
 			// becomes about 212 in °F when that unit is picked.
 			if (inputRange.Unit.Id != beforeSelected.Id)
@@ -528,7 +528,7 @@ namespace DRADETO.UI.Documenting.Instrument.Creation
                 // rows are redrawn with the new decimals.
                 scaleInterval = box.Value;
                 resolution = GetResolution(scaleInterval);
-                inputRange = new TRange(IOType.RTD, resolution, inputRange.Lrv, inputRange.Urv, inputRange.Unit);
+                inputRange = new TRange(IOType.Temperature, resolution, inputRange.Lrv, inputRange.Urv, inputRange.Unit);
                 ReLayout(false);
             }
             box.Dispose();

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using System.Drawing;
 
-using DRADETO.Documenting.ConfigFile;
 using DRADETO.Resources;
 using DRADETO.Windows.Forms;
 using DRADETO.Core.Module;

@@ -21,7 +21,6 @@ using SelreFen.Conversion;
 using SelreFen.SensorLib.Enums;
 using SelreFen.Formulae.Temperature.RTDS;
 using DRADETO.UI.Documenting.Instrument.Profile;
-using DRADETO.UI.Documenting.Tool;
 using System.IO;
 using Newtonsoft.Json;
 
@@ -125,8 +124,8 @@ namespace DRADETO.UI.Documenting.Instrument.Creation
                 // An empty ErrorID means the profile holds its own segment strings. Otherwise the
                 // tolerance is loaded from the error table by id.
                 if (Profile.ErrorID == Guid.Empty)
-                    tolerance = new TErrorDataInfo(InstrumentCategory.Transmitter, ErrorSegmentMethod.SegmentPercentLrvUrv, DRADETO.Documenting.Types.ErrorMode.Reading,
-                    Profile.SegmentPoints, Profile.ToleranceStrs, Profile.DisplayToleranceStrs, DRADETO.Documenting.Types.ErrorType.Referenced, null);
+                    tolerance = new TErrorDataInfo(InstrumentCategory.RTD, ErrorSegmentMethod.SegmentPercentLrvUrv, DRADETO.Documenting.Types.ErrorMode.Reading,
+                    Profile.SegmentPoints, Profile.ToleranceStrs, Profile.DisplayToleranceStrs, DRADETO.Documenting.Types.ErrorType.Normal, null);
                 else tolerance = TableErrors.Load(Profile.ErrorID);
 
                 wires = Profile.RTDWiredType;
@@ -140,7 +139,7 @@ namespace DRADETO.UI.Documenting.Instrument.Creation
 
             // The range is rebuilt with the current resolution so the displayed decimals follow
             // it. The same rebuild follows every range or resolution change.
-            range = new TRange(IOType.TemperatureRTD, resolution, range.Lrv, range.Urv, range.Unit);
+            range = new TRange(IOType.Temperature, resolution, range.Lrv, range.Urv, range.Unit);
 
             liTolerance.OnDrawItem += liTolerance_OnDrawItem;
 
@@ -170,9 +169,9 @@ namespace DRADETO.UI.Documenting.Instrument.Creation
             liB.TailText = b.ToString();
             liC.TailText = c.ToString();
 
-            // The a, b and c coefficients apply only to Z_Axis. For other types the scroll extent
+            // The a, b and c coefficients apply only to CVD. For other types the scroll extent
             // ends at R0.
-            if (sensorType == RTDSensorType.Z_Axis)
+            if (sensorType == RTDSensorType.CVD)
             {
                 liA.Visible = liB.Visible = liC.Visible = true;
                 h = liC.Bottom;
@@ -205,7 +204,7 @@ namespace DRADETO.UI.Documenting.Instrument.Creation
                 return;
             }
 
-            RTDInstrument instrument = new RTDInstrument(InstrumentCategory.Transmitter, liName.TailText, liSN.TailText, liLocation.TailText,
+            RTDInstrument instrument = new RTDInstrument(InstrumentCategory.RTD, liName.TailText, liSN.TailText, liLocation.TailText,
                 liOwner.TailText, liNotes.TailText, CreationFlag.None, range, Profile.Accuracy, tolerance, DateTime.Now, DateTime.Now,
                 wires, sensorType, r0, a, b, c, resolution);
 
@@ -262,7 +261,7 @@ namespace DRADETO.UI.Documenting.Instrument.Creation
 
             // Before the range was edited, the segment points were in the old unit.
             range = EditRange(range, liRange.HeadText);
-            range = new TRange(IOType.TemperatureRTD, resolution, range.Lrv, range.Urv, range.Unit);
+            range = new TRange(IOType.Temperature, resolution, range.Lrv, range.Urv, range.Unit);
 
             liRange.TailText = range.ToLowerUpperString();
             liRange.TailAdditionalText = range.UnitText;
@@ -279,7 +278,7 @@ namespace DRADETO.UI.Documenting.Instrument.Creation
 
         private void liTolerance_Tapped(object sender, EventArgs e)
         {
-            ToleranceEditForm frm = new ToleranceEditForm(segments, InstrumentCategory.Transmitter, "", range.UnitText, isReadingError);
+            ToleranceEditForm frm = new ToleranceEditForm(segments, InstrumentCategory.RTD, "", range.UnitText, isReadingError);
             DialogResult dr = frm.ShowDialog();
             // OK means the user entered bands by hand. Yes means a stored error was picked from
             // the table.
@@ -558,7 +557,7 @@ namespace DRADETO.UI.Documenting.Instrument.Creation
                 //Z_AXIS
                 if (frm.Sensor is CVDEquation)
                 {
-                    sensorType = RTDSensorType.Z_Axis;
+                    sensorType = RTDSensorType.CVD;
                     r0 = (frm.Sensor as CVDEquation).R0;
                     a = (frm.Sensor as CVDEquation).A;
                     b = (frm.Sensor as CVDEquation).B;
@@ -578,44 +577,44 @@ namespace DRADETO.UI.Documenting.Instrument.Creation
 
         /// <summary>
         /// Maps a library sensor name to a sensor type by substring. Any name that is not matched
-        /// falls back to Z_DIN_Pt385.
+        /// falls back to Pt(385).
         /// </summary>
         private RTDSensorType GetRtdSensorType(string officalName)
         {
-            RTDSensorType type = RTDSensorType.Z_DIN_Pt385;
+            RTDSensorType type = RTDSensorType.Pt_385;
             // The element checks run in order, and the "M" check is reached only when "Pt", "Cu"
             // and "Ni" are all absent.
             if (officalName.Contains("Pt"))
             {
-                if (officalName.Contains("(385)")) type = RTDSensorType.Z_DIN_Pt385;
-                else if (officalName.Contains("(3910)")) type = RTDSensorType.Z_DIN_Pt3910;
-                else if (officalName.Contains("(3911)")) type = RTDSensorType.Z_DIN_Pt3911;
-                else if (officalName.Contains("(3916)")) type = RTDSensorType.Z_DIN_Pt3916;
-                else if (officalName.Contains("(3926)")) type = RTDSensorType.Z_DIN_Pt3926;
+                if (officalName.Contains("(385)")) type = RTDSensorType.Pt_385;
+                else if (officalName.Contains("(3910)")) type = RTDSensorType.Pt_3910;
+                else if (officalName.Contains("(3911)")) type = RTDSensorType.Pt_3911;
+                else if (officalName.Contains("(3916)")) type = RTDSensorType.Pt_3916;
+                else if (officalName.Contains("(3926)")) type = RTDSensorType.Pt_3926;
             }
             else if (officalName.Contains("Cu"))
             {
-                if (officalName.Contains("(426)")) type = RTDSensorType.Z_DIN_Cu426;
-                else if (officalName.Contains("(427)")) type = RTDSensorType.Z_DIN_Cu427;
-                else if (officalName.Contains("(428)")) type = RTDSensorType.Z_DIN_Cu428;
+                if (officalName.Contains("(426)")) type = RTDSensorType.Cu_426;
+                else if (officalName.Contains("(427)")) type = RTDSensorType.Cu_427;
+                else if (officalName.Contains("(428)")) type = RTDSensorType.Cu_428;
             }
             else if (officalName.Contains("Ni"))
             {
                 // "1000" is tested before the bracketed codes, so a Ni name containing 1000 always
-                // maps to Ni1000.
-                if (officalName.Contains("1000")) type = RTDSensorType.Z_DIN_Ni1000;
-                else if (officalName.Contains("(617)")) type = RTDSensorType.Z_DIN_Ni617;
-                else if (officalName.Contains("(618)")) type = RTDSensorType.Z_DIN_Ni618;
-                else if (officalName.Contains("(672)")) type = RTDSensorType.Z_DIN_Ni672;
+                // maps to Ni(618), the coefficient of the library's Ni1000.
+                if (officalName.Contains("1000")) type = RTDSensorType.Ni_618;
+                else if (officalName.Contains("(617)")) type = RTDSensorType.Ni_617;
+                else if (officalName.Contains("(618)")) type = RTDSensorType.Ni_618;
+                else if (officalName.Contains("(672)")) type = RTDSensorType.Ni_672;
             }
             else if (officalName.Contains("M"))
             {
-                if (officalName.Contains("(428)")) type = RTDSensorType.Z_DIN_M428;
-                else if (officalName.Contains("(426)")) type = RTDSensorType.Z_DIN_M426;
+                if (officalName.Contains("(428)")) type = RTDSensorType.M_428;
+                else if (officalName.Contains("(426)")) type = RTDSensorType.M_426;
             }
             else if (officalName.Contains("П"))
             {
-                if (officalName.Contains("(391)")) type = RTDSensorType.Z_GOST_P391;
+                if (officalName.Contains("(391)")) type = RTDSensorType.П_391;
             }
 
             return type;
@@ -630,7 +629,7 @@ namespace DRADETO.UI.Documenting.Instrument.Creation
                     // The index gives the power of ten: 0 → 1, 1 → 0.1, 2 → 0.01, matching the
                     // order of digitStrs.
                     resolution = Math.Pow(0.1, frm.SelectedIndex);
-                    range = new TRange(IOType.TemperatureRTD, resolution, range.Lrv, range.Urv, range.Unit);
+                    range = new TRange(IOType.Temperature, resolution, range.Lrv, range.Urv, range.Unit);
 
                     ReLayout(false);
                 }

@@ -11,8 +11,6 @@ using DRADETO.UI.Documenting.Instrument.Profile;
 using DRADETO.Resources;
 using DRADETO.Windows.Forms;
 using DRADETO.Documenting.Types;
-using DRADETO.Documenting.Calibrations;
-using DRADETO.Documenting.Map;
 using DRADETO.Documenting.Instruments;
 using DRADETO.Documenting.Errors;
 using DRADETO.Documenting;
@@ -96,12 +94,12 @@ namespace DRADETO.UI.Documenting.Instrument.Creation
             else
             {
                 this.range = this.GetInputRange(this.Profile, TemperatureUnit.C);
-                this.tolerance = new TErrorDataInfo(InstrumentCategory.Thermometer, ErrorSegmentMethod.ForHumidity, ErrorMode.Absolute, this.Profile.SegmentPoints, this.Profile.ToleranceStrs, this.Profile.DisplayToleranceStrs, ErrorType.HistereticError, null);
+                this.tolerance = new TErrorDataInfo(InstrumentCategory.SurfaceThermometer, ErrorSegmentMethod.ByPoint, ErrorMode.Absolute, this.Profile.SegmentPoints, this.Profile.ToleranceStrs, this.Profile.DisplayToleranceStrs, ErrorType.Normal, null);
                 this.scaleInterval = this.Profile.ScaleInterval;
             }
 
             this.resolution = this.GetResolution(this.scaleInterval);
-            this.range = new TRange(IOType.TC, this.resolution, (double)(double)this.range.Lrv, (double)(double)this.range.Urv, this.range.Unit);
+            this.range = new TRange(IOType.Temperature, this.resolution, (double)(double)this.range.Lrv, (double)(double)this.range.Urv, this.range.Unit);
             this.liRange.TailAdditionalText = this.range.UnitText;
             this.liRange.TailText = this.range.ToLowerUpperString();
 
@@ -129,7 +127,7 @@ namespace DRADETO.UI.Documenting.Instrument.Creation
                 return;
             }
 
-            SurfaceInstrument surfaceInstrument = new SurfaceInstrument(InstrumentCategory.Thermometer,
+            SurfaceInstrument surfaceInstrument = new SurfaceInstrument(InstrumentCategory.SurfaceThermometer,
                 this.TaskName, this.liSN.TailText, this.liLocation.TailText, this.liOwner.TailText, this.liNotes.TailText,
                 CreationFlag.Global, this.range, this.Profile.Accuracy, this.tolerance, DateTime.Now, DateTime.Now,
                 this.scaleInterval, this.resolution);
@@ -172,7 +170,7 @@ namespace DRADETO.UI.Documenting.Instrument.Creation
         {
             Unit oldUnit = this.range.Unit;
             range = this.EditRange(range, liRange.HeadText);
-            range = new TRange(IOType.TC, resolution, (double)(double)range.Lrv, (double)(double)range.Urv, range.Unit);
+            range = new TRange(IOType.Temperature, resolution, (double)(double)range.Lrv, (double)(double)range.Urv, range.Unit);
             liRange.TailText = range.ToLowerUpperString();
             liRange.TailAdditionalText = range.UnitText;
 
@@ -187,7 +185,7 @@ namespace DRADETO.UI.Documenting.Instrument.Creation
 
         private void liTolerance_Tapped(object sender, EventArgs e)
         {
-            ToleranceEditForm toleranceEditForm = new ToleranceEditForm(this.segments, InstrumentCategory.Thermometer, "", this.range.UnitText, this.isReadingError);
+            ToleranceEditForm toleranceEditForm = new ToleranceEditForm(this.segments, InstrumentCategory.SurfaceThermometer, "", this.range.UnitText, this.isReadingError);
             if (toleranceEditForm.ShowDialog() == DialogResult.OK)
             {
                 this.segments.Clear();
@@ -212,7 +210,7 @@ namespace DRADETO.UI.Documenting.Instrument.Creation
             {
                 this.scaleInterval = numBox.Value;
                 this.resolution = this.GetResolution(this.scaleInterval);
-                this.range = new TRange(IOType.TC, this.resolution, (double)(double)this.range.Lrv, (double)(double)this.range.Urv, this.range.Unit);
+                this.range = new TRange(IOType.Temperature, this.resolution, (double)(double)this.range.Lrv, (double)(double)this.range.Urv, this.range.Unit);
                 this.liRange.TailText = this.range.ToLowerUpperString();
                 this.liScaleInterval.TailText = string.Format("{0}", TextConverter.Format(this.scaleInterval, this.range.Decimals, false));
             }

@@ -153,7 +153,7 @@ namespace DRADETO.UI.Documenting.Instrument.Creation
 
             // The range is rebuilt with the resolution so its Decimals follow the resolution and
             // not only the stored range; every value below is formatted with these decimals.
-            range = new TRange(IOType.RTD,resolution, range.Lrv, range.Urv, range.Unit);
+            range = new TRange(IOType.Temperature,resolution, range.Lrv, range.Urv, range.Unit);
 
             liRange.TailAdditionalText = range.UnitText;
             liRange.TailText = range.ToLowerUpperString();
@@ -345,14 +345,14 @@ namespace DRADETO.UI.Documenting.Instrument.Creation
             if (IsNameEmpty()) return;
 
             InstrumentCategory category = InstrumentCategory.Switch;
-            ErrorSegmentMethod errorMethod = ErrorSegmentMethod.AbsoluteValue;
-            ErrorMode mode = ErrorMode.None;
+            ErrorSegmentMethod errorMethod = ErrorSegmentMethod.Simple;
+            ErrorMode mode = ErrorMode.Absolute;
 
             // The allowed error is written as an absolute formula such as "± 0.5 °C", the same for
             // the lower and upper side.
             string[] minErrorFormulas = new string[] { string.Format("± {0} {1}", setpointError, range.UnitText) };
             string[] maxErrorFormulas = new string[] { string.Format("± {0} {1}", setpointError, range.UnitText) };
-            var errorInfo = new TErrorDataInfo(category, errorMethod, mode, null, minErrorFormulas, maxErrorFormulas, ErrorType.LessEqual, null);
+            var errorInfo = new TErrorDataInfo(category, errorMethod, mode, null, minErrorFormulas, maxErrorFormulas, ErrorType.Normal, null);
             SwitchInstrument stInstru = new SwitchInstrument(InstrumentCategory.Switch, TaskName, liSN.TailText,liLocation.TailText,liOwner.TailText, liNotes.TailText,CreationFlag.None,
                 range, accuracy, setpoint, setpointError, errorInfo, switchType, setpointLower, setpointUpper,switchCategory, deadbandMin, deadbandMax,resolution);
 
@@ -406,7 +406,7 @@ namespace DRADETO.UI.Documenting.Instrument.Creation
             range = EditRange(range, liRange.HeadText);
             // EditRange returns a range without the current resolution, so it is rebuilt here as
             // in the constructor.
-            range = new TRange(IOType.RTD, resolution, range.Lrv, range.Urv, range.Unit);
+            range = new TRange(IOType.Temperature, resolution, range.Lrv, range.Urv, range.Unit);
             liRange.TailText = range.ToLowerUpperString();
             liRange.TailAdditionalText = range.UnitText;
 
@@ -545,10 +545,10 @@ namespace DRADETO.UI.Documenting.Instrument.Creation
             // index is cast straight to the enum.
             string[] items = new string[]
             {
-                StringsManager.GetString(EnumDescription.GetEnumDescription(SwitchCategory.AC)),
-                StringsManager.GetString(EnumDescription.GetEnumDescription(SwitchCategory.DC)),
-                StringsManager.GetString(EnumDescription.GetEnumDescription(SwitchCategory.Reed)),
-                StringsManager.GetString(EnumDescription.GetEnumDescription(SwitchCategory.Dry))
+                StringsManager.GetString(EnumDescription.GetEnumDescription(SwitchCategory.Switch)),
+                StringsManager.GetString(EnumDescription.GetEnumDescription(SwitchCategory.Switch_NPN)),
+                StringsManager.GetString(EnumDescription.GetEnumDescription(SwitchCategory.Switch_PNP)),
+                StringsManager.GetString(EnumDescription.GetEnumDescription(SwitchCategory.Switch_V))
             };
 
             using ( RadioListForm frmRadioList = new RadioListForm(liSwitchCategory.HeadText , items))
@@ -581,7 +581,7 @@ namespace DRADETO.UI.Documenting.Instrument.Creation
                 // range.Decimals can change here; the error is rounded with the new decimals and
                 // every value shown in range units is redrawn to match.
                 resolution = GetResolution(frmNumberBox.Value);
-                range = new TRange(IOType.RTD, resolution, range.Lrv, range.Urv, range.Unit);
+                range = new TRange(IOType.Temperature, resolution, range.Lrv, range.Urv, range.Unit);
                 setpointError = Math.Round(frmNumberBox.Value, range.Decimals);
 
 

@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using DRADETO.UI.Components;
 using DRADETO.Resources;
 using DRADETO.UI.Documenting.Common;
-using DRADETO.UI.Documenting.Form;
 using DRADETO.Windows.Forms;
 
 using DRADETO.UI.Documenting.Instrument.Profile;
@@ -48,7 +47,7 @@ namespace DRADETO.UI.Documenting.Instrument.Creation
         private TRange range;
         private TErrorDataInfo tolerance;
         private TCType tcType;
-        private CJCType cjcType;
+        private DRADETO.Module.Electric.CJCType cjcType;
         private double cjcFixed;
         private double resolution;
         #endregion
@@ -259,8 +258,8 @@ namespace DRADETO.UI.Documenting.Instrument.Creation
                 // An empty ErrorID means the profile holds custom tolerance points and strings;
                 // otherwise the tolerance is loaded from the error table by that Id.
                 if(Profile.ErrorID == Guid.Empty) this.tolerance = new TErrorDataInfo(
-                        InstrumentCategory.Temperature, ErrorSegmentMethod.ByPoint,
-                        ErrorMode.Gtop, Profile.SegmentPoints, Profile.ToleranceStrs,
+                        InstrumentCategory.TC, ErrorSegmentMethod.ByPoint,
+                        ErrorMode.Absolute, Profile.SegmentPoints, Profile.ToleranceStrs,
                         Profile.DisplayToleranceStrs, ErrorType.Reading, null);
                 else this.tolerance = (TErrorDataInfo)
                     DRADETO.Documenting.DataAccess.TableErrors.Load(Profile.ErrorID);
@@ -271,7 +270,7 @@ namespace DRADETO.UI.Documenting.Instrument.Creation
             }
 
             //依解析度重建輸入範圍
-            this.range = new TRange(IOType.InOnly, resolution, range.Lrv, range.Urv, range.Unit);
+            this.range = new TRange(IOType.Temperature, resolution, range.Lrv, range.Urv, range.Unit);
 
             //顯示訊息至列表
             liRange.TailAdditionalText = this.range.UnitText;
@@ -284,7 +283,7 @@ namespace DRADETO.UI.Documenting.Instrument.Creation
             
             liTCType.TailText = tcType.ToString();
             liCJCType.TailText = cjcType.GetEnumDescription().GetString();
-            if (cjcType == CJCType.Fixed)
+            if (cjcType == DRADETO.Module.Electric.CJCType.Fixed)
                 liCJCType.TailAdditionalText = string.Format("{0}{1}", cjcFixed.Format(range.Decimals), range.UnitText);
             else liCJCType.TailAdditionalText = "";
 
@@ -316,7 +315,7 @@ namespace DRADETO.UI.Documenting.Instrument.Creation
             }
             #region process
             //建置試用設備並寫入參數
-            TCInstrument instrument = new TCInstrument(InstrumentCategory.Temperature,
+            TCInstrument instrument = new TCInstrument(InstrumentCategory.TC,
                 this.TaskName, liSN.TailText, liLocation.TailText, liOwner.TailText,
                 liNotes.TailText, CreationFlag.None, range, Profile.Accuracy, tolerance,
                 DateTime.Now, DateTime.Now, tcType, cjcType, cjcFixed, resolution);
@@ -369,7 +368,7 @@ namespace DRADETO.UI.Documenting.Instrument.Creation
             range = EditRange(range, liRange.HeadText);
             // EditRange's result is rebuilt so the range keeps the current resolution and stays
             // input-only.
-            range = new TRange(IOType.InOnly, resolution, range.Lrv, range.Urv, range.Unit);
+            range = new TRange(IOType.Temperature, resolution, range.Lrv, range.Urv, range.Unit);
             //變更列表訊息
             liRange.TailText = range.ToLowerUpperString();
             liRange.TailAdditionalText = range.UnitText;
@@ -379,7 +378,7 @@ namespace DRADETO.UI.Documenting.Instrument.Creation
             // regenerated from them.
             if (range.Unit.Id != oldUnit.Id)
             {
-                if (cjcType == CJCType.Fixed)
+                if (cjcType == DRADETO.Module.Electric.CJCType.Fixed)
                 {
                     cjcFixed = Unit.Convert(cjcFixed, oldUnit, range.Unit);
                     liCJCType.TailAdditionalText = string.Format("{0}{1}", cjcFixed.Format(range.Decimals), range.UnitText);
@@ -394,7 +393,7 @@ namespace DRADETO.UI.Documenting.Instrument.Creation
         private void liTolerance_Tapped(object sender, EventArgs e)
         {
             ToleranceEditForm editForm = new ToleranceEditForm(segments,
-                InstrumentCategory.Temperature, tcType.ToString(), range.UnitText, isReadingError);
+                InstrumentCategory.TC, tcType.ToString(), range.UnitText, isReadingError);
             DialogResult dialogResult = editForm.ShowDialog();
             if (dialogResult == DialogResult.OK)
             {
@@ -452,7 +451,7 @@ namespace DRADETO.UI.Documenting.Instrument.Creation
         private void liCJCType_Tapped(object sender, EventArgs e)
         {
             List<string> from = new List<string>();
-            Type enumType = typeof(CJCType);
+            Type enumType = typeof(DRADETO.Module.Electric.CJCType);
             FieldInfo[] fs = enumType.GetFields();
             foreach (var f in fs)
                 if (f.FieldType.Equals(enumType))
@@ -473,8 +472,8 @@ namespace DRADETO.UI.Documenting.Instrument.Creation
             {
                 if (listForm.ShowDialog() == DialogResult.OK)
                 {
-                    CJCType t = (CJCType)listForm.SelectedIndex;
-                    if (t == CJCType.Fixed)
+                    DRADETO.Module.Electric.CJCType t = (DRADETO.Module.Electric.CJCType)listForm.SelectedIndex;
+                    if (t == DRADETO.Module.Electric.CJCType.Fixed)
                     {
                         NumericBox box = new NumericBox();
                         box.Value = cjcFixed;
@@ -644,12 +643,12 @@ namespace DRADETO.UI.Documenting.Instrument.Creation
                 resolution = Math.Pow(0.1, radioForm.SelectedIndex);
                 // The range is rebuilt so its decimals follow the new resolution, and every
                 // displayed value is reformatted with those decimals.
-                range = new TRange(IOType.InOnly, resolution, range.Lrv, range.Urv, range.Unit);
+                range = new TRange(IOType.Temperature, resolution, range.Lrv, range.Urv, range.Unit);
 
                 liResolution.TailText = resolution.Format(range.Decimals);
                 liRange.TailText = range.ToLowerUpperString();
                 //cjcType
-                if (cjcType == CJCType.Fixed)
+                if (cjcType == DRADETO.Module.Electric.CJCType.Fixed)
                     liCJCType.TailAdditionalText = string.Format("{0}{1}", cjcFixed.Format(range.Decimals),
                         range.UnitText);
                 else liCJCType.TailAdditionalText = "";

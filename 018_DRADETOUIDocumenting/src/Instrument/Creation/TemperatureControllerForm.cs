@@ -312,7 +312,7 @@ namespace DRADETO.UI.Documenting.Instrument.Creation
                 range = GetInputRange(this.Profile, TemperatureUnit.C);
 
                 // 此处给误差赋初值
-                tolerance = new TErrorDataInfo(InstrumentCategory.Temperature_Controller, ErrorSegmentMethod.AbsoluteDigital, ErrorMode.Both, Profile.SegmentPoints, Profile.ToleranceStrs, Profile.DisplayToleranceStrs, ErrorType.Reading, null);
+                tolerance = new TErrorDataInfo(InstrumentCategory.TemperatureController, ErrorSegmentMethod.Simple, ErrorMode.Absolute, Profile.SegmentPoints, Profile.ToleranceStrs, Profile.DisplayToleranceStrs, ErrorType.Reading, null);
                 this.scaleInterval = Profile.ScaleInterval;
                 this.contactCount = Profile.ContactCount;
                 this.firstContact = Profile.FirstContact;
@@ -328,7 +328,7 @@ namespace DRADETO.UI.Documenting.Instrument.Creation
             // number of decimals used for every displayed value, follows the interval rather than
             // the stored digits. This must run before AnalyzeErrorDataInfo and ReLayout, which
             // both read range.
-            this.range = new TRange(IOType.EI, this.resolution, (double)this.range.Lrv, (double)this.range.Urv, this.range.Unit);
+            this.range = new TRange(IOType.Temperature, this.resolution, (double)this.range.Lrv, (double)this.range.Urv, this.range.Unit);
 
             // Splits the stored tolerance strings into editable segments and typed errors; this
             // also sets isReadingError and creates the errors list that UpdateTolerance later
@@ -477,7 +477,7 @@ namespace DRADETO.UI.Documenting.Instrument.Creation
             if (IsNameEmpty())
                 return;
 
-            TemperatureControllerInstrument instrument = new TemperatureControllerInstrument(InstrumentCategory.Temperature_Resistant, this.TaskName, this.liSN.TailText, liLocation.TailText, liOwner.TailText,liNotes.TailText, CreationFlag.Normal, this.range,
+            TemperatureControllerInstrument instrument = new TemperatureControllerInstrument(InstrumentCategory.TemperatureController, this.TaskName, this.liSN.TailText, liLocation.TailText, liOwner.TailText,liNotes.TailText, CreationFlag.Normal, this.range,
                 Profile.Accuracy, this.tolerance, DateTime.Now, DateTime.Now, this.contactCount, this.firstContact, this.firstContactLower, this.firstContactUpper,this.secondContact,this.secondContactLower,this.secondContactUpper,this.scaleInterval,this.resolution);
             // Edit modes overwrite the referenced instrument in place and leave the profile
             // untouched, so editing an existing task never changes the defaults offered for new
@@ -533,7 +533,7 @@ namespace DRADETO.UI.Documenting.Instrument.Creation
             range = EditRange(range, liRange.HeadText);
             // EditRange may return a range with a different resolution; rebuilding it with the
             // current resolution keeps decimals tied to the scale interval.
-            range = new TRange(IOType.EI, resolution, (double)range.Lrv, (double)range.Urv, range.Unit);
+            range = new TRange(IOType.Temperature, resolution, (double)range.Lrv, (double)range.Urv, range.Unit);
 
             // On a unit change every contact value is converted to the new unit and the tolerance
             // segments are rebuilt and re-rendered in it, so stored values keep their physical
@@ -573,7 +573,7 @@ namespace DRADETO.UI.Documenting.Instrument.Creation
         #region 输入容差
         private void liTolerance_Tapped(object sender, EventArgs e)
         {
-            ToleranceEditForm form = new ToleranceEditForm(this.segments, InstrumentCategory.Temperature_Resistant,"", this.range.UnitText, this.isReadingError);
+            ToleranceEditForm form = new ToleranceEditForm(this.segments, InstrumentCategory.TemperatureController,"", this.range.UnitText, this.isReadingError);
             if (form.ShowDialog() == DialogResult.OK)
             {
                 // The edited segments replace the old ones only on OK; Cancel keeps the previous
@@ -620,7 +620,7 @@ namespace DRADETO.UI.Documenting.Instrument.Creation
                 // A new interval changes the resolution, so the range is rebuilt to keep its
                 // decimals in step; the contact texts are refreshed only on the next ReLayout.
                 this.resolution = GetResolution(this.scaleInterval);
-                this.range = new TRange(IOType.EI, this.resolution, (double)this.range.Lrv, (double)this.range.Urv, this.range.Unit);
+                this.range = new TRange(IOType.Temperature, this.resolution, (double)this.range.Lrv, (double)this.range.Urv, this.range.Unit);
                 this.liRange.TailText = this.range.ToLowerUpperString();
                 this.liScaleInterval.TailText = string.Format("{0}", TextConverter.Format(this.scaleInterval, this.range.Decimals, false));
             }

@@ -2,7 +2,6 @@ using System;
 using System.Windows.Forms;
 using DRADETO.Documenting;
 using DRADETO.Documenting.Instruments;
-using DRADETO.Documenting.Checkers;
 using DRADETO.UI.Components;
 using System.IO;
 using DRADETO.Windows.Forms;
@@ -131,7 +130,7 @@ namespace DRADETO.UI.Documenting.Instrument.Creation
 			}
 
 			resolution = GetResolution(scaleInterval);
-			range = new TRange(IOType.THERMOMETERSTRANSFORMERWINDING, resolution, range.Lrv, range.Urv, range.Unit);
+			range = new TRange(IOType.Temperature, resolution, range.Lrv, range.Urv, range.Unit);
 
 
 			ReLayout(true);
@@ -232,19 +231,19 @@ namespace DRADETO.UI.Documenting.Instrument.Creation
 
 			if (IsNameEmpty()) return;
 
-			InstrumentCategory category = InstrumentCategory.THERMOMETERSTRANSFORMERWINDING;
-			ErrorMode errorMode = ErrorMode.ABSOLUTE;
-			ErrorSegmentMethod errorSegMethod = ErrorSegmentMethod.ERROR_SEGMENT_MODE_NULL;
+			InstrumentCategory category = InstrumentCategory.ThermometersForTransformerWindings;
+			ErrorMode errorMode = ErrorMode.Absolute;
+			ErrorSegmentMethod errorSegMethod = ErrorSegmentMethod.Simple;
 			string[] formulaFSs = { string.Format("± {0}%*FS {1}", accuracy, range.UnitText) };
 			string[] outputFSs = { string.Format("± {0}%*FS {1}", accuracy, range.UnitText) };
 
 			TErrorDataInfo errData = new TErrorDataInfo(category, errorSegMethod, errorMode,
-					null, formulaFSs, outputFSs, ErrorType.FIXED, null);
+					null, formulaFSs, outputFSs, ErrorType.Offset, null);
 			
 			ThermometersForTransformerWindingsInstrument newInstrument =
 					new ThermometersForTransformerWindingsInstrument(category, TaskName, liSN.TailText,
 					liLocation.TailText, liOwner.TailText, liNotes.TailText,
-					CreationFlag.NULL, range, accuracy, errData,
+					CreationFlag.None, range, accuracy, errData,
 					DateTime.Now, DateTime.Now,
 					contactCount, firstContact, firstContactLower, firstContactUpper,
 					secondContact, secondContactLower, secondContactUpper,
@@ -295,7 +294,7 @@ namespace DRADETO.UI.Documenting.Instrument.Creation
 			Unit oldUnit = range.Unit;
 
 			range = EditRange(range, liRange.HeadText);
-			range = new TRange(IOType.THERMOMETERSTRANSFORMERWINDING, resolution, range.Lrv, range.Urv, range.Unit);
+			range = new TRange(IOType.Temperature, resolution, range.Lrv, range.Urv, range.Unit);
 
 			if (range.Unit.Id != oldUnit.Id)
 			{
@@ -386,7 +385,7 @@ namespace DRADETO.UI.Documenting.Instrument.Creation
 				{
 					scaleInterval = nb.Value;
 					resolution = GetResolution(scaleInterval);
-					range = new TRange(IOType.THERMOMETERSTRANSFORMERWINDING, resolution, range.Lrv, range.Urv, range.Unit);
+					range = new TRange(IOType.Temperature, resolution, range.Lrv, range.Urv, range.Unit);
 
 					liRange.TailText = range.ToLowerUpperString();
 					liScaleInterval.TailText = string.Format("{0}", scaleInterval.Format(range.Decimals));

@@ -265,8 +265,8 @@ namespace DRADETO.UI.Documenting.Instrument.Creation
                     }
                 }
                 this.btnBasic.Text = StringsManager.GetString("DRADETO_Task_BasicError");
-                this.btnCustom.Focused = !bZero;
-                this.btnBasic.Focused = bZero;
+                this.btnCustom.Active = !bZero;
+                this.btnBasic.Active = bZero;
                 RefreshItems();
                 // The list box is built here, in both branches, before its Visible flag is set
                 // just below. It is created once and then toggled by the tab handlers.
@@ -283,7 +283,7 @@ namespace DRADETO.UI.Documenting.Instrument.Creation
                 this.btnBasic.Visible = false;
                 this.btnCustom.Size = new Size(250, 55);
                 this.btnCustom.Location = new Point(145, 0);
-                this.btnCustom.Focused = true;
+                this.btnCustom.Active = true;
                 RefreshItems();
                 InitialListBox();
                 this.pnlSegments.Visible = true;
@@ -607,7 +607,7 @@ namespace DRADETO.UI.Documenting.Instrument.Creation
         /// </summary>
         private void BottomButton_Click(object sender, EventArgs e)
         {
-            if (btnBasic.Focused)
+            if (btnBasic.Active)
             {
                 foreach (ToleranceSegmentInfo seg in segments)
                     seg.Tolerance = 0;
@@ -709,15 +709,15 @@ namespace DRADETO.UI.Documenting.Instrument.Creation
 
         /// <summary>
         /// The tab handlers make sure only one tab is focused and only one of the three views is
-        /// visible. BottomButton_Click relies on btnBasic.Focused to know which view is saving.
+        /// visible. BottomButton_Click relies on btnBasic.Active to know which view is saving.
         /// </summary>
         private void btnCustom_Tapped(object sender, EventArgs e)
         {
-            if (!btnCustom.Focused)
+            if (!btnCustom.Active)
             {
-                this.btnCustom.Focused = true;
-                this.btnBasic.Focused = false; 
-                this.btnIndustry.Focused = false; 
+                this.btnCustom.Active = true;
+                this.btnBasic.Active = false; 
+                this.btnIndustry.Active = false; 
                 this.toolBar.BottomButton.Visible = true;
                 btnCount.Visible = btnCountUp.Visible = btnCountDown.Visible = true;
                 pnlSegments.Visible = true;
@@ -728,11 +728,11 @@ namespace DRADETO.UI.Documenting.Instrument.Creation
 
         private void btnIndustry_Tapped(object sender, EventArgs e)
         {
-            if (!btnIndustry.Focused)
+            if (!btnIndustry.Active)
             {
-                this.btnCustom.Focused = false;
-                this.btnBasic.Focused = false;
-                this.btnIndustry.Focused = true;
+                this.btnCustom.Active = false;
+                this.btnBasic.Active = false;
+                this.btnIndustry.Active = true;
                 // The industry view finishes by picking an item, so the bottom button and the
                 // count buttons are hidden while it is shown.
                 this.toolBar.BottomButton.Visible = false;
@@ -745,11 +745,11 @@ namespace DRADETO.UI.Documenting.Instrument.Creation
 
         private void btnBasic_Tapped(object sender, EventArgs e)
         {
-            if (!btnBasic.Focused)
+            if (!btnBasic.Active)
             {
-                this.btnCustom.Focused = false;
-                this.btnBasic.Focused = true;
-                this.btnIndustry.Focused = false;
+                this.btnCustom.Active = false;
+                this.btnBasic.Active = true;
+                this.btnIndustry.Active = false;
                 this.toolBar.BottomButton.Visible = true;
                 btnCount.Visible = btnCountUp.Visible = btnCountDown.Visible = true;
                 pnlSegments.Visible = false;

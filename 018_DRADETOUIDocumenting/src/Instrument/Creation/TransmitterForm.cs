@@ -257,7 +257,7 @@ namespace DRADETO.UI.Documenting.Instrument.Creation
             }
             // The range is rebuilt with the current resolution whichever branch filled it, so its
             // decimals match the resolution shown on the next lines.
-            inputRange = new TRange(IOType.Input, resolution, (double)inputRange.Lrv, (double)inputRange.Urv, inputRange.Unit);
+            inputRange = new TRange(IOType.Temperature, resolution, (double)inputRange.Lrv, (double)inputRange.Urv, inputRange.Unit);
             liInput.TailAdditionalText = inputRange.UnitText;
             liInput.TailText = inputRange.ToLowerUpperString();
             liResolution.TailText = TextConverter.Format(resolution, inputRange.Decimals, false);
@@ -275,10 +275,10 @@ namespace DRADETO.UI.Documenting.Instrument.Creation
                 // and 20-4.
                 switch (hartProcessType)
                 {
-                    case HartProcessType.Input_Process: outputRange = inputRange; break;
-                    case HartProcessType.Percent: outputRange = TransmitterInstrument.HARTPercentRange; break;
-                    case HartProcessType._4_20mA:
-                    case HartProcessType._20_4mA: outputRange = TransmitterInstrument.HARTOutputRagne; break;
+                    case HartProcessType.PV: outputRange = inputRange; break;
+                    case HartProcessType.PERCENT: outputRange = TransmitterInstrument.HARTPercentRange; break;
+                    case HartProcessType.AO:
+                    case HartProcessType.CA: outputRange = TransmitterInstrument.HARTOutputRagne; break;
                     default: outputRange = null; break;
                 }
             }
@@ -305,9 +305,9 @@ namespace DRADETO.UI.Documenting.Instrument.Creation
             TErrorDataInfo errData = new TErrorDataInfo(cat, segMethod, errMode, null,
                 new string[] { string.Format("± {0}%*FS {1}", accuracy, inputRange.UnitText) },
                 new string[] { string.Format("± {0}%*FS {1}", accuracy, inputRange.UnitText) },
-                ErrorType.Reference, null);
+                ErrorType.Normal, null);
             var curInstrument = new TransmitterInstrument(cat, TaskName, liSN.TailText, liLocation.TailText, liOwner.TailText,
-                liNotes.TailText, CreationFlag.Create, inputRange, outputRange, xferFuncType, accuracy, errData, DateTime.Now, DateTime.Now,
+                liNotes.TailText, CreationFlag.None, inputRange, outputRange, xferFuncType, accuracy, errData, DateTime.Now, DateTime.Now,
                 transmitterType, hartProcessType, resolution);
             //편집이면,
             if (CreationMode == CreationMode.Edit || CreationMode == CreationMode.TaskEdit)
@@ -362,12 +362,12 @@ namespace DRADETO.UI.Documenting.Instrument.Creation
 
             // EditRange returns a range without this form's resolution, so it is rebuilt the same
             // way as in the constructor to keep Input and Resolution consistent.
-            inputRange = new TRange(IOType.Input, resolution, (double)inputRange.Lrv, (double)inputRange.Urv, inputRange.Unit);
+            inputRange = new TRange(IOType.Temperature, resolution, (double)inputRange.Lrv, (double)inputRange.Urv, inputRange.Unit);
             liInput.TailText = inputRange.ToLowerUpperString();
             liInput.TailAdditionalText = inputRange.UnitText;
             // With HART output of the input process value, the output range shares the input range
             // and must follow every input change.
-            if (transmitterType == TransmitterType.HART && hartProcessType == HartProcessType.Input_Process) outputRange = inputRange;
+            if (transmitterType == TransmitterType.HART && hartProcessType == HartProcessType.PV) outputRange = inputRange;
         }
 
         /// <summary>
@@ -396,10 +396,10 @@ namespace DRADETO.UI.Documenting.Instrument.Creation
                         liOutput.TailAdditionalText = "HART";
                         switch (from.ProcessType)
                         {
-                            case HartProcessType.Input_Process: outputRange = inputRange; break;
-                            case HartProcessType.Percent: outputRange = TransmitterInstrument.HARTPercentRange; break;
-                            case HartProcessType._4_20mA:
-                            case HartProcessType._20_4mA: outputRange = TransmitterInstrument.HARTOutputRagne; break;
+                            case HartProcessType.PV: outputRange = inputRange; break;
+                            case HartProcessType.PERCENT: outputRange = TransmitterInstrument.HARTPercentRange; break;
+                            case HartProcessType.AO:
+                            case HartProcessType.CA: outputRange = TransmitterInstrument.HARTOutputRagne; break;
                             default: outputRange = null; break;
                         }
                         // The process type is stored after outputRange has been derived from the
@@ -421,10 +421,10 @@ namespace DRADETO.UI.Documenting.Instrument.Creation
         {
 
             RadioListForm.RadioListItem[] items = {
-                new RadioListForm.RadioListItem(string.Empty, 
-                    SelreFen.Application.Core.EnumDescription.GetEnumDescription(XferFunType.Linear), (int)XferFunType.Linear),
-                new RadioListForm.RadioListItem(string.Empty, 
-                    SelreFen.Application.Core.EnumDescription.GetEnumDescription(XferFunType.SQRT), (int)XferFunType.SQRT)
+                new RadioListForm.RadioListItem(
+                    StringsManager.GetString(SelreFen.Application.Core.EnumDescription.GetEnumDescription(XferFunType.Linear)), (int)XferFunType.Linear),
+                new RadioListForm.RadioListItem(
+                    StringsManager.GetString(SelreFen.Application.Core.EnumDescription.GetEnumDescription(XferFunType.SquareRoot)), (int)XferFunType.SquareRoot)
                     };
 
             using (RadioListForm from = new RadioListForm(liXferFunc.HeadText, items))
@@ -500,7 +500,7 @@ namespace DRADETO.UI.Documenting.Instrument.Creation
                     resolution = Math.Pow(0.1, from.SelectedIndex);
                     // The input range is rebuilt with the new resolution so that its decimals and
                     // the text shown for Input follow the chosen step.
-                    inputRange = new TRange(IOType.Input, resolution, (double)inputRange.Lrv, (double)inputRange.Urv, inputRange.Unit);
+                    inputRange = new TRange(IOType.Temperature, resolution, (double)inputRange.Lrv, (double)inputRange.Urv, inputRange.Unit);
                     liResolution.TailText = TextConverter.Format(resolution, inputRange.Decimals, false);
                     liInput.TailText = inputRange.ToLowerUpperString();
                 }

@@ -73,15 +73,15 @@ namespace DRADETO.UI.Documenting.Instrument.Creation
             {
                 this.analogPanel.Visible = true;
                 this.hartPanel.Visible = false;
-                this.tabBtnAnalog.Focused = true;
-                this.tabBtnHART.Focused = false;
+                this.tabBtnAnalog.Active = true;
+                this.tabBtnHART.Active = false;
             }
-            else if (type == TransmitterType.Hart)
+            else if (type == TransmitterType.HART)
             {
                 this.analogPanel.Visible = false;
                 this.hartPanel.Visible = true;
-                this.tabBtnAnalog.Focused = false;
-                this.tabBtnHART.Focused = true;
+                this.tabBtnAnalog.Active = false;
+                this.tabBtnHART.Active = true;
             }
 
             this.ResumeLayout(false);
@@ -142,7 +142,7 @@ namespace DRADETO.UI.Documenting.Instrument.Creation
 
         private void btnHart_Click(object sender, EventArgs e)
         {
-            this.TransmitterType = TransmitterType.Hart;
+            this.TransmitterType = TransmitterType.HART;
             processType = (HartProcessType)(int)(sender as ucRadioButton).Tag;
             // A digital choice has no chosen range, so Output is set to the first table entry, 4
             // to 20 mA; this is the shared table object, not a copy.
@@ -153,7 +153,7 @@ namespace DRADETO.UI.Documenting.Instrument.Creation
         private void btnAnalog_Click(object sender, EventArgs e)
         {
             this.TransmitterType = TransmitterType.Analog;
-            processType = HartProcessType.Output;
+            processType = HartProcessType.AO;
             // The tag holds a table entry, so the caller receives that shared TRange itself.
             output = (sender as ucRadioButton).Tag as TRange;
             this.DialogResult = DialogResult.OK;
@@ -163,16 +163,16 @@ namespace DRADETO.UI.Documenting.Instrument.Creation
         {
             this.analogPanel.Visible = true;
             this.hartPanel.Visible = false;
-            this.tabBtnAnalog.Focused = true;
-            this.tabBtnHART.Focused = false;
+            this.tabBtnAnalog.Active = true;
+            this.tabBtnHART.Active = false;
         }
 
         private void TabBtnHart_Click(object sender, EventArgs e)
         {
             this.analogPanel.Visible = false;
             this.hartPanel.Visible = true;
-            this.tabBtnAnalog.Focused = false;
-            this.tabBtnHART.Focused = true;
+            this.tabBtnAnalog.Active = false;
+            this.tabBtnHART.Active = true;
         }
 
         private void TabBtnCustom_Click(object sender, EventArgs e)
@@ -202,7 +202,7 @@ namespace DRADETO.UI.Documenting.Instrument.Creation
                 this.output.Urv = new TValue(rangeBox.Upper, decimals);
 
                 this.TransmitterType = TransmitterType.Analog;
-                this.ProcessType = HartProcessType.Output;
+                this.ProcessType = HartProcessType.AO;
 
                 isConfirm = true;
             }

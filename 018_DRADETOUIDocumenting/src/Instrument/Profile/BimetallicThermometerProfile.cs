@@ -1,4 +1,4 @@
-using DRADETO.Documenting.Resources;
+
 using DRADETO.Documenting.Types;
 using System;
 using System.IO;
@@ -15,7 +15,7 @@ namespace DRADETO.UI.Documenting.Instrument.Profile
 		/// of the name differs.
 		/// </summary>
 		internal static readonly string FILEPATH = string.Format("{0}\\task\\instrument\\{1}.json",
-			Core.FilePath.Profiles, InstrumentCategory.Bimetallic);
+			Core.FilePath.Profiles, InstrumentCategory.BimetallicThermometer);
 
 		/// <summary>
 		/// Creates the shared instrument folder once per type, before any profile file there is

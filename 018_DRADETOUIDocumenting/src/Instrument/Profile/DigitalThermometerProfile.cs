@@ -59,7 +59,7 @@ namespace DRADETO.UI.Documenting.Instrument.Profile
             AnalogAccuracy = "1.0";
             // Output stays off by default, so only the input side is used unless it is turned on.
             IsOutEnable = false;
-            VoltageType = VoltageType.DC;
+            VoltageType = VoltageType.Voltage12;
             // With ContactCount at 0 the contact values below are only defaults and the contacts
             // are not used.
             ContactCount = 0;

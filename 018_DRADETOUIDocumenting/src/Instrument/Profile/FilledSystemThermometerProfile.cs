@@ -5,10 +5,8 @@ using SelreFen.IO.Profile;
 using DRADETO.Core;
 using DRADETO.Documenting.Types;
 using DRADETO.Module.Controller;
-using DRADETO.Module.Controller.Enums;
 using DRADETO.Module.Electric;
 using DRADETO.Module.Electric.Enums;
-using DRADETO.UI.Base.Units;
 
 namespace DRADETO.UI.Documenting.Instrument.Profile
 {

@@ -187,5 +187,10 @@ namespace DRADETO.UI.Documenting.Instrument.Profile
             get { return _displayToleranceStrs; }
             set { _displayToleranceStrs = value; }
         }
+
+        /// <summary>
+        /// Get and set the identity of the error-calculation entry (empty when none is chosen)
+        /// </summary>
+        public System.Guid ErrorID { get; set; }
     }
 }

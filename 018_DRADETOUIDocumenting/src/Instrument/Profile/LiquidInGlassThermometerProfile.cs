@@ -7,8 +7,6 @@ using SelreFen.Conversion;
 using DRADETO.Documenting;
 using DRADETO.Documenting.Serialization;
 using DRADETO.Documenting.Serialization.DIInstruments;
-using DRADETO.Documenting.Specs;
-using DRADETO.Documenting.Specs.Accuracies;
 using DRADETO.Documenting.Types;
 
 namespace DRADETO.UI.Documenting.Instrument.Profile
@@ -23,7 +21,7 @@ namespace DRADETO.UI.Documenting.Instrument.Profile
         /// <summary>
         /// 任务信息文件的文件名
         /// </summary>
-        internal static readonly string FILEPATH = string.Format(@"{0}\task\instrument\{1}.json", FilePath.Profiles, InstrumentCategory.GlassLiquid.ToString());
+        internal static readonly string FILEPATH = string.Format(@"{0}\task\instrument\{1}.json", FilePath.Profiles, InstrumentCategory.LiquidInGlassThermometer.ToString());
 
         #endregion Constants
 

@@ -56,12 +56,12 @@ namespace DRADETO.UI.Documenting.Instrument.Profile
             base.ErrorID = System.Guid.Empty;
 			// Pt100 defaults: R0 of 100 Ω and the Callendar–Van Dusen coefficients A, B, C; C
 			// applies only below 0 °C under that standard.
-			this.SensorType = RTDSensorType.Pt100;
+			this.SensorType = RTDSensorType.Pt_385;
 			this.R0 = 100.0;
 			this.A = 0.0039083;
 			this.B = -0.00000057750000;
 			this.C = -0.000000000004183;
-			this.RTDWiredType = DRADETO.Documenting.Types.Wire.ThreeWire;
+			this.RTDWiredType = DRADETO.Documenting.Types.Wire.Three;
 			// Default resolution is 0.1, matching the 0.1 accuracy class.
 			this.Resolution = 0.1;
 		}

@@ -14,7 +14,7 @@ namespace DRADETO.UI.Documenting.Instrument.Profile
         {
             // The profile file path is built once per process from FilePath.Profiles and the ST
             // category name, so every instance shares the same file.
-            SurfaceThermometerProfile.FILEPATH = string.Format("{0}\\task\\instrument\\{1}.json", (object)FilePath.Profiles, (object)InstrumentCategory.ST.ToString());
+            SurfaceThermometerProfile.FILEPATH = string.Format("{0}\\task\\instrument\\{1}.json", (object)FilePath.Profiles, (object)InstrumentCategory.SurfaceThermometer.ToString());
             // The folder is created only if it is absent, so later saves into FILEPATH find it in
             // place.
             if (Directory.Exists(string.Format("{0}\\task\\instrument", (object)FilePath.Profiles))) return;

@@ -63,9 +63,9 @@ namespace DRADETO.UI.Documenting.Instrument.Profile
             this.ToleranceStrs = new String[] { "± 0.1%*FS °C" };
             this.DisplayToleranceStrs = new String[] { "± 0.1%*FS °C" };
 
-            // A new switch defaults to a bistable type with set point 50 and set-point error 3,
+            // A new switch defaults to a normally open type with set point 50 and set-point error 3,
             // and a dead band of 0..0 until limits are entered.
-            this.SwitchType = SwitchType.BiSwitch;
+            this.SwitchType = SwitchType.NO;
             this.SetPoint = 50;
             this.SetpointError = 3;
 
@@ -79,8 +79,8 @@ namespace DRADETO.UI.Documenting.Instrument.Profile
             this._setpointLower = 45;
             this._setpointUpper = 55;
 
-            // The category starts as Unknow, with resolution 0.1.
-            this._switchCatgory = SwitchCategory.Unknow;
+            // The category starts as a dry contact, with resolution 0.1.
+            this._switchCatgory = SwitchCategory.Switch;
             this._resolution = 0.1;
         }
 

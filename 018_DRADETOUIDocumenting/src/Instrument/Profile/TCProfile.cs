@@ -11,14 +11,10 @@ namespace DRADETO.UI.Documenting.Instrument.Profile
     /// </summary>
     public class TCProfile : InstrumentProfile
     {
-        /// <summary>
-        /// Named after TemperatureTransmitter, not a thermocouple category, so TC settings share
-        /// that category's file name.
-        /// </summary>
-        internal static readonly string FILEPATH = $"{FilePath.Profiles}\\task\\instrument\\{InstrumentCategory.TemperatureTransmitter.ToString()}.json";
+        internal static readonly string FILEPATH = $"{FilePath.Profiles}\\task\\instrument\\{InstrumentCategory.TC.ToString()}.json";
 
         private TCType _tCType;
-        private CJCType _cJCType;
+        private DRADETO.Module.Electric.CJCType _cJCType;
         private double _fixedCJC;
         private System.Guid _errorID;
         private double _resolution;
@@ -55,9 +51,9 @@ namespace DRADETO.UI.Documenting.Instrument.Profile
             // An empty Guid marks that no error entry is chosen.
             this.ErrorID = System.Guid.Empty;
 
-            this.TCType = TCType.B_Digits6;
-            this.CJCType = CJCType.Built;
-            // FixedCJC is kept at 0 because CJCType is Built; it is a value held for the other
+            this.TCType = TCType.B;
+            this.CJCType = DRADETO.Module.Electric.CJCType.Auto;
+            // FixedCJC is kept at 0 because CJCType is Auto; it is a value held for the other
             // cold junction types.
             this.FixedCJC = 0;
             this.Resolution = 0.1;
@@ -76,7 +72,7 @@ namespace DRADETO.UI.Documenting.Instrument.Profile
             }
         }
 
-        public CJCType CJCType
+        public DRADETO.Module.Electric.CJCType CJCType
         {
             get
             {

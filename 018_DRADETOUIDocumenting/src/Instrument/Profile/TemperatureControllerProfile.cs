@@ -1,4 +1,4 @@
-using DRADETO.Documenting.Resources;
+
 using DRADETO.Documenting.Types;
 using System;
 using System.IO;

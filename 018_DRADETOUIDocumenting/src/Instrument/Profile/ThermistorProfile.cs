@@ -6,10 +6,7 @@ using DRADETO.Module;
 using DRADETO.Resources;
 using DRADETO.Documenting.Types;
 
-using DRADETO.Documenting.Instrument;
-using DRADETO.FieldBus.HART.Constants;
 
-using ValueType = DRADETO.Documenting.Types.ValueType;
 
 namespace DRADETO.UI.Documenting.Instrument.Profile
 {
@@ -23,7 +20,7 @@ namespace DRADETO.UI.Documenting.Instrument.Profile
         /// Instrument defaults are stored under task\instrument, separate from task settings in
         /// task\test, with the same file name.
         /// </summary>
-        internal static readonly string FILEPATH = string.Format("{0}\\task\\instrument\\{1}.json", FilePath.Profiles, InstrumentCategory.TP);
+        internal static readonly string FILEPATH = string.Format("{0}\\task\\instrument\\{1}.json", FilePath.Profiles, InstrumentCategory.Thermistor);
 
         private DRADETO.Documenting.Types.ThermistorType _thermistorType;
         private double _param1;
@@ -63,9 +60,9 @@ namespace DRADETO.UI.Documenting.Instrument.Profile
             // The display tolerance starts as the same text as the tolerance used above.
             this.DisplayToleranceStrs = new string[1] { "± (0.1+0.002*|t|) °C" };
 
-            this.ThermistorType = ThermistorType.RTD;
+            this.ThermistorType = ThermistorType.NTC;
             // Param1, Param2 and Param3 are plain numbers here; how they are read depends on
-            // ThermistorType, which defaults to RTD.
+            // ThermistorType, which defaults to NTC.
             this.Param1 = 2252;
             this.Param2 = 25;
             this.Param3 = 3891;

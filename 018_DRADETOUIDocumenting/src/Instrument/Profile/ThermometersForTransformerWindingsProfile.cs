@@ -4,7 +4,6 @@ using System.IO;
 using SelreFen.IO.Profile;
 
 using DRADETO.Core;
-using DRADETO.Documenting.Task;
 using DRADETO.Documenting;
 using DRADETO.Documenting.Instruments;
 using DRADETO.Documenting.Types;

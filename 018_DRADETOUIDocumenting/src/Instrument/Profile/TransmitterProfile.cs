@@ -4,7 +4,6 @@ using System.IO;
 using SelreFen.IO.Profile;
 
 using DRADETO.Core;
-using DRADETO.Documenting.Task;
 using DRADETO.Documenting;
 using DRADETO.Documenting.Instruments;
 using DRADETO.Documenting.Types;
@@ -17,10 +16,9 @@ namespace DRADETO.UI.Documenting.Instrument.Profile
     public class TransmitterProfile : InstrumentProfile
     {
         /// <summary>
-        /// The file name uses TransmitterTemperature even though TransmitterType also allows
-        /// pressure, so both kinds share one profile file.
+        /// One profile file for all transmitter types.
         /// </summary>
-        internal static readonly String FILEPATH = string.Format("{0}\\task\\instrument\\{1}.json", FilePath.Profiles, InstrumentCategory.TransmitterTemperature.ToString());
+        internal static readonly String FILEPATH = string.Format("{0}\\task\\instrument\\{1}.json", FilePath.Profiles, InstrumentCategory.Transmitter.ToString());
 
         private TransmitterType _transmitterType;
         private HartProcessType _transmitterProcessType;
@@ -55,8 +53,8 @@ namespace DRADETO.UI.Documenting.Instrument.Profile
             this.ToleranceStrs = new string[] { "± 0.1%*FS °C" };
             this.DisplayToleranceStrs = new string[] { "± 0.1%*FS °C" };
            
-            this.TransmitterType = TransmitterType.Temperature;
-            this.TransmitterProcessType = HartProcessType.Temperature;
+            this.TransmitterType = TransmitterType.Analog;
+            this.TransmitterProcessType = HartProcessType.PV;
             this.Resolution = 0.1;
         }
 

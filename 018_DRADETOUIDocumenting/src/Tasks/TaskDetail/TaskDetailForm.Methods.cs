@@ -29,48 +29,6 @@ namespace DRADETO.UI.Documenting.Tasks.TaskDetail
 
     public partial class TaskDetailForm : ucForm
     {
-        private DocumentSettingProfile stabilityProfile = null;
-        private TTask _task = null;
-        private TResult _result = null;
-        private ucLabel lblBasicInfo;
-        private ucListItem liBasicInfo;
-        private ucLabel lblControlSetting;
-        private ucListItem liControlSetting;
-        private ucListItem lblDeviceSetting;
-        private ucListItem liDevice1;
-        private ucListItem liDeviceSetting;
-        private ucListOptionsItem liDevice1CH;
-        private ucLabel lblSetpoints;
-        private ucListItem liSetpoints;
-        private ucListOptionsItem liVoltageType;
-        private TInstrument _firstInstrument = null;
-        private TemperatureUnit _instrumentUnit;
-        private int _instrumentDecimal;
-        private TransmitterTaskProfile _transmitterProfile;
-        private string _taskName;
-        private string _taskNote;
-        private ProcessMode _stroke;
-        private int _repeat;
-        private int _dwellTime;
-        private int _readingTimes;
-        private int _readingInterval;
-        private byte _controlRefType;
-        private double _controlOffset;
-        private double _stability;
-        private int _stableTime;
-        private double _deviceStability;
-        private int _deviceStableTime;
-        private bool _isFirstCH1;
-        private VoltageType _voltageType;
-        private TProcessTestSettings processSetting = null;
-        private TStandardSettings standardSetting = null;
-        private TTestInfo testInfo = null;
-        private TRunningPointList pointList;
-        private BaseChannel[] outputCHs;
-        private System.Drawing.Image gragh;
-        private ucPanel pnl;
-        private List<TPoint> _firstSetpoints;
-
         private void TransmitterRelayout()
         {
             this.pnl.SuspendLayout();

@@ -1692,7 +1692,7 @@ namespace DRADETO.UI.Setup.Service.ControllerCal
             //当前行,改变字体
             if (calIndex >= 0 && calIndex < setpointCount)
             {
-                foreach (var cell in table[calIndex + 1])
+                foreach (TableCell cell in table[calIndex + 1])
                 {
                     table.SetCellInfo(cell, cell.Text, activeForeColor, activeBackColor, valueFont);
                 }

@@ -9,7 +9,6 @@ using DRADETO.Module.Electric;
 using DRADETO.Module.Controller;
 using DRADETO.UI.Base.Sensors;
 using DRADETO.UI.Base.Main.ChannelChange;
-using DRADETO.UI.Base.Main.ChannelChange.Submain;
 using DRADETO.Module.Electric.Parameters;
 using DRADETO.Windows;
 using DRADETO.Communication;

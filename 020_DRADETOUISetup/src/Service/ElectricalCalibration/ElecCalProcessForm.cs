@@ -483,7 +483,7 @@ namespace DRADETO.UI.Setup.Service.ElectricalCalibration
         {
             if (Channel != null)
             {
-                bool ok = Electricity.Commands.GetCalibrationData(calRole, calChannelCode, out isCalibrated, out currentCalData);
+                bool ok = Electricity.Commands.GetCalibrationData(calRole, (ElectricalChannelCode)calChannelCode, out isCalibrated, out currentCalData);
                 if (ok && isCalibrated && currentCalData != null && currentCalData.IsUserType)
                 {
                     // User calibration data is rebuilt with this channel's unit and with the time
@@ -1049,7 +1049,7 @@ namespace DRADETO.UI.Setup.Service.ElectricalCalibration
                 // currentCalData are kept and shown.
                 try
                 {
-                    Electricity.Commands.GetCalibrationData(calRole, calChannelCode, out isCalibrated, out currentCalData);
+                    Electricity.Commands.GetCalibrationData(calRole, (ElectricalChannelCode)calChannelCode, out isCalibrated, out currentCalData);
                 }
                 catch { }
 
@@ -1108,7 +1108,7 @@ namespace DRADETO.UI.Setup.Service.ElectricalCalibration
                 // channel.
                 if (Electricity.Commands.RestoreCalibration(calData.CalItemID))
                 {
-                    if (Electricity.Commands.GetCalibrationData(calRole, calChannelCode, out isCalibrated, out currentCalData))
+                    if (Electricity.Commands.GetCalibrationData(calRole, (ElectricalChannelCode)calChannelCode, out isCalibrated, out currentCalData))
                     {
                         // After a successful restore the form shows default points as
                         // uncalibrated, whatever the read returned.
@@ -1164,7 +1164,7 @@ namespace DRADETO.UI.Setup.Service.ElectricalCalibration
                 if (_Electricity.CancelZero(Channel.ChannelCode))
                 {
                     //Reload data
-                    if (Electricity.Commands.GetCalibrationData(calRole, calChannelCode, out isCalibrated, out currentCalData))
+                    if (Electricity.Commands.GetCalibrationData(calRole, (ElectricalChannelCode)calChannelCode, out isCalibrated, out currentCalData))
                     {
                         ShowCaliData(isCalibrated, currentCalData);
                     }

@@ -1,6 +1,6 @@
 // Replacement of the maker's framework SelreFen.Application.ExceptionV2: DiagnosisManager, the
-// second layer of the fault handling: runs the registered checks on a timer and adds their active
-// faults to the ExceptionManager or removes the cleared ones.
+// second layer of the fault handling: polls the registered checks on a timer, runs those that are
+// due and adds their active faults to the ExceptionManager or removes the cleared ones.
 using System;
 using System.Collections.Generic;
 using System.Threading;
@@ -69,6 +69,8 @@ namespace SelreFen.Application.ExceptionV2
                 }
                 foreach (IDiagnosisable item in list)
                 {
+                    if (DateTime.Now < item.NextExecutingTime)
+                        continue;
                     IDiagnosisResult result;
                     try
                     {

@@ -1,5 +1,6 @@
 // Replacement of the maker's framework SelreFen.Application.ExceptionV2: the diagnosable check
 // and its result (one fault or several).
+using System;
 using System.Collections.Generic;
 
 namespace SelreFen.Application.ExceptionV2
@@ -17,6 +18,11 @@ namespace SelreFen.Application.ExceptionV2
     public interface IDiagnosisable
     {
         IDiagnosisResult Execute();
+
+        /// <summary>
+        /// When the check is due next; the manager runs it on its first poll from then on.
+        /// </summary>
+        DateTime NextExecutingTime { get; }
     }
 
     /// <summary>

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using DRADETO.FieldBus.HART;
 using DRADETO.FieldBus.HART.Common;
 using DRADETO.FieldBus.HARTDD.Parser;
-using DRADETO.FieldBus.HARTDD.Common;
 
 namespace DRADETO.FieldBus.HARTDD.Parser.Common
 {

@@ -67,9 +67,7 @@ namespace DRADETO.FieldBus.HARTDD.Parser.Common
 
                 for (j = 0; j < 4; j++)
                 {
-                    // This compares against charCount and not index + charCount, so a nonzero
-                    // startIndex pads the tail.
-                    if (index + j < charCount)
+                    if (index + j < startIndex + charCount)
                         bits |= (Byte)(ascs[index + j] << 2);
                     else
                         bits |= 0x80;

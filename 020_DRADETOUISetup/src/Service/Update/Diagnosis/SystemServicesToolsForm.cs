@@ -8,8 +8,6 @@ using Comm = DRADETO.Communication.Comm;
 using DRADETO.LiveDataLog;
 using DRADETO.Module.Controller;
 using DRADETO.Module.Electric;
-using DRADETO.RemoteUpdate;
-using DRADETO.RemoteUpdate.Entity;
 using DRADETO.Resources;
 using DRADETO.UI.Components;
 using DRADETO.Windows.Forms;

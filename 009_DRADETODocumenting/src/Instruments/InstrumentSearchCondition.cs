@@ -1,6 +1,6 @@
 using System;
 
-namespace DRADETO.Documenting
+namespace DRADETO.Documenting.Instruments
 {
     /// <summary>
     /// What the instrument list is filtered by; with SearchAll set, or a field null or empty,

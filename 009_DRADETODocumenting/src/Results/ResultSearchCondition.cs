@@ -1,7 +1,7 @@
 using System;
 using DRADETO.Documenting.Types;
 
-namespace DRADETO.Documenting
+namespace DRADETO.Documenting.Results
 {
     /// <summary>
     /// What the result list is filtered by; with SearchAll set, or a field null or empty, that

@@ -1,6 +1,6 @@
 using System;
 
-namespace DRADETO.Documenting
+namespace DRADETO.Documenting.Tasks
 {
     /// <summary>
     /// What the task list is filtered by; with SearchAll set, or a field null or empty, that

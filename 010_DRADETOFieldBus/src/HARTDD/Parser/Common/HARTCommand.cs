@@ -1,0 +1,67 @@
+using System.Collections.Generic;
+using DRADETO.FieldBus.HART;
+
+namespace DRADETO.FieldBus.HARTDD.Parser.Common
+{
+    /// <summary>
+    /// A command of the device description: number, read or write, the data items of request
+    /// and reply and its response codes.
+    /// </summary>
+    public class HARTCommand
+    {
+        private readonly string _Name;
+        private readonly ushort _Number;
+        private readonly OperationTypes _Operation;
+        private readonly LogicTypes _LogicType;
+        private readonly List<DataItem> _Request;
+        private readonly List<DataItem> _Reply;
+        private readonly List<ResponseCode> _ResponseCodes;
+
+        public HARTCommand(string name, ushort number, OperationTypes operation, LogicTypes logicType,
+            List<DataItem> request, List<DataItem> reply, List<ResponseCode> responseCodes)
+        {
+            _Name = name;
+            _Number = number;
+            _Operation = operation;
+            _LogicType = logicType;
+            _Request = request;
+            _Reply = reply;
+            _ResponseCodes = responseCodes;
+        }
+
+        public string Name
+        {
+            get { return _Name; }
+        }
+
+        public ushort Number
+        {
+            get { return _Number; }
+        }
+
+        public OperationTypes Operation
+        {
+            get { return _Operation; }
+        }
+
+        public LogicTypes LogicType
+        {
+            get { return _LogicType; }
+        }
+
+        public List<DataItem> Request
+        {
+            get { return _Request; }
+        }
+
+        public List<DataItem> Reply
+        {
+            get { return _Reply; }
+        }
+
+        public List<ResponseCode> ResponseCodes
+        {
+            get { return _ResponseCodes; }
+        }
+    }
+}

@@ -1,0 +1,59 @@
+using System;
+using System.IO;
+using System.Windows.Forms;
+using DRADETO.UI.Base.Sensors;
+using DRADETO.UI.Components;
+using SelreFen.SensorLib;
+using SelreFen.SensorLib.DataAccess;
+using SelreFen.SensorLib.Enums;
+using SelreFen.SensorLib.Sensors;
+using Tests.Windows;
+using Xunit;
+
+namespace Tests.UIBase
+{
+    [Collection("Sensor library file")]
+    public class SensorLibraryTests
+    {
+        [Fact]
+        public void CvdSensorSavedOnItsScreenIsFoundInTheLibrary()
+        {
+            TableUUTSensor.DataSource = Path.Combine(Path.GetTempPath(), "UUTSensor-" + Guid.NewGuid().ToString("N") + ".db");
+            RTDCVDSensor sensor = new RTDCVDSensor() { Name = "Ref 7", SN = "CVD-7", R0 = 100.02, A = 3.9083e-3, B = -5.775e-7, C = -4.183e-12, TMin = -50, TMax = 400 };
+
+            using (SensorsCVDInfoForm form = new SensorsCVDInfoForm(sensor, true))
+            {
+                Finger.Tap(Finger.FindAll<ucToolBar>(form)[0].BottomButton);
+                Assert.Equal(DialogResult.OK, form.DialogResult);
+            }
+
+            RTDCVDSensor found = Assert.IsType<RTDCVDSensor>(TableUUTSensor.GetSensor("Ref 7", "CVD-7", SensorType.CVD, false));
+            Assert.Equal(100.02, found.R0);
+            Assert.Equal(-5.775e-7, found.B, 15);
+            Assert.Equal(400, found.TMax);
+            Assert.True(found.NextCalDate > DateTime.Today);
+        }
+
+        [Fact]
+        public void SmartProbeRecordStaysReadOnlyAndEditedProbeDataIsHandedBack()
+        {
+            TableUUTSensor.DataSource = Path.Combine(Path.GetTempPath(), "UUTSensor-" + Guid.NewGuid().ToString("N") + ".db");
+            DRADETO.Core.Module.SmartReferenceSensorInfo probe = new DRADETO.Core.Module.SmartReferenceSensorInfo()
+            {
+                SensorType = (int)SensorType.SPRT, Name = "Smart 1", SN = "SP-1", IndateDays = 365, R0_Rtp = 25.5, A = -1.2e-4
+            };
+
+            using (SensorsSmartInfoForm form = new SensorsSmartInfoForm(probe))
+            {
+                Finger.Tap(Finger.FindAll<ucToolBar>(form)[0].BottomButton);
+                Assert.Equal(DialogResult.OK, form.DialogResult);
+                // Nothing was changed on the screen: the probe's own data comes back.
+                Assert.Same(probe, form.CurrentSmartSensorInfo);
+            }
+
+            TemperatureSensorInfo found = TableUUTSensor.GetSensor("Smart 1", "SP-1", SensorType.SPRT, true);
+            Assert.True(found.IsReadOnly);
+            Assert.Equal(25.5, Assert.IsType<SPRTSensor>(found).Rtp);
+        }
+    }
+}

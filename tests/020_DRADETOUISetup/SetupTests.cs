@@ -1,0 +1,144 @@
+using System;
+using System.Drawing;
+using System.IO;
+using System.Windows.Forms;
+using DRADETO.Apps.ThermalCalculator;
+using DRADETO.Core;
+using DRADETO.Core.Settings;
+using DRADETO.UI.Components;
+using DRADETO.UI.Setup;
+using DRADETO.UI.Setup.Personalization;
+using DRADETO.UI.Setup.Service;
+using DRADETO.UI.Setup.Service.Maintenance;
+using DRADETO.Windows.Forms;
+using SelreFen.Application.Core;
+using SelreFen.Formulae.Temperature.RTDS;
+using Tests.Windows;
+using Xunit;
+
+namespace Tests.Setup
+{
+    [CollectionDefinition("FactoryRestore", DisableParallelization = true)]
+    public class FactoryRestoreCollection
+    {
+    }
+
+    public class SetupTests
+    {
+        [Fact]
+        public void VolumeStepOnTheScreenIsKept()
+        {
+            VolumeForm.Volume = 50;
+            using (VolumeForm form = new VolumeForm())
+            {
+                Finger.Tap(form.Controls["btnUp"]);
+                Finger.Tap(((ucToolBar)form.Controls["toolBar"]).TopButton);
+            }
+            Assert.Equal(60u, VolumeForm.Volume);
+        }
+
+        private class DueDateEdit : CalDueDateEditForm
+        {
+            public void SetDay(int day) { SetValue(2, day); }
+            public bool Confirm() { return OnConfirm(); }
+        }
+
+        [Fact]
+        public void CalibrationDueDatePickedIsKept()
+        {
+            DRADETOCalibration.CalDueDate = new DateTime(2030, 1, 5);
+            using (DueDateEdit form = new DueDateEdit())
+            {
+                form.SetDay(20);
+                Assert.True(form.Confirm());
+            }
+            Assert.Equal(new DateTime(2030, 1, 20), DRADETOCalibration.CalDueDate);
+        }
+
+        [Fact]
+        public void RepairRecordsAreAddedToTheirYearFileAndDeleted()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "RepairTest_" + Guid.NewGuid().ToString("N"));
+            RepairInfo info = new RepairInfo("Fan", "Tom", new DateTime(2026, 3, 1), "Fan replaced");
+            TimeSpanJsonProfile<RepairInfo>.Add(info, folder, "Maintenance", PeriodType.Year, info.RepairDate);
+            string file = Path.Combine(folder, "Maintenance_2026.json");
+            TimeSpanJsonProfile<RepairInfo> profile;
+            Assert.True(TimeSpanJsonProfile<RepairInfo>.LoadProfile(file, out profile));
+            Assert.Equal(info.Id, Assert.Single(profile.Data).Id);
+
+            TimeSpanJsonProfile<RepairInfo>.Delete(profile.Data[0], folder, "Maintenance", PeriodType.Year, info.RepairDate);
+            Assert.True(TimeSpanJsonProfile<RepairInfo>.LoadProfile(file, out profile));
+            Assert.Empty(profile.Data);
+            Directory.Delete(folder, true);
+        }
+    }
+
+    [Collection("FactoryRestore")]
+    public class ServiceAndRestoreTests
+    {
+        /// <summary>
+        /// Types the password into the next password box that opens and confirms it; a box that
+        /// refuses it is cancelled.
+        /// </summary>
+        private static void AnswerPasswordBox(string password)
+        {
+            Timer timer = new Timer { Interval = 200 };
+            timer.Tick += delegate
+            {
+                foreach (Form f in Application.OpenForms)
+                {
+                    if (!(f is NumericBox)) continue;
+                    timer.Stop();
+                    ucNumericKeyPad pad = Finger.FindAll<ucNumericKeyPad>(f)[0];
+                    foreach (char c in password + "K")
+                    {
+                        // Keys: 7 8 9 / 4 5 6 / 1 2 3 / 0 . E OK (K), 4 columns.
+                        int i = "789 456 123 0..K".IndexOf(c);
+                        Finger.Tap(pad, new Point(i % 4 * (pad.Width / 4) + pad.Width / 8, i / 4 * (pad.Height / 4) + pad.Height / 8));
+                    }
+                    if (f.DialogResult != DialogResult.OK) Finger.Tap(Finger.FindAll<ucToolBar>(f)[0].TopButton);
+                    return;
+                }
+            };
+            timer.Start();
+        }
+
+        [Fact]
+        public void DataSecuritySwitchTakesOnlyTheDataPassword()
+        {
+            string oldPassword = AuthorityManager.DataPassword;
+            bool oldTask = AuthorityManager.EnabledTaskDataSecurity;
+            try
+            {
+                AuthorityManager.SetAuthorityDataPassword(AuthorityManager.GetPasswordMD5("2468"));
+                AuthorityManager.EnabledTaskDataSecurity = false;
+                using (SafetyDataMgrForm form = new SafetyDataMgrForm())
+                {
+                    Control task = form.Controls["liTask"];
+                    AnswerPasswordBox("1357");
+                    Finger.Tap(task, new Point(300, 27));
+                    Assert.False(AuthorityManager.EnabledTaskDataSecurity);
+
+                    AnswerPasswordBox("2468");
+                    Finger.Tap(task, new Point(300, 27));
+                    Assert.True(AuthorityManager.EnabledTaskDataSecurity);
+                }
+            }
+            finally
+            {
+                AuthorityManager.SetAuthorityDataPassword(oldPassword);
+                AuthorityManager.EnabledTaskDataSecurity = oldTask;
+            }
+        }
+
+        [Fact]
+        public void FactoryRestoreResetsTheApps()
+        {
+            ThermalSettings.iSensorType = 0;
+            ThermalSettings.SensorName = "K";
+            FactoryRestore.Reset("1234");
+            Assert.Equal(1, ThermalSettings.iSensorType);
+            Assert.Equal(RTD.Pt100_385.Name, ThermalSettings.SensorName);
+        }
+    }
+}
