@@ -13,14 +13,12 @@ using DRADETO.Core.ControllerCalibration;
 using DRADETO.Module.Controller;
 using DRADETO.Module.Electric;
 using DRADETO.UI.Setup.Service.ControllerCal;
-using DRADETO.UI.Setup.Setting.HOST;
 using DRADETO.FieldBus.HARTDD.Parser.Common;
 using DRADETO.FieldBus.HART.Device;
 
 using HART = DRADETO.FieldBus.HART;
 using DD = DRADETO.FieldBus.HARTDD;
 using DRADETO.FieldBus.HARTDD.Parser;
-using DRADETO.SDC;
 using DRADETO.Documenting;
 
 using SelreFen.Application.Core;
@@ -28,7 +26,6 @@ using SelreFen.Comm;
 using DRADETO.Wlan;
 
 using SelreFen.Conversion;
-using DRADETO.UI.Base.Utility;
 
 using DRADETO.Apps.AppBase;
 using DRADETO.CloudClient;

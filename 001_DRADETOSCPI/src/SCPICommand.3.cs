@@ -22,11 +22,11 @@ namespace DRADETO.SCPI
                 return false;
             }
 
-            // Writing and process variable commands require electrical channel CHA7. Any other
+            // Writing and process variable commands require the HART item on CH A. Any other
             // channel reports HART_NoInitialize, whatever the link state. The info queries below
             // check IsHartConnected instead.
             if (DRADETO.Module.Electric.Electricity.Entity.CHA.Item !=
-                DRADETO.Module.Electric.ElectricalChannelItem.CHA7)
+                DRADETO.Module.Electric.ElectricalChannelItem.Hart)
             {
                 AddMessageToErrorQueue(CustomError.HART_NoInitialize, commandInfo);
                 return false;
@@ -96,7 +96,7 @@ namespace DRADETO.SCPI
             }
 
             if (DRADETO.Module.Electric.Electricity.Entity.CHA.Item !=
-                DRADETO.Module.Electric.ElectricalChannelItem.CHA7)
+                DRADETO.Module.Electric.ElectricalChannelItem.Hart)
             {
                 AddMessageToErrorQueue(CustomError.HART_NoInitialize, commandInfo);
                 return false;
@@ -149,7 +149,7 @@ namespace DRADETO.SCPI
             }
 
             if (DRADETO.Module.Electric.Electricity.Entity.CHA.Item !=
-                DRADETO.Module.Electric.ElectricalChannelItem.CHA7)
+                DRADETO.Module.Electric.ElectricalChannelItem.Hart)
             {
                 AddMessageToErrorQueue(CustomError.HART_NoInitialize, commandInfo);
                 return false;
@@ -243,7 +243,7 @@ namespace DRADETO.SCPI
             }
 
             if (DRADETO.Module.Electric.Electricity.Entity.CHA.Item !=
-                DRADETO.Module.Electric.ElectricalChannelItem.CHA7)
+                DRADETO.Module.Electric.ElectricalChannelItem.Hart)
             {
                 AddMessageToErrorQueue(CustomError.HART_NoInitialize, commandInfo);
                 return false;

@@ -539,7 +539,7 @@ namespace DRADETO.SCPI
             if (!CheckRole(commandInfo, out role)) return false;
             ControllerCalibrationData data = GetControllerCalData(commandInfo);
             if (data == null) return false;
-            data.Type = role == CalibrationRole.Manufactor ? (byte)0x46 : (byte)0x55;
+            data.Type = role == CalibrationRole.Manufactor ? SDCConstant.ManufacturerCalibrationElement : SDCConstant.UserCalibrationElement;
             if (!Controller.Commands.SetSelfCalibrationIncrement(data))
             {
                 AddMessageToErrorQueue(CustomError.Execution_Error, commandInfo);
@@ -557,7 +557,7 @@ namespace DRADETO.SCPI
             if (!CheckRole(commandInfo, out role)) return false;
             ControllerCalibrationData data = GetControllerCalData(commandInfo);
             if (data == null) return false;
-            data.Type = role == CalibrationRole.Manufactor ? (byte)0x46 : (byte)0x55;
+            data.Type = role == CalibrationRole.Manufactor ? SDCConstant.ManufacturerCalibrationElement : SDCConstant.UserCalibrationElement;
             if (!Controller.Commands.SetSelfCalibrationAbsolute(data, role))
             {
                 AddMessageToErrorQueue(CustomError.Execution_Error, commandInfo);

@@ -497,7 +497,7 @@ namespace DRADETO.SCPI
                 AddMessageToErrorQueue(ExecutionError.ParameterError, commandInfo);
                 return false;
             }
-            data.Type = role == CalibrationRole.Manufactor ? (byte)0x46 : (byte)0x55;
+            data.Type = role == CalibrationRole.Manufactor ? SDCConstant.ManufacturerCalibrationElement : SDCConstant.UserCalibrationElement;
             if (!Electricity.Commands.SetCalibrationData(role, data))
             {
                 AddMessageToErrorQueue(CustomError.Execution_Error, commandInfo);

@@ -164,22 +164,17 @@ namespace DRADETO.SCPI
                 AddMessageToErrorQueue(ExecutionError.DataOutOfRange, commandInfo);
                 return false;
             }
+            string temp = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
             try
             {
-                using (ZipArchive archive = ZipFile.OpenRead(zip))
+                ZipFile.ExtractToDirectory(zip, temp);
+                foreach (string file in Directory.GetFiles(temp, "*", SearchOption.AllDirectories))
                 {
-                    foreach (ZipArchiveEntry entry in archive.Entries)
-                    {
-                        if (only != null && !entry.FullName.Equals(only, StringComparison.OrdinalIgnoreCase)) continue;
-                        string target = Path.Combine(folder, entry.FullName);
-                        if (string.IsNullOrEmpty(entry.Name))
-                        {
-                            Directory.CreateDirectory(target);
-                            continue;
-                        }
-                        Directory.CreateDirectory(Path.GetDirectoryName(target));
-                        entry.ExtractToFile(target, true);
-                    }
+                    string name = file.Substring(temp.Length + 1);
+                    if (only != null && !name.Replace('\\', '/').Equals(only.Replace('\\', '/'), StringComparison.OrdinalIgnoreCase)) continue;
+                    string target = Path.Combine(folder, name);
+                    Directory.CreateDirectory(Path.GetDirectoryName(target));
+                    File.Copy(file, target, true);
                 }
                 return true;
             }
@@ -187,6 +182,10 @@ namespace DRADETO.SCPI
             {
                 AddMessageToErrorQueue(ExecutionError.ExecutionFailed, commandInfo);
                 return false;
+            }
+            finally
+            {
+                if (Directory.Exists(temp)) Directory.Delete(temp, true);
             }
         }
 

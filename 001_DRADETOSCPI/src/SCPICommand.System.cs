@@ -503,6 +503,7 @@ namespace DRADETO.SCPI
             double value;
             if (!TryGetInRange(commandInfo, 1, 0, percent ? 100 : 255, out value)) return false;
             SystemSettings.Brightness = (uint)Math.Round(percent ? value : value * 100 / 255);
+            DRADETO.Core.Platform.BackLight.SetBackLightPercent(SystemSettings.Brightness);
             return true;
         }
 

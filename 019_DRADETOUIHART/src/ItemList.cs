@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Text;
+using System.Windows.Forms;
 using DRADETO.Module.Electric;
 using SelreFen.Application.Core;
 using DRADETO.Windows.Forms;
@@ -13,7 +14,6 @@ using SelreFen.OS.Async;
 using SelreFen.OS;
 using DRADETO.Core;
 using DRADETO.UI.HART.Settings;
-using DRADETO.UI.HART.HMatrix;
 using DRADETO.FieldBus.HART;
 using DRADETO.FieldBus.HART.Device;
 using DRADETO.FieldBus.HART.Common;

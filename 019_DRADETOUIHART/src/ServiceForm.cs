@@ -72,7 +72,7 @@ namespace DRADETO.UI.HART {
 		}
 
 		/// <summary>
-		/// Menu names match case-insensitively; a name outside these five does nothing when
+		/// Menu names match case-insensitively; a name outside these six does nothing when
 		/// clicked.
 		/// </summary>
 		private void MenuItem_Click(HartItemInfo sender) {
@@ -103,6 +103,11 @@ namespace DRADETO.UI.HART {
 				var pressureChannel = (DRADETO.Core.Module.TemperatureChannel)Controller.Entity.Channels[0];
 				if (pressureChannel == null) { return; }
 				using (ReRangeService service = new ReRangeService(pressureChannel, this.hartChannel)) {
+					service.ShowDialog();
+				}
+			} else if (menuName.Equals("TemperatureZero", StringComparison.CurrentCultureIgnoreCase)) {
+				// The zero is taken against the block temperature of the controller.
+				using (TemperatureZeroService service = new TemperatureZeroService(Controller.Entity, this.hartChannel)) {
 					service.ShowDialog();
 				}
 			} else if (menuName.Equals("SensorTrim", StringComparison.CurrentCultureIgnoreCase)) {

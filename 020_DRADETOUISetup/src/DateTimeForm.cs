@@ -43,10 +43,10 @@ namespace DRADETO.UI.Setup
             int index = 0;
             int selectedIndex = 0;
             bool separatorIsfounded = false;
-            // This loop indexes OptionsTexts, which is sized to the capped count, so it assumes
-            // DateSeparators has no more than three entries.
+            // OptionsTexts is sized to the capped count, so the loop stops there.
             foreach (char p in SelreFen.Application.Core.DateTimeEx.DateSeparators)
             {
+                if (index >= this.liDateSeparator.OptionCount) break;
                 // Only the first matching separator is selected. If none matches, selection falls
                 // back to index 0.
                 if (!separatorIsfounded && p == SelreFen.Application.Core.DateTimeEx.DateSeparator)

@@ -32,10 +32,7 @@ namespace DRADETO.UI.Setup
             }
         }
 
-        /// <summary>
-        /// The zone.
-        /// </summary>
-        public TimeZoneInfo Zone { get; private set; }
+        private TimeZoneInfo Zone { get; set; }
 
         /// <summary>
         /// The zone's id, as it is kept.

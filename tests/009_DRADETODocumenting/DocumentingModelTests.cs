@@ -14,6 +14,7 @@ using Xunit;
 
 namespace Tests.Documenting
 {
+    [Collection("Documenting DB")]
     public class DocumentingModelTests
     {
         public DocumentingModelTests()

@@ -2,16 +2,20 @@ using System;
 using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
+using Devices;
 using DRADETO.Apps.ThermalCalculator;
 using DRADETO.Core;
 using DRADETO.Core.Settings;
+using DRADETO.Module.Controller;
 using DRADETO.UI.Components;
 using DRADETO.UI.Setup;
 using DRADETO.UI.Setup.Personalization;
 using DRADETO.UI.Setup.Service;
 using DRADETO.UI.Setup.Service.Maintenance;
+using DRADETO.UI.Setup.Service.Update;
 using DRADETO.Windows.Forms;
 using SelreFen.Application.Core;
+using SelreFen.Comm.Core;
 using SelreFen.Formulae.Temperature.RTDS;
 using Tests.Windows;
 using Xunit;
@@ -53,6 +57,32 @@ namespace Tests.Setup
                 Assert.True(form.Confirm());
             }
             Assert.Equal(new DateTime(2030, 1, 20), DRADETOCalibration.CalDueDate);
+        }
+
+        [Fact]
+        public void LanguagePackIsInstalledIntoTheLanguageFolder()
+        {
+            string source = Path.Combine(Path.GetTempPath(), "LangPack_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(source);
+            File.WriteAllText(Path.Combine(source, "zz.xml"), "<StringResource LangName=\"zz\" />");
+            string pack = source + ".ALDENORLangPack";
+            System.IO.Compression.ZipFile.CreateFromDirectory(source, pack);
+            string installed = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "lang", "zz.xml");
+            string lastMessage = "none";
+            UpdateHelper.ShowUpdateMessage = m => lastMessage = m;
+            try
+            {
+                UpdateHelper.UpdateLanguage(pack);
+                Assert.True(File.Exists(installed));
+                Assert.Null(lastMessage);
+            }
+            finally
+            {
+                UpdateHelper.ShowUpdateMessage = null;
+                File.Delete(installed);
+                File.Delete(pack);
+                Directory.Delete(source, true);
+            }
         }
 
         [Fact]
@@ -129,6 +159,24 @@ namespace Tests.Setup
                 AuthorityManager.SetAuthorityDataPassword(oldPassword);
                 AuthorityManager.EnabledTaskDataSecurity = oldTask;
             }
+        }
+
+        [Fact]
+        public void ACVoltCalibrationIsWrittenToTheBoardAndReadBack()
+        {
+            if (!DRADETO.Module.Controller.Controller.CommClient.IsOpen)
+            {
+                VirtualPorts.Register(DRADETO.Module.Controller.Controller.CommClient.PortName ?? string.Empty, new ControllerBoard());
+                Assert.True(DRADETO.Module.Controller.Controller.CommClient.Connect());
+            }
+            ControllerItemClass item = new ControllerItemClass(CalItem.AC_V, CalibrationRole.User);
+            ControllerCalibrationData data = new ControllerCalibrationData((ushort)item.Unit.Id, item.BaseCalPoints, new float[] { 221.5f }, new DateTime(2026, 12, 1));
+            Assert.True(item.SetCalInfo(data));
+
+            ControllerCalibrationData back;
+            Assert.True(item.GetCalInfo(out back));
+            Assert.Equal(new float[] { 220f }, back.CalPoints);
+            Assert.Equal(new float[] { 221.5f }, back.Actuals);
         }
 
         [Fact]

@@ -16,6 +16,11 @@ namespace DRADETO.FieldBus.HART
         /// </summary>
         private const string DriverNamespace = "BradaTia.FieldBus.HART.Device.DD";
 
+        /// <summary>
+        /// Category of a device whose category is not known (the instrument's own kind).
+        /// </summary>
+        public static readonly HDeviceCategory DEFUALT_DEVICE_CATEGORY = HDeviceCategory.Temperature;
+
         private readonly HartDataLink _DataLink;
         private readonly object _SyncObject = new object();
         private byte _Preambles = 5;

@@ -136,9 +136,9 @@ namespace DRADETO.UI.Documenting.Datas
             // A disabled criterion becomes null in the condition, which means "no filter" for that
             // field. The string filters instead use an empty value to mean "all".
             if (SearchProfile.DeviceCategoryEnable) _searchCondition.DeviceCategory = SearchProfile.DeviceCategory; else _searchCondition.DeviceCategory = null;
-            // The profile stores the result kind as an int: 0 means Verify and any other value
-            // means Calibrate. GetItemText and ResultType_Tapped use the same mapping.
-            if (SearchProfile.ResultTypeEnable) _searchCondition.ResultType = SearchProfile.ResultType == 0 ? TResultType.Verify : TResultType.Calibrate; else _searchCondition.ResultType = null;
+            // The profile stores the result kind as an int: 0 means as-found and any other value
+            // means as-left. GetItemText and ResultType_Tapped use the same mapping.
+            if (SearchProfile.ResultTypeEnable) _searchCondition.ResultType = SearchProfile.ResultType == 0 ? TResultType.AsFound : TResultType.AsLeft; else _searchCondition.ResultType = null;
             if (SearchProfile.PassEnable) _searchCondition.IsPassed = SearchProfile.Pass; else _searchCondition.IsPassed = null;
             if (SearchProfile.ExecuteStartTimeEnable) _searchCondition.ExecutedStartTime = SearchProfile.ExecuteStartTime; else _searchCondition.ExecutedStartTime = null;
             if (SearchProfile.ExecuteEndTimeEnable) _searchCondition.ExecutedEndTime = SearchProfile.ExecuteEndTime; else _searchCondition.ExecutedEndTime = null;
@@ -303,7 +303,7 @@ namespace DRADETO.UI.Documenting.Datas
                     break;
 
                 case SearchType.ResultType:
-                    text = StringsManager.GetString(SelreFen.Application.Core.EnumDescription.GetEnumDescription(result.ResultType == 0 ? TResultType.Verify : TResultType.Calibrate));
+                    text = StringsManager.GetString(SelreFen.Application.Core.EnumDescription.GetEnumDescription(result.ResultType == 0 ? TResultType.AsFound : TResultType.AsLeft));
                     break;
 
                 case SearchType.ExecuteTime:
@@ -711,18 +711,18 @@ namespace DRADETO.UI.Documenting.Datas
             // RefreshSearchItem. Value 0 means "All".
             RadioListForm.RadioListItem[] items = new RadioListForm.RadioListItem[]
             {
-                new RadioListForm.RadioListItem( StringsManager.GetString(SelreFen.Application.Core.EnumDescription.GetEnumDescription(InstrumentCategory.Multimeter)), 1 ),
-                new RadioListForm.RadioListItem( StringsManager.GetString(SelreFen.Application.Core.EnumDescription.GetEnumDescription(InstrumentCategory.Calibrator)), 2 ),
-                new RadioListForm.RadioListItem( StringsManager.GetString(SelreFen.Application.Core.EnumDescription.GetEnumDescription(InstrumentCategory.Source)), 3 ),
-                new RadioListForm.RadioListItem( StringsManager.GetString(SelreFen.Application.Core.EnumDescription.GetEnumDescription(InstrumentCategory.Meter)), 4 ),
-                new RadioListForm.RadioListItem( StringsManager.GetString(SelreFen.Application.Core.EnumDescription.GetEnumDescription(InstrumentCategory.Source_WaterBath)), 5 ),
-                new RadioListForm.RadioListItem( StringsManager.GetString(SelreFen.Application.Core.EnumDescription.GetEnumDescription(InstrumentCategory.Standard_WaterBath)), 6 ),
-                new RadioListForm.RadioListItem( StringsManager.GetString(SelreFen.Application.Core.EnumDescription.GetEnumDescription(InstrumentCategory.Load)), 7 ),
-                new RadioListForm.RadioListItem( StringsManager.GetString(SelreFen.Application.Core.EnumDescription.GetEnumDescription(InstrumentCategory.IORack)), 8 ),
-                new RadioListForm.RadioListItem( StringsManager.GetString(SelreFen.Application.Core.EnumDescription.GetEnumDescription(InstrumentCategory.IO)), 9 ),
-                new RadioListForm.RadioListItem( StringsManager.GetString(SelreFen.Application.Core.EnumDescription.GetEnumDescription(InstrumentCategory.Controller)), 10 ),
-                new RadioListForm.RadioListItem( StringsManager.GetString(SelreFen.Application.Core.EnumDescription.GetEnumDescription(InstrumentCategory.Recorder)), 11 ),
-                new RadioListForm.RadioListItem( StringsManager.GetString(SelreFen.Application.Core.EnumDescription.GetEnumDescription(InstrumentCategory.WeightIndicator)), 12 ),
+                new RadioListForm.RadioListItem( StringsManager.GetString(SelreFen.Application.Core.EnumDescription.GetEnumDescription(InstrumentCategory.RTD)), 1 ),
+                new RadioListForm.RadioListItem( StringsManager.GetString(SelreFen.Application.Core.EnumDescription.GetEnumDescription(InstrumentCategory.TC)), 2 ),
+                new RadioListForm.RadioListItem( StringsManager.GetString(SelreFen.Application.Core.EnumDescription.GetEnumDescription(InstrumentCategory.Thermistor)), 3 ),
+                new RadioListForm.RadioListItem( StringsManager.GetString(SelreFen.Application.Core.EnumDescription.GetEnumDescription(InstrumentCategory.Transmitter)), 4 ),
+                new RadioListForm.RadioListItem( StringsManager.GetString(SelreFen.Application.Core.EnumDescription.GetEnumDescription(InstrumentCategory.Switch)), 5 ),
+                new RadioListForm.RadioListItem( StringsManager.GetString(SelreFen.Application.Core.EnumDescription.GetEnumDescription(InstrumentCategory.LiquidInGlassThermometer)), 6 ),
+                new RadioListForm.RadioListItem( StringsManager.GetString(SelreFen.Application.Core.EnumDescription.GetEnumDescription(InstrumentCategory.TemperatureController)), 7 ),
+                new RadioListForm.RadioListItem( StringsManager.GetString(SelreFen.Application.Core.EnumDescription.GetEnumDescription(InstrumentCategory.BimetallicThermometer)), 8 ),
+                new RadioListForm.RadioListItem( StringsManager.GetString(SelreFen.Application.Core.EnumDescription.GetEnumDescription(InstrumentCategory.FilledSystemThermometer)), 9 ),
+                new RadioListForm.RadioListItem( StringsManager.GetString(SelreFen.Application.Core.EnumDescription.GetEnumDescription(InstrumentCategory.ThermometersForTransformerWindings)), 10 ),
+                new RadioListForm.RadioListItem( StringsManager.GetString(SelreFen.Application.Core.EnumDescription.GetEnumDescription(InstrumentCategory.SurfaceThermometer)), 11 ),
+                new RadioListForm.RadioListItem( StringsManager.GetString(SelreFen.Application.Core.EnumDescription.GetEnumDescription(InstrumentCategory.DigitalThermometer)), 12 ),
                 new RadioListForm.RadioListItem( StringsManager.GetString("DRADETO_Task_Search_All"), 0 )
             };
             using (RadioListForm frm = new RadioListForm(StringsManager.GetString(SelreFen.Application.Core.EnumDescription.GetEnumDescription(SearchType.DeviceCategory)), items))
@@ -784,12 +784,12 @@ namespace DRADETO.UI.Documenting.Datas
 
         private void ResultType_Tapped(object sender, EventArgs e)
         {
-            // Values are 0 for Verify, 1 for Calibrate and -1 for "All", matching the int that
+            // Values are 0 for as-found, 1 for as-left and -1 for "All", matching the int that
             // SearchProfile.ResultType stores.
             RadioListForm.RadioListItem[] items = new RadioListForm.RadioListItem[]
             {
-                new RadioListForm.RadioListItem( StringsManager.GetString(SelreFen.Application.Core.EnumDescription.GetEnumDescription(TResultType.Verify)), 0 ),
-                new RadioListForm.RadioListItem( StringsManager.GetString(SelreFen.Application.Core.EnumDescription.GetEnumDescription(TResultType.Calibrate)), 1 ),
+                new RadioListForm.RadioListItem( StringsManager.GetString(SelreFen.Application.Core.EnumDescription.GetEnumDescription(TResultType.AsFound)), 0 ),
+                new RadioListForm.RadioListItem( StringsManager.GetString(SelreFen.Application.Core.EnumDescription.GetEnumDescription(TResultType.AsLeft)), 1 ),
                 new RadioListForm.RadioListItem( StringsManager.GetString("DRADETO_Task_Search_All"), -1 )
             };
             using (RadioListForm frm = new RadioListForm(StringsManager.GetString(SelreFen.Application.Core.EnumDescription.GetEnumDescription(SearchType.ResultType)), items))
@@ -804,7 +804,7 @@ namespace DRADETO.UI.Documenting.Datas
                     }
                     else
                     {
-                        _searchCondition.ResultType = frm.SelectedIndex == 0 ? TResultType.Verify : TResultType.Calibrate;
+                        _searchCondition.ResultType = frm.SelectedIndex == 0 ? TResultType.AsFound : TResultType.AsLeft;
                         SearchProfile.ResultType = frm.SelectedIndex == 0 ? 0 : 1;
                         SearchProfile.ResultTypeEnable = true;
                     }

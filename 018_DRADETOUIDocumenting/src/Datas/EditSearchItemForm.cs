@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using DRADETO.UI.Components;
-using DRADETO.UI.Hardware;
 using DRADETO.Windows.Forms;
 using DRADETO.Documenting;
 using DRADETO.Resources;

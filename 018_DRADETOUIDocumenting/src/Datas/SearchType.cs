@@ -4,7 +4,6 @@ using System.Runtime.CompilerServices;
 using DRADETO.Module.Electric;
 using DRADETO.UI.Documenting.Common;
 using System.Windows.Forms;
-using DRADETO.Model.Dictionary;
 
 namespace DRADETO.UI.Documenting.Datas
 {

@@ -9,7 +9,6 @@ using DRADETO.Windows.Forms;
 using DRADETO.UI.Components;
 
 using DRADETO.Documenting;
-using DRADETO.Documenting.Print;
 using DRADETO.Documenting.Results;
 
 using SelreFen.OS;

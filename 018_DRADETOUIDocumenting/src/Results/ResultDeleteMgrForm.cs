@@ -141,8 +141,8 @@ namespace DRADETO.UI.Documenting.Results
             // with a 40 wide image gives 240 per column.
             int width = (rect.Width - lbItem.TailImage.Width) / 2;
             int height = rect.Height / 2;
-            // A ResultType of 0 is shown as Run; every other value is shown as From.
-            string restype = result.ResultType == 0 ? StringsManager.GetString(EnumDescription.GetEnumDescription(TResultType.Run)) : StringsManager.GetString(EnumDescription.GetEnumDescription(TResultType.From));
+            // A ResultType of 0 is shown as as-found; every other value as as-left.
+            string restype = result.ResultType == 0 ? StringsManager.GetString(EnumDescription.GetEnumDescription(TResultType.AsFound)) : StringsManager.GetString(EnumDescription.GetEnumDescription(TResultType.AsLeft));
             g.DrawString(result.TaskName, font0, pb, new Rectangle(rect.Left + 4, rect.Top, width, height), ucGenericPageList<TResult, TResult>.MiddleLeftFormat);
             g.DrawString(restype, font0, pb, new Rectangle(rect.Left + width, rect.Top, width - 25, height), ucGenericPageList<TResult, TResult>.MiddleRightFormat);
             g.DrawString(result.DUTName, font0, pb, new Rectangle(rect.Left + 4, rect.Top + height, width, height), ucGenericPageList<TResult, TResult>.MiddleLeftFormat);

@@ -21,7 +21,6 @@ using DRADETO.Documenting.Types;
 using DRADETO.Documenting.Results;
 using DRADETO.Documenting.Serialization.DIResults;
 using DRADETO.Documenting.Tasks;
-using DRADETO.Documenting.Tasks.Profile;
 
 #endregion using namespace
 
@@ -149,10 +148,10 @@ namespace DRADETO.UI.Documenting.Results
             int w = (rct.Width - lbItem.TailImage.Width) / 2;
             int h = rct.Height / 2;
 
-            // Any ResultType other than 0 is shown as Contact.
+            // Any ResultType other than 0 is shown as as-left.
             String str = task.ResultType == 0 ?
-                        StringsManager.GetString(EnumDescription.GetEnumDescription(TResultType.Normal)) :
-                        StringsManager.GetString(EnumDescription.GetEnumDescription(TResultType.Contact));
+                        StringsManager.GetString(EnumDescription.GetEnumDescription(TResultType.AsFound)) :
+                        StringsManager.GetString(EnumDescription.GetEnumDescription(TResultType.AsLeft));
 
             g.DrawString(task.TaskName, font, br,
                         new Rectangle(rct.Left + 4, rct.Top, w, h),

@@ -1,16 +1,11 @@
 using DRADETO.Documenting;
 using DRADETO.Documenting.Runtime;
 using DRADETO.Module.Electric;
-using DRADETO.Module.Electricity.Result;
-using DRADETO.UI.Documenting.Test;
-using DRADETO.UI.Documenting.Utility;
-using DRADETO.UI.HART.Configurator;
 using System.Windows.Forms;
 using SelreFen.Application.Core;
 using SelreFen.Conversion;
 using SelreFen.IO.Log;
 using DRADETO.UI.Documenting.Datas;
-using DRADETO.Model.Documenting;
 using SelreFen.IO.Profile;
 
 namespace DRADETO.UI.Documenting.Results

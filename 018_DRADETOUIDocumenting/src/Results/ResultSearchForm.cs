@@ -64,9 +64,9 @@ namespace DRADETO.UI.Documenting.Results
             // The value key is read only when its enable flag is "true". A stale Category left
             // behind by an earlier save is ignored while the flag is false.
             _SearchCondition.DeviceCategory = bool.Parse(profile.GetValue("Condition", "IsCategoryEnable", "false")) == false ? new int?() : int.Parse(profile.GetValue("Condition", "Category", "0"));
-            // ResultType is stored as 0 or 1. 0 maps to SimpleTest and any other number maps to
-            // AutoTest, matching the write in BottomButton_Tapped.
-            _SearchCondition.ResultType = bool.Parse(profile.GetValue("Condition", "IsResultTypeEnable", "false")) == false ? new TResultType?() : int.Parse(profile.GetValue("Condition", "ResultType", "0")) == 0 ? TResultType.SimpleTest : TResultType.AutoTest;
+            // ResultType is stored as 0 or 1. 0 maps to AsFound and any other number maps to
+            // AsLeft, matching the write in BottomButton_Tapped.
+            _SearchCondition.ResultType = bool.Parse(profile.GetValue("Condition", "IsResultTypeEnable", "false")) == false ? new TResultType?() : int.Parse(profile.GetValue("Condition", "ResultType", "0")) == 0 ? TResultType.AsFound : TResultType.AsLeft;
             _SearchCondition.IsPassed = bool.Parse(profile.GetValue("Condition", "IsPassEnable", "false")) == false ? new bool?() : bool.Parse(profile.GetValue("Condition", "IsPassed", "false"));
             // The today default applies only if the flag is true but the date key is absent. The
             // date is written as yyyy-MM-dd and read back with DateTime.Parse, so it returns as
@@ -129,7 +129,7 @@ namespace DRADETO.UI.Documenting.Results
             {
                 profile.SetValue("Condition", "IsResultTypeEnable", true);
                 // Keep this 0/1 encoding in step with the parse in the constructor.
-                profile.SetValue("Condition", "ResultType", _SearchCondition.ResultType == TResultType.SimpleTest ? 0 : 1);
+                profile.SetValue("Condition", "ResultType", _SearchCondition.ResultType == TResultType.AsFound ? 0 : 1);
             }
             else profile.SetValue("Condition", "IsResultTypeEnable", false);
 
@@ -166,7 +166,7 @@ namespace DRADETO.UI.Documenting.Results
             // The stored int is cast to InstrumentCategory. Its enum description is then used as
             // the lookup key for the localized name.
             liDUTCategory.TailText = _SearchCondition.DeviceCategory == null ? Resources.StringsManager.GetString("DRADETO_Task_Search_All") : Resources.StringsManager.GetString(SelreFen.Application.Core.EnumDescription.GetEnumDescription((InstrumentCategory)_SearchCondition.DeviceCategory.Value));
-            liResultType.TailText = _SearchCondition.ResultType == null ? Resources.StringsManager.GetString("DRADETO_Task_Search_All") : _SearchCondition.ResultType.Value == TResultType.SimpleTest ? Resources.StringsManager.GetString(SelreFen.Application.Core.EnumDescription.GetEnumDescription(TResultType.SimpleTest)) : Resources.StringsManager.GetString(SelreFen.Application.Core.EnumDescription.GetEnumDescription(TResultType.AutoTest));
+            liResultType.TailText = _SearchCondition.ResultType == null ? Resources.StringsManager.GetString("DRADETO_Task_Search_All") : _SearchCondition.ResultType.Value == TResultType.AsFound ? Resources.StringsManager.GetString(SelreFen.Application.Core.EnumDescription.GetEnumDescription(TResultType.AsFound)) : Resources.StringsManager.GetString(SelreFen.Application.Core.EnumDescription.GetEnumDescription(TResultType.AsLeft));
             liIsPassed.TailText = _SearchCondition.IsPassed == null ? Resources.StringsManager.GetString("DRADETO_Task_Search_All") : _SearchCondition.IsPassed.Value == true ? Resources.StringsManager.GetString("DRADETO_Yes") : Resources.StringsManager.GetString("DRADETO_No");           
             // "all" is shown only when both ends are null. With one end set, the other side of the
             // dash stays empty, giving "start-" or "-end".
@@ -208,12 +208,12 @@ namespace DRADETO.UI.Documenting.Results
 
         private void liResultType_Tapped(object sender, EventArgs e)
         {
-            // The order of these items matters. The code below maps the selection 0 to SimpleTest
-            // and any other non-minus-one selection to AutoTest.
+            // The order of these items matters. The code below maps the selection 0 to AsFound
+            // and any other non-minus-one selection to AsLeft.
             RadioListForm.RadioListItem[] items = new RadioListForm.RadioListItem[]
            {
-               new RadioListForm.RadioListItem(Resources.StringsManager.GetString(SelreFen.Application.Core.EnumDescription.GetEnumDescription(TResultType.SimpleTest)), (int)TResultType.SimpleTest),
-               new RadioListForm.RadioListItem(Resources.StringsManager.GetString(SelreFen.Application.Core.EnumDescription.GetEnumDescription(TResultType.AutoTest)), (int)TResultType.AutoTest),                
+               new RadioListForm.RadioListItem(Resources.StringsManager.GetString(SelreFen.Application.Core.EnumDescription.GetEnumDescription(TResultType.AsFound)), (int)TResultType.AsFound),
+               new RadioListForm.RadioListItem(Resources.StringsManager.GetString(SelreFen.Application.Core.EnumDescription.GetEnumDescription(TResultType.AsLeft)), (int)TResultType.AsLeft),                
                new RadioListForm.RadioListItem(Resources.StringsManager.GetString("DRADETO_Task_Search_All"), -1)         
            };
             RadioListForm dialog = new RadioListForm(liResultType.HeadText, items);
@@ -226,8 +226,8 @@ namespace DRADETO.UI.Documenting.Results
                 }
                 else
                 {
-                    _SearchCondition.ResultType = dialog.SelectedIndex == 0 ? TResultType.SimpleTest : TResultType.AutoTest;
-                    liResultType.TailText = _SearchCondition.ResultType == TResultType.SimpleTest ? Resources.StringsManager.GetString(SelreFen.Application.Core.EnumDescription.GetEnumDescription(TResultType.SimpleTest)) : Resources.StringsManager.GetString(SelreFen.Application.Core.EnumDescription.GetEnumDescription(TResultType.AutoTest));
+                    _SearchCondition.ResultType = dialog.SelectedIndex == 0 ? TResultType.AsFound : TResultType.AsLeft;
+                    liResultType.TailText = _SearchCondition.ResultType == TResultType.AsFound ? Resources.StringsManager.GetString(SelreFen.Application.Core.EnumDescription.GetEnumDescription(TResultType.AsFound)) : Resources.StringsManager.GetString(SelreFen.Application.Core.EnumDescription.GetEnumDescription(TResultType.AsLeft));
                 }
             }
             dialog.Dispose();
@@ -323,18 +323,18 @@ namespace DRADETO.UI.Documenting.Results
             // Reordering this list changes which category each selection produces.
             RadioListForm.RadioListItem[] items = new RadioListForm.RadioListItem[]
            {
-               new RadioListForm.RadioListItem(Resources.StringsManager.GetString(SelreFen.Application.Core.EnumDescription.GetEnumDescription(InstrumentCategory.Calidus700)), (int)InstrumentCategory.Calidus700),
-               new RadioListForm.RadioListItem(Resources.StringsManager.GetString(SelreFen.Application.Core.EnumDescription.GetEnumDescription(InstrumentCategory.Calidus780)), (int)InstrumentCategory.Calidus780),
-               new RadioListForm.RadioListItem(Resources.StringsManager.GetString(SelreFen.Application.Core.EnumDescription.GetEnumDescription(InstrumentCategory.Calidus720)), (int)InstrumentCategory.Calidus720),
-               new RadioListForm.RadioListItem(Resources.StringsManager.GetString(SelreFen.Application.Core.EnumDescription.GetEnumDescription(InstrumentCategory.Calidus770)), (int)InstrumentCategory.Calidus770),
-               new RadioListForm.RadioListItem(Resources.StringsManager.GetString(SelreFen.Application.Core.EnumDescription.GetEnumDescription(InstrumentCategory.Calidus750)), (int)InstrumentCategory.Calidus750),
-               new RadioListForm.RadioListItem(Resources.StringsManager.GetString(SelreFen.Application.Core.EnumDescription.GetEnumDescription(InstrumentCategory.PDC828)), (int)InstrumentCategory.PDC828),
-               new RadioListForm.RadioListItem(Resources.StringsManager.GetString(SelreFen.Application.Core.EnumDescription.GetEnumDescription(InstrumentCategory.LCC008)), (int)InstrumentCategory.LCC008),
-               new RadioListForm.RadioListItem(Resources.StringsManager.GetString(SelreFen.Application.Core.EnumDescription.GetEnumDescription(InstrumentCategory.LCC08)), (int)InstrumentCategory.LCC08),
-               new RadioListForm.RadioListItem(Resources.StringsManager.GetString(SelreFen.Application.Core.EnumDescription.GetEnumDescription(InstrumentCategory.CPC408)), (int)InstrumentCategory.CPC408),
-               new RadioListForm.RadioListItem(Resources.StringsManager.GetString(SelreFen.Application.Core.EnumDescription.GetEnumDescription(InstrumentCategory.DPC508)), (int)InstrumentCategory.DPC508),
-               new RadioListForm.RadioListItem(Resources.StringsManager.GetString(SelreFen.Application.Core.EnumDescription.GetEnumDescription(InstrumentCategory.DPC528)), (int)InstrumentCategory.DPC528),
-               new RadioListForm.RadioListItem(Resources.StringsManager.GetString(SelreFen.Application.Core.EnumDescription.GetEnumDescription(InstrumentCategory.DPI528)), (int)InstrumentCategory.DPI528),
+               new RadioListForm.RadioListItem(Resources.StringsManager.GetString(SelreFen.Application.Core.EnumDescription.GetEnumDescription(InstrumentCategory.RTD)), (int)InstrumentCategory.RTD),
+               new RadioListForm.RadioListItem(Resources.StringsManager.GetString(SelreFen.Application.Core.EnumDescription.GetEnumDescription(InstrumentCategory.TC)), (int)InstrumentCategory.TC),
+               new RadioListForm.RadioListItem(Resources.StringsManager.GetString(SelreFen.Application.Core.EnumDescription.GetEnumDescription(InstrumentCategory.Thermistor)), (int)InstrumentCategory.Thermistor),
+               new RadioListForm.RadioListItem(Resources.StringsManager.GetString(SelreFen.Application.Core.EnumDescription.GetEnumDescription(InstrumentCategory.Transmitter)), (int)InstrumentCategory.Transmitter),
+               new RadioListForm.RadioListItem(Resources.StringsManager.GetString(SelreFen.Application.Core.EnumDescription.GetEnumDescription(InstrumentCategory.Switch)), (int)InstrumentCategory.Switch),
+               new RadioListForm.RadioListItem(Resources.StringsManager.GetString(SelreFen.Application.Core.EnumDescription.GetEnumDescription(InstrumentCategory.LiquidInGlassThermometer)), (int)InstrumentCategory.LiquidInGlassThermometer),
+               new RadioListForm.RadioListItem(Resources.StringsManager.GetString(SelreFen.Application.Core.EnumDescription.GetEnumDescription(InstrumentCategory.TemperatureController)), (int)InstrumentCategory.TemperatureController),
+               new RadioListForm.RadioListItem(Resources.StringsManager.GetString(SelreFen.Application.Core.EnumDescription.GetEnumDescription(InstrumentCategory.BimetallicThermometer)), (int)InstrumentCategory.BimetallicThermometer),
+               new RadioListForm.RadioListItem(Resources.StringsManager.GetString(SelreFen.Application.Core.EnumDescription.GetEnumDescription(InstrumentCategory.FilledSystemThermometer)), (int)InstrumentCategory.FilledSystemThermometer),
+               new RadioListForm.RadioListItem(Resources.StringsManager.GetString(SelreFen.Application.Core.EnumDescription.GetEnumDescription(InstrumentCategory.ThermometersForTransformerWindings)), (int)InstrumentCategory.ThermometersForTransformerWindings),
+               new RadioListForm.RadioListItem(Resources.StringsManager.GetString(SelreFen.Application.Core.EnumDescription.GetEnumDescription(InstrumentCategory.SurfaceThermometer)), (int)InstrumentCategory.SurfaceThermometer),
+               new RadioListForm.RadioListItem(Resources.StringsManager.GetString(SelreFen.Application.Core.EnumDescription.GetEnumDescription(InstrumentCategory.DigitalThermometer)), (int)InstrumentCategory.DigitalThermometer),
                new RadioListForm.RadioListItem(Resources.StringsManager.GetString("DRADETO_Task_Search_All"), 0)         
            };
             RadioListForm dialog = new RadioListForm(liDUTCategory.HeadText, items);

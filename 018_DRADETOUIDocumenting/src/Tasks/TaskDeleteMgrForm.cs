@@ -12,18 +12,12 @@ using DRADETO.Windows.Forms;
 using SelreFen.OS;
 using DRADETO.Resources;
 using SelreFen.Conversion;
-using DRADETO.UI.Base.Enums;
-using DRADETO.UI.Base.Units;
-using DRADETO.UI.Base.Units.Converters;
 using DRADETO.UI.Components;
 using DRADETO.Documenting;
 using DRADETO.Documenting.Tasks;
 using DRADETO.Module.Controller;
-using DRADETO.Module.Controller.Enums;
 using DRADETO.Module.Electric;
 using DRADETO.Module.Electric.Enums;
-using DRADETO.Module.Compensation;
-using DRADETO.Module.Compensation.Enums;
 using DRADETO.Documenting.Types;
 
 using SelreFen.Application.Core;

@@ -1,12 +1,7 @@
 using DRADETO.Documenting;
-using DRADETO.Documenting.Color;
-using DRADETO.Documenting.Figures;
 using DRADETO.Module.Electric;
-using DRADETO.Resources.Strings;
 using DRADETO.UI.Documenting.Datas;
-using DRADETO.UI.Documenting.Test.FigureAdapter;
 using System.Windows.Forms;
-using DRADETO.UI.Documenting.Utility;
 
 namespace DRADETO.UI.Documenting.Test
 {

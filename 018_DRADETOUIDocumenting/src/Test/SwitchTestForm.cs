@@ -31,7 +31,7 @@ namespace DRADETO.UI.Documenting.Test
         TContactRunningPoint _runningPoint;
         ElectricalChannel _runningCH;
         TValue _setpoint;
-        SwitchType _switchType = SwitchType.NormallyOpen;
+        SwitchType _switchType = SwitchType.NO;
         double _rangeLow;
         double _rangeHigh;
         double _setpointLower;
@@ -60,7 +60,7 @@ namespace DRADETO.UI.Documenting.Test
             // Assumes the task has a switch instrument first and a contact running point at
             // [0][0]; another type gives null here and fails on the next line.
             _instrument = RunningInfo.Task.Instruments[0] as SwitchInstrument;
-            _runningPoint = RunningInfo.RunningPoints[0][0] as TContactRunningPoint;
+            _runningPoint = RunningInfo.RunningPoints[0] as TContactRunningPoint;
             _runningCH = _runningPoint.SWChannel as ElectricalChannel;
 
             //初始化测试视图
@@ -75,10 +75,10 @@ namespace DRADETO.UI.Documenting.Test
             // Button layout is driven only by running state changes, so setting PreRunning right
             // after subscribing builds the initial buttons.
             RunningInfo.OnRunningStateChanged += new DRADETO.Documenting.Runtime.RunningStateChangedHandle(SwitchTest_OnRunningStateChanged);
-            RunningInfo.State = TRunningState.PreRunning;
+            RunningInfo.State = TRunningState.Ready;
         }
 
-        void SwitchTest_OnRunningStateChanged(DRADETO.Documenting.Runtime.TRunningInfo sender, TRunningState state, TRunningState preState)
+        void SwitchTest_OnRunningStateChanged(object sender, TRunningState state, TRunningState preState)
         {
             // State changes may be raised off the UI thread, so all control updates are
             // marshalled.
@@ -86,7 +86,7 @@ namespace DRADETO.UI.Documenting.Test
             {
                 switch (state)
                 {
-                    case TRunningState.PreRunning:
+                    case TRunningState.Ready:
 
                         #region 切换按钮状态
 
@@ -121,7 +121,7 @@ namespace DRADETO.UI.Documenting.Test
                         btnF6.Visible = true;
                         #endregion
                         break;
-                    case TRunningState.Running:
+                    case TRunningState.AutoRunning:
                         _switchTestingView.SetGraphVisible(true);
                         _switchTestingView.SetTableVisible(false);
                         _switchTestingView.SetPictureVisible(false);
@@ -134,7 +134,7 @@ namespace DRADETO.UI.Documenting.Test
                         btnF6.Tag = new EventHandler(StopSwitchTest);
                         btnF6.Visible = true;
                         break;
-                    case TRunningState.Postrunning:
+                    case TRunningState.Finished:
                         btnF5.Visible = true;
                         btnF5.Image = ImagesManager.Restart;
                         btnF5.Tag = new EventHandler(Restart);
@@ -170,7 +170,7 @@ namespace DRADETO.UI.Documenting.Test
 
             // State goes to Running before the buffers are cleared, which switches the buttons and
             // shows the graph.
-            RunningInfo.State = TRunningState.Running;
+            RunningInfo.State = TRunningState.AutoRunning;
             _switchTestingView.ClearGraphView();
             _switchTestingView.ClearTableView();
             _openPoints.Clear();
@@ -178,7 +178,7 @@ namespace DRADETO.UI.Documenting.Test
 
             // The process is first driven to the lower setpoint; automatic ramping only starts in
             // the arrival callback.
-            Controller.Entity.SetTargetValue(_setpointLower, _maxRate, 0, Start_OnTargetValueArrivedTick, 2, 0.5, 0.5);
+            SetTarget(_setpointLower, _maxRate, Start_OnTargetValueArrivedTick);
             // Time zero for the chart and marker times is taken after the approach command, in
             // milliseconds converted to seconds below.
             _startTick = SelreFen.OS.Native.GetTickCount();
@@ -192,6 +192,31 @@ namespace DRADETO.UI.Documenting.Test
             StartAutoTest();
         }
 
+        OnTargetArrivedHandler _targetArrived;
+
+        delegate void OnTargetArrivedHandler(double targetValue, int delaySec);
+
+        /// <summary>
+        /// Drives the block to the target at the rate (per minute) and calls back once it arrives.
+        /// </summary>
+        void SetTarget(double target, double rate, OnTargetArrivedHandler arrived)
+        {
+            Controller.Entity.OnTargetArrivalChanged -= Controller_OnTargetArrivalChanged;
+            _targetArrived = arrived;
+            Controller.Entity.SetAutoControlParam(ControlStatus.Control, target, 0, Controller.Entity.TemperatureUnit, rate / 60.0);
+            Controller.Entity.OnTargetArrivalChanged += Controller_OnTargetArrivalChanged;
+        }
+
+        void Controller_OnTargetArrivalChanged(BaseChannel ch, bool isArrival)
+        {
+            OnTargetArrivedHandler arrived = _targetArrived;
+            if (isArrival && arrived != null)
+            {
+                _targetArrived = null;
+                arrived(Controller.Entity.TargetValue, 0);
+            }
+        }
+
         void StartAutoTest()
         {
             // Removing before adding keeps a single subscription when a test is restarted; a
@@ -201,11 +226,11 @@ namespace DRADETO.UI.Documenting.Test
 
             // The first leg ramps to the upper setpoint; its direction is chosen from the current
             // PV, so a PV already above that setpoint ramps down.
-            _ctrlSegment = new SwitchTestSegment(_setpointUpper, _maxRate, SegmentType.Continue, Controller.Entity.PV > _setpointUpper ? ProcessDirection.Down:ProcessDirection.Up);
+            _ctrlSegment = new SwitchTestSegment(_setpointUpper, _maxRate, SegmentType.Continue, Controller.Entity.PV > _setpointUpper ? ProcessDirection.DOWN:ProcessDirection.UP);
             _ctrlSegment.SwitchStatusChanged = segment_SwitchStatusChanged;
             _ctrlSegment.TargetArrived = segment_TargetArrived;
 
-            Controller.Entity.SetTargetValue(_ctrlSegment.Target, _ctrlSegment.Rate, 0, AutoRunning_OnTargetValueArrivedTick, 2, 0.5, 0.5);
+            SetTarget(_ctrlSegment.Target, _ctrlSegment.Rate, AutoRunning_OnTargetValueArrivedTick);
 
             _continueCount = 1;
         }
@@ -214,7 +239,7 @@ namespace DRADETO.UI.Documenting.Test
         {
             // Switch changes arriving while not Running are ignored, so actions during the
             // approach or after stop are never recorded.
-            if (RunningInfo.State == TRunningState.Running)
+            if (RunningInfo.State == TRunningState.AutoRunning)
             {
                 if (_ctrlSegment.SwitchStatusChanged != null)
                     _ctrlSegment.SwitchStatusChanged(sender as BaseChannel, swAction, _ctrlSegment);
@@ -280,7 +305,7 @@ namespace DRADETO.UI.Documenting.Test
             // The test ends only when the contact kind that defines the switch type has reached
             // the repeat count and opens and closes are paired; an unmatched action keeps the ramp
             // going one more leg.
-            if((_switchType == SwitchType.NormallyOpen ? _openPoints.Count >= _repeats : _closePoints.Count >= _repeats) && _openPoints.Count == _closePoints.Count)
+            if((_switchType == SwitchType.NO ? _openPoints.Count >= _repeats : _closePoints.Count >= _repeats) && _openPoints.Count == _closePoints.Count)
                 StopTest();
             else
             {
@@ -291,7 +316,7 @@ namespace DRADETO.UI.Documenting.Test
                 else
                     _ctrlSegment.Target = _setpointLower;
 
-                _ctrlSegment.Direction = Controller.Entity.PV > _ctrlSegment.Target ? ProcessDirection.Down : ProcessDirection.Up;
+                _ctrlSegment.Direction = Controller.Entity.PV > _ctrlSegment.Target ? ProcessDirection.DOWN : ProcessDirection.UP;
                 // Keeps the rate of the segment that produced the action; the caller passes
                 // _ctrlSegment itself, so this reassigns the same value.
                 _ctrlSegment.Rate = segment.Rate;
@@ -299,7 +324,7 @@ namespace DRADETO.UI.Documenting.Test
                 // failure in segment_TargetArrived.
                 _ctrlSegment.Type = SegmentType.Switch;//切换阶段
 
-                Controller.Entity.SetTargetValue(_ctrlSegment.Target, _ctrlSegment.Rate, 0, AutoRunning_OnTargetValueArrivedTick, 2, 0.5, 0.5);
+                SetTarget(_ctrlSegment.Target, _ctrlSegment.Rate, AutoRunning_OnTargetValueArrivedTick);
             }
             #endregion
         }
@@ -330,9 +355,9 @@ namespace DRADETO.UI.Documenting.Test
                         _ctrlSegment.Target = _setpointUpper;
                     else
                         _ctrlSegment.Target = _setpointLower;
-                    _ctrlSegment.Direction = Controller.Entity.PV > _ctrlSegment.Target ? ProcessDirection.Down : ProcessDirection.Up;
+                    _ctrlSegment.Direction = Controller.Entity.PV > _ctrlSegment.Target ? ProcessDirection.DOWN : ProcessDirection.UP;
 
-                    Controller.Entity.SetTargetValue(_ctrlSegment.Target, _ctrlSegment.Rate, 0, AutoRunning_OnTargetValueArrivedTick, 2, 0.5, 0.5);
+                    SetTarget(_ctrlSegment.Target, _ctrlSegment.Rate, AutoRunning_OnTargetValueArrivedTick);
                 }
             }
             else
@@ -353,7 +378,7 @@ namespace DRADETO.UI.Documenting.Test
             Controller.Entity.OnPVValueChanged -= Entity_OnPVValueChanged;
             // State changes before SetMeasure so that late switch events are already ignored by
             // the Running check.
-            RunningInfo.State = TRunningState.Postrunning;
+            RunningInfo.State = TRunningState.Finished;
             // Leaves the controller in measuring mode, ending any active ramp.
             Controller.Entity.SetMeasure();
             _switchTestingView.StopDrawing();
@@ -437,8 +462,8 @@ namespace DRADETO.UI.Documenting.Test
             // PreRunning restores the start buttons.
             _openPoints.Clear();
             _closePoints.Clear();
-            RunningInfo.ContactRunningResultPointListArray[0].Clear();
-            RunningInfo.State = TRunningState.PreRunning;
+            RunningInfo.ContactRunningResultPointListArray[0] = new TRunningContactResultPointList(_instrument);
+            RunningInfo.State = TRunningState.Ready;
         }
 
         /// <summary>
@@ -449,7 +474,7 @@ namespace DRADETO.UI.Documenting.Test
         /// </summary>
         private void SetActionPointsToRunningResult()
         {
-            this.RunningInfo.ContactRunningResultPointListArray[0].Clear();
+            this.RunningInfo.ContactRunningResultPointListArray[0] = new TRunningContactResultPointList(_instrument);
             // count is the longer of the two lists, so one kind may have fewer entries than rows
             // written.
             int count = _openPoints.Count <= _closePoints.Count ? _closePoints.Count : _openPoints.Count;

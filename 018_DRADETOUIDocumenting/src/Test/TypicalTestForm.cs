@@ -3,7 +3,6 @@ using System.ComponentModel;
 using DRADETO.Core;
 using DRADETO.Core.Module;
 using DRADETO.Documenting.Runtime;
-using DRADETO.Documenting.Module;
 using DRADETO.Documenting.Types;
 using DRADETO.Documenting.Instruments;
 using DRADETO.Module.Electric;
@@ -83,7 +82,7 @@ namespace DRADETO.UI.Documenting.Test
             {
                 ManualInputChannel channel = baseChannel as ManualInputChannel;
                 channel.Image = ImagesManager.Ch_First_Item;
-                testingChannel = new ManualInputTestChannel(RunningInfo, channel);
+                testingChannel = new ManualInputTestChannel(RunningInfo, channel) { RunningProcessResultPointList = RunningInfo.FirstRunningResultPointList };
             }
             else if (baseChannel is ElectricalChannel)
                 testingChannel = new ElectricTestChannel(RunningInfo, baseChannel as ElectricalChannel);
@@ -156,7 +155,7 @@ namespace DRADETO.UI.Documenting.Test
                 {
                     ManualInputChannel channel = twoBaseChannel as ManualInputChannel;
                     channel.Image = ImagesManager.Ch_Second_Item;
-                    twoTestingChannel = new ManualInputTestChannel(RunningInfo, channel);
+                    twoTestingChannel = new ManualInputTestChannel(RunningInfo, channel) { RunningProcessResultPointList = RunningInfo.SecondRunningResultPointList };
                 }
                 else if (twoBaseChannel is ElectricalChannel)
                     twoTestingChannel = new ElectricTestChannel(RunningInfo, twoBaseChannel as ElectricalChannel);
@@ -204,7 +203,7 @@ namespace DRADETO.UI.Documenting.Test
             RunningInfo.State = TRunningState.Ready;
         }
 
-        void TypicalTest_OnRunningStateChanged(TRunningInfo sender, TRunningState state, TRunningState preState)
+        void TypicalTest_OnRunningStateChanged(object sender, TRunningState state, TRunningState preState)
         {
             // The event can be raised off the UI thread, so the panel switch is marshalled onto
             // the form's thread.

@@ -8,7 +8,6 @@ using DRADETO.Resources;
 using DRADETO.Windows.Forms;
 using DRADETO.Documenting.Types;
 using DRADETO.Documenting.Runtime;
-using DRADETO.Documenting.ConfigFile;
 using SelreFen.Application.Core;
 using SelreFen.OS;
 
@@ -111,18 +110,18 @@ namespace DRADETO.UI.Documenting.Test
             {
                 Image image;
                 // Any direction other than Upscale shows the down arrow.
-                if (CurrentPoint.ProcessDirection == ProcessDirection.Upscale)
+                if (CurrentPoint.ProcessDirection == ProcessDirection.UP)
                     image = ImagesManager.UpArrow;
                 else
                     image = ImagesManager.DownArrow;
 
-                g.DrawImageWithDefaultColorKey(image, new Rectangle(10, 0, image.Width, image.Height), Alignment.MiddleLeft);
+                GraphicsHelper.DrawImageWithDefaultColorKey(g, image, new Rectangle(10, 0, image.Width, image.Height), Alignment.MiddleLeft);
 
                 //DRADETO_SetPoint
                 string setpointDescription = string.Format("{0}:", StringsManager.GetString("DRADETO_SetPoint"));
                 g.DrawString(setpointDescription, this.Font, new SolidBrush(this.ForeColor), new Rectangle(30, 0, 90, this.Height), sf);
                 //Set point
-                g.DrawString((this.CurrentPoint as TPoint).SetValue.ToString(), this.Font, new SolidBrush(this.ForeColor), new Rectangle(120, 0, 90, this.Height), sf);
+                g.DrawString(this.CurrentPoint.SetValue.ToString(), this.Font, new SolidBrush(this.ForeColor), new Rectangle(120, 0, 90, this.Height), sf);
 
                 //Repeat x
                 Rectangle rRepeat = new Rectangle(210, 0, 140, this.Height);

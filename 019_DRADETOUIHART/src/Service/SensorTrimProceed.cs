@@ -311,7 +311,7 @@ namespace DRADETO.UI.HART.Service
                 }
 
                 //取得Trim Info & LRV & URV
-                if (this.targetDevice.GetTrimInfo(sensorNo, ref this.trimInfo, ref lrv, ref urv))
+                if (this.targetDevice.GetTrimInfo(sensorNo, out this.trimInfo, out lrv, out urv))
                 {
                     switch (SensorTrimType)
                     {

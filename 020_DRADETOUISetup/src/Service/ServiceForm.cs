@@ -49,14 +49,6 @@ namespace DRADETO.UI.Setup.Service
         }
 
         /// <summary>
-        /// The role the typed password gave (None before the password is asked).
-        /// </summary>
-        public CalibrationRole Role
-        {
-            get { return _role; }
-        }
-
-        /// <summary>
         /// The role a service password belongs to, as AuthorityManager holds the passwords: the
         /// factory admin password gives the factory, the super manager's the calibration service,
         /// the engineer's the engineer and the data password the field user. Any other password,

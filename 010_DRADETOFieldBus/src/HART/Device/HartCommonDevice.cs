@@ -126,10 +126,18 @@ namespace DRADETO.FieldBus.HART.Device
         /// </summary>
         public HartError SendCommand(ushort command, params byte[] data)
         {
+            HartFrame reply;
+            return SendCommand(command, data, out reply);
+        }
+
+        /// <summary>
+        /// As SendCommand, and gives the reply frame (null when none came).
+        /// </summary>
+        protected HartError SendCommand(ushort command, byte[] data, out HartFrame reply)
+        {
             if (data != null && data.Length == 0)
                 data = null;
 
-            HartFrame reply;
             HartError err = Hart.SendCommand(IdentifierInfo.LongAddress, command, data, out reply);
             if (reply == null || (!err.IsNoError && !err.IsWarning))
                 return err;

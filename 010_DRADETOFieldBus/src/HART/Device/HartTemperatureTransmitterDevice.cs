@@ -1,6 +1,8 @@
 using System.Collections.Generic;
 using DRADETO.FieldBus.HART.Common;
+using SelreFen.Application.Core;
 using SelreFen.Formulae.Temperature;
+using Unit = SelreFen.Application.Core.Unit;
 
 namespace DRADETO.FieldBus.HART.Device
 {
@@ -22,6 +24,9 @@ namespace DRADETO.FieldBus.HART.Device
         private SensorClass _SensorClassType01 = SensorClass.Unknown;
         private SensorClass _SensorClassType02 = SensorClass.Unknown;
         private TemperatureSensor _TransferSensor;
+        private TemperatureUnit _ConformTrimUnit;
+        private ushort _TargetTrimSensorUnitID;
+        private NotifyProcedureEventHandler _OnNotifyProcedure;
 
         /// <summary>
         /// Units the device offers: code and symbol.
@@ -144,6 +149,41 @@ namespace DRADETO.FieldBus.HART.Device
         {
             get { return _TransferSensor; }
             protected set { _TransferSensor = value; }
+        }
+
+        /// <summary>
+        /// Temperature unit the trim values are given in.
+        /// </summary>
+        public TemperatureUnit ConformTrimUnit
+        {
+            get { return _ConformTrimUnit; }
+            set { _ConformTrimUnit = value; }
+        }
+
+        /// <summary>
+        /// HART unit code of the sensor input being trimmed.
+        /// </summary>
+        public ushort TargetTrimSensorUnitID
+        {
+            get { return _TargetTrimSensorUnitID; }
+            set { _TargetTrimSensorUnitID = value; }
+        }
+
+        /// <summary>
+        /// The instrument's unit of the sensor input being trimmed.
+        /// </summary>
+        public Unit TargetTrimSensorSystemUnit
+        {
+            get { return HUnitMaps.GetSystemUnitId(_TargetTrimSensorUnitID); }
+        }
+
+        /// <summary>
+        /// Receives the progress of a long trim procedure.
+        /// </summary>
+        public NotifyProcedureEventHandler OnNotifyProcedure
+        {
+            get { return _OnNotifyProcedure; }
+            set { _OnNotifyProcedure = value; }
         }
 
         /// <summary>

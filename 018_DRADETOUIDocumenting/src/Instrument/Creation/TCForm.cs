@@ -282,7 +282,7 @@ namespace DRADETO.UI.Documenting.Instrument.Creation
             liTolerance.OnDrawItem += new ucListItem.OnDrawItemHandler(liTolerance_OnDrawItem);
             
             liTCType.TailText = tcType.ToString();
-            liCJCType.TailText = cjcType.GetEnumDescription().GetString();
+            liCJCType.TailText = StringsManager.GetString(cjcType.GetEnumDescription());
             if (cjcType == DRADETO.Module.Electric.CJCType.Fixed)
                 liCJCType.TailAdditionalText = string.Format("{0}{1}", cjcFixed.Format(range.Decimals), range.UnitText);
             else liCJCType.TailAdditionalText = "";
@@ -463,7 +463,7 @@ namespace DRADETO.UI.Documenting.Instrument.Creation
                         // list indexes against the enum values that the selection is cast to.
                         object[] objs = memInfos[0].GetCustomAttributes(typeof(EnumDescription), false);
                         if (objs != null && objs.Length > 0)
-                            from.Add(((EnumDescription)objs[0]).Text.GetString());
+                            from.Add(StringsManager.GetString(((EnumDescription)objs[0]).Text));
                     }
                     else from.Add(f.Name);
                 }
@@ -491,7 +491,7 @@ namespace DRADETO.UI.Documenting.Instrument.Creation
                         {
                             cjcType = t;
                             cjcFixed = box.Value;
-                            liCJCType.TailText = cjcType.GetEnumDescription().GetString();
+                            liCJCType.TailText = StringsManager.GetString(cjcType.GetEnumDescription());
                             liCJCType.TailAdditionalText = string.Format("{0}{1}", cjcFixed.Format(range.Decimals), range.UnitText);
                         }
                         box.Dispose();
@@ -500,7 +500,7 @@ namespace DRADETO.UI.Documenting.Instrument.Creation
                     {
                         cjcType = t;
                         liCJCType.TailAdditionalText = "";
-                        liCJCType.TailText = cjcType.GetEnumDescription().GetString();
+                        liCJCType.TailText = StringsManager.GetString(cjcType.GetEnumDescription());
                     }
                 }
             }

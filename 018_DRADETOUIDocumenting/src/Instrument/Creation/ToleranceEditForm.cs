@@ -237,9 +237,9 @@ namespace DRADETO.UI.Documenting.Instrument.Creation
             bool isShow = false;
             if (isreading)
             {
-                if (category == InstrumentCategory.Thermometer)
+                if (category == InstrumentCategory.SurfaceThermometer)
                     isShow = true;
-                else if (category == InstrumentCategory.Pressure)
+                else
                     isShow = TableErrors.GetCountByMark((int)category, this.typeMark) > 0;
 
                 this.btnIndustry.Visible = isShow;
@@ -671,13 +671,13 @@ namespace DRADETO.UI.Documenting.Instrument.Creation
         }
 
         /// <summary>
-        /// Thermometer classes are paged by category only. Every other category is also filtered by
-        /// typeMark.
+        /// Surface-thermometer classes are paged by category only. Every other category is also
+        /// filtered by typeMark.
         /// </summary>
         private List<object> GetData(int index, int count)
         {
             List<object> results = null;
-            if (category == InstrumentCategory.Thermometer) // 温度
+            if (category == InstrumentCategory.SurfaceThermometer) // 温度
             {
                 List<DITErrorDataInfo> errorInfo = TableErrors.LoadCategoryPage((int)category, index, count);
                 results = errorInfo.ConvertAll<object>(delegate(DITErrorDataInfo error) { return error; });

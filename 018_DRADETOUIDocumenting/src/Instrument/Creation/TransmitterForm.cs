@@ -432,7 +432,7 @@ namespace DRADETO.UI.Documenting.Instrument.Creation
                 if (from.ShowDialog() == DialogResult.OK)
                 {
                     // SelectedIndex is cast straight to XferFunType, so the item order here
-                    // (Linear, then SQRT) must match the enum values.
+                    // (Linear, then SquareRoot) must match the enum values.
                     xferFuncType = (XferFunType)from.SelectedIndex;
                     liXferFunc.TailText = StringsManager.GetString(SelreFen.Application.Core.EnumDescription.GetEnumDescription(xferFuncType));
                 }

@@ -4,7 +4,6 @@ using SelreFen.IO;
 using DRADETO.Core;
 using DRADETO.Documenting.Tasks;
 using DRADETO.Documenting.Types;
-using DRADETO.Documenting.ConfigFile;
 
 namespace DRADETO.UI.Documenting.Tasks.Profile
 {

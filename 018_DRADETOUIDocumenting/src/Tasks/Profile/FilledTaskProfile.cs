@@ -6,10 +6,7 @@ using DRADETO.Core;
 using DRADETO.Module.Controller;
 using DRADETO.Module.Electric;
 using DRADETO.Module.Electric.Enums;
-using DRADETO.UI.Base.Units;
-using DRADETO.Module.Compensation;
 using DRADETO.Documenting.Types;
-using DRADETO.Module.Compensation.Enums;
 
 namespace DRADETO.UI.Documenting.Tasks.Profile
 {

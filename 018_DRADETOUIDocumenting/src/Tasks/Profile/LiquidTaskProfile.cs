@@ -8,7 +8,6 @@ using DRADETO.Documenting.Serialization;
 using DRADETO.Documenting.Serialization.DITasks;
 using DRADETO.Documenting.Types;
 using DRADETO.Documenting.Runtime;
-using DRADETO.Documenting.Methods;
 
 namespace DRADETO.UI.Documenting.Tasks.Profile
 {

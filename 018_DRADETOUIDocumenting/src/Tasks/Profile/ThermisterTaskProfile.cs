@@ -4,7 +4,6 @@ using DRADETO.Core;
 using DRADETO.Module;
 using DRADETO.Documenting.Types;
 
-using DRADETO.FieldBus.HART.Constants;
 
 
 namespace DRADETO.UI.Documenting.Tasks.Profile

@@ -18,7 +18,6 @@ using DRADETO.Module.Controller;
 using DRADETO.Module.Electric;
 using DRADETO.Module.Electric.Enums;
 using DRADETO.Module.Electric.Parameters;
-using DRADETO.Module.Electric.RangeCalculation;
 using DRADETO.Resources;
 using DRADETO.UI.Base;
 using DRADETO.UI.Components;

@@ -7,7 +7,6 @@ using DRADETO.Documenting.Tasks;
 using DRADETO.Documenting.Tools;
 using DRADETO.Documenting.Types;
 using DRADETO.Resources;
-using DRADETO.UI.Documenting.Instruments.Instrument;
 using DRADETO.UI.HART;
 using DRADETO.Windows.Forms;
 using SelreFen.Application.Core;

@@ -26,7 +26,6 @@ using DRADETO.UI.Documenting.Results;
 using DRADETO.UI.Documenting.Tasks.Profile;
 using DRADETO.UI.Documenting.Test;
 using DRADETO.UI.HART;
-using DRADETO.UI.Instruments;
 using DRADETO.Windows.Forms;
 using Newtonsoft.Json;
 using SelreFen.Application.Core;

@@ -12,7 +12,6 @@ using DRADETO.Documenting.Instruments;
 using DRADETO.Documenting.Results;
 using DRADETO.Documenting.Runtime;
 using DRADETO.Documenting.Tasks;
-using DRADETO.Documenting.Tasks.Sequence;
 using DRADETO.Documenting.Tools;
 using DRADETO.Documenting.Types;
 using DRADETO.Module.Controller;
@@ -22,7 +21,6 @@ using DRADETO.Module.Electric.Parameters;
 using DRADETO.Resources;
 using DRADETO.UI.Components;
 using DRADETO.UI.Documenting.Test;
-using DRADETO.UI.HART.Task;
 using DRADETO.Windows.Forms;
 using SelreFen.Application.Core;
 using SelreFen.Formulae;
@@ -33,14 +31,11 @@ using SelreFen.Conversion;
 using Newtonsoft.Json;
 using Wires = DRADETO.Module.Electric.Wires;
 using ChannelGroup = DRADETO.Module.Electric.Enums.ChannelGroup;
-using DRADETO.UI.Documenting.HART.Task;
-using DRADETO.Documenting.Tasks.Sequence.Status;
 using DRADETO.UI.Documenting.Tasks.Profile;
 using DRADETO.UI.Documenting.Common;
 using DRADETO;
 using DRADETO.Module.Electric.Parameters;
 using DRADETO.Module.Electric;
-using DRADETO.UI.Documenting.Recorders;
 
 #endregion
 

@@ -4,7 +4,6 @@ using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
 using DRADETO.Core.Module;
-using DRADETO.Documenting.Common;
 using DRADETO.Documenting.DataAccess;
 using DRADETO.Documenting.Instruments;
 using DRADETO.Documenting.Results;

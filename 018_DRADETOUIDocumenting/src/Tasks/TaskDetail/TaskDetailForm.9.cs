@@ -24,7 +24,6 @@ using DRADETO.Documenting.Tools;
 using DRADETO.UI.Documenting.Common;
 using DRADETO.UI.Documenting.Test;
 using DRADETO.UI.Documenting.Tasks.Profile;
-using DRADETO.UI.Documenting.Questions;
 
 using DRADETO.Module.Controller;
 using DRADETO.Module.Electric;

@@ -2,7 +2,6 @@ using System.Drawing;
 
 using DRADETO.Module.Electric;
 
-using DRADETO.Resources.Strings;
 
 namespace DRADETO.UI.Documenting.Test.Channels
 {
@@ -18,7 +17,7 @@ namespace DRADETO.UI.Documenting.Test.Channels
                 if (null == _Channel)
 			        return null;
                 else
-                    return _Channel.IsInCHAGroup ? Electricity.CH1Image : Electricity.CH2Image;
+                    return _Channel.IsInCHAGroup ? DRADETO.Resources.ImagesManager.Ch_CH1_Item : DRADETO.Resources.ImagesManager.Ch_CH2_Item;
             }
         }
 

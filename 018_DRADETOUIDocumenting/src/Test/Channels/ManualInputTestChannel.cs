@@ -1,6 +1,5 @@
 using System;
 using DRADETO.Core.Module;
-using DRADETO.Documenting.Controls;
 using DRADETO.Documenting.Runtime;
 using DRADETO.Documenting.Types;
 using SelreFen.Application.Core;
@@ -87,7 +86,7 @@ namespace DRADETO.UI.Documenting.Test.Channels
 
                 if (processingPoint != null)
                 {
-                    TRunningProcessResultPoint resultPoint = RunningProcessResultPointList[processingPoint];
+                    TRunningProcessResultPoint resultPoint = processingPoint is TProcessRunningPoint ? RunningProcessResultPointList[(TProcessRunningPoint)processingPoint] : null;
 
                     if (resultPoint != null && resultPoint.ProcessResultPoint != null && !resultPoint.ProcessResultPoint.IsOutputEmpty)
                         this.PV = (double)resultPoint.ProcessResultPoint.FirstOutputProcessValue;
@@ -127,7 +126,7 @@ namespace DRADETO.UI.Documenting.Test.Channels
 
                 if (processingPoint != null)
                 {
-                    TRunningProcessResultPoint resultPoint = RunningProcessResultPointList[processingPoint];
+                    TRunningProcessResultPoint resultPoint = processingPoint is TProcessRunningPoint ? RunningProcessResultPointList[(TProcessRunningPoint)processingPoint] : null;
                     double value = TRunningProcessResultPoint.GetRunningResultValue(resultPoint, processingPoint.ReadingIndex);
                     if (!double.IsNaN(value))
                         pv = value;

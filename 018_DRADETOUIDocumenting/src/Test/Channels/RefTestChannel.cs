@@ -148,15 +148,11 @@ namespace DRADETO.UI.Documenting.Test.Channels
 
                     TStandardSettings standardSettings = RunningInfo.Task.TestInfo.StandardSettings;
 
-                    // The tolerance passed here is twice the configured stability. For example,
-                    // 0.5 becomes 1.0. The debug log below writes the unscaled value.
-                    _Controller.SetTargetValue(ctrlF,
-                        standardSettings.ControllerSlewRateCelsius,
-                        curPoint.DwellTimeSeconds,
-                        null,
-                        standardSettings.ControllerStabilityTimeSeconds,
-                        standardSettings.ControllerStabilityTolerance * 2,
-                        standardSettings.ControllerTargetDeviation);
+                    // The controller judges arrival with its own tolerance; the point's dwell time
+                    // is waited by the test method. The slew rate is set per minute.
+                    _Controller.SetAutoControlParam(DRADETO.Module.Controller.ControlStatus.Control, ctrlF,
+                        TemperatureUnit.ConvertDiffFromCelsius((double)standardSettings.ControllerTargetDeviation, _Controller.TemperatureUnit),
+                        _Controller.TemperatureUnit, standardSettings.ControllerSlewRateCelsius / 60.0);
 
                     LogHelper.WriteDebug(typeof(RefTestChannel), string.Format("SetTargetValue: {0}, {1}, {2}, {3}, {4}, {5}", ctrlF,
                         standardSettings.ControllerSlewRateCelsius,

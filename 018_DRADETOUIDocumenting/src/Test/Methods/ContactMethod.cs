@@ -1,7 +1,4 @@
 using DRADETO.Documenting;
-using DRADETO.Documenting.Compare;
-using DRADETO.Documenting.Color;
-using DRADETO.Documenting.Formular;
 using DRADETO.Documenting.Runtime;
 using System.Collections.Generic;
 using System.Windows.Forms;

@@ -1,20 +1,11 @@
 using System.Collections.Generic;
 using DRADETO.Documenting;
-using DRADETO.Documenting.Compare;
-using DRADETO.Documenting.Formular;
 using DRADETO.Documenting.Runtime;
-using DRADETO.UI.Documenting.Test.MyForms;
-using DRADETO.UI.Documenting.Test.Specific;
 using SelreFen.Application.Core;
 using DRADETO.Module.Electric;
 using DRADETO.UI.Documenting.Datas;
-using DRADETO.Documenting.Color;
-using DRADETO.UI.Documenting.Utility;
 using System.Windows.Forms;
 using SelreFen.IO.Log;
-using DRADETO.Documenting.Runtime.Result;
-using DRADETO.UI.Documenting.Test.ProcessMethods;
-using DRADETO.UI.Documenting.Test.ViewControls;
 using DRADETO.FieldBus.HART;
 
 

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using DRADETO.Documenting.Errors;
+using DRADETO.Documenting.Instruments;
 using DRADETO.Documenting.Results;
 using DRADETO.Documenting.Runtime;
 using DRADETO.Documenting.Types;

@@ -236,7 +236,7 @@ namespace DRADETO.UI.Documenting.Test.Methods
             }
             catch (Exception ex)
             {
-                SelreFen.IO.Log.LogHelper.WriteError(typeof(TestMethod), ex);
+                SelreFen.IO.Log.LogHelper.WriteError(typeof(TestMethod), ex.ToString());
             }
         }
 
@@ -248,8 +248,9 @@ namespace DRADETO.UI.Documenting.Test.Methods
         }
 
         /// <summary>
-        /// Automatic mode: once the point is stable (as the task's stability criteria say), takes a
-        /// reading every reading interval, and goes on when the point has all its readings.
+        /// Automatic mode: once the point is stable (as the task's stability criteria say) and the
+        /// dwell time is over, takes a reading every reading interval, and goes on when the point
+        /// has all its readings.
         /// </summary>
         private void AutoTimer_Tick(object sender, EventArgs e)
         {
@@ -266,7 +267,10 @@ namespace DRADETO.UI.Documenting.Test.Methods
                 _lastReadingTick = Environment.TickCount;
                 return;
             }
-            if (point.ReadingIndex > 0 && Environment.TickCount - _lastReadingTick < point.ReadingIntervalSeconds * 1000)
+            // The first reading waits the dwell time from the point being stable, the next ones the
+            // reading interval from the reading before.
+            int waitSeconds = point.ReadingIndex > 0 ? point.ReadingIntervalSeconds : point.DwellTimeSeconds;
+            if (Environment.TickCount - _lastReadingTick < waitSeconds * 1000)
                 return;
             if (ReadingCurrentTestPoint())
                 MoveToNextTestPoint();

@@ -50,7 +50,7 @@ namespace DRADETO.UI.Documenting.Test.Methods
 
                     // A skipped point is filled with Undefined only when it has no result yet, so
                     // readings already taken are not overwritten.
-                    TRunningResultPoint resultPoint = RunningInfo.FirstRunningResultPointList[point];
+                    TRunningProcessResultPoint resultPoint = RunningInfo.FirstRunningResultPointList[point as TProcessRunningPoint];
                     if (resultPoint == null)
                     {
                         RecordFirstUUTTestPoint(TValue.Undefined, TValue.Undefined);
@@ -66,7 +66,7 @@ namespace DRADETO.UI.Documenting.Test.Methods
                         point = (currPoint as TCompositionRunningPoint).SecondDevicePoint;
                     }
 
-                    TRunningResultPoint resultPoint = RunningInfo.SecondRunningResultPointList[point];
+                    TRunningProcessResultPoint resultPoint = RunningInfo.SecondRunningResultPointList[point as TProcessRunningPoint];
                     if (resultPoint == null)
                     {
                         RecordSecondUUTTestPoint(TValue.Undefined, TValue.Undefined);

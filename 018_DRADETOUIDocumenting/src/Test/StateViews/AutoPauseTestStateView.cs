@@ -33,7 +33,7 @@ namespace DRADETO.UI.Documenting.Test.StateViews
             //继续当前测试点
             this.TestMethod.RestartCurrentTestPoint();
             //模拟运行状态
-            RunningInfo.State = TRunningState.Running;
+            RunningInfo.State = TRunningState.AutoRunning;
         }
         #endregion
     }

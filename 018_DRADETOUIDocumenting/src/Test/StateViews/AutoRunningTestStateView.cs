@@ -5,15 +5,8 @@ using System.Windows.Forms;
 using DRADETO.Core;
 
 using SelreFen.OS;
-using DRADETO.Module.Controller.Commands;
-using DRADETO.Module.Controller.Enums;
-using DRADETO.Documenting.Communication;
-using DRADETO.UI.Createing;
 using SelreFen.IO.Log;
-using DRADETO.Documenting.Helper;
 
-using DRADETO.Documenting.Controller;
-using DRADETO.Module.Compensation;
 using DRADETO.Documenting.Runtime;
 using DRADETO.Documenting.Types;
 
@@ -82,7 +75,7 @@ namespace DRADETO.UI.Documenting.Test.StateViews
                 {
                     // F3 is shown again only while Running, so this event does not bring F3 back
                     // while the test is paused.
-                    if (RunningInfo.State == TRunningState.Running && !sender.IsFirstTestPoint(curPoint))
+                    if (RunningInfo.State == TRunningState.AutoRunning && !sender.IsFirstTestPoint(curPoint))
                         F3.Visible = true;
                     else
                         F3.Visible = false;

@@ -37,7 +37,7 @@ namespace DRADETO.UI.Documenting.Test.StateViews
         /// </summary>
         protected void ManualPause_ToContinue(object sender, EventArgs e)
         {
-            RunningInfo.State = Types.TRunningState.ManualPauseToContinue;
+            RunningInfo.State = DRADETO.Documenting.Types.TRunningState.ManualRunning;
         }
         #endregion
     }

@@ -3,7 +3,6 @@ using DRADETO.Core;
 using DRADETO.Module;
 using DRADETO.Module.Electric;
 using DRADETO.Resources;
-using DRADETO.Resources.Strings;
 using DRADETO.UI.Documenting.Test.Channels;
 using DRADETO.Windows.Forms;
 using DRADETO.Core.Module;

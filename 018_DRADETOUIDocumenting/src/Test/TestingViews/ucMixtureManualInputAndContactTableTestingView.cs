@@ -12,7 +12,6 @@ using SelreFen.OS;
 using DRADETO.Documenting;
 using DRADETO.Documenting.Types;
 using DRADETO.Documenting.Runtime;
-using DRADETO.Documenting.Tasks.Profile;
 
 using DRADETO.UI.Documenting.Test.Channels;
 

@@ -2,7 +2,6 @@ using System;
 using System.Windows.Forms;
 using System.Drawing;
 
-using DRADETO.Documenting.Testing;
 using DRADETO.UI.Documenting.Test.Channels;
 using DRADETO.UI.Components;
 using DRADETO.Documenting.Runtime;

@@ -4,11 +4,7 @@ using System.Drawing;
 using DRADETO.Core.Module;
 using DRADETO.Module.Controller;
 using DRADETO.Resources;
-using DRADETO.Resources.PRTStrings;
 using DRADETO.UI.Components;
-using DRADETO.UI.Components.Utilities;
-using DRADETO.UI.Documenting.Test.Utilities;
-using DRADETO.UI.Documenting.Test.TChannels;
 using DRADETO.UI.Documenting.Test.Channels;
 using DRADETO.Windows.Forms;
 

@@ -2,7 +2,6 @@ using System.Windows.Forms;
 using DRADETO.Core;
 using DRADETO.Module;
 using DRADETO.Module.Electric;
-using DRADETO.Resources.Strings;
 using DRADETO.UI.Documenting.Test.Channels;
 using DRADETO.Windows.Forms;
 

@@ -11,7 +11,6 @@ using DRADETO.UI.Components;
 using DRADETO.UI.Base;
 using DRADETO.Core.Module;
 using DRADETO.Documenting.Runtime;
-using DRADETO.Documenting.Language;
 
 namespace DRADETO.UI.Documenting.Test.TestingViews
 {

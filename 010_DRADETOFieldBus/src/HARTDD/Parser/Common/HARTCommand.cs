@@ -63,5 +63,40 @@ namespace DRADETO.FieldBus.HARTDD.Parser.Common
         {
             get { return _ResponseCodes; }
         }
+
+        /// <summary>
+        /// The request data: the bytes of the request items in order.
+        /// </summary>
+        public byte[] GetRequestData()
+        {
+            List<byte> data = new List<byte>();
+            if (_Request != null)
+            {
+                foreach (DataItem item in _Request)
+                {
+                    byte[] bytes = item.ToBuffer();
+                    if (bytes != null)
+                        data.AddRange(bytes);
+                }
+            }
+            return data.ToArray();
+        }
+
+        /// <summary>
+        /// Gives each reply item its value from the reply data, item after item.
+        /// </summary>
+        public void ParseReply(byte[] data)
+        {
+            if (_Reply == null || data == null)
+                return;
+            int index = 0;
+            foreach (DataItem item in _Reply)
+            {
+                if (index + item.Size > data.Length)
+                    break;
+                item.SetValue(data, index);
+                index += item.Size;
+            }
+        }
     }
 }

@@ -178,6 +178,22 @@ namespace DRADETO.FieldBus.HARTDD.Parser.Common
         /// </summary>
         public abstract int SetValue(byte[] bigEndianBytes, int startIndex);
 
+        /// <summary>
+        /// Takes a value (text or number) of this parameter's kind; as SetValue of its bytes.
+        /// </summary>
+        public virtual int SetValue(object value)
+        {
+            return SetValue(ToBigEndianBytes(value), 0);
+        }
+
+        /// <summary>
+        /// A copy to change without changing this parameter.
+        /// </summary>
+        public Param Clone()
+        {
+            return (Param)MemberwiseClone();
+        }
+
         public abstract string ToString(string format);
 
         public abstract string ToString(string format, IFormatProvider formatProvider);

@@ -90,7 +90,7 @@ namespace DRADETO.FieldBus.HARTDD.Parser.Common
 
             byte[] littleEndianBytes, br = new byte[4];
             littleEndianBytes = br;
-            if (bigEndianBytes.Length == 3)
+            if (bigEndianBytes.Length != 4)
                 Array.Copy(bigEndianBytes, startIndex, littleEndianBytes, 4 - Size, Size);
             else if (bigEndianBytes.Length == 4)
                 Array.Copy(bigEndianBytes, startIndex + 1, littleEndianBytes, 4 - Size, Size);

@@ -1,0 +1,62 @@
+using System.Runtime.CompilerServices;
+using System.Windows.Forms;
+using DRADETO.Module.Controller;
+using DRADETO.UI.Base.Main;
+using DRADETO.UI.Components;
+using Tests.Windows;
+using Xunit;
+
+namespace Tests.UIBase
+{
+    /// <summary>
+    /// Runs in the controller tests' collection: it uses the controller they start on the board
+    /// stand-in.
+    /// </summary>
+    [Collection("Test collection for Tests.Controller.ControllerTests")]
+    public class ControllerSettingTests
+    {
+        /// <summary>
+        /// Answers the next message box with the button of the answer.
+        /// </summary>
+        internal static void Answer(DialogResult answer)
+        {
+            Timer timer = new Timer { Interval = 200 };
+            timer.Tick += delegate
+            {
+                foreach (Form f in Application.OpenForms)
+                {
+                    if (f is IMessageBox)
+                    {
+                        timer.Stop();
+                        Finger.Tap(f.Controls["btn" + answer]);
+                        return;
+                    }
+                }
+            };
+            timer.Start();
+        }
+
+        [Fact]
+        public void RestoredDefaultsAreSentToTheController()
+        {
+            RuntimeHelpers.RunClassConstructor(typeof(Tests.Controller.ControllerTests).TypeHandle);
+            DRADETO.Module.Controller.Controller c = DRADETO.Module.Controller.Controller.Entity;
+            ControlOptions changed = new ControlOptions(c.CtrlOptions);
+            changed.StabilityTolerance = 0.5;
+            changed.StabilizationDwellMinutes = 9;
+            Assert.True(c.SetControlParams(changed));
+
+            using (ControllerSettingForm form = new ControllerSettingForm())
+            {
+                Answer(DialogResult.OK);
+                Finger.Tap(form.Controls.Find("btnRestorePara", true)[0]);
+                Finger.Tap(Finger.FindAll<ucToolBar>(form)[0].BottomButton);
+                Assert.Equal(DialogResult.OK, form.DialogResult);
+            }
+
+            double stable = c.IsHighTemperatureDryBlock ? DefaultConfig.H_DefaultStable : DefaultConfig.L_DefaultStable;
+            Assert.Equal(stable, c.CtrlOptions.StabilityTolerance, 6);
+            Assert.Equal(DefaultConfig.DwellTime, c.CtrlOptions.StabilizationDwellMinutes, 6);
+        }
+    }
+}

@@ -1,0 +1,96 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Windows.Forms;
+using DRADETO.Documenting;
+using DRADETO.Documenting.DataAccess;
+using DRADETO.Documenting.Errors;
+using DRADETO.Documenting.Instruments;
+using DRADETO.Documenting.Results;
+using DRADETO.Documenting.Runtime;
+using DRADETO.Documenting.Serialization.DIInstruments;
+using DRADETO.Documenting.Tasks;
+using DRADETO.Documenting.Types;
+using DRADETO.UI.Components;
+using DRADETO.UI.Documenting.Common;
+using DRADETO.UI.Documenting.Instrument.Creation;
+using DRADETO.UI.Documenting.Results;
+using SelreFen.Application.Core;
+using Tests.Windows;
+using Xunit;
+
+namespace Tests.DocumentingScreens
+{
+    [Collection("Documenting DB")]
+    public class DeviceAndDataCenterTests
+    {
+        public DeviceAndDataCenterTests()
+        {
+            DocumentingDB.DBSource = Path.Combine(Path.GetTempPath(), "doc-screens-" + Guid.NewGuid().ToString("N") + ".db");
+        }
+
+        [Fact]
+        public void NewRtdSavedFromItsScreenIsFoundAsAnRtd()
+        {
+            using (RTDForm form = new RTDForm("RTD", null, CreationMode.New, string.Empty))
+            {
+                Finger.Tap(Finger.FindAll<ucToolBar>(form)[0].BottomButton);
+                Assert.Equal(DialogResult.OK, form.DialogResult);
+            }
+
+            InstrumentSearchCondition condition = new InstrumentSearchCondition { SearchAll = false, Category = (int)InstrumentCategory.RTD };
+            List<DIInstrumentHeader> found = InstrumentManager.LoadSearchInstrumentHeaders(0, 10, condition);
+            Assert.Single(found);
+            RTDInstrument rtd = Assert.IsType<RTDInstrument>(InstrumentManager.Load(found[0].Id));
+            Assert.Equal(0, (double)rtd.InputInfo.Lrv, 6);
+            Assert.Equal(100, (double)rtd.InputInfo.Urv, 6);
+        }
+
+        [Fact]
+        public void ResultIsExportedToTheUsbDiskWithEachPointJudged()
+        {
+            TRange range = new TRange(IOType.Temperature, new TValue(0.01, 2), 0, 200, TemperatureUnit.C);
+            TErrorDataInfo tolerance = new TErrorDataInfo(InstrumentCategory.RTD, ErrorSegmentMethod.Simple, ErrorMode.Absolute,
+                null, new[] { "± 0.5 °C" }, new[] { "± 0.5 °C" }, ErrorType.Normal, null);
+            TInstrument instrument = new SurfaceInstrument(InstrumentCategory.SurfaceThermometer, "ST7", "SN7", "Lab", "QA", "",
+                CreationFlag.None, range, "0.5", tolerance, DateTime.Now, DateTime.Now, 1, 0.1);
+            InstrumentManager.Add(instrument);
+            string taskName = "Export" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            TProcessTestSettings process = new TProcessTestSettings(ProcessMode.NUp, 1, 60, 1, 0,
+                new List<TPoint> { new TPoint(Guid.NewGuid(), true, new TValue(50, 1)), new TPoint(Guid.NewGuid(), true, new TValue(150, 1)) });
+            TStandardSettings standard = new TStandardSettings(0, 0.05f, 120, 0.1f, 5f, true, 0.05f, 60);
+            TTask task = new TTask(taskName, "", new TTestInfo(process, standard), new List<TInstrument> { instrument });
+            TProcessResultPointList points = new TProcessResultPointList();
+            points.Add(new List<TProcessResultPoint>
+            {
+                new TProcessResultPoint(Point(50), new TValue(50.00, 2), new TValue(50.30, 2)),
+                new TProcessResultPoint(Point(150), new TValue(150.00, 2), new TValue(150.80, 2))
+            });
+            TResult result = new TResult(TResultType.AsLeft, false, "Ann", new DateTime(2026, 1, 2, 3, 4, 5), Guid.NewGuid(),
+                new TResultData(new List<TProcessResultPointList> { points }, null), task, instrument, null);
+            ResultManager.Add(result);
+
+            bool created = !Directory.Exists("\\Hard Disk");
+            Directory.CreateDirectory("\\Hard Disk");
+            string file = "\\Hard Disk\\" + taskName + "_20260102_030405.csv";
+            try
+            {
+                ResultInfoForm.Export(ResultManager.Load(result.Id));
+
+                string[] lines = File.ReadAllLines(file);
+                Assert.Contains(lines, l => l.StartsWith("\"1↑\",\"50.0\"") && l.EndsWith("\"PASS\""));
+                Assert.Contains(lines, l => l.StartsWith("\"2↑\",\"150.0\"") && l.EndsWith("\"FAIL\""));
+            }
+            finally
+            {
+                File.Delete(file);
+                if (created) Directory.Delete("\\Hard Disk");
+            }
+        }
+
+        private static TProcessRunningPoint Point(double setpoint)
+        {
+            return new TProcessRunningPoint(Guid.NewGuid(), new TValue(setpoint, 1), 0, 1, ProcessDirection.UP, 0, 1, 0, RunningPointUUTType.FirstUUTWithRef);
+        }
+    }
+}

@@ -1,0 +1,109 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Runtime.CompilerServices;
+using System.Threading;
+using System.Windows.Forms;
+using DRADETO.Core.Module;
+using DRADETO.Documenting.Errors;
+using DRADETO.Documenting.Instruments;
+using DRADETO.Documenting.Runtime;
+using DRADETO.Documenting.Tasks;
+using DRADETO.Documenting.Types;
+using DRADETO.UI.Documenting.Test;
+using DRADETO.Windows.Forms;
+using SelreFen.Application.Core;
+using Tests.Windows;
+using Xunit;
+using Block = DRADETO.Module.Controller.Controller;
+
+namespace Tests.DocumentingScreens
+{
+    /// <summary>
+    /// Runs in the controller tests' collection: the run drives the one controller on its board
+    /// stand-in.
+    /// </summary>
+    [Collection("Test collection for Tests.Controller.ControllerTests")]
+    public class TaskRunTests
+    {
+        /// <summary>
+        /// Waits for the condition while the form's thread handles the events the controller
+        /// raises.
+        /// </summary>
+        private static bool WaitFor(Func<bool> condition, int seconds)
+        {
+            Stopwatch watch = Stopwatch.StartNew();
+            while (!condition() && watch.Elapsed.TotalSeconds < seconds)
+            {
+                Application.DoEvents();
+                Thread.Sleep(50);
+            }
+            return condition();
+        }
+
+        private static ucButton Key(Form form, string name)
+        {
+            return Finger.FindAll<ucButton>(form).Find(b => b.Name == name);
+        }
+
+        /// <summary>
+        /// Takes the reading at the current point with the thermometer reading the block plus the
+        /// offset, once the block is at the point's set value.
+        /// </summary>
+        private static void ReadAt(TypicalTestForm form, ManualInputChannel thermometer, double setValue, double offset)
+        {
+            Assert.True(WaitFor(() => Math.Abs(Block.Entity.PV - setValue) < 0.2, 30));
+            Assert.True(WaitFor(() => Math.Abs(Block.Entity.PV - setValue) < 0.05, 5));
+            thermometer.SetPVValue(Math.Round(Block.Entity.PV + offset, 2));
+            Finger.Tap(Key(form, "btnF6"));
+        }
+
+        [Fact]
+        public void TaskRunOverTwoPointsJudgesEachPoint()
+        {
+            RuntimeHelpers.RunClassConstructor(typeof(Tests.Controller.ControllerTests).TypeHandle);
+            Assert.True(Block.IsControllerInitializedOk);
+
+            // A thermometer read by hand, 0..100 °C, tolerance ± 0.5 °C, tested at 40 and 60 °C.
+            TRange range = new TRange(IOType.Temperature, new TValue(0.01, 2), 0, 100, TemperatureUnit.C);
+            TErrorDataInfo tolerance = new TErrorDataInfo(InstrumentCategory.SurfaceThermometer, ErrorSegmentMethod.Simple, ErrorMode.Absolute,
+                null, new[] { "± 0.5 °C" }, new[] { "± 0.5 °C" }, ErrorType.Normal, null);
+            TInstrument instrument = new SurfaceInstrument(InstrumentCategory.SurfaceThermometer, "ST1", "SN1", "Lab", "QA", "",
+                CreationFlag.None, range, "0.5", tolerance, DateTime.Now, DateTime.Now, 1, 0.01);
+            List<TPoint> setpoints = new List<TPoint> { new TPoint(Guid.NewGuid(), true, new TValue(40, 1)), new TPoint(Guid.NewGuid(), true, new TValue(60, 1)) };
+            TProcessTestSettings process = new TProcessTestSettings(ProcessMode.NUp, 1, 0, 1, 0, setpoints);
+            TStandardSettings standard = new TStandardSettings(0, 0.05f, 0, 0.1f, 1200f, true, 0.05f, 0);
+            TTask task = new TTask("Run", "", new TTestInfo(process, standard), new List<TInstrument> { instrument });
+            TRunningPointList points = new TRunningPointList(setpoints, ProcessMode.NUp, 1, 0, 1, 0, 0, 100);
+            ManualInputChannel thermometer = new ManualInputChannel("ST1", TemperatureUnit.C, 0, 100, 6, 2);
+            TRunningInfo runningInfo = new TRunningInfo(null, StabilityCriteria.Reference, task, points, Block.Entity,
+                new BaseChannel[] { thermometer });
+
+            using (TypicalTestForm form = new TypicalTestForm("Run", runningInfo))
+            {
+                form.Show();
+                Assert.Equal(TRunningState.Ready, runningInfo.State);
+
+                // Start stepping by hand: the block goes to 40 °C.
+                Finger.Tap(Key(form, "btnF5"));
+                Assert.Equal(TRunningState.ManualRunning, runningInfo.State);
+
+                ReadAt(form, thermometer, 40, 0.2);
+                Assert.Same(points[1], points.Current);
+                ReadAt(form, thermometer, 60, 1.5);
+
+                Assert.True(WaitFor(() => runningInfo.State == TRunningState.Finished, 5));
+                TRunningProcessResultPointList results = runningInfo.FirstRunningResultPointList;
+                Assert.True(results[(TProcessRunningPoint)points[0]].ErrorResult.IsPassed);
+                Assert.False(results[(TProcessRunningPoint)points[1]].ErrorResult.IsPassed);
+                Assert.Equal(1.5, results[(TProcessRunningPoint)points[1]].ErrorResult.Error.Value, 2);
+                Assert.True(Key(form, "btnF6").Visible);
+                form.Close();
+            }
+            // The run left its results in the cache for continuing; nothing is to be continued.
+            string cache = System.IO.Path.Combine(System.IO.Path.Combine(DRADETO.Core.FilePath.Profiles, "task"), "cache");
+            if (System.IO.Directory.Exists(cache))
+                System.IO.Directory.Delete(cache, true);
+        }
+    }
+}
