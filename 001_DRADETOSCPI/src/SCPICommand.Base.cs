@@ -72,12 +72,13 @@ namespace DRADETO.SCPI
         }
 
         /// <summary>
-        /// The i-th parameter's text without quotes, or null when it wasn't sent.
+        /// The i-th parameter's text without quotes, or null when it wasn't sent (or is empty).
         /// </summary>
         private static string GetParam(CommandInfo commandInfo, int index)
         {
             if (commandInfo.ParamInfo == null || index >= commandInfo.ParamInfo.Length) return null;
-            return Unquote(commandInfo.ParamInfo[index].Value);
+            string value = Unquote(commandInfo.ParamInfo[index].Value);
+            return string.IsNullOrEmpty(value) ? null : value;
         }
 
         /// <summary>

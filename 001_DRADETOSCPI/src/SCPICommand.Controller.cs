@@ -76,7 +76,7 @@ namespace DRADETO.SCPI
             if (!TryGetDouble(commandInfo, 0, out value) || !TryGetDouble(commandInfo, 1, out diff)) return false;
             Controller c = Controller.Entity;
             double slew = c.CtrlOptions.SlewRateCelsiusPerSeconds;
-            if (commandInfo.ParamInfo.Length > 3 && GetParam(commandInfo, 2) == "1")
+            if (GetParam(commandInfo, 2) == "1")
             {
                 double perMinute;
                 if (!TryGetDouble(commandInfo, 3, out perMinute)) return false;
@@ -195,7 +195,7 @@ namespace DRADETO.SCPI
         /// </summary>
         private static bool SetControllerOptions(CommandInfo commandInfo)
         {
-            double[] v = new double[commandInfo.ParamInfo.Length];
+            double[] v = new double[GetParam(commandInfo, 10) == null ? 10 : 11];
             for (int i = 0; i < v.Length; i++)
             {
                 if (i == 4 || i == 6) continue;

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Threading;
 
 using SelreFen.Comm.Core;
 using SelreFen.Protocols.SCPI;
@@ -73,8 +74,27 @@ namespace DRADETO.SCPI
         }
 
         /// <summary>
-        /// Sends the hex telegram of the command's parameter on a board's link and replies with the
-        /// answer in hex.
+        /// Lets both boards sleep (their live data polling stops) and waits for a poll under way.
+        /// </summary>
+        private static void SleepBoards()
+        {
+            Controller.Sleep();
+            Electricity.Sleep();
+            Thread.Sleep(500);
+        }
+
+        /// <summary>
+        /// Wakes both boards up again.
+        /// </summary>
+        private static void WakeUpBoards()
+        {
+            Controller.WakeUp();
+            Electricity.WakeUp();
+        }
+
+        /// <summary>
+        /// Sends the hex telegram of the command's parameter on a board's link (the boards sleep
+        /// meanwhile) and replies with the answer in hex.
         /// </summary>
         private static bool SendRawCommand(iSerialCommClient client, CommandInfo commandInfo)
         {
@@ -88,7 +108,9 @@ namespace DRADETO.SCPI
                 AddMessageToErrorQueue(ExecutionError.ParameterError, commandInfo);
                 return false;
             }
+            if (!forwardEnabled) SleepBoards();
             byte[] reply = Exchange(client, request);
+            if (!forwardEnabled) WakeUpBoards();
             if (reply == null)
             {
                 AddMessageToErrorQueue(ExecutionError.ExecutionFailed, commandInfo);
@@ -99,7 +121,8 @@ namespace DRADETO.SCPI
         }
 
         /// <summary>
-        /// DIAGnostic:FORWardform 0|1[,"CONTroller"|"ELECtricity"] : ends or starts forward mode.
+        /// DIAGnostic:FORWardform 0|1[,"CONTroller"|"ELECtricity"] : ends or starts forward mode
+        /// (the boards sleep while it is on).
         /// </summary>
         private static bool ShowForwardForm(CommandInfo commandInfo)
         {
@@ -114,6 +137,8 @@ namespace DRADETO.SCPI
             {
                 forwardBoard = board.StartsWith("ELEC", StringComparison.OrdinalIgnoreCase) ? 1 : 0;
             }
+            if (on && !forwardEnabled) SleepBoards();
+            if (!on && forwardEnabled) WakeUpBoards();
             forwardEnabled = on;
             return true;
         }
@@ -149,7 +174,11 @@ namespace DRADETO.SCPI
         private static bool LockForwardForm(CommandInfo commandInfo)
         {
             forwardLocked = GetParam(commandInfo, 0) == "1";
-            if (forwardLocked) forwardEnabled = true;
+            if (forwardLocked && !forwardEnabled)
+            {
+                SleepBoards();
+                forwardEnabled = true;
+            }
             return true;
         }
     }

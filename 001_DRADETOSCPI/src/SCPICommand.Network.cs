@@ -379,7 +379,10 @@ namespace DRADETO.SCPI
             CalibrationRole role;
             if (!CheckRole(commandInfo, out role)) return false;
             List<string> values = new List<string>();
-            for (int i = 3; i < commandInfo.ParamInfo.Length; i++) values.Add(GetParam(commandInfo, i));
+            for (int i = 3; i < commandInfo.ParamInfo.Length; i++)
+            {
+                if (GetParam(commandInfo, i) != null) values.Add(GetParam(commandInfo, i));
+            }
             BLEProfile.SetValue("BLE", GetParam(commandInfo, 2), string.Join(",", values.ToArray()));
             return true;
         }

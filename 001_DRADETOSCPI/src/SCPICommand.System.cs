@@ -935,7 +935,7 @@ namespace DRADETO.SCPI
         /// </summary>
         private static bool SetCalDueDate(CommandInfo commandInfo)
         {
-            if (commandInfo.ParamInfo.Length > 1)
+            if (GetParam(commandInfo, 1) != null)
             {
                 double y, m, d;
                 if (!TryGetDouble(commandInfo, 1, out y) || !TryGetDouble(commandInfo, 2, out m) || !TryGetDouble(commandInfo, 3, out d)) return false;
@@ -1056,7 +1056,7 @@ namespace DRADETO.SCPI
         {
             double n, seconds = 3;
             if (!TryGetDouble(commandInfo, 0, out n)) return false;
-            if (commandInfo.ParamInfo.Length > 1 && !TryGetDouble(commandInfo, 1, out seconds)) return false;
+            if (GetParam(commandInfo, 1) != null && !TryGetDouble(commandInfo, 1, out seconds)) return false;
             if (n == 0)
             {
                 Sound.Prompt();

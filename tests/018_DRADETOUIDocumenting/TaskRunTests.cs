@@ -58,13 +58,12 @@ namespace Tests.DocumentingScreens
             Finger.Tap(Key(form, "btnF6"));
         }
 
-        [Fact]
-        public void TaskRunOverTwoPointsJudgesEachPoint()
+        /// <summary>
+        /// A thermometer read by hand, 0..100 °C, tolerance ± 0.5 °C, tested at 40 and 60 °C once
+        /// each, the set points reached when the block arrives (no dwell).
+        /// </summary>
+        private static TRunningInfo NewRun(ManualInputChannel thermometer)
         {
-            RuntimeHelpers.RunClassConstructor(typeof(Tests.Controller.ControllerTests).TypeHandle);
-            Assert.True(Block.IsControllerInitializedOk);
-
-            // A thermometer read by hand, 0..100 °C, tolerance ± 0.5 °C, tested at 40 and 60 °C.
             TRange range = new TRange(IOType.Temperature, new TValue(0.01, 2), 0, 100, TemperatureUnit.C);
             TErrorDataInfo tolerance = new TErrorDataInfo(InstrumentCategory.SurfaceThermometer, ErrorSegmentMethod.Simple, ErrorMode.Absolute,
                 null, new[] { "± 0.5 °C" }, new[] { "± 0.5 °C" }, ErrorType.Normal, null);
@@ -75,9 +74,26 @@ namespace Tests.DocumentingScreens
             TStandardSettings standard = new TStandardSettings(0, 0.05f, 0, 0.1f, 1200f, true, 0.05f, 0);
             TTask task = new TTask("Run", "", new TTestInfo(process, standard), new List<TInstrument> { instrument });
             TRunningPointList points = new TRunningPointList(setpoints, ProcessMode.NUp, 1, 0, 1, 0, 0, 100);
+            return new TRunningInfo(null, StabilityCriteria.Reference, task, points, Block.Entity, new BaseChannel[] { thermometer });
+        }
+
+        private static void ClearResultCache()
+        {
+            // A run leaves its results in the cache for continuing; nothing is to be continued.
+            string cache = System.IO.Path.Combine(System.IO.Path.Combine(DRADETO.Core.FilePath.Profiles, "task"), "cache");
+            if (System.IO.Directory.Exists(cache))
+                System.IO.Directory.Delete(cache, true);
+        }
+
+        [Fact]
+        public void TaskRunOverTwoPointsJudgesEachPoint()
+        {
+            RuntimeHelpers.RunClassConstructor(typeof(Tests.Controller.ControllerTests).TypeHandle);
+            Assert.True(Block.IsControllerInitializedOk);
+
             ManualInputChannel thermometer = new ManualInputChannel("ST1", TemperatureUnit.C, 0, 100, 6, 2);
-            TRunningInfo runningInfo = new TRunningInfo(null, StabilityCriteria.Reference, task, points, Block.Entity,
-                new BaseChannel[] { thermometer });
+            TRunningInfo runningInfo = NewRun(thermometer);
+            TRunningPointList points = runningInfo.RunningPoints;
 
             using (TypicalTestForm form = new TypicalTestForm("Run", runningInfo))
             {
@@ -100,10 +116,39 @@ namespace Tests.DocumentingScreens
                 Assert.True(Key(form, "btnF6").Visible);
                 form.Close();
             }
-            // The run left its results in the cache for continuing; nothing is to be continued.
-            string cache = System.IO.Path.Combine(System.IO.Path.Combine(DRADETO.Core.FilePath.Profiles, "task"), "cache");
-            if (System.IO.Directory.Exists(cache))
-                System.IO.Directory.Delete(cache, true);
+            ClearResultCache();
+        }
+
+        [Fact]
+        public void AutomaticRunReadsEachPointOnceTheBlockArrives()
+        {
+            RuntimeHelpers.RunClassConstructor(typeof(Tests.Controller.ControllerTests).TypeHandle);
+            ManualInputChannel thermometer = new ManualInputChannel("ST1", TemperatureUnit.C, 0, 100, 6, 2);
+            TRunningInfo runningInfo = NewRun(thermometer);
+            TRunningPointList points = runningInfo.RunningPoints;
+
+            using (TypicalTestForm form = new TypicalTestForm("Run", runningInfo))
+            {
+                // The thermometer shows each set value, except 1.5 °C too high at 60 °C.
+                points.OnRunningPointChanged += (sender, current, previous, type) =>
+                {
+                    if (current == points[1]) thermometer.SetPVValue(61.5);
+                };
+                form.Show();
+                Finger.Tap(Key(form, "btnF6"));
+                Assert.Equal(TRunningState.AutoRunning, runningInfo.State);
+
+                Assert.True(WaitFor(() => runningInfo.State == TRunningState.Finished, 60));
+                TRunningProcessResultPointList results = runningInfo.FirstRunningResultPointList;
+                TRunningProcessResultPoint first = results[(TProcessRunningPoint)points[0]];
+                TRunningProcessResultPoint second = results[(TProcessRunningPoint)points[1]];
+                Assert.True(first.ErrorResult.IsPassed);
+                Assert.Equal(40.0, first.ProcessResultPoint.InputValue.Value, 0);
+                Assert.False(second.ErrorResult.IsPassed);
+                Assert.Equal(61.5, second.ProcessResultPoint.OutputValue.Value, 2);
+                form.Close();
+            }
+            ClearResultCache();
         }
     }
 }

@@ -38,7 +38,7 @@ namespace DRADETO.UI.Documenting.Tasks
         private DRADETO.Documenting.Instruments.TInstrument _firstInstrument;
         private DRADETO.Documenting.Instruments.TInstrument _secondInstrument;
         private DRADETO.Documenting.Tasks.TTask _task;
-        private InstrumentCategory _category = InstrumentCategory.CIT_StandardInstrument;
+        private InstrumentCategory _category = InstrumentCategory.Unkown;
         private Documenting.Common.CreationMode _creationMode;
         #endregion
       
@@ -263,7 +263,7 @@ namespace DRADETO.UI.Documenting.Tasks
             // 画第二行
             switch (instrument.Category)
             {
-                case InstrumentCategory.CIT_RTD: // 热电阻
+                case InstrumentCategory.RTD: // 热电阻
                     rectDraw.X = rectOwner.Left + 60;
                     rectDraw.Y = rectOwner.Top + 70;
                     rectDraw.Width = 220;
@@ -281,7 +281,7 @@ namespace DRADETO.UI.Documenting.Tasks
                     rectDraw.X = rectOwner.Left + 290;
                     g.DrawString(StringsManager.GetString(EnumDescription.GetEnumDescription((instrument as RTDInstrument).RTDWiredType)), fCotent, fontBrush, rectDraw, sfDraw);
                     break;
-                case InstrumentCategory.CIT_Thermocouple: // 热电偶
+                case InstrumentCategory.TC: // 热电偶
                     rectDraw.X = rectOwner.Left + 60;
                     rectDraw.Y = rectOwner.Top + 70;
                     rectDraw.Width = 220;
@@ -295,14 +295,14 @@ namespace DRADETO.UI.Documenting.Tasks
 
                     // A fixed cold junction also shows its fixed temperature and unit, for example
                     // "Fixed:0°C". Other cold junction types show only their localised name.
-                    if ((instrument as TCInstrument).CJCType == CJCType.CT_Fixed)
+                    if ((instrument as TCInstrument).CJCType == DRADETO.Module.Electric.CJCType.Fixed)
                         cjcTypeKey = string.Format("{0}:{1}{2}", StringsManager.GetString(EnumDescription.GetEnumDescription((instrument as TCInstrument).CJCType)),
                           (instrument as TCInstrument).FixedCJC, instrument.InputInfo.Unit);
                     else
                         cjcTypeKey = StringsManager.GetString(EnumDescription.GetEnumDescription((instrument as TCInstrument).CJCType));
                     g.DrawString(cjcTypeKey, fCotent, fontBrush, rectDraw, sfDraw);
                     break;
-                case InstrumentCategory.CIT_Thermistor: // 热敏电阻
+                case InstrumentCategory.Thermistor: // 热敏电阻
                     rectDraw.X = rectOwner.Left + 60;
                     rectDraw.Y = rectOwner.Top + 70;
                     rectDraw.Width = 220;
@@ -314,19 +314,7 @@ namespace DRADETO.UI.Documenting.Tasks
                     rectDraw.Y = rectOwner.Top + 130;
                     g.DrawString(StringsManager.GetString(EnumDescription.GetEnumDescription((instrument as ThermistorInstrument).WiredType)), fCotent, fontBrush, rectDraw, sfDraw);
                     break;
-                case InstrumentCategory.CIT_Gauge: // 压力计
-                    rectDraw.X = rectOwner.Left + 60;
-                    rectDraw.Y = rectOwner.Top + 70;
-                    rectDraw.Width = 220;
-                    rectDraw.Height = 40;
-                    g.DrawString(instrument.InputInfo.ToString(), fCotent, fontBrush, rectDraw, sfDraw);
-                    rectDraw.X = rectOwner.Left + 290;
-                    g.DrawString(instrument.ErrorInfo.ErrorDataInfo.DisplaysegmentErrorStrs.Length > 0 ? instrument.ErrorInfo.ErrorDataInfo.DisplaysegmentErrorStrs[0].Replace(" ", "") : instrument.ErrorInfo.ErrorDataInfo.SegmentErrorStrs[0].Replace(" ", ""), fCotent, fontBrush, rectDraw, sfDraw);
-                    rectDraw.X = rectOwner.Left + 60;
-                    rectDraw.Y = rectOwner.Top + 130;
-                    g.DrawString(string.Format("{0}:{1}{2}", StringsManager.GetString("DRADETO_Task_ScaleInterval"), (instrument as GaugeInstrument).ScaleInterval, instrument.InputInfo.Unit), fCotent, fontBrush, rectDraw, sfDraw);
-                    break;
-                case InstrumentCategory.CIT_SurfaceThermometer: // 表面温度计
+                case InstrumentCategory.LiquidInGlassThermometer: // 压力计
                     rectDraw.X = rectOwner.Left + 60;
                     rectDraw.Y = rectOwner.Top + 70;
                     rectDraw.Width = 220;
@@ -338,7 +326,19 @@ namespace DRADETO.UI.Documenting.Tasks
                     rectDraw.Y = rectOwner.Top + 130;
                     g.DrawString(string.Format("{0}:{1}{2}", StringsManager.GetString("DRADETO_Task_ScaleInterval"), (instrument as SurfaceInstrument).ScaleInterval, instrument.InputInfo.Unit), fCotent, fontBrush, rectDraw, sfDraw);
                     break;
-                case InstrumentCategory.CIT_Transmitter:    // 变送器
+                case InstrumentCategory.SurfaceThermometer: // 表面温度计
+                    rectDraw.X = rectOwner.Left + 60;
+                    rectDraw.Y = rectOwner.Top + 70;
+                    rectDraw.Width = 220;
+                    rectDraw.Height = 40;
+                    g.DrawString(instrument.InputInfo.ToString(), fCotent, fontBrush, rectDraw, sfDraw);
+                    rectDraw.X = rectOwner.Left + 290;
+                    g.DrawString(instrument.ErrorInfo.ErrorDataInfo.DisplaysegmentErrorStrs.Length > 0 ? instrument.ErrorInfo.ErrorDataInfo.DisplaysegmentErrorStrs[0].Replace(" ", "") : instrument.ErrorInfo.ErrorDataInfo.SegmentErrorStrs[0].Replace(" ", ""), fCotent, fontBrush, rectDraw, sfDraw);
+                    rectDraw.X = rectOwner.Left + 60;
+                    rectDraw.Y = rectOwner.Top + 130;
+                    g.DrawString(string.Format("{0}:{1}{2}", StringsManager.GetString("DRADETO_Task_ScaleInterval"), (instrument as SurfaceInstrument).ScaleInterval, instrument.InputInfo.Unit), fCotent, fontBrush, rectDraw, sfDraw);
+                    break;
+                case InstrumentCategory.Transmitter:    // 变送器
                     rectDraw.X = rectOwner.Left + 60;
                     rectDraw.Y = rectOwner.Top + 70;
                     rectDraw.Width = 220;
@@ -350,14 +350,14 @@ namespace DRADETO.UI.Documenting.Tasks
                     rectDraw.Y = rectOwner.Top + 130;
                     // An analog transmitter shows its output range. A digital one shows its
                     // localised HART process type instead.
-                    if ((instrument as TransmitterInstrument).TransmitterType == TransmitterType.TT_Analog)  //  模拟输出
+                    if ((instrument as TransmitterInstrument).TransmitterType == TransmitterType.Analog)  //  模拟输出
                         g.DrawString(instrument.OutputInfo.ToString(), fCotent, fontBrush, rectDraw, sfDraw);
                     else  // 数字HART输出
                         g.DrawString(string.Format("HART:{0}", StringsManager.GetString(EnumDescription.GetEnumDescription((instrument as TransmitterInstrument).HartProcessType))), fCotent, fontBrush, rectDraw, sfDraw);
                     rectDraw.X = rectOwner.Left + 290;
                     g.DrawString(StringsManager.GetString(EnumDescription.GetEnumDescription(instrument.XferFunction.FunType)), fCotent, fontBrush, rectDraw, sfDraw);
                     break;
-                case InstrumentCategory.CIT_Switch: // 开关
+                case InstrumentCategory.Switch: // 开关
                     rectDraw.X = rectOwner.Left + 60;
                     rectDraw.Y = rectOwner.Top + 70;
                     rectDraw.Width = 220;
@@ -371,7 +371,7 @@ namespace DRADETO.UI.Documenting.Tasks
                     rectDraw.X = rectOwner.Left + 290;
                     g.DrawString(StringsManager.GetString(EnumDescription.GetEnumDescription((instrument as SwitchInstrument).SwitchCatgory)), fCotent, fontBrush, rectDraw, sfDraw);
                     break;
-                case InstrumentCategory.CIT_TemperatureController: // 温控器
+                case InstrumentCategory.TemperatureController: // 温控器
                     rectDraw.X = rectOwner.Left + 60;
                     rectDraw.Y = rectOwner.Top + 70;
                     rectDraw.Width = 220;
@@ -391,7 +391,7 @@ namespace DRADETO.UI.Documenting.Tasks
                         g.DrawString(string.Format("{0}{1},{2}{3}", (instrument as TemperatureControllerInstrument).FirstContact, instrument.InputInfo.Unit,
                             (instrument as TemperatureControllerInstrument).SecondContact, instrument.InputInfo.Unit), fCotent, fontBrush, rectDraw, sfDraw);
                     break;
-                case InstrumentCategory.CIT_BimetallicThermometer: // 双金属温度计
+                case InstrumentCategory.BimetallicThermometer: // 双金属温度计
                     rectDraw.X = rectOwner.Left + 60;
                     rectDraw.Y = rectOwner.Top + 70;
                     rectDraw.Width = 220;
@@ -409,7 +409,7 @@ namespace DRADETO.UI.Documenting.Tasks
                         g.DrawString(string.Format("{0}{1},{2}{3}", (instrument as BimetallicThermometerInstrument).FirstContact, instrument.InputInfo.Unit,
                             (instrument as BimetallicThermometerInstrument).SecondContact, instrument.InputInfo.Unit), fCotent, fontBrush, rectDraw, sfDraw);
                     break;
-                case InstrumentCategory.CIT_FilledSystemThermometer: // 充灌液温度计
+                case InstrumentCategory.FilledSystemThermometer: // 充灌液温度计
                     rectDraw.X = rectOwner.Left + 60;
                     rectDraw.Y = rectOwner.Top + 70;
                     rectDraw.Width = 220;
@@ -427,7 +427,7 @@ namespace DRADETO.UI.Documenting.Tasks
                         g.DrawString(string.Format("{0}{1},{2}{3}", (instrument as FilledSystemThermometerInstrument).FirstContact, instrument.InputInfo.Unit,
                             (instrument as FilledSystemThermometerInstrument).SecondContact, instrument.InputInfo.Unit), fCotent, fontBrush, rectDraw, sfDraw);
                     break;
-                case InstrumentCategory.CIT_ThermometersForTransformerWindings: // 变压器测温仪表
+                case InstrumentCategory.ThermometersForTransformerWindings: // 变压器测温仪表
                     rectDraw.X = rectOwner.Left + 60;
                     rectDraw.Y = rectOwner.Top + 70;
                     rectDraw.Width = 220;
@@ -445,7 +445,7 @@ namespace DRADETO.UI.Documenting.Tasks
                         g.DrawString(string.Format("{0}{1},{2}{3}", (instrument as ThermometersForTransformerWindingsInstrument).FirstContact, instrument.InputInfo.Unit,
                             (instrument as ThermometersForTransformerWindingsInstrument).SecondContact, instrument.InputInfo.Unit), fCotent, fontBrush, rectDraw, sfDraw);
                     break;
-                case InstrumentCategory.CIT_DigitGauge: // 数显压力表
+                case InstrumentCategory.DigitalThermometer: // 数显压力表
                     rectDraw.X = rectOwner.Left + 60;
                     rectDraw.Y = rectOwner.Top + 70;
                     rectDraw.Width = 220;
@@ -561,11 +561,11 @@ namespace DRADETO.UI.Documenting.Tasks
         {
             // Only these five categories allow a second device under test in one task. Every other
             // category is limited to one device.
-            if (firstCategory == InstrumentCategory.CIT_RTD ||
-               firstCategory == InstrumentCategory.CIT_Thermocouple ||
-               firstCategory == InstrumentCategory.CIT_Thermistor ||
-               firstCategory == InstrumentCategory.CIT_Gauge ||
-               firstCategory == InstrumentCategory.CIT_SurfaceThermometer)
+            if (firstCategory == InstrumentCategory.RTD ||
+               firstCategory == InstrumentCategory.TC ||
+               firstCategory == InstrumentCategory.Thermistor ||
+               firstCategory == InstrumentCategory.LiquidInGlassThermometer ||
+               firstCategory == InstrumentCategory.SurfaceThermometer)
                 return true;
             else
                 return false;

@@ -54,7 +54,7 @@ namespace DRADETO.UI.Documenting.Tasks
 
             // InstrumentManager.IsSearchState is shared state, so every path that closes the
             // dialog resets it to false.
-            if (_category == InstrumentCategory.None)
+            if (_category == InstrumentCategory.Unkown)
             {
                 InstrumentManager.IsSearchState = false;
                 _searchCondition.SearchAll = true;

@@ -137,13 +137,13 @@ namespace DRADETO.UI.Documenting.Tasks
             int rowHeight = rect.Height / 2;
             g.DrawString(task.Name, f1, fillBrush,
                             new Rectangle(rect.Left + 4, rect.Top, colWidth, rowHeight),
-                            ucSearchListBox<TTask, TTask>.MiddleLeftFormat);
+                            ucGenericPageList<TTask, TTask>.MiddleLeftFormat);
             g.DrawString(task.Notes, f1, fillBrush,
                             new Rectangle(rect.Left + colWidth, rect.Top, colWidth, rowHeight),
-                            ucSearchListBox<TTask, TTask>.MiddleRightFormat);
+                            ucGenericPageList<TTask, TTask>.MiddleRightFormat);
             g.DrawString(task.CreateTime.ToDateTimeString(" "), f2, fillBrush,
                             new Rectangle(rect.Left + colWidth, rect.Top + rowHeight, colWidth, rowHeight),
-                            ucSearchListBox<TTask, TTask>.MiddleRightFormat);
+                            ucGenericPageList<TTask, TTask>.MiddleRightFormat);
 
         }
 

@@ -117,7 +117,7 @@ namespace DRADETO.UI.Documenting.Test
         /// <summary>
         /// Asks to leave the run; stops the controller and closes with Cancel.
         /// </summary>
-        internal void ExitTest(object sender, EventArgs e)
+        internal void AskToExit(object sender, EventArgs e)
         {
             if (DialogResult.OK != DRADETO.UI.Components.IMessageBox.Show(DRADETO.Resources.StringsManager.GetString("DRADETO_Task_Msg_AskToExit"),
                 DRADETO.Resources.StringsManager.GetString("DRADETO_Task_Title"), MessageBoxButtons.OKCancel, MessageBoxIcon.Question))

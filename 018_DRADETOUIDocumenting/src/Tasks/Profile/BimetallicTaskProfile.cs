@@ -10,7 +10,7 @@ namespace DRADETO.UI.Documenting.Tasks.Profile
     public class BimetallicTaskProfile : TaskProfile
     {
         // json文件位置
-        internal static readonly string FILEPATH = string.Format("{0}\\task\\test\\{1}.json", FilePath.Profiles, InstrumentCategory.BIMETALLIC);
+        internal static readonly string FILEPATH = string.Format("{0}\\task\\test\\{1}.json", FilePath.Profiles, InstrumentCategory.BimetallicThermometer);
 
         // 是否为首个连接通道(DRADETO-2000A)
         private bool _isFirstContactCH1Group = false;
@@ -34,7 +34,7 @@ namespace DRADETO.UI.Documenting.Tasks.Profile
         public BimetallicTaskProfile()
         {
             Name = "BT_TEST-000";
-            Stroke = ProcessMode.Descend;	// 默认降序
+            Stroke = ProcessMode.NUp;	// 默认降序
             Repeat = 1;						// 默认仅一次
             DwellTime = 60;					// 默认停留时间一分钟
             ReadingTimes = 1;				// 读数次数仅一次

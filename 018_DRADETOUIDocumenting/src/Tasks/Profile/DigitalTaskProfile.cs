@@ -14,7 +14,7 @@ namespace DRADETO.UI.Documenting.Tasks.Profile
     public class DigitalTaskProfile : TaskProfile
     {
         //文件保存目录文件名称
-        static internal readonly string FILEPATH = string.Format(@"{0}\task\test\{1}.json", FilePath.Profiles, InstrumentCategory.Contact);
+        static internal readonly string FILEPATH = string.Format(@"{0}\task\test\{1}.json", FilePath.Profiles, InstrumentCategory.DigitalThermometer);
         /// <summary>
         /// Makes sure the profile folder exists before any profile file under it is written.
         /// </summary>
@@ -27,7 +27,7 @@ namespace DRADETO.UI.Documenting.Tasks.Profile
         public DigitalTaskProfile()
         {
             this.Name = "DT_TEST-000";
-            this.Stroke = ProcessMode.Ascent;
+            this.Stroke = ProcessMode.NUp;
             this.Repeat = 1;
             this.DwellTime = 60;
             this.ReadingTimes = 1;
@@ -43,7 +43,7 @@ namespace DRADETO.UI.Documenting.Tasks.Profile
             this.DeviceStability = 0.5;
             // A new task starts with the CH1 group first and the maximum voltage type.
             this.IsFirstCH1Group = true;
-            this.VoltageType = VoltageType.Max;
+            this.VoltageType = VoltageType.Voltage30;
         }
 
         private VoltageType _voltageType;

@@ -40,7 +40,7 @@ namespace DRADETO.UI.Documenting.Tasks.Profile
             // and device stable time.
             this.Name = "FT_TEST-000";
 
-            this.Stroke = ProcessMode.Normal;
+            this.Stroke = ProcessMode.NUp;
             this.Repeat = 1;
             this.DwellTime = 60;
             this.ReadingTimes = 1;

@@ -21,7 +21,7 @@ namespace DRADETO.UI.Documenting.Tasks.Profile
         /// <summary>
         /// 任务信息文件的文件名
         /// </summary>
-        internal static readonly string FILEPATH = string.Format(@"{0}\task\test\{1}.json", FilePath.Profiles, InstrumentCategory.GlassLiquid.ToString());
+        internal static readonly string FILEPATH = string.Format(@"{0}\task\test\{1}.json", FilePath.Profiles, InstrumentCategory.LiquidInGlassThermometer.ToString());
 
         #endregion Constants
 
@@ -47,7 +47,7 @@ namespace DRADETO.UI.Documenting.Tasks.Profile
             // Defaults used when no stored profile is loaded: one upward pass read once, 60 s
             // dwell and stable times, and 0.5 stability limits.
             Name = "LG_TEST-000";
-            Stroke = ProcessMode.Up;
+            Stroke = ProcessMode.NUp;
             Repeat = 1;
             DwellTime = 60;
             ReadingTimes = 1;

@@ -10,7 +10,7 @@ namespace DRADETO.UI.Documenting.Tasks.Profile
         /// The file name comes from the RTD category name, for example task\test\RTD.json under the
         /// profiles path.
         /// </summary>
-        internal static readonly string FILEPATH = string.Format("{0}\\task\\test\\{1}.json", FilePath.Profiles, Documenting.Types.InstrumentCategory.RTD.ToString());
+        internal static readonly string FILEPATH = string.Format("{0}\\task\\test\\{1}.json", FilePath.Profiles, DRADETO.Documenting.Types.InstrumentCategory.RTD.ToString());
 
         /// <summary>
         /// Creates the task\test folder once, before first use, since FILEPATH points inside it.
@@ -28,7 +28,7 @@ namespace DRADETO.UI.Documenting.Tasks.Profile
         public RTDTaskProfile() : base()
         {
             Name = "RTD_TEST-000";
-            Stroke = ProcessMode.Increase;
+            Stroke = ProcessMode.NUp;
             Repeat = 1;
             DwellTime = 60;
             ReadingTimes = 1;

@@ -15,7 +15,7 @@ namespace DRADETO.UI.Documenting.Tasks.Profile
 		internal static readonly string FILEPATH;
 		static SurfaceTaskProfile()
 		{
-			FILEPATH = string.Format("{0}\\task\\test\\{1}.json", FilePath.Profiles, InstrumentCategory.SurfaceTransmitter.ToString()); 
+			FILEPATH = string.Format("{0}\\task\\test\\{1}.json", FilePath.Profiles, InstrumentCategory.SurfaceThermometer.ToString()); 
 			// The folder is created once per type load, so saving the profile does not fail on a
 			// fresh install.
 			if (!Directory.Exists(string.Format("{0}\\task\\test", FilePath.Profiles)))
@@ -27,7 +27,7 @@ namespace DRADETO.UI.Documenting.Tasks.Profile
 		public SurfaceTaskProfile()
 		{
             this.Name = "ST_TEST-000";
-            this.Stroke = ProcessMode.Both;
+            this.Stroke = ProcessMode.NUpNDown;
             this.Repeat = 1;
 			this.DwellTime = 60;
 			this.ReadingTimes = 1;

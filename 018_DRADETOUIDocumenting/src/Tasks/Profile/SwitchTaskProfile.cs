@@ -31,7 +31,7 @@ namespace DRADETO.UI.Documenting.Tasks.Profile
         public SwitchTaskProfile()
         {
             this.Name = "SW_TEST-000";
-            this.Stroke = ProcessMode.IncUpAndDown;
+            this.Stroke = ProcessMode.NUpNDown;
             this.Repeat = 1;
             this.DwellTime = 60;
             this.ReadingTimes = 1;

@@ -33,7 +33,7 @@ namespace DRADETO.UI.Documenting.Tasks.Profile
         public TCTaskProfile()
         {
             Name = "TC_TEST-000";
-            Stroke = ProcessMode.UP;
+            Stroke = ProcessMode.NUp;
             Repeat = 1;
             DwellTime = 60;
             ReadingTimes = 1;

@@ -29,7 +29,7 @@ namespace DRADETO.UI.Documenting.Tasks.Profile
 		public TemperatureControllerTaskProfile()
 		{
 			base.Name = "TIC_TEST-000";
-			base.Stroke = ProcessMode.Decrease;
+			base.Stroke = ProcessMode.NUp;
 			base.Repeat = 1;
 			base.DwellTime = 60;
 			base.ReadingTimes = 1;

@@ -15,7 +15,7 @@ namespace DRADETO.UI.Documenting.Tasks.Profile
         /// <summary>
         /// Default settings file, kept in the same folder that the static constructor creates.
         /// </summary>
-        internal static readonly string FILEPATH = string.Format("{0}\\task\\test\\{1}.json", FilePath.Profiles, InstrumentCategory.TP);
+        internal static readonly string FILEPATH = string.Format("{0}\\task\\test\\{1}.json", FilePath.Profiles, InstrumentCategory.Thermistor);
 
         static ThermisterTaskProfile()
         {
@@ -29,7 +29,7 @@ namespace DRADETO.UI.Documenting.Tasks.Profile
             // Defaults for a new thermistor test task; DwellTime, StableTime and DeviceStableTime
             // share the value 60, and Stability and DeviceStability share 0.5.
             this.Name = "TM_TEST-000";
-            this.Stroke = ProcessMode.Down;
+            this.Stroke = ProcessMode.NUp;
             this.Repeat = 1;
             this.DwellTime = 60;
             this.ReadingTimes = 1;

@@ -14,7 +14,7 @@ namespace DRADETO.UI.Documenting.Tasks.Profile
 		/// file.
 		/// </summary>
 		internal static readonly string FILEPATH = string.Format("{0}\\task\\test\\{1}.json",
-			FilePath.Profiles, InstrumentCategory.TransformerWinding);
+			FilePath.Profiles, InstrumentCategory.ThermometersForTransformerWindings);
 
 		/// <summary>
 		/// Runs once per type before first use, so the folder exists before the profile file is
@@ -29,7 +29,7 @@ namespace DRADETO.UI.Documenting.Tasks.Profile
 		public TransformerWindingTaskProfile()
 		{
 			base.Name = "TW_TEST-000";
-			base.Stroke = ProcessMode.Decrease;
+			base.Stroke = ProcessMode.NUp;
 			base.Repeat = 1;
 			base.DwellTime = 60;
 			base.ReadingTimes = 1;

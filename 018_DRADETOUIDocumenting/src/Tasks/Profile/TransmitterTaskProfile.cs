@@ -25,7 +25,7 @@ namespace DRADETO.UI.Documenting.Tasks.Profile
                 Directory.CreateDirectory(string.Format("{0}\\task\\test", FilePath.Profiles));
             // The file name is the category's enum name, giving one default profile file per
             // instrument category.
-            FILEPATH = string.Format("{0}\\task\\test\\{1}.json", FilePath.Profiles, InstrumentCategory.TRANSMITTER.ToString());
+            FILEPATH = string.Format("{0}\\task\\test\\{1}.json", FilePath.Profiles, InstrumentCategory.Transmitter.ToString());
         }
 
         /// <summary>
@@ -36,7 +36,7 @@ namespace DRADETO.UI.Documenting.Tasks.Profile
         public TransmitterTaskProfile()
         {
             Name = "TT_TEST-000";
-            Stroke = ProcessMode.UP;
+            Stroke = ProcessMode.NUp;
             Repeat = 1;
             DwellTime = 60;
             ReadingTimes = 1;
@@ -48,7 +48,7 @@ namespace DRADETO.UI.Documenting.Tasks.Profile
             Stability = 0.5;
             DeviceStableTime = 60;
             DeviceStability = 0.5;
-            VoltageType = VoltageType.VOLTAGE_1_5V;
+            VoltageType = VoltageType.Voltage12;
             IsFirstCH1Group = true;
         }
 

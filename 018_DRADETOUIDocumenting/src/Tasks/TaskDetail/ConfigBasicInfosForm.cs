@@ -51,7 +51,7 @@ namespace DRADETO.UI.Documenting.Tasks.TaskDetail
             this.liName.TailText = TaskName;
             this.liNotes.TailText = TaskNote;
 
-            if (category == InstrumentCategory.Controller)
+            if (category == InstrumentCategory.TemperatureController)
             {
                 // Controllers hide every running setting except repeats, so only the heading and
                 // the repeat row stay visible.
@@ -160,8 +160,8 @@ namespace DRADETO.UI.Documenting.Tasks.TaskDetail
             // Only two modes are offered here, even though Stroke may arrive from the caller with
             // another value and is displayed as-is by the constructor.
             string[] strStroke = new String[2] {
-                                        StringsManager.GetString( EnumDescription.GetEnumDescription(ProcessMode.Both) ), 
-                                        StringsManager.GetString( EnumDescription.GetEnumDescription(ProcessMode.Down) ) };
+                                        StringsManager.GetString( EnumDescription.GetEnumDescription(ProcessMode.NUpNDown) ), 
+                                        StringsManager.GetString( EnumDescription.GetEnumDescription(ProcessMode.NUp) ) };
 
             using ( RadioListForm radioForm = new RadioListForm(liStroke.HeadText, strStroke) )
             {                

@@ -49,7 +49,7 @@ namespace DRADETO.UI.Documenting.Tasks.TaskDetail
             // values.
             if(_firstInstrument != null && _secondInstrument != null && _firstInstrument.InputInfo.Unit.Id != _secondInstrument.InputInfo.Unit.Id)
             {
-                IMessageBox.Show(StringsManager.GetString(Strings.Task_TwoDeviceUnitDiff), StringsManager.GetString(Strings.Task_Title), MessageBoxButtons.OK, MessageBoxIcon.Information);
+                IMessageBox.Show(StringsManager.GetString("DRADETO_Task_TwoDeviceUnitDiff"), StringsManager.GetString("DRADETO_Task_Title"), MessageBoxButtons.OK, MessageBoxIcon.Information);
                 return; 
             }
                         
@@ -80,7 +80,7 @@ namespace DRADETO.UI.Documenting.Tasks.TaskDetail
             {
                 // A failure with reference type 0 shows the internal-load message. Every other
                 // type shows the external-load message.
-                IMessageBox.Show(StringsManager.GetString(_controlRefType == 0 ? Strings.Task_LoadInnerFailed : Strings.Task_LoadExtFailed), StringsManager.GetString(Strings.Task_Title), MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                IMessageBox.Show(StringsManager.GetString(_controlRefType == 0 ? "DRADETO_Task_LoadInnerFailed" : "DRADETO_Task_LoadExtFailed"), StringsManager.GetString("DRADETO_Task_Title"), MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 return false;
             }
             
@@ -116,13 +116,13 @@ namespace DRADETO.UI.Documenting.Tasks.TaskDetail
                 var instr = _firstInstrument as TCInstrument;
                 // The fixed cold-junction value is held in the instrument unit and is converted to
                 // Celsius for the channel parameters.
-                var outputCH1Params = new TCParams(_isFirstCH1? ChannelGroup.CH1 : ChannelGroup.CH2, instr.CJCType, 
+                var outputCH1Params = new TCParams(_isFirstCH1? ChannelGroup.CHA : ChannelGroup.CHB, instr.CJCType, 
                         (float)Unit.Convert(instr.FixedCJC, instr.InputInfo.Unit, TemperatureUnit.C), 
                         (TemperatureSensor)TCS.TC.GetTCByName(instr.TCType.ToString())
                     );
                 if(!Electricity.Entity.LoadChannels(outputCHs[0] as ElectricalChannel, outputCH1Params))
                 {
-                    IMessageBox.Show(StringsManager.GetString(Strings.Task_LoadCHFailed), StringsManager.GetString(Strings.Task_Title), MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                    IMessageBox.Show(StringsManager.GetString("DRADETO_Task_LoadCHFailed"), StringsManager.GetString("DRADETO_Task_Title"), MessageBoxButtons.OK, MessageBoxIcon.Warning);
                     return false;
                 }
 
@@ -137,15 +137,15 @@ namespace DRADETO.UI.Documenting.Tasks.TaskDetail
                 var otherInstr = _secondInstrument as TCInstrument;
                 outputCHs = new BaseChannel[2] { _isFirstCH1 ? ElectricalChannel.CHA_TC : ElectricalChannel.CHB_TC, 
                                                   _isFirstCH1 ? ElectricalChannel.CHB_TC : ElectricalChannel.CHA_TC };
-                var outputCH1Params = new TCParams(_isFirstCH1 ? ChannelGroup.CH1 : ChannelGroup.CH2, instr.CJCType,
+                var outputCH1Params = new TCParams(_isFirstCH1 ? ChannelGroup.CHA : ChannelGroup.CHB, instr.CJCType,
                     (float)Unit.Convert(instr.FixedCJC, instr.InputInfo.Unit, TemperatureUnit.C),
                     (TemperatureSensor)TCS.TC.GetTCByName(instr.TCType.ToString()));
-                var outputCH2Params = new TCParams(_isFirstCH1 ? ChannelGroup.CH2 : ChannelGroup.CH1, otherInstr.CJCType,
+                var outputCH2Params = new TCParams(_isFirstCH1 ? ChannelGroup.CHB : ChannelGroup.CHA, otherInstr.CJCType,
                     (float)Unit.Convert(otherInstr.FixedCJC, otherInstr.InputInfo.Unit, TemperatureUnit.C),
                     (TemperatureSensor)TCS.TC.GetTCByName(otherInstr.TCType.ToString()));
                 if(!Electricity.Entity.LoadChannels(outputCHs[0] as ElectricalChannel, outputCH1Params, outputCHs[1] as ElectricalChannel, outputCH2Params, true))
                 {
-                    IMessageBox.Show(StringsManager.GetString(Strings.Task_LoadCHFailed), StringsManager.GetString(Strings.Task_Title), MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                    IMessageBox.Show(StringsManager.GetString("DRADETO_Task_LoadCHFailed"), StringsManager.GetString("DRADETO_Task_Title"), MessageBoxButtons.OK, MessageBoxIcon.Warning);
                     return false;
                 }
 
@@ -157,7 +157,7 @@ namespace DRADETO.UI.Documenting.Tasks.TaskDetail
 
             // Channel stability options are pushed to the hardware only when a stability criterion
             // is in use, and then the samples are refreshed so they apply.
-            if(stabilityProfile.StableType != StabilityCriteria.NONE)
+            if(stabilityProfile.StableType != StabilityCriteria.Reference)
             {
                 // The cast to ushort and the division by 60 are integer math, done before the
                 // float cast, so seconds are truncated to whole minutes. For example, 90 s gives 1

@@ -106,10 +106,10 @@ namespace DRADETO.UI.Documenting.Tasks.TaskDetail
           var instrument1 = _firstInstrument as RTDInstrument;
           // A CVD_PT100 sensor gets its own R0, A, B and C coefficients. Every other type maps to
           // a base RTD curve through RtdBaseSensor and uses only R0.
-          var sensor1 = instrument1.SensorInfo.SensorType == RTDSensorType.CVD_PT100 ? ((TemperatureSensor)new CVDEquation(string.Empty, instrument1.SN, instrument1.SN,
+          var sensor1 = instrument1.SensorInfo.SensorType == RTDSensorType.CVD ? ((TemperatureSensor)new CVDEquation(string.Empty, instrument1.SN, instrument1.SN,
             instrument1.SensorInfo.R0, instrument1.SensorInfo.A, instrument1.SensorInfo.B, instrument1.SensorInfo.C))
             : (new RTD(RTDInstrument.RtdBaseSensor[instrument1.SensorInfo.SensorType], instrument1.SensorInfo.R0, instrument1.SN, string.Empty, instrument1.SN));
-          var param1 = new RTDParams(_isFirstCH1 ? ChannelGroup.Group1 : ChannelGroup.Group2, instrument1.RTDWiredType, sensor1, instrument1.SN);
+          var param1 = new RTDParams(_isFirstCH1 ? ChannelGroup.CHA : ChannelGroup.CHB, (Wires)instrument1.RTDWiredType, sensor1, instrument1.SN);
 
           if (Electricity.Entity.LoadChannels(outputCHs[0] as ElectricalChannel, param1) == false)
           {
@@ -131,14 +131,14 @@ namespace DRADETO.UI.Documenting.Tasks.TaskDetail
 
           var instrument1 = _firstInstrument as RTDInstrument;
           var instrument2 = _secondInstrument as RTDInstrument;
-          var sensor1 = instrument1.SensorInfo.SensorType == RTDSensorType.CVD_PT100 ? ((TemperatureSensor)new CVDEquation(string.Empty, instrument1.SN, instrument1.SN,
+          var sensor1 = instrument1.SensorInfo.SensorType == RTDSensorType.CVD ? ((TemperatureSensor)new CVDEquation(string.Empty, instrument1.SN, instrument1.SN,
             instrument1.SensorInfo.R0, instrument1.SensorInfo.A, instrument1.SensorInfo.B, instrument1.SensorInfo.C))
             : (new RTD(RTDInstrument.RtdBaseSensor[instrument1.SensorInfo.SensorType], instrument1.SensorInfo.R0, instrument1.SN, string.Empty, instrument1.SN));
-          var sensor2 = instrument2.SensorInfo.SensorType == RTDSensorType.CVD_PT100 ? ((TemperatureSensor)new CVDEquation(string.Empty, instrument2.SN, instrument2.SN,
+          var sensor2 = instrument2.SensorInfo.SensorType == RTDSensorType.CVD ? ((TemperatureSensor)new CVDEquation(string.Empty, instrument2.SN, instrument2.SN,
             instrument2.SensorInfo.R0, instrument2.SensorInfo.A, instrument2.SensorInfo.B, instrument2.SensorInfo.C))
             : (new RTD(RTDInstrument.RtdBaseSensor[instrument2.SensorInfo.SensorType], instrument2.SensorInfo.R0, instrument2.SN, string.Empty, instrument2.SN));
-          var param1 = new RTDParams(_isFirstCH1 ? ChannelGroup.Group1 : ChannelGroup.Group2, instrument1.RTDWiredType, sensor1, instrument1.SN);
-          var param2 = new RTDParams(_isFirstCH1 ? ChannelGroup.Group2 : ChannelGroup.Group1, instrument2.RTDWiredType, sensor2, instrument2.SN);
+          var param1 = new RTDParams(_isFirstCH1 ? ChannelGroup.CHA : ChannelGroup.CHB, (Wires)instrument1.RTDWiredType, sensor1, instrument1.SN);
+          var param2 = new RTDParams(_isFirstCH1 ? ChannelGroup.CHB : ChannelGroup.CHA, (Wires)instrument2.RTDWiredType, sensor2, instrument2.SN);
 
           if (Electricity.Entity.LoadChannels(outputCHs[0] as ElectricalChannel, param1, outputCHs[1] as ElectricalChannel, param2) == false)
           {
@@ -155,7 +155,7 @@ namespace DRADETO.UI.Documenting.Tasks.TaskDetail
 
         // Channel stability options are only pushed for non-Texas criteria. _deviceStableTime is
         // divided by 60 in integer arithmetic, so 90 gives 1 and anything under 60 gives 0.
-        if (stabilityProfile.StableType != StabilityCriteria.Texas)
+        if (stabilityProfile.StableType != StabilityCriteria.Reference)
         {
           var options = new ElectricityStabilityOptions((float)_deviceStability, _deviceStableTime / 60);
           ElectricitySettings.ChannelStabilityOptions = options;

@@ -177,7 +177,7 @@ namespace DRADETO.UI.Documenting.Tasks.TaskDetail
                     // Any analog unit that is not mA is treated as voltage, using the configured
                     // _voltageType.
                     electricCHs = new BaseChannel[] { _isFirstCH1 ? DRADETO.Module.Electric.ElectricalChannel.CHA_V : DRADETO.Module.Electric.ElectricalChannel.CHB_V };
-                    ElectricChannelParams eParams = new VoltageParams(_isFirstCH1 ? ChannelGroup.CHA : ChannelGroup.CHB,  _voltageType);
+                    ElectricChannelParams eParams = new VoltageParams(_isFirstCH1 ? ChannelGroup.CHA : ChannelGroup.CHB,  (DRADETO.Module.Electric.Parameters.VoltageType)_voltageType);
                     outputCHs = new BaseChannel[] { outputCHs[0], electricCHs[0] };
                     bool flag = DRADETO.Module.Electric.Electricity.Entity.LoadChannels(electricCHs[0] as DRADETO.Module.Electric.ElectricalChannel, eParams, null, null, true);
                     if (!flag)
@@ -205,7 +205,7 @@ namespace DRADETO.UI.Documenting.Tasks.TaskDetail
                         // A single contact uses a two-wire mechanical switch on the group chosen
                         // by _isFirstCH1.
                         electricCHs = new BaseChannel[] { _isFirstCH1 ? DRADETO.Module.Electric.ElectricalChannel.CHA_Switch : DRADETO.Module.Electric.ElectricalChannel.CHB_Switch };
-                        ElectricChannelParams eParams = new SwitchParams(_isFirstCH1 ? ChannelGroup.CHA : ChannelGroup.CHB, DRADETO.Module.Electric.Wires.Two, DRADETO.Module.Electric.Enums.SwitchCategory.Mechanical);
+                        ElectricChannelParams eParams = new SwitchParams(_isFirstCH1 ? ChannelGroup.CHA : ChannelGroup.CHB, DRADETO.Module.Electric.Wires.Two, DRADETO.Module.Electric.Enums.SwitchCategory.Switch);
                         bool flag = DRADETO.Module.Electric.Electricity.Entity.LoadChannels(electricCHs[0] as DRADETO.Module.Electric.ElectricalChannel, eParams, null, null, true);
                         if (!flag)
                         {
@@ -219,8 +219,8 @@ namespace DRADETO.UI.Documenting.Tasks.TaskDetail
                         // whatever _isFirstCH1 says. GetDigitalRunpointList pairs contact i with
                         // electricCHs[i].
                         electricCHs = new BaseChannel[] { DRADETO.Module.Electric.ElectricalChannel.CHA_Switch, DRADETO.Module.Electric.ElectricalChannel.CHB_Switch };
-                        ElectricChannelParams param1 = new SwitchParams(ChannelGroup.CHA, DRADETO.Module.Electric.Wires.Two, DRADETO.Module.Electric.Enums.SwitchCategory.Mechanical);
-                        ElectricChannelParams param2 = new SwitchParams(ChannelGroup.CHB, DRADETO.Module.Electric.Wires.Two, DRADETO.Module.Electric.Enums.SwitchCategory.Mechanical);
+                        ElectricChannelParams param1 = new SwitchParams(ChannelGroup.CHA, DRADETO.Module.Electric.Wires.Two, DRADETO.Module.Electric.Enums.SwitchCategory.Switch);
+                        ElectricChannelParams param2 = new SwitchParams(ChannelGroup.CHB, DRADETO.Module.Electric.Wires.Two, DRADETO.Module.Electric.Enums.SwitchCategory.Switch);
                         bool flag = DRADETO.Module.Electric.Electricity.Entity.LoadChannels(electricCHs[0] as DRADETO.Module.Electric.ElectricalChannel, param1, electricCHs[1] as DRADETO.Module.Electric.ElectricalChannel, param2, true);
                         if (!flag)
                         {
@@ -264,7 +264,7 @@ namespace DRADETO.UI.Documenting.Tasks.TaskDetail
                     // The first contact is tested while increasing and the second while
                     // decreasing. Each one gets a fresh Guid and the electrical channel at the
                     // same index, so electricCHs must have at least lists.Count entries.
-                    contactRunningPoints.Add(new DRADETO.Documenting.Runtime.TContactRunningPoint(Guid.NewGuid(), lists[i].SetValue, i == 0 ? ProcessDirection.Increasing : ProcessDirection.Decreasing, 0, false, SwitchType.CloseOpen, lists[i].LowLimit, lists[i].HighLimit, lists[i].SlewRate, ProcessMode.Contact, i, electricCHs[i], _task.Instruments[0].ErrorInfo));
+                    contactRunningPoints.Add(new DRADETO.Documenting.Runtime.TContactRunningPoint(Guid.NewGuid(), lists[i].SetValue, i == 0 ? ProcessDirection.UP : ProcessDirection.DOWN, 0, false, SwitchType.NO, lists[i].LowLimit, lists[i].HighLimit, lists[i].SlewRate, ProcessMode.NUpNDown, i, electricCHs[i], _task.Instruments[0].ErrorInfo));
                 }
                 // Points are sorted by set value after their direction and channel are assigned,
                 // so a lower second contact moves to the front but keeps its Decreasing direction
@@ -307,7 +307,7 @@ namespace DRADETO.UI.Documenting.Tasks.TaskDetail
                                                                           (ushort)_dwellTime,
                                                                           (ushort)_readingTimes,
                                                                           (ushort)_readingInterval,
-                                                                          SwitchType.CloseOpen, _task.Instruments[0].ErrorInfo,
+                                                                          SwitchType.NO, _task.Instruments[0].ErrorInfo,
                                                                           Module.Controller.Controller.Entity.SetpointLowerNoLimit,
                                                                           Module.Controller.Controller.Entity.SetpointUpperNoLimit);
             }
@@ -360,7 +360,7 @@ namespace DRADETO.UI.Documenting.Tasks.TaskDetail
                 return;
             GetDigitalRunpointList();
 
-            DRADETO.Documenting.Runtime.TRunningInfo runInfo = new DRADETO.Documenting.Runtime.TRunningInfo(gragh, StabilityCriteria.Standard, _task, pointList, Module.Controller.Controller.Entity, outputCHs, contactRunningPoints);
+            DRADETO.Documenting.Runtime.TRunningInfo runInfo = new DRADETO.Documenting.Runtime.TRunningInfo(gragh, StabilityCriteria.Reference, _task, pointList, Module.Controller.Controller.Entity, outputCHs, contactRunningPoints);
             DRADETO.UI.Documenting.Test.TestForm testForm = new DRADETO.UI.Documenting.Test.TypicalTestForm(_task.Name, runInfo);
             // This call blocks until the test window closes. Afterwards the controller is put back
             // into measuring mode and its control parameters are restored.
@@ -391,7 +391,7 @@ namespace DRADETO.UI.Documenting.Tasks.TaskDetail
             _task.TestInfo = testInfo;
             DRADETO.Documenting.DataAccess.TableTasks.Update(_task);
             
-            DRADETO.Documenting.Runtime.TRunningInfo runInfo = new DRADETO.Documenting.Runtime.TRunningInfo(gragh, StabilityCriteria.Standard, _task, pointList, Module.Controller.Controller.Entity, outputCHs, contactRunningPoints);
+            DRADETO.Documenting.Runtime.TRunningInfo runInfo = new DRADETO.Documenting.Runtime.TRunningInfo(gragh, StabilityCriteria.Reference, _task, pointList, Module.Controller.Controller.Entity, outputCHs, contactRunningPoints);
             DRADETO.UI.Documenting.Test.TestForm testForm = new DRADETO.UI.Documenting.Test.TypicalTestForm(_task.Name, runInfo);
             testForm.ShowDialog();
             testForm.Dispose();
@@ -418,7 +418,7 @@ namespace DRADETO.UI.Documenting.Tasks.TaskDetail
                 return;
             GetDigitalRunpointList();
 
-            DRADETO.Documenting.Runtime.TRunningInfo runInfo = new DRADETO.Documenting.Runtime.TRunningInfo(gragh, StabilityCriteria.Standard, _task, pointList, Module.Controller.Controller.Entity, outputCHs, contactRunningPoints);
+            DRADETO.Documenting.Runtime.TRunningInfo runInfo = new DRADETO.Documenting.Runtime.TRunningInfo(gragh, StabilityCriteria.Reference, _task, pointList, Module.Controller.Controller.Entity, outputCHs, contactRunningPoints);
             DRADETO.UI.Documenting.Test.TestForm testForm = new DRADETO.UI.Documenting.Test.TypicalTestForm(_task.Name, runInfo);
             testForm.ShowDialog();
             testForm.Dispose();
@@ -459,7 +459,7 @@ namespace DRADETO.UI.Documenting.Tasks.TaskDetail
                 return;
             GetDigitalRunpointList();
 
-            DRADETO.Documenting.Runtime.TRunningInfo runInfo = new DRADETO.Documenting.Runtime.TRunningInfo(gragh, StabilityCriteria.Standard, _task, pointList, 
+            DRADETO.Documenting.Runtime.TRunningInfo runInfo = new DRADETO.Documenting.Runtime.TRunningInfo(gragh, StabilityCriteria.Reference, _task, pointList, 
                 Module.Controller.Controller.Entity, outputCHs, _result.ResultData.ProcessResultPointLists,_result.ResultData.ContactResultPointLists,contactRunningPoints);
             DRADETO.UI.Documenting.Test.TestForm testForm = new DRADETO.UI.Documenting.Test.TypicalTestForm(_task.Name, runInfo);
             testForm.ShowDialog();
@@ -552,8 +552,8 @@ namespace DRADETO.UI.Documenting.Tasks.TaskDetail
                 _firstInstrument = _task.Instruments[0];
                 _secondInstrument = _task.Instruments[1];
                 // With two instruments, if either one is empty the whole task is treated as Empty.
-                if (_firstInstrument is DRADETO.Documenting.Instruments.EmptyInstrument || _secondInstrument is DRADETO.Documenting.Instruments.EmptyInstrument)
-                    _taskCategory = DRADETO.Documenting.Types.InstrumentCategory.Empty;
+                if (_firstInstrument.Category == DRADETO.Documenting.Types.InstrumentCategory.Unkown || _secondInstrument.Category == DRADETO.Documenting.Types.InstrumentCategory.Unkown)
+                    _taskCategory = DRADETO.Documenting.Types.InstrumentCategory.Unkown;
                 else
                     _taskCategory = _firstInstrument.Category;
             }
@@ -563,7 +563,7 @@ namespace DRADETO.UI.Documenting.Tasks.TaskDetail
                 _secondInstrument = null;
                 _taskCategory = _firstInstrument.Category;
             }
-            if (_taskCategory == DRADETO.Documenting.Types.InstrumentCategory.Empty)
+            if (_taskCategory == DRADETO.Documenting.Types.InstrumentCategory.Unkown)
             {
                 // Empty tasks default to Celsius with 2 decimals.
                 _instrumentUnit = SelreFen.Application.Core.TemperatureUnit.C;
@@ -604,40 +604,40 @@ namespace DRADETO.UI.Documenting.Tasks.TaskDetail
                 case DRADETO.Documenting.Types.InstrumentCategory.RTD:
                     InitializeRTDComponent();
                     break;
-                case DRADETO.Documenting.Types.InstrumentCategory.Thermocouple:
+                case DRADETO.Documenting.Types.InstrumentCategory.TC:
                     InitializeTCComponent();
                     break;
                 case DRADETO.Documenting.Types.InstrumentCategory.Thermistor:
                     InitializeThermisterComponent();
                     break;
-                case DRADETO.Documenting.Types.InstrumentCategory.Liquid:
+                case DRADETO.Documenting.Types.InstrumentCategory.LiquidInGlassThermometer:
                     InitializeLiquidComponent();
                     break;
-                case DRADETO.Documenting.Types.InstrumentCategory.Surface:
+                case DRADETO.Documenting.Types.InstrumentCategory.SurfaceThermometer:
                     InitializeSurfaceComponent();
                     break;
                 case DRADETO.Documenting.Types.InstrumentCategory.Transmitter:
                     InitializeTransmitterComponent();
                     break;
-                case DRADETO.Documenting.Types.InstrumentCategory.BimetallicWatch:
+                case DRADETO.Documenting.Types.InstrumentCategory.BimetallicThermometer:
                     InitializeBimetalComponent();
                     break;
-                case DRADETO.Documenting.Types.InstrumentCategory.FilledTubeThermometer:
+                case DRADETO.Documenting.Types.InstrumentCategory.FilledSystemThermometer:
                     InitializeFilledComponent();
                     break;
-                case DRADETO.Documenting.Types.InstrumentCategory.Controller:
+                case DRADETO.Documenting.Types.InstrumentCategory.TemperatureController:
                     InitializeTemControllerComponent();
                     break;
-                case DRADETO.Documenting.Types.InstrumentCategory.TransformerWindingTemperature:
+                case DRADETO.Documenting.Types.InstrumentCategory.ThermometersForTransformerWindings:
                     InitializeTransformerWindComponent();
                     break;
-                case DRADETO.Documenting.Types.InstrumentCategory.DigitalThermoGauge:
+                case DRADETO.Documenting.Types.InstrumentCategory.DigitalThermometer:
                     InitializeDigitalComponent();
                     break;
                 case DRADETO.Documenting.Types.InstrumentCategory.Switch:
                     InitializeSwitchComponent();
                     break;
-                case DRADETO.Documenting.Types.InstrumentCategory.Empty:
+                case DRADETO.Documenting.Types.InstrumentCategory.Unkown:
                     InitializeEmptyComponent();
                     break;
             }
@@ -648,34 +648,34 @@ namespace DRADETO.UI.Documenting.Tasks.TaskDetail
             // Empty has no relayout case, so refreshing an Empty task does nothing.
             switch (_taskCategory)
             {
-                case DRADETO.Documenting.Types.InstrumentCategory.BimetallicWatch:
+                case DRADETO.Documenting.Types.InstrumentCategory.BimetallicThermometer:
                     BimetalRelayout();
                     break;
-                case DRADETO.Documenting.Types.InstrumentCategory.FilledTubeThermometer:
+                case DRADETO.Documenting.Types.InstrumentCategory.FilledSystemThermometer:
                     FilledRelayout();
                     break;
-                case DRADETO.Documenting.Types.InstrumentCategory.Controller:
+                case DRADETO.Documenting.Types.InstrumentCategory.TemperatureController:
                     TemControllerRelayout();
                     break;
-                case DRADETO.Documenting.Types.InstrumentCategory.TransformerWindingTemperature:
+                case DRADETO.Documenting.Types.InstrumentCategory.ThermometersForTransformerWindings:
                     TransformerWindRelayout();
                     break;
-                case DRADETO.Documenting.Types.InstrumentCategory.DigitalThermoGauge:
+                case DRADETO.Documenting.Types.InstrumentCategory.DigitalThermometer:
                     DigitalRelayout();
                     break;
                 case DRADETO.Documenting.Types.InstrumentCategory.RTD:
                     RTDRelayout();
                     break;
-                case DRADETO.Documenting.Types.InstrumentCategory.Thermocouple:
+                case DRADETO.Documenting.Types.InstrumentCategory.TC:
                     TCRelayout();
                     break;
                 case DRADETO.Documenting.Types.InstrumentCategory.Thermistor:
                     ThermisterRelayout();
                     break;
-                case DRADETO.Documenting.Types.InstrumentCategory.Liquid:
+                case DRADETO.Documenting.Types.InstrumentCategory.LiquidInGlassThermometer:
                     LiquidRelayout();
                     break;
-                case DRADETO.Documenting.Types.InstrumentCategory.Surface:
+                case DRADETO.Documenting.Types.InstrumentCategory.SurfaceThermometer:
                     SurfaceRelayout();
                     break;
                 case DRADETO.Documenting.Types.InstrumentCategory.Transmitter:

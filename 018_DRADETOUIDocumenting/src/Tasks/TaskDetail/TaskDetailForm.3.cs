@@ -141,7 +141,7 @@ namespace DRADETO.UI.Documenting.Tasks.TaskDetail
 				// C3 tasks run the filtered lists through MergeSetpoints. The merge has to come
 				// after filtering, so it only lines up points that both devices can actually
 				// reach.
-				if (_task.CreationFlag == CreationFlag.C3)
+				if (_task.CreationFlag == CreationFlag.None)
 				{
 					List<TPoint> firstSetpoints = null;
 					List<TPoint> secondSetpoints = null;
@@ -252,7 +252,7 @@ namespace DRADETO.UI.Documenting.Tasks.TaskDetail
 			int height = rect.Height / 2;
 			// Meter tasks show only name, note and repeat count. Other categories also show
 			// stroke, dwell time, reading count and reading interval.
-			if (_taskCategory == InstrumentCategory.Meter)
+			if (_taskCategory == InstrumentCategory.Switch)
 			{
 				g.DrawString(_taskName, font, forBrush, new Rectangle(rect.Left + 4, rect.Top, width, height), ucGenericPageList<TInstrument, TInstrument>.MiddleLeftFormat);
 				g.DrawString(_taskNote, font, forBrush, new Rectangle(rect.Left + width, rect.Top, width, height), ucGenericPageList<TInstrument, TInstrument>.MiddleRightFormat);
@@ -336,6 +336,224 @@ namespace DRADETO.UI.Documenting.Tasks.TaskDetail
 				_controlOffset = form.TargetTolerance;
 			}
 			form.Dispose();
+		}
+
+
+		/// <summary>
+		/// Keeps the set points that lie within the instrument's input range (Lrv to Urv).
+		/// </summary>
+		private List<TPoint> FilterSetpoints(List<TPoint> setpoints, double lrv, double urv)
+		{
+			List<TPoint> points = new List<TPoint>();
+			foreach (TPoint point in setpoints)
+			{
+				if (point.SetValue.Value >= lrv && point.SetValue.Value <= urv)
+					points.Add(point);
+			}
+			return points;
+		}
+
+		/// <summary>
+		/// The set point lists as text: one line when both instruments share them, else one line per
+		/// instrument with its name.
+		/// </summary>
+		private string GetSetpointsText()
+		{
+			if (_secondInstrument == null || IsSetpointSame())
+				return TaskHelper.ConvertToText(_firstSetpoints, ", ");
+			return string.Format("{0}:{1}\n{2}:{3}", _firstInstrument.Name, TaskHelper.ConvertToText(_firstSetpoints, ", "),
+				_secondInstrument.Name, TaskHelper.ConvertToText(_secondSetpoints, ", "));
+		}
+
+		private void liSetpoints_OnDraw(ucListItem item, Graphics g)
+		{
+			Rectangle rect = new Rectangle(item.ClientRectangle.X + 4, item.ClientRectangle.Y, item.ClientRectangle.Width - 14, item.ClientRectangle.Height);
+			if (item.TailImage != null)
+				rect.Width -= item.TailImage.Width;
+			using (Brush forBrush = new SolidBrush(item.ForeColor))
+			using (StringFormat format = new StringFormat { LineAlignment = StringAlignment.Center })
+				g.DrawString(item.HeadText, item.TextFont, forBrush, rect, format);
+			item.DrawListTail(g);
+		}
+
+		/// <summary>
+		/// Edits the set points: side by side for two instruments, as a list of values for one.
+		/// </summary>
+		private void liSetpoints_Tapped(object sender, EventArgs e)
+		{
+			if (_secondInstrument != null)
+			{
+				using (ConfigSetpointsForm form = new ConfigSetpointsForm(_firstInstrument, _firstSetpoints, _secondInstrument, _secondSetpoints))
+				{
+					if (form.ShowDialog() != DialogResult.OK)
+						return;
+					_firstSetpoints.Clear();
+					_firstSetpoints.AddRange(form.First);
+					_secondSetpoints.Clear();
+					_secondSetpoints.AddRange(form.Second);
+				}
+			}
+			else
+			{
+				List<double> points = new List<double>(TaskHelper.GetSetpointsArray(_firstSetpoints));
+				using (DRADETO.UI.Components.SetpointsEditForm form = new DRADETO.UI.Components.SetpointsEditForm(_firstInstrument.InputInfo.Lrv, _firstInstrument.InputInfo.Urv,
+					_instrumentDecimal, _firstInstrument.InputInfo.Unit, points))
+				{
+					if (form.ShowDialog() != DialogResult.OK)
+						return;
+					_firstSetpoints.Clear();
+					_firstSetpoints.AddRange(TaskHelper.GetCalPoints(form.Points.ToArray(), _instrumentDecimal));
+				}
+			}
+			liSetpoints.HeadText = GetSetpointsText();
+		}
+
+		/// <summary>
+		/// A device row: name and category on the left, serial number and input range on the right.
+		/// </summary>
+		private void liDevice_OnDraw(ucListItem item, Graphics g)
+		{
+			TInstrument instrument = item.BindingObject as TInstrument;
+			if (instrument == null)
+				return;
+			Rectangle rect = new Rectangle(item.ClientRectangle.X, item.ClientRectangle.Y, item.ClientRectangle.Width - 10, item.ClientRectangle.Height);
+			int width = (rect.Width - (item.TailImage != null ? item.TailImage.Width : 0)) / 2;
+			int height = rect.Height / 2;
+			using (Brush forBrush = new SolidBrush(item.ForeColor))
+			{
+				g.DrawString(instrument.Name, item.TextFont, forBrush, new Rectangle(rect.Left + 4, rect.Top, width, height), ucGenericPageList<TInstrument, TInstrument>.MiddleLeftFormat);
+				g.DrawString(StringsManager.GetString(instrument.Category.GetEnumDescription()), item.TextFont, forBrush,
+					new Rectangle(rect.Left + 4, rect.Top + height, width, height), ucGenericPageList<TInstrument, TInstrument>.MiddleLeftFormat);
+				g.DrawString(instrument.SN, item.TextFont, forBrush, new Rectangle(rect.Left + width, rect.Top, width, height), ucGenericPageList<TInstrument, TInstrument>.MiddleRightFormat);
+				g.DrawString(instrument.InputInfo.ToString(), item.TextFont, forBrush, new Rectangle(rect.Left + width, rect.Top + height, width, height), ucGenericPageList<TInstrument, TInstrument>.MiddleRightFormat);
+			}
+			item.DrawListTail(g);
+		}
+
+		/// <summary>
+		/// Opens the device's own screen; a saved change is read back into the task.
+		/// </summary>
+		private void liDevice_Tapped(object sender, EventArgs e)
+		{
+			ucListItem item = sender as ucListItem;
+			TInstrument instrument = item != null ? item.BindingObject as TInstrument : null;
+			if (instrument == null)
+				return;
+			using (DRADETO.UI.Documenting.Instrument.Creation.InstrumentInfoForm form =
+				DRADETO.UI.Documenting.Instrument.Creation.CategoryForm.CreateCreationForm(instrument, DRADETO.UI.Documenting.Common.CreationMode.TaskEdit))
+			{
+				if (form == null || form.ShowDialog() != DialogResult.Yes)
+					return;
+			}
+			TInstrument saved = DRADETO.Documenting.InstrumentManager.Load(instrument.Id);
+			if (saved == null)
+				return;
+			int index = _task.Instruments.IndexOf(instrument);
+			if (index >= 0)
+				_task.Instruments[index] = saved;
+			if (instrument == _firstInstrument)
+				_firstInstrument = saved;
+			else if (instrument == _secondInstrument)
+				_secondInstrument = saved;
+			item.BindingObject = saved;
+			item.Invalidate();
+		}
+
+		/// <summary>
+		/// The stability the devices under test must hold: tolerance and time.
+		/// </summary>
+		private void liDeviceSetting_OnDraw(ucListItem item, Graphics g)
+		{
+			Rectangle rect = new Rectangle(item.ClientRectangle.X, item.ClientRectangle.Y, item.ClientRectangle.Width - 10, item.ClientRectangle.Height);
+			string text = string.Format("±{0}{1} , {2}min", _deviceStability, _instrumentUnit, _deviceStableTime / 60);
+			using (Brush forBrush = new SolidBrush(item.ForeColor))
+				g.DrawString(text, item.TextFont, forBrush, new Rectangle(rect.Left + 4, rect.Top, rect.Width, rect.Height), ucGenericPageList<TInstrument, TInstrument>.MiddleLeftFormat);
+			item.DrawListTail(g);
+		}
+
+		private void liDeviceSetting_Tapped(object sender, EventArgs e)
+		{
+			using (ConfigDeviceForm form = new ConfigDeviceForm(_deviceStability, _deviceStableTime, _instrumentUnit))
+			{
+				if (form.ShowDialog() == DialogResult.OK)
+				{
+					_deviceStability = form.StableTolerance;
+					_deviceStableTime = form.StableDwellTime;
+					liDeviceSetting.Invalidate();
+				}
+			}
+		}
+
+		/// <summary>
+		/// The first device's channel; the second device takes the other one.
+		/// </summary>
+		private void liDevice1CH_OnOptionsSelectedChanged(object sender, EventArgs e)
+		{
+			_isFirstCH1 = liDevice1CH.SelectedIndex == 0;
+			if (liDevice2CH != null)
+				liDevice2CH.SelectedIndex = _isFirstCH1 ? 1 : 0;
+		}
+
+		private void liDevice2CH_OnOptionsSelectedChanged(object sender, EventArgs e)
+		{
+			_isFirstCH1 = liDevice2CH.SelectedIndex == 1;
+			if (liDevice1CH != null)
+				liDevice1CH.SelectedIndex = _isFirstCH1 ? 0 : 1;
+		}
+
+		private void liVoltageType_OnOptionsSelectedChanged(object sender, EventArgs e)
+		{
+			_voltageType = liVoltageType.SelectedIndex == 0 ? VoltageType.Voltage12 : VoltageType.Voltage30;
+		}
+
+		/// <summary>
+		/// An on/off row: its text with a check box on the right.
+		/// </summary>
+		private static void DrawSwitchItem(ucListItem item, Graphics g, bool isOn)
+		{
+			item.OnDrawListHead(g);
+			Image image = isOn ? ImagesManager.CheckBox_Checked : ImagesManager.CheckBox_UnChecked;
+			GraphicsHelper.DrawImageWithDefaultColorKey(g, image, new Rectangle(item.Width - image.Width - 10, (item.Height - image.Height) / 2,
+				image.Width, image.Height), new Rectangle(0, 0, image.Width, image.Height));
+		}
+
+		private void liContactEnable_OnDrawItem(ucListItem item, Graphics g)
+		{
+			DrawSwitchItem(item, g, _contactEnable);
+		}
+
+		/// <summary>
+		/// Switches the contact test on or off; the rows that belong to it follow.
+		/// </summary>
+		private void liContactEnable_Tapped(object sender, EventArgs e)
+		{
+			_contactEnable = !_contactEnable;
+			liContactEnable.Invalidate();
+			RefreshItems();
+		}
+
+		private void liIndicationErrorEnable_OnDrawItem(ucListItem item, Graphics g)
+		{
+			DrawSwitchItem(item, g, _indicationEnable);
+		}
+
+		private void liIndicationErrorEnable_Tapped(object sender, EventArgs e)
+		{
+			_indicationEnable = !_indicationEnable;
+			liIndicationEnable.Invalidate();
+			RefreshItems();
+		}
+
+		private void liOutputEnable_OnDrawItem(ucListItem item, Graphics g)
+		{
+			DrawSwitchItem(item, g, _analogOutEnable);
+		}
+
+		private void liOutputEnable_Tapped(object sender, EventArgs e)
+		{
+			_analogOutEnable = !_analogOutEnable;
+			liOutputEnable.Invalidate();
+			RefreshItems();
 		}
 
 		#endregion

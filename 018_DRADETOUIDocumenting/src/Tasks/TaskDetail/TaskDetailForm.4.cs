@@ -162,9 +162,9 @@ namespace DRADETO.UI.Documenting.Tasks.TaskDetail {
                         _secondInstrument = _task.Instruments[1];
                         // With two instruments, an EmptyInstrument in either slot makes the whole
                         // task category Empty.
-                        if (_firstInstrument is EmptyInstrument ||
-                            _secondInstrument is EmptyInstrument) {
-                            _taskCategory = InstrumentCategory.Empty;
+                        if (_firstInstrument.Category == InstrumentCategory.Unkown ||
+                            _secondInstrument.Category == InstrumentCategory.Unkown) {
+                            _taskCategory = InstrumentCategory.Unkown;
                         } else {
                             _taskCategory = _firstInstrument.Category;
                         }

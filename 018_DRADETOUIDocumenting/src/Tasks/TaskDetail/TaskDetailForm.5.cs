@@ -118,7 +118,7 @@ namespace DRADETO.UI.Documenting.Tasks.TaskDetail
                         // otherwise. It is loaded as passive two-wire, and the second slot is
                         // passed as null.
                         contactCHs = new BaseChannel[] { _isFirstCH1 ? ElectricalChannel.CHA_Switch : ElectricalChannel.CHB_Switch };
-                        SwitchParams sp = new SwitchParams(_isFirstCH1 ? ChannelGroup.GroupA : ChannelGroup.GroupB, Wires.TwoWire, SwitchCategory.Passive);
+                        SwitchParams sp = new SwitchParams(_isFirstCH1 ? ChannelGroup.CHA : ChannelGroup.CHB, Wires.Two, SwitchCategory.Switch);
                         if (!Electricity.Entity.LoadChannels(contactCHs[0] as ElectricalChannel, sp, (ElectricalChannel)null, (ElectricChannelParams)null, true))
                         {
                             IMessageBox.Show(StringsManager.GetString("DRADETO_Task_LoadCHFailed"), StringsManager.GetString("DRADETO_Task_Title"), MessageBoxButtons.OK, MessageBoxIcon.Warning);
@@ -131,8 +131,8 @@ namespace DRADETO.UI.Documenting.Tasks.TaskDetail
                         // GetTransformerWindRunpointList relies on this order to pair
                         // contactCHs[i] with the i-th contact.
                         contactCHs = new BaseChannel[] { ElectricalChannel.CHA_Switch, ElectricalChannel.CHB_Switch };
-                        SwitchParams spA = new SwitchParams(ChannelGroup.GroupA, Wires.TwoWire, SwitchCategory.Passive);
-                        SwitchParams spB = new SwitchParams(ChannelGroup.GroupB, Wires.TwoWire, SwitchCategory.Passive);
+                        SwitchParams spA = new SwitchParams(ChannelGroup.CHA, Wires.Two, SwitchCategory.Switch);
+                        SwitchParams spB = new SwitchParams(ChannelGroup.CHB, Wires.Two, SwitchCategory.Switch);
                         if (!Electricity.Entity.LoadChannels(contactCHs[0] as ElectricalChannel, spA, contactCHs[1] as ElectricalChannel, spB, true))
                         {
                             IMessageBox.Show(StringsManager.GetString("DRADETO_Task_LoadCHFailed"), StringsManager.GetString("DRADETO_Task_Title"), MessageBoxButtons.OK, MessageBoxIcon.Warning);
@@ -188,21 +188,21 @@ namespace DRADETO.UI.Documenting.Tasks.TaskDetail
                     contactRunningPoints.Add(new TContactRunningPoint(
                             Guid.NewGuid(),
                             contactPoints[i].SetValue,
-                            i == 0 ? ProcessDirection.Rising : ProcessDirection.Falling,
+                            i == 0 ? ProcessDirection.UP : ProcessDirection.DOWN,
                             0,
                             false,
-                            SwitchType.Processing,
+                            SwitchType.NO,
                             contactPoints[i].LowLimit,
                             contactPoints[i].HighLimit,
                             contactPoints[i].SlewRate,
-                            ProcessMode.Single,
+                            ProcessMode.NUpNDown,
                             i,
                             contactCHs[i],
                             _task.Instruments[0].ErrorInfo));
                 }
                 // The direction and channel are fixed before sorting, so after the sort by value a
                 // contact keeps the direction and channel it was given by its original index.
-                contactRunningPoints = contactRunningPoints.OrderBy(c => c.Value).ToList();
+                contactRunningPoints = contactRunningPoints.OrderBy(c => c.SetValue).ToList();
             }
             // If neither indication nor contacts is enabled, no branch matches, and pointList,
             // gragh and testInfo keep their previous values.
@@ -226,7 +226,7 @@ namespace DRADETO.UI.Documenting.Tasks.TaskDetail
                 testInfo.AnalogEnable = false;
                 gragh = _isFirstCH1 ? ImagesManager.ThermometerForTransformerWindings_CH1 : ImagesManager.ThermometerForTransformerWindings_CH2;
                 pointList = new TRunningPointList(contactRunningPoints,
-                    (UInt16)_repeat, _stroke, SwitchType.Processing, _task.Instruments[0].ErrorInfo,
+                    (UInt16)_repeat, _stroke, SwitchType.NO, _task.Instruments[0].ErrorInfo,
                     Controller.Entity.SetpointLowerNoLimit, Controller.Entity.SetpointUpperNoLimit);
             }
             else if (_indicationEnable && _contactEnable)
@@ -237,7 +237,7 @@ namespace DRADETO.UI.Documenting.Tasks.TaskDetail
                 gragh = _isFirstCH1 ? ImagesManager.ThermometerForTransformerWindings_CH1 : ImagesManager.ThermometerForTransformerWindings_CH2;
                 pointList = new TRunningPointList(_firstSetpoints, contactRunningPoints,
                     _stroke, (UInt16)_repeat, (UInt16)_dwellTime, (UInt16)_readingTimes, (UInt16)_readingInterval,
-                    SwitchType.Processing, _task.Instruments[0].ErrorInfo,
+                    SwitchType.NO, _task.Instruments[0].ErrorInfo,
                     Controller.Entity.SetpointLowerNoLimit, Controller.Entity.SetpointUpperNoLimit);
 
             }
@@ -270,7 +270,7 @@ namespace DRADETO.UI.Documenting.Tasks.TaskDetail
                 return;
             GetTransformerWindRunpointList();
 
-            TRunningInfo pInfo = new TRunningInfo(gragh, StabilityCriteria.SlewRate,
+            TRunningInfo pInfo = new TRunningInfo(gragh, StabilityCriteria.Reference,
                 _task, pointList, Controller.Entity, outputCHs, contactRunningPoints);
             TestForm form = new TypicalTestForm(_task.Name, pInfo);
             form.ShowDialog();
@@ -300,7 +300,7 @@ namespace DRADETO.UI.Documenting.Tasks.TaskDetail
             _task.TestInfo = testInfo;
             TableTasks.Update((DITask)_task);
 
-            TRunningInfo pInfo = new TRunningInfo(gragh, StabilityCriteria.SlewRate,
+            TRunningInfo pInfo = new TRunningInfo(gragh, StabilityCriteria.Reference,
                 _task, pointList, Controller.Entity, outputCHs, contactRunningPoints);
             TestForm form = new TypicalTestForm(_task.Name, pInfo);
             form.ShowDialog();
@@ -322,7 +322,7 @@ namespace DRADETO.UI.Documenting.Tasks.TaskDetail
                 return;
             GetTransformerWindRunpointList();
 
-            TRunningInfo pInfo = new TRunningInfo(gragh, StabilityCriteria.SlewRate,
+            TRunningInfo pInfo = new TRunningInfo(gragh, StabilityCriteria.Reference,
                 _task, pointList, Controller.Entity, outputCHs, contactRunningPoints);
             TestForm form = new TypicalTestForm(_task.Name, pInfo);
             form.ShowDialog();
@@ -342,7 +342,7 @@ namespace DRADETO.UI.Documenting.Tasks.TaskDetail
                 return;
             GetTransformerWindRunpointList();
 
-            TRunningInfo pInfo = new TRunningInfo(gragh, StabilityCriteria.SlewRate, _task, pointList, Controller.Entity,
+            TRunningInfo pInfo = new TRunningInfo(gragh, StabilityCriteria.Reference, _task, pointList, Controller.Entity,
                 outputCHs, _result.ResultData.ProcessResultPointLists, _result.ResultData.ContactResultPointLists, contactRunningPoints);
             TestForm form = new TypicalTestForm(_task.Name, pInfo);
             form.ShowDialog();

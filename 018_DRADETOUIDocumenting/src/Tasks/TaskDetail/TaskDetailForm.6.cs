@@ -214,7 +214,7 @@ namespace DRADETO.UI.Documenting.Tasks.TaskDetail
                     // A single contact uses CHA or CHB according to _isFirstCH1, and is loaded as
                     // a four-wire contact switch.
                     contactCHs = new BaseChannel[] { _isFirstCH1 ? ElectricalChannel.CHA_Switch : ElectricalChannel.CHB_Switch };
-                    var firstSwitchChannelParams = new SwitchParams(_isFirstCH1 ? ChannelGroup.CHA : ChannelGroup.CHB, Wires.Four, SwitchCategory.Contact);
+                    var firstSwitchChannelParams = new SwitchParams(_isFirstCH1 ? ChannelGroup.CHA : ChannelGroup.CHB, Wires.Four, SwitchCategory.Switch);
 
                     // If loading fails, the method returns false and callers skip the test.
                     // Controller reference and decimals were already changed by that point.
@@ -231,8 +231,8 @@ namespace DRADETO.UI.Documenting.Tasks.TaskDetail
                     // the value of _isFirstCH1.
                     contactCHs = new BaseChannel[] { ElectricalChannel.CHA_Switch, ElectricalChannel.CHB_Switch };
 
-                    var firstSwitchChannelParams = new SwitchParams(ChannelGroup.CHA, Wires.Four, SwitchCategory.Contact);
-                    var secondSwitchChannelParams = new SwitchParams(ChannelGroup.CHB, Wires.Four, SwitchCategory.Contact);
+                    var firstSwitchChannelParams = new SwitchParams(ChannelGroup.CHA, Wires.Four, SwitchCategory.Switch);
+                    var secondSwitchChannelParams = new SwitchParams(ChannelGroup.CHB, Wires.Four, SwitchCategory.Switch);
 
                     if (!Electricity.Entity.LoadChannels(contactCHs[0] as ElectricalChannel, firstSwitchChannelParams, contactCHs[1] as ElectricalChannel, secondSwitchChannelParams, true))
                     {
@@ -275,11 +275,11 @@ namespace DRADETO.UI.Documenting.Tasks.TaskDetail
                 {
                     for (int i = 0; i < contactPointsLocal.Count; i++)
                     {
-                        // The first contact runs in the Go direction and any later one in Return.
+                        // The first contact runs in the UP direction and any later one in DOWN.
                         // Index i also picks contactCHs[i], so the number of points must not
                         // exceed the channels loaded in LoadTemControllerCH.
-                        contactRunningPoints.Add(new TContactRunningPoint(Guid.NewGuid(), ((TPoint)contactPointsLocal[i]).SetValue, i == 0 ? ProcessDirection.Go : ProcessDirection.Return, 0, false,
-                            SwitchType.Equal, contactPointsLocal[i].LowLimit, contactPointsLocal[i].HighLimit, contactPointsLocal[i].SlewRate, ProcessMode.Manual, i, contactCHs[i], _task.Instruments[0].ErrorInfo));
+                        contactRunningPoints.Add(new TContactRunningPoint(Guid.NewGuid(), contactPointsLocal[i].SetValue, i == 0 ? ProcessDirection.UP : ProcessDirection.DOWN, 0, false,
+                            SwitchType.NO, contactPointsLocal[i].LowLimit, contactPointsLocal[i].HighLimit, contactPointsLocal[i].SlewRate, ProcessMode.NUpNDown, i, contactCHs[i], _task.Instruments[0].ErrorInfo));
                     }
                     // Points are sorted by set value after each has been given its index and
                     // channel. The index keeps the original order.
@@ -302,7 +302,7 @@ namespace DRADETO.UI.Documenting.Tasks.TaskDetail
                     testInfo.ContactEnable = true;
                     testInfo.AnalogEnable = false;
                     gragh = _isFirstCH1 ? ImagesManager.TemperatureController_CH1 : ImagesManager.TemperatureController_CH2;
-                    pointList = new TRunningPointList(contactRunningPoints, (ushort)_repeat, _stroke, SwitchType.Equal, _task.Instruments[0].ErrorInfo, Controller.Entity.SetpointLowerNoLimit, Controller.Entity.SetpointUpperNoLimit);
+                    pointList = new TRunningPointList(contactRunningPoints, (ushort)_repeat, _stroke, SwitchType.NO, _task.Instruments[0].ErrorInfo, Controller.Entity.SetpointLowerNoLimit, Controller.Entity.SetpointUpperNoLimit);
                 }
                 else if (_indicationEnable && _contactEnable)
                 {
@@ -310,7 +310,7 @@ namespace DRADETO.UI.Documenting.Tasks.TaskDetail
                     testInfo.ContactEnable = true;
                     testInfo.AnalogEnable = false;
                     gragh = _isFirstCH1 ? ImagesManager.TemperatureController_CH1 : ImagesManager.TemperatureController_CH2;
-                    pointList = new TRunningPointList(_firstSetpoints, contactRunningPoints, _stroke, (ushort)_repeat, (ushort)_dwellTime, (ushort)_readingTimes, (ushort)_readingInterval, SwitchType.Equal,
+                    pointList = new TRunningPointList(_firstSetpoints, contactRunningPoints, _stroke, (ushort)_repeat, (ushort)_dwellTime, (ushort)_readingTimes, (ushort)_readingInterval, SwitchType.NO,
                         _task.Instruments[0].ErrorInfo, Controller.Entity.SetpointLowerNoLimit, Controller.Entity.SetpointUpperNoLimit);
                 }
 
@@ -349,7 +349,7 @@ namespace DRADETO.UI.Documenting.Tasks.TaskDetail
             if (!LoadTemControllerCH()) return;
             GetTemControllerRunpointList();
 
-            TRunningInfo info = new TRunningInfo(gragh, StabilityCriteria.TimeTolerance, _task, pointList, Controller.Entity, outputCHs, contactRunningPoints);
+            TRunningInfo info = new TRunningInfo(gragh, StabilityCriteria.Reference, _task, pointList, Controller.Entity, outputCHs, contactRunningPoints);
             TestForm form = new TypicalTestForm(_task.Name, info);
             form.ShowDialog();
             form.Dispose();
@@ -379,7 +379,7 @@ namespace DRADETO.UI.Documenting.Tasks.TaskDetail
             _task.TestInfo = testInfo;
             TableTasks.Update(_task);
 
-            TRunningInfo info = new TRunningInfo(gragh, StabilityCriteria.TimeTolerance, _task, pointList, Controller.Entity, outputCHs, contactRunningPoints);
+            TRunningInfo info = new TRunningInfo(gragh, StabilityCriteria.Reference, _task, pointList, Controller.Entity, outputCHs, contactRunningPoints);
             TestForm form = new TypicalTestForm(_task.Name, info);
             form.ShowDialog();
             form.Dispose();
@@ -404,7 +404,7 @@ namespace DRADETO.UI.Documenting.Tasks.TaskDetail
             if (!LoadTemControllerCH()) return;
             GetTemControllerRunpointList();
 
-            TRunningInfo info = new TRunningInfo(gragh, StabilityCriteria.TimeTolerance, _task, pointList, Controller.Entity, outputCHs, contactRunningPoints);
+            TRunningInfo info = new TRunningInfo(gragh, StabilityCriteria.Reference, _task, pointList, Controller.Entity, outputCHs, contactRunningPoints);
             TestForm form = new TypicalTestForm(_task.Name, info);
             form.ShowDialog();
             form.Dispose();
@@ -426,7 +426,7 @@ namespace DRADETO.UI.Documenting.Tasks.TaskDetail
             if (!LoadTemControllerCH()) return;
             GetTemControllerRunpointList();
 
-            TRunningInfo info = new TRunningInfo(gragh, StabilityCriteria.TimeTolerance, _task, pointList, Controller.Entity, outputCHs, _result.ResultData.ProcessResultPointLists,
+            TRunningInfo info = new TRunningInfo(gragh, StabilityCriteria.Reference, _task, pointList, Controller.Entity, outputCHs, _result.ResultData.ProcessResultPointLists,
                 _result.ResultData.ContactResultPointLists, contactRunningPoints);
             TestForm form = new TypicalTestForm(_task.Name, info);
             form.ShowDialog();

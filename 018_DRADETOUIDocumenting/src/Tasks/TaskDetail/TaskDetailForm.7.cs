@@ -240,10 +240,10 @@ namespace DRADETO.UI.Documenting.Tasks.TaskDetail
             this._surfaceProfile.ControlOffset = this.ConvertDiffToCelsius(this._controlOffset);
             this._surfaceProfile.DeviceStability = this.ConvertDiffToCelsius(this._deviceStability);
             this._surfaceProfile.DeviceStableTime = this._deviceStableTime;
-            this._surfaceProfile.FirstSetpoints = this._firstSetpoints.GetSetpointsArray();
+            this._surfaceProfile.FirstSetpoints = TaskHelper.GetSetpointsArray(this._firstSetpoints);
             // With one instrument, the stored SecondSetpoints keep their earlier value and are not
             // cleared.
-            if (this._secondInstrument != null) this._surfaceProfile.SecondSetpoints = this._secondSetpoints.GetSetpointsArray();
+            if (this._secondInstrument != null) this._surfaceProfile.SecondSetpoints = TaskHelper.GetSetpointsArray(this._secondSetpoints);
 
             using (StreamWriter sw = new StreamWriter(SurfaceTaskProfile.FILEPATH, false))
             {
@@ -411,7 +411,7 @@ namespace DRADETO.UI.Documenting.Tasks.TaskDetail
 			
             this.GetSurfaceRunpointList();
 
-            TRunningInfo runningInfo = new TRunningInfo(null, StabilityCriteria.UsingBoth, this._task, this.pointList,
+            TRunningInfo runningInfo = new TRunningInfo(null, StabilityCriteria.Both, this._task, this.pointList,
                 Controller.Entity, this.outputCHs);
             TestForm testForm = new TypicalTestForm(this._task.Name, runningInfo);
             testForm.ShowDialog();
@@ -442,7 +442,7 @@ namespace DRADETO.UI.Documenting.Tasks.TaskDetail
 
             this.GetSurfaceRunpointList();
 
-            TRunningInfo runningInfo = new TRunningInfo(null, StabilityCriteria.UsingBoth, this._task, this.pointList,
+            TRunningInfo runningInfo = new TRunningInfo(null, StabilityCriteria.Both, this._task, this.pointList,
                 Controller.Entity, this.outputCHs);
             TestForm testForm = new TypicalTestForm(this._task.Name, runningInfo);
             testForm.ShowDialog();
@@ -467,7 +467,7 @@ namespace DRADETO.UI.Documenting.Tasks.TaskDetail
 
             this.GetSurfaceRunpointList();
 
-            TRunningInfo runningInfo = new TRunningInfo(null, StabilityCriteria.UsingBoth, this._task, this.pointList, Controller.Entity, this.outputCHs);
+            TRunningInfo runningInfo = new TRunningInfo(null, StabilityCriteria.Both, this._task, this.pointList, Controller.Entity, this.outputCHs);
             TestForm testForm = new TypicalTestForm(this._task.Name, runningInfo);
             testForm.ShowDialog();
             testForm.Dispose();
@@ -497,12 +497,12 @@ namespace DRADETO.UI.Documenting.Tasks.TaskDetail
             {
                 // The result lists are ordered to match the instrument order. The result whose
                 // DUTId equals instrument 0 always goes first, whichever one _result holds.
-                if (this._result.DUTId == this._task.Instruments[0].Id) runningInfo = new TRunningInfo(null, StabilityCriteria.UsingBoth, this._task, this.pointList, Controller.Entity, this.outputCHs, this._result.ResultData.ProcessResultPointLists, this._otherResult.ResultData.ProcessResultPointLists);
-                else runningInfo = new TRunningInfo(null, StabilityCriteria.UsingBoth, this._task, this.pointList, Controller.Entity, this.outputCHs, this._otherResult.ResultData.ProcessResultPointLists, this._result.ResultData.ProcessResultPointLists);
+                if (this._result.DUTId == this._task.Instruments[0].Id) runningInfo = new TRunningInfo(null, StabilityCriteria.Both, this._task, this.pointList, Controller.Entity, this.outputCHs, this._result.ResultData.ProcessResultPointLists, this._otherResult.ResultData.ProcessResultPointLists);
+                else runningInfo = new TRunningInfo(null, StabilityCriteria.Both, this._task, this.pointList, Controller.Entity, this.outputCHs, this._otherResult.ResultData.ProcessResultPointLists, this._result.ResultData.ProcessResultPointLists);
             }
             else
             {
-                runningInfo = new TRunningInfo(null, StabilityCriteria.UsingBoth, this._task, this.pointList, Controller.Entity, this.outputCHs, this._result.ResultData.ProcessResultPointLists);
+                runningInfo = new TRunningInfo(null, StabilityCriteria.Both, this._task, this.pointList, Controller.Entity, this.outputCHs, this._result.ResultData.ProcessResultPointLists);
             }
 
             TestForm testForm = new TypicalTestForm(this._task.Name, runningInfo);

@@ -97,13 +97,13 @@ namespace DRADETO.UI.Documenting.Tasks.TaskDetail
         }
 
         /// <summary>
-        /// The switch task uses a single contact test setting with ProcessMode.None. Only the
+        /// The switch task uses a single contact test setting with ProcessMode.NUp. Only the
         /// repeat count comes from the form, and the other process values are fixed at 0, 1 and 1.
         /// </summary>
         private void GetSwitchTaskParam()
         {
             standardSetting = new TStandardSettings(_controlRefType, (float)(ConvertDiffToCelsius(_stability)), (ushort)_stableTime, (float)(ConvertDiffToCelsius(_controlOffset)), (float)(ConvertDiffToCelsius(_controlSlewRate)), _isFirstCH1, (float)(ConvertDiffToCelsius(_deviceStability)), (ushort)_deviceStableTime);
-            processSetting = new TProcessTestSettings(ProcessMode.None, (ushort)_repeat, 0, 1, 1, null);
+            processSetting = new TProcessTestSettings(ProcessMode.NUp, (ushort)_repeat, 0, 1, 1, null);
             contactSetting.Clear();
             // The lower and upper setpoints are converted to Celsius, and the slew rate is passed
             // without conversion.
@@ -166,7 +166,7 @@ namespace DRADETO.UI.Documenting.Tasks.TaskDetail
                 // CH1 maps to channel group A and CH2 to group B. The same mapping is used for the
                 // run points and the status image.
                 outputCHs = new DRADETO.Core.Module.BaseChannel[] { _isFirstCH1 ? ElectricalChannel.CHA_Switch : ElectricalChannel.CHB_Switch };
-                var par = new SwitchParams(_isFirstCH1 ? ChannelGroup.First : ChannelGroup.Second, Wires.Four, switchInstrument.SwitchCatgory);
+                var par = new SwitchParams(_isFirstCH1 ? ChannelGroup.CHA : ChannelGroup.CHB, Wires.Four, switchInstrument.SwitchCatgory);
                 if (!Electricity.Entity.LoadChannels((outputCHs[0] as ElectricalChannel), par, null, null, true))
                 {
                     IMessageBox.Show(StringsManager.GetString("DRADETO_Task_LoadCHFailed"), StringsManager.GetString("DRADETO_Task_Title"), MessageBoxButtons.OK, MessageBoxIcon.Warning);
@@ -188,7 +188,7 @@ namespace DRADETO.UI.Documenting.Tasks.TaskDetail
             pointList = new TRunningPointList(point, switchInstrument.SwitchType, (_isFirstCH1 ? ElectricalChannel.CHA_Switch : ElectricalChannel.CHB_Switch), _task.Instruments[0].ErrorInfo, Controller.Entity.SetpointLowerNoLimit, Controller.Entity.SetpointUpperNoLimit);
             // There is only one point, so an auto-skipped point means nothing can run and the test
             // is aborted.
-            if (pointList[0, 0].IsAutoSkipped)
+            if (pointList[0].IsAutoSkipped)
             {
                 IMessageBox.Show(StringsManager.GetString("DRADETO_Task_NoSuitableModules"), StringsManager.GetString("DRADETO_Task_Title"), MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 return false;

@@ -90,7 +90,7 @@ namespace DRADETO.UI.Documenting.Tasks.TaskDetail
                                                 (double)Unit.Convert((float)thermoTemp.InputInfo.Lrv, thermoTemp.InputInfo.Unit, TemperatureUnit.C),
                                                 (double)Unit.Convert((float)thermoTemp.InputInfo.Urv, thermoTemp.InputInfo.Unit, TemperatureUnit.C),
                                                 thermoTemp.Param1, thermoTemp.Param2, thermoTemp.Param3);
-                var channelParams = new RTDParams(this._isFirstCH1 ? ChannelGroup.First : ChannelGroup.Second, thermoTemp.WiredType, sensor, thermoTemp.SN);
+                var channelParams = new RTDParams(this._isFirstCH1 ? ChannelGroup.CHA : ChannelGroup.CHB, thermoTemp.WiredType, sensor, thermoTemp.SN);
 
                 if (!Electricity.Entity.LoadChannels(this.outputCHs[0] as ElectricalChannel, channelParams, null, null, true))
                 {
@@ -126,10 +126,10 @@ namespace DRADETO.UI.Documenting.Tasks.TaskDetail
                                                         (double)Unit.Convert((float)secondThermoTemp.InputInfo.Urv, secondThermoTemp.InputInfo.Unit, TemperatureUnit.C),
                                                         secondThermoTemp.Param1, secondThermoTemp.Param2, secondThermoTemp.Param3);
 
-                var firstChannelParams = new RTDParams(this._isFirstCH1 ? ChannelGroup.First : ChannelGroup.Second, firstThermoTemp.WiredType, firstSensor, firstThermoTemp.SN);
+                var firstChannelParams = new RTDParams(this._isFirstCH1 ? ChannelGroup.CHA : ChannelGroup.CHB, firstThermoTemp.WiredType, firstSensor, firstThermoTemp.SN);
                 // The channel group is the opposite of the first instrument's group, which keeps
                 // group and channel paired the same way as outputCHs.
-                var secondChannelParams = new RTDParams(this._isFirstCH1 ? ChannelGroup.Second : ChannelGroup.First, secondThermoTemp.WiredType, secondSensor, secondThermoTemp.SN);
+                var secondChannelParams = new RTDParams(this._isFirstCH1 ? ChannelGroup.CHB : ChannelGroup.CHA, secondThermoTemp.WiredType, secondSensor, secondThermoTemp.SN);
 
                 if (!Electricity.Entity.LoadChannels(this.outputCHs[0] as ElectricalChannel, firstChannelParams, this.outputCHs[1] as ElectricalChannel, secondChannelParams, true))
                 {
@@ -146,7 +146,7 @@ namespace DRADETO.UI.Documenting.Tasks.TaskDetail
 
             // Device stability options are pushed to the electrical channels only when the
             // criterion is not CVM; under CVM the current channel settings are left as they are.
-            if (this.stabilityProfile.StableType != StabilityCriteria.CVM)
+            if (this.stabilityProfile.StableType != StabilityCriteria.Reference)
             {
                 // The stable time is stored in seconds and passed in minutes. The cast binds
                 // before the division, so the ushort is divided as an int and truncates, e.g. 150
@@ -191,7 +191,7 @@ namespace DRADETO.UI.Documenting.Tasks.TaskDetail
             // must be built after GetThermisterTaskParam has refreshed testInfo.
             this._task = new TTask(this._taskName, this._taskNote, this.testInfo, this._task.Instruments);
 
-            DataAccess.TableTasks.Add(this._task);
+            DRADETO.Documenting.DataAccess.TableTasks.Add(this._task);
 
             base.DialogResult = DialogResult.OK;
         }
@@ -203,7 +203,7 @@ namespace DRADETO.UI.Documenting.Tasks.TaskDetail
 
             this._task = new TTask(this._taskName, this._taskNote, this.testInfo, this._task.Instruments);
 
-            DataAccess.TableTasks.Add(this._task);
+            DRADETO.Documenting.DataAccess.TableTasks.Add(this._task);
 
             // The task is already stored by this point. If loading the channels fails, the dialog
             // stays open and the task stays saved.
@@ -232,7 +232,7 @@ namespace DRADETO.UI.Documenting.Tasks.TaskDetail
             this._task.Notes = this._taskNote;
             this._task.TestInfo = this.testInfo;
 
-            DataAccess.TableTasks.Update(this._task);
+            DRADETO.Documenting.DataAccess.TableTasks.Update(this._task);
 
             if (!this.LoadThermisterCH()) return;
 
@@ -256,7 +256,7 @@ namespace DRADETO.UI.Documenting.Tasks.TaskDetail
             this.SaveThermisterProfile();
             this.GetThermisterTaskParam();
             this._task = new TTask(this._taskName, this._taskNote, this.testInfo, this._task.Instruments);
-            DataAccess.TableTasks.Add(this._task);
+            DRADETO.Documenting.DataAccess.TableTasks.Add(this._task);
 
             if (!this.LoadThermisterCH()) return;
 
@@ -508,7 +508,7 @@ namespace DRADETO.UI.Documenting.Tasks.TaskDetail
             }
 
             // Under CVM the device stability item is hidden and takes no space in the layout.
-            if (this.stabilityProfile.StableType != StabilityCriteria.CVM)
+            if (this.stabilityProfile.StableType != StabilityCriteria.Reference)
             {
                 this.liDeviceSetting.Visible = true;
                 this.liDeviceSetting.Location = new Point(5, currTop);

@@ -22,7 +22,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using SelreFen.Application.Core;
-using Document = DRADETO.Documenting.Tools.Document;
 
 namespace DRADETO.UI.Documenting.Tasks.TaskDetail
 {
@@ -88,7 +87,7 @@ namespace DRADETO.UI.Documenting.Tasks.TaskDetail
                     // A single contact uses the switch input of whichever group the device is
                     // wired to.
                     this.contactCHs = new BaseChannel[] { _isFirstCH1 ? ElectricalChannel.CHA_Switch : ElectricalChannel.CHB_Switch };
-                    SwitchParams parameter = new SwitchParams(_isFirstCH1 ? ChannelGroup.CH1 : ChannelGroup.CH2, Wires.Dry, SwitchCategory.Compensated);
+                    SwitchParams parameter = new SwitchParams(_isFirstCH1 ? ChannelGroup.CHA : ChannelGroup.CHB, Wires.Two, SwitchCategory.Switch);
                     // When loading fails, the method returns false and the callers abort before
                     // the test form is built.
                     if ( DRADETO.Module.Electric.Electricity.Entity.LoadChannels(contactCHs[0] as ElectricalChannel, parameter, null, null) == false)
@@ -102,8 +101,8 @@ namespace DRADETO.UI.Documenting.Tasks.TaskDetail
                     // Two contacts always take CH1 for the first contact and CH2 for the second,
                     // regardless of _isFirstCH1.
                     this.contactCHs = new BaseChannel[] { ElectricalChannel.CHA_Switch, ElectricalChannel.CHB_Switch };
-                    SwitchParams parameter1 = new DRADETO.Module.Electric.Parameters.SwitchParams(ChannelGroup.CH1, Wires.Dry, SwitchCategory.Compensated);
-                    SwitchParams parameter2 = new DRADETO.Module.Electric.Parameters.SwitchParams(ChannelGroup.CH2, Wires.Dry, SwitchCategory.Compensated);
+                    SwitchParams parameter1 = new DRADETO.Module.Electric.Parameters.SwitchParams(ChannelGroup.CHA, Wires.Two, SwitchCategory.Switch);
+                    SwitchParams parameter2 = new DRADETO.Module.Electric.Parameters.SwitchParams(ChannelGroup.CHB, Wires.Two, SwitchCategory.Switch);
                     if (DRADETO.Module.Electric.Electricity.Entity.LoadChannels(contactCHs[0] as ElectricalChannel, parameter1, contactCHs[1] as ElectricalChannel, parameter2) == false)
                     {
                         IMessageBox.Show(StringsManager.GetString("DRADETO_Task_LoadCHFailed"), StringsManager.GetString("DRADETO_Task_Title"), System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Exclamation);
@@ -144,7 +143,7 @@ namespace DRADETO.UI.Documenting.Tasks.TaskDetail
                 // Direction is fixed by entry order: the first contact is approached rising and
                 // the second falling. Index i also ties each point to contactCHs[i].
                 for(int i = 0;i < tempList.Count;i++)
-                    contactRunningPoints.Add(new TContactRunningPoint(Guid.NewGuid(), tempList[i].SetValue, i == 0 ? ProcessDirection.ASC : ProcessDirection.DESC, 0, false, SwitchType.Normally, tempList[i].LowLimit, tempList[i].HighLimit, tempList[i].SlewRate, ProcessMode.STD, i, contactCHs[i], _task.Instruments[0].ErrorInfo));
+                    contactRunningPoints.Add(new TContactRunningPoint(Guid.NewGuid(), tempList[i].SetValue, i == 0 ? ProcessDirection.UP : ProcessDirection.DOWN, 0, false, SwitchType.NO, tempList[i].LowLimit, tempList[i].HighLimit, tempList[i].SlewRate, ProcessMode.NUpNDown, i, contactCHs[i], _task.Instruments[0].ErrorInfo));
                 // Sorting by set value happens after direction and channel are assigned, so a
                 // lower second contact moves to the front but keeps DESC and its own channel.
                 this.contactRunningPoints = contactRunningPoints.OrderBy(x => x.SetValue).ToList();
@@ -168,7 +167,7 @@ namespace DRADETO.UI.Documenting.Tasks.TaskDetail
                 // The wiring image shown during the test depends on which group the device is
                 // connected to.
                 this.gragh = _isFirstCH1 ? ImagesManager.BimetalOrFilledsystem_CH1 : ImagesManager.BimetalOrFilledsystem_CH2;
-                pointList = new TRunningPointList(contactRunningPoints, (ushort)_repeat, _stroke, SwitchType.Normally, _task.Instruments[0].ErrorInfo, DRADETO.Module.Controller.Controller.Entity.SetpointLowerNoLimit, DRADETO.Module.Controller.Controller.Entity.SetpointUpperNoLimit);
+                pointList = new TRunningPointList(contactRunningPoints, (ushort)_repeat, _stroke, SwitchType.NO, _task.Instruments[0].ErrorInfo, DRADETO.Module.Controller.Controller.Entity.SetpointLowerNoLimit, DRADETO.Module.Controller.Controller.Entity.SetpointUpperNoLimit);
             }
             else if (this._indicationEnable && this._contactEnable)
             {
@@ -176,7 +175,7 @@ namespace DRADETO.UI.Documenting.Tasks.TaskDetail
                 testInfo.ContactEnable = true;
                 testInfo.AnalogEnable = false;
                 this.gragh = _isFirstCH1 ? ImagesManager.BimetalOrFilledsystem_CH1 : ImagesManager.BimetalOrFilledsystem_CH2;
-                pointList = new TRunningPointList(_firstSetpoints, contactRunningPoints, _stroke, (ushort)_repeat, (ushort)_dwellTime, (ushort)_readingTimes, (ushort)_readingInterval, SwitchType.Normally, _task.Instruments[0].ErrorInfo, DRADETO.Module.Controller.Controller.Entity.SetpointLowerNoLimit, DRADETO.Module.Controller.Controller.Entity.SetpointUpperNoLimit);
+                pointList = new TRunningPointList(_firstSetpoints, contactRunningPoints, _stroke, (ushort)_repeat, (ushort)_dwellTime, (ushort)_readingTimes, (ushort)_readingInterval, SwitchType.NO, _task.Instruments[0].ErrorInfo, DRADETO.Module.Controller.Controller.Entity.SetpointLowerNoLimit, DRADETO.Module.Controller.Controller.Entity.SetpointUpperNoLimit);
             }
         }
 
@@ -208,7 +207,7 @@ namespace DRADETO.UI.Documenting.Tasks.TaskDetail
             if (!this.LoadBimetalCH())
                 return;
             this.GetBimetalRunpointList();
-            TRunningInfo triInfo = new TRunningInfo(gragh, StabilityCriteria.SizeDecision, _task, pointList,
+            TRunningInfo triInfo = new TRunningInfo(gragh, StabilityCriteria.Reference, _task, pointList,
                                                     DRADETO.Module.Controller.Controller.Entity, this.outputCHs, this.contactRunningPoints);
             TestForm test = new TypicalTestForm(_task.Name, triInfo);
             test.ShowDialog();
@@ -237,7 +236,7 @@ namespace DRADETO.UI.Documenting.Tasks.TaskDetail
             // The stored task is updated only after the channels load. A failed load leaves the
             // new name and notes set in memory but not saved.
             TableTasks.Update(this._task);
-            TRunningInfo triInfo = new TRunningInfo(gragh, StabilityCriteria.SizeDecision, _task, pointList,
+            TRunningInfo triInfo = new TRunningInfo(gragh, StabilityCriteria.Reference, _task, pointList,
                                                     DRADETO.Module.Controller.Controller.Entity, this.outputCHs, this.contactRunningPoints);
             TestForm test = new TypicalTestForm(_task.Name, triInfo);
             test.ShowDialog();
@@ -263,7 +262,7 @@ namespace DRADETO.UI.Documenting.Tasks.TaskDetail
             if (!this.LoadBimetalCH())
                 return;
             this.GetBimetalRunpointList();
-            TRunningInfo triInfo = new TRunningInfo(gragh, StabilityCriteria.SizeDecision, _task, pointList,
+            TRunningInfo triInfo = new TRunningInfo(gragh, StabilityCriteria.Reference, _task, pointList,
                                                     DRADETO.Module.Controller.Controller.Entity, this.outputCHs, this.contactRunningPoints);
             TestForm test = new TypicalTestForm(_task.Name, triInfo);
             test.ShowDialog();
@@ -284,7 +283,7 @@ namespace DRADETO.UI.Documenting.Tasks.TaskDetail
             if (!this.LoadBimetalCH())
                 return;
             this.GetBimetalRunpointList();
-            TRunningInfo triInfo = new TRunningInfo(gragh, StabilityCriteria.SizeDecision, _task, pointList,
+            TRunningInfo triInfo = new TRunningInfo(gragh, StabilityCriteria.Reference, _task, pointList,
                                                     DRADETO.Module.Controller.Controller.Entity, this.outputCHs,
                                                     this._result.ResultData.ProcessResultPointLists,
                                                     this._result.ResultData.ContactResultPointLists,
@@ -463,7 +462,7 @@ namespace DRADETO.UI.Documenting.Tasks.TaskDetail
             }
             // Device stability settings are shown only when the criterion is not SizeDecision.
             // Otherwise the row is hidden and takes no space.
-            if (this.stabilityProfile.StableType != StabilityCriteria.SizeDecision)
+            if (this.stabilityProfile.StableType != StabilityCriteria.Reference)
             {
                 this.liDeviceSetting.Visible = true;
                 this.liDeviceSetting.Location = new System.Drawing.Point(5, yPos);

@@ -155,7 +155,7 @@ namespace DRADETO.UI.Documenting.Tasks.TaskDetail
                     // The single contact uses whichever switch group the first contact is assigned
                     // to; two contacts always use CHA then CHB.
                     contactCHs = new BaseChannel[] { _isFirstCH1 ? ElectricalChannel.CHA_Switch : ElectricalChannel.CHB_Switch };
-                    var channel = new SwitchParams(_isFirstCH1 ? ChannelGroup.CHGroup1 : ChannelGroup.CHGroup2, Wires.Two, SwitchCategory.Dry);
+                    var channel = new SwitchParams(_isFirstCH1 ? ChannelGroup.CHA : ChannelGroup.CHB, Wires.Two, SwitchCategory.Switch);
                     // A failed hardware load aborts with false and callers return before running;
                     // the controller reference already set stays in place.
                     if (Electricity.Entity.LoadChannels(contactCHs[0] as ElectricalChannel, channel) == false)
@@ -167,8 +167,8 @@ namespace DRADETO.UI.Documenting.Tasks.TaskDetail
                 else if (_contactCount == (int)ContactCount.Two)
                 {
                     contactCHs = new BaseChannel[] { ElectricalChannel.CHA_Switch, ElectricalChannel.CHB_Switch };
-                    var channelA = new SwitchParams(ChannelGroup.CHGroup1, Wires.Two, SwitchCategory.Dry);
-                    var channelB = new SwitchParams(ChannelGroup.CHGroup2, Wires.Two, SwitchCategory.Dry);
+                    var channelA = new SwitchParams(ChannelGroup.CHA, Wires.Two, SwitchCategory.Switch);
+                    var channelB = new SwitchParams(ChannelGroup.CHB, Wires.Two, SwitchCategory.Switch);
                     if (Electricity.Entity.LoadChannels(contactCHs[0] as ElectricalChannel, channelA, contactCHs[1] as ElectricalChannel, channelB) == false)
                     {
                         IMessageBox.Show(StringsManager.GetString("DRADETO_Task_LoadCHFailed"), StringsManager.GetString("DRADETO_Task_Title"), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
@@ -205,8 +205,8 @@ namespace DRADETO.UI.Documenting.Tasks.TaskDetail
                 // Contact index i is paired with contactCHs[i]; this relies on LoadFilledCH having
                 // built one channel per contact, and on i=0 going up and the rest going down.
                 for (int i = 0; i < pl.Count; i++)
-                    contactRunningPoints.Add(new TContactRunningPoint(System.Guid.NewGuid(), pl[i].SetValue, (i == 0) ? ProcessDirection.Up : ProcessDirection.Down, 0, false,
-                       SwitchType.NO, pl[i].LowLimit, pl[i].HighLimit, pl[i].SlewRate, ProcessMode.UpDown, i, contactCHs[i], _task.Instruments[0].ErrorInfo));
+                    contactRunningPoints.Add(new TContactRunningPoint(System.Guid.NewGuid(), pl[i].SetValue, (i == 0) ? ProcessDirection.UP : ProcessDirection.DOWN, 0, false,
+                       SwitchType.NO, pl[i].LowLimit, pl[i].HighLimit, pl[i].SlewRate, ProcessMode.NUpNDown, i, contactCHs[i], _task.Instruments[0].ErrorInfo));
                 // Sorting by set value happens after direction and index are assigned, so a lower
                 // second contact moves first but keeps its Down direction.
                 contactRunningPoints = contactRunningPoints.OrderBy(p => p.SetValue).ToList();
@@ -265,7 +265,7 @@ namespace DRADETO.UI.Documenting.Tasks.TaskDetail
                 return;
 
             GetFilledRunpointList();
-            var runningInfo = new TRunningInfo(gragh, StabilityCriteria.TargetValue, _task, pointList, Controller.Entity, outputCHs, contactRunningPoints);
+            var runningInfo = new TRunningInfo(gragh, StabilityCriteria.Reference, _task, pointList, Controller.Entity, outputCHs, contactRunningPoints);
             using (var testForm = new TypicalTestForm(_task.Name, runningInfo))
             {
                 testForm.ShowDialog();
@@ -293,7 +293,7 @@ namespace DRADETO.UI.Documenting.Tasks.TaskDetail
             _task.TestInfo = testInfo;
             DRADETO.Documenting.DataAccess.TableTasks.Update(_task);
 
-            var runningInfo = new TRunningInfo(gragh, StabilityCriteria.TargetValue, _task, pointList, Controller.Entity, outputCHs, contactRunningPoints);
+            var runningInfo = new TRunningInfo(gragh, StabilityCriteria.Reference, _task, pointList, Controller.Entity, outputCHs, contactRunningPoints);
             using (var testForm = new TypicalTestForm(_task.Name, runningInfo))
             {
                 testForm.ShowDialog();
@@ -316,7 +316,7 @@ namespace DRADETO.UI.Documenting.Tasks.TaskDetail
                 return;
 
             GetFilledRunpointList();
-            var runningInfo = new TRunningInfo(gragh, StabilityCriteria.TargetValue, _task, pointList, Controller.Entity, outputCHs, contactRunningPoints);
+            var runningInfo = new TRunningInfo(gragh, StabilityCriteria.Reference, _task, pointList, Controller.Entity, outputCHs, contactRunningPoints);
             using (var testForm = new TypicalTestForm(_task.Name, runningInfo))
             {
                 testForm.ShowDialog();
@@ -338,7 +338,7 @@ namespace DRADETO.UI.Documenting.Tasks.TaskDetail
             GetFilledRunpointList();
             // Previous process and contact results are passed in so the test resumes with
             // already-recorded points.
-            var runningInfo = new TRunningInfo(gragh, StabilityCriteria.TargetValue, _task, pointList, Controller.Entity, outputCHs,
+            var runningInfo = new TRunningInfo(gragh, StabilityCriteria.Reference, _task, pointList, Controller.Entity, outputCHs,
                 _result.ResultData.ProcessResultPointLists, _result.ResultData.ContactResultPointLists, contactRunningPoints);
             using (var testForm = new TypicalTestForm(_task.Name, runningInfo))
             {

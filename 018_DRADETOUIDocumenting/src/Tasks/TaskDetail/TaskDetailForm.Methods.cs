@@ -57,7 +57,7 @@ namespace DRADETO.UI.Documenting.Tasks.TaskDetail
             num2 += this.liDevice1.Height;
             // Level2 stability hides the device stability row; LoadTransmitterCH skips applying
             // device stability under the same condition.
-            if (this.stabilityProfile.StableType != StabilityCriteria.Level2)
+            if (this.stabilityProfile.StableType != StabilityCriteria.Reference)
             {
                 this.liDeviceSetting.Visible = true;
                 this.liDeviceSetting.Location = new System.Drawing.Point(5, num2);
@@ -78,7 +78,7 @@ namespace DRADETO.UI.Documenting.Tasks.TaskDetail
             {
                 this.liVoltageType.Visible = false;
             }
-            if ((this._firstInstrument as TransmitterInstrument).TransmitterType == TransmitterType.Standard)
+            if ((this._firstInstrument as TransmitterInstrument).TransmitterType == TransmitterType.Analog)
             {
                 this.liDevice1CH.Visible = true;
                 this.liDevice1CH.Location = new System.Drawing.Point(5, num2);
@@ -201,19 +201,19 @@ namespace DRADETO.UI.Documenting.Tasks.TaskDetail
                 SystemSettings.SystemTemperatureUnit = this._instrumentUnit;
             }
             ElectricChannelParams parameters = null;
-            if (instrument.TransmitterType == TransmitterType.Standard)
+            if (instrument.TransmitterType == TransmitterType.Analog)
             {
                 if (instrument.OutputInfo.Unit.Id == ElectricUnit.mA.Id)
                 {
                     // Channel group A or B follows _isFirstCH1; outputCHs holds the single channel
                     // passed to the test.
                     this.outputCHs = new BaseChannel[] { this._isFirstCH1 ? ElectricalChannel.CHA_mA : ElectricalChannel.CHB_mA };
-                    parameters = new mAParams(this._isFirstCH1 ? ChannelGroup.A : ChannelGroup.B, Wires.WxJB);
+                    parameters = new mAParams(this._isFirstCH1 ? ChannelGroup.CHA : ChannelGroup.CHB, Wires.Two);
                 }
                 else
                 {
                     this.outputCHs = new BaseChannel[] { this._isFirstCH1 ? ElectricalChannel.CHA_V : ElectricalChannel.CHB_V };
-                    parameters = new VoltageParams(this._isFirstCH1 ? ChannelGroup.A : ChannelGroup.B, this._voltageType);
+                    parameters = new VoltageParams(this._isFirstCH1 ? ChannelGroup.CHA : ChannelGroup.CHB, (DRADETO.Module.Electric.Parameters.VoltageType)this._voltageType);
                 }
                 // Standard transmitters read mA or V at 4 decimals; the HART branch leaves these
                 // resolutions unchanged.
@@ -224,7 +224,7 @@ namespace DRADETO.UI.Documenting.Tasks.TaskDetail
             else
             {
                 this.outputCHs = new BaseChannel[] { this._isFirstCH1 ? ElectricalChannel.CHA_HART : ElectricalChannel.CHB_HART };
-                parameters = new HartParams(this._isFirstCH1 ? ChannelGroup.A : ChannelGroup.B, Wires.WxJB);
+                parameters = new HartParams(this._isFirstCH1 ? ChannelGroup.CHA : ChannelGroup.CHB, Wires.Two);
             }
             flag = Electricity.Entity.LoadChannels(this.outputCHs[0] as ElectricalChannel, parameters, null, null, true);
             if (!flag)
@@ -234,7 +234,7 @@ namespace DRADETO.UI.Documenting.Tasks.TaskDetail
             }
             // HART devices must be connected and must match the instrument's unit, range and
             // transfer function before testing; the user is asked before anything is changed.
-            if (instrument.TransmitterType == TransmitterType.Hart)
+            if (instrument.TransmitterType == TransmitterType.HART)
             {
                 // Only CHA is cast here, even when the HART channel was loaded on group B; a null
                 // result is reported as a channel load failure.
@@ -317,7 +317,7 @@ namespace DRADETO.UI.Documenting.Tasks.TaskDetail
                 }
                 // The process item is set on every run, whether or not the device was realigned.
                 hartCh.SetProccessItem(instrument.ProcesItem);
-                if (this.stabilityProfile.StableType != StabilityCriteria.Level2)
+                if (this.stabilityProfile.StableType != StabilityCriteria.Reference)
                 {
                     // The device stable time is held in seconds here and passed as whole minutes,
                     // so 90 becomes 1 and anything under 60 becomes 0.
@@ -341,7 +341,7 @@ namespace DRADETO.UI.Documenting.Tasks.TaskDetail
         private void GetTransmitterRunpointList()
         {
             TransmitterInstrument instrument = this._firstInstrument as TransmitterInstrument;
-            if (instrument.TransmitterType == TransmitterType.Standard)
+            if (instrument.TransmitterType == TransmitterType.Analog)
             {
                 if (instrument.OutputInfo.Unit.Id == ElectricUnit.mA.Id)
                 {

@@ -55,7 +55,7 @@ namespace DRADETO.UI.Documenting.Tasks.TaskDetail
                 _hartMenu.menuProcess.Image = ImagesManager.Menu_Process;
 
                 //Hart第1通道
-                Electricity.Entity.LoadChannels(ElectricalChannel.CHA_HART, new HartParams(Module.Electric.Enums.ChannelGroup.Group1, Wires.Four), null, null, true);
+                Electricity.Entity.LoadChannels(ElectricalChannel.CHA_HART, new HartParams(Module.Electric.Enums.ChannelGroup.CHA, Wires.Four), null, null, true);
             }
 
             // Starts from profile defaults when no saved file exists. If deserialization gives
@@ -182,8 +182,8 @@ namespace DRADETO.UI.Documenting.Tasks.TaskDetail
             liVoltageType.OptionCount = 2;
             liVoltageType.Border = true;
             liVoltageType.OptionsTexts = new string[] { "12V", "30V" };
-            // Option 0 (12V) maps to VoltageType.HighPower, and any other value selects 30V.
-            liVoltageType.SelectedIndex = _voltageType == VoltageType.HighPower ? 0 : 1;
+            // Option 0 (12V) maps to VoltageType.Voltage12, and any other value selects 30V.
+            liVoltageType.SelectedIndex = _voltageType == DRADETO.Documenting.Types.VoltageType.Voltage12 ? 0 : 1;
             liVoltageType.OnOptionsSelectedChanged += new OnOptionsSelectedChangedHandler(liVoltageType_OnOptionsSelectedChanged);
             liVoltageType.Parent = this.pnl;
 
@@ -210,16 +210,16 @@ namespace DRADETO.UI.Documenting.Tasks.TaskDetail
             {
                 switch ((_firstInstrument as TransmitterInstrument).HartProcessType)
                 {
-                    case HartProcessType.ByInput:
+                    case HartProcessType.PV:
                         unitText = _firstInstrument.InputInfo.UnitText;
                         break;
-                    case HartProcessType.ByOutput:
+                    case HartProcessType.AO:
                         unitText = _firstInstrument.OutputInfo.UnitText;
                         break;
-                    case HartProcessType.MilliAmp:
+                    case HartProcessType.CA:
                         unitText = "mA";
                         break;
-                    case HartProcessType.Percent:
+                    case HartProcessType.PERCENT:
                         unitText = "%";
                         break;
                 }
@@ -256,16 +256,16 @@ namespace DRADETO.UI.Documenting.Tasks.TaskDetail
             {
                 switch ((_firstInstrument as TransmitterInstrument).HartProcessType)
                 {
-                    case HartProcessType.ByInput:
+                    case HartProcessType.PV:
                         unit = _firstInstrument.InputInfo.Unit;
                         break;
-                    case HartProcessType.ByOutput:
+                    case HartProcessType.AO:
                         unit = _firstInstrument.OutputInfo.Unit;
                         break;
-                    case HartProcessType.MilliAmp:
+                    case HartProcessType.CA:
                         unit = SelreFen.Application.Core.Units.GetUnitByName("mA");
                         break;
-                    case HartProcessType.Percent:
+                    case HartProcessType.PERCENT:
                         unit = new SelreFen.Application.Core.TextualUnit("%");
                         break;
                 }

@@ -348,7 +348,7 @@ namespace DRADETO.UI.Documenting.Tasks.TaskDetail
             liVoltageType.OptionCount = 2;
             liVoltageType.Border = true;
             liVoltageType.OptionsTexts = new string[] { "12V", "30V" };
-            liVoltageType.SelectedIndex = _voltageType == VoltageType._12V ? 0 : 1;
+            liVoltageType.SelectedIndex = _voltageType == VoltageType.Voltage12 ? 0 : 1;
             liVoltageType.OnOptionsSelectedChanged += liVoltageType_OnOptionsSelectedChanged;
             liVoltageType.Parent = pnl;
 

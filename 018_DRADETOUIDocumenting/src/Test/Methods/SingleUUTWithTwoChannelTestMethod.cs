@@ -39,7 +39,7 @@ namespace DRADETO.UI.Documenting.Test.Methods
                 // reading it belongs to.
                 processRunningPoint.ReadingIndex += 1;
 
-                if (processRunningPoint == null || (processRunningPoint != null && processRunningPoint.IsReadingCompleted))
+                if (processRunningPoint == null || (processRunningPoint != null && processRunningPoint.ReadingIndex >= processRunningPoint.ReadingCount))
                     return true;
                 else
                     return false;

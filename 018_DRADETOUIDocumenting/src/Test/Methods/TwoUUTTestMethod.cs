@@ -102,7 +102,7 @@ namespace DRADETO.UI.Documenting.Test.Methods
                 ++currPoint.ReadingIndex;
 
                 //点未进入初采阶段或当前读数超过一组读数最大次数
-                if (currPoint == null || (currPoint != null && currPoint.IsReadingCompleted))
+                if (currPoint == null || (currPoint != null && currPoint.ReadingIndex >= currPoint.ReadingCount))
                     return true;
                 else
                     return false;

@@ -21,7 +21,7 @@ namespace DRADETO.UI.Documenting.Test.StateViews
             DRADETO.Module.Controller.Controller.Entity.StopSource();
 
             F1.Image = ImagesManager.Cancel;
-            F1.Tag = new EventHandler(this.TestForm.ExitTest);
+            F1.Tag = new EventHandler(this.TestForm.AskToExit);
             F1.Visible = true;
 
             F6.Image = ImagesManager.File_Save;

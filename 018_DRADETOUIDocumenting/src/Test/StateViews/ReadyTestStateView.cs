@@ -22,7 +22,7 @@ namespace DRADETO.UI.Documenting.Test.StateViews
         public override void Show()
         {
             F1.Image = ImagesManager.Cancel;
-            F1.Tag = new EventHandler(this.TestForm.ExitTest);
+            F1.Tag = new EventHandler(this.TestForm.AskToExit);
             F1.Visible = true;
 
             F2.Visible = F3.Visible = F4.Visible = false;

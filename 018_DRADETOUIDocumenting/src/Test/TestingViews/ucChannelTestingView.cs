@@ -28,7 +28,7 @@ namespace DRADETO.UI.Documenting.Test.TestingViews
         {
             if (runningPoint == null)
                 return string.Empty;
-            string title = string.Format("{0} {1}", runningPoint.SetValue, RunningInfo.RunningPoints.Count > 0 ? RefChannel.UnitText : string.Empty);
+            string title = string.Format("{0} {1}", runningPoint.SetValue, RefChannel != null ? RefChannel.UnitText : string.Empty);
             if (runningPoint.ReadingCount > 1)
                 title += string.Format("  {0}/{1}", runningPoint.ReadingIndex + 1, runningPoint.ReadingCount);
             return title;

@@ -8,7 +8,7 @@ namespace SelreFen.Application.Core
     /// <summary>
     /// A value and its decimals. NaN is an undefined value; NaN and the infinities (over range) are illegal values.
     /// </summary>
-    public class TValue
+    public class TValue : IComparable
     {
         /// <summary>
         /// No value.
@@ -47,6 +47,15 @@ namespace SelreFen.Application.Core
         public double ToDouble()
         {
             return Value;
+        }
+
+        /// <summary>
+        /// Orders by the value (set points sorted by their set value).
+        /// </summary>
+        public int CompareTo(object obj)
+        {
+            TValue other = obj as TValue;
+            return other == null ? 1 : Value.CompareTo(other.Value);
         }
 
         public static implicit operator double(TValue value)
