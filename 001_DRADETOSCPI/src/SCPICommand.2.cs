@@ -711,7 +711,7 @@ namespace DRADETO.SCPI
                 foreach (var dev in devs)
                 {
                     s1.Append(';');
-                    s1.Append(dev.IdentifierInfo.Polling_Address);
+                    s1.Append(dev.IdentifierInfo.PollingAddress);
                     s1.Append(',');
                     s1.Append(dev.DeviceType);
                 }
@@ -742,7 +742,7 @@ namespace DRADETO.SCPI
                     List<HartUniversalDevice> devs = hartChannel.HART.Devices;
                     foreach (var de in devs)
                     {
-                        if (add == de.IdentifierInfo.Polling_Address)
+                        if (add == de.IdentifierInfo.PollingAddress)
                         {
                             dev = de;
                             break;

@@ -112,14 +112,7 @@ namespace DRADETO.SCPI
         {
             IApplication app = FindApplication(GetParam(commandInfo, 0), commandInfo);
             if (app == null) return false;
-            Form owner = Application.OpenForms.Count > 0 ? Application.OpenForms[0] : null;
-            if (owner == null)
-            {
-                AddMessageToErrorQueue(ExecutionError.ExecutionFailed, commandInfo);
-                return false;
-            }
-            owner.BeginInvoke((Action)app.Open);
-            return true;
+            return Done(PostToUI(app.Open), commandInfo);
         }
 
         /// <summary>

@@ -1,5 +1,7 @@
 using System;
 using System.Globalization;
+using System.Threading;
+using System.Windows.Forms;
 
 using SelreFen.IO.Log;
 using SelreFen.Protocols.SCPI;
@@ -14,6 +16,51 @@ namespace DRADETO.SCPI
         /// True once the application commands are registered on the listener.
         /// </summary>
         private static bool applicationCommandsInitialed;
+
+        /// <summary>
+        /// The UI thread's context: the thread that first uses the class (the program's start,
+        /// registering the commands), when it runs the windows.
+        /// </summary>
+        private static readonly SynchronizationContext uiContext;
+
+        static SCPICommand()
+        {
+            uiContext = SynchronizationContext.Current as WindowsFormsSynchronizationContext;
+        }
+
+        /// <summary>
+        /// Runs an action on the UI thread and gives its result (handlers run on the carrier's
+        /// thread; module events update the screens); directly when there is no UI thread.
+        /// </summary>
+        private static bool OnUI(Func<bool> action)
+        {
+            if (uiContext == null || uiContext == SynchronizationContext.Current) return action();
+            bool result = false;
+            Exception error = null;
+            uiContext.Send(state =>
+            {
+                try
+                {
+                    result = action();
+                }
+                catch (Exception ex)
+                {
+                    error = ex;
+                }
+            }, null);
+            if (error != null) throw new InvalidOperationException(error.Message, error);
+            return result;
+        }
+
+        /// <summary>
+        /// Starts an action on the UI thread without waiting for it; false when there is no UI thread.
+        /// </summary>
+        private static bool PostToUI(Action action)
+        {
+            if (uiContext == null) return false;
+            uiContext.Post(state => action(), null);
+            return true;
+        }
 
         /// <summary>
         /// The program's SCPI listener.

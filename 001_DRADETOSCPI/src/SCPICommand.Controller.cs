@@ -63,7 +63,7 @@ namespace DRADETO.SCPI
         /// </summary>
         private static bool SetMeasureStatus(CommandInfo commandInfo)
         {
-            return Done(Controller.Entity.SetMeasure(), commandInfo);
+            return Done(OnUI(() => Controller.Entity.SetMeasure()), commandInfo);
         }
 
         /// <summary>
@@ -92,7 +92,7 @@ namespace DRADETO.SCPI
                 AddMessageToErrorQueue(ExecutionError.DataOutOfRange, commandInfo);
                 return false;
             }
-            return Done(c.SetAutoControlParam(ControlStatus.Control, value, diff, c.TemperatureUnit, slew), commandInfo);
+            return Done(OnUI(() => c.SetAutoControlParam(ControlStatus.Control, value, diff, c.TemperatureUnit, slew)), commandInfo);
         }
 
         /// <summary>
@@ -108,7 +108,7 @@ namespace DRADETO.SCPI
                 AddMessageToErrorQueue(ExecutionError.DataOutOfRange, commandInfo);
                 return false;
             }
-            return Done(c.SetAutoControlParam(ControlStatus.Control, value, diff, c.TemperatureUnit, c.CtrlOptions.SlewRateCelsiusPerSeconds), commandInfo);
+            return Done(OnUI(() => c.SetAutoControlParam(ControlStatus.Control, value, diff, c.TemperatureUnit, c.CtrlOptions.SlewRateCelsiusPerSeconds)), commandInfo);
         }
 
         /// <summary>
@@ -144,7 +144,7 @@ namespace DRADETO.SCPI
                 return false;
             }
             double slew = TemperatureUnit.ConvertDiffToCelsius(perMinute, c.TemperatureUnit) / 60;
-            return Done(c.SetAutoControlParam(ControlStatus.SemiAutoControl, value, diff, c.TemperatureUnit, slew), commandInfo);
+            return Done(OnUI(() => c.SetAutoControlParam(ControlStatus.SemiAutoControl, value, diff, c.TemperatureUnit, slew)), commandInfo);
         }
 
         /// <summary>
@@ -155,7 +155,7 @@ namespace DRADETO.SCPI
             double fan, high, low, air;
             if (!TryGetDouble(commandInfo, 0, out fan) || !TryGetDouble(commandInfo, 1, out high)
                 || !TryGetDouble(commandInfo, 2, out low) || !TryGetDouble(commandInfo, 3, out air)) return false;
-            return Done(Controller.Entity.SetManualControl((float)fan, (float)high, (float)low, (float)air), commandInfo);
+            return Done(OnUI(() => Controller.Entity.SetManualControl((float)fan, (float)high, (float)low, (float)air)), commandInfo);
         }
 
         /// <summary>
@@ -886,7 +886,7 @@ namespace DRADETO.SCPI
         private static bool SetSoftCutDownEnable(CommandInfo commandInfo)
         {
             if (!ParseBool(GetParam(commandInfo, 0))) return true;
-            return Done(Controller.Entity.StopSource(), commandInfo);
+            return Done(OnUI(() => Controller.Entity.StopSource()), commandInfo);
         }
 
         /// <summary>

@@ -406,13 +406,7 @@ namespace DRADETO.SCPI
             string code = GetParam(commandInfo, 1);
             double seconds;
             if (!TryGetInRange(commandInfo, 2, 0, 3600, out seconds)) return false;
-            Form owner = Application.OpenForms.Count > 0 ? Application.OpenForms[0] : null;
-            if (owner == null)
-            {
-                AddMessageToErrorQueue(ExecutionError.ExecutionFailed, commandInfo);
-                return false;
-            }
-            owner.BeginInvoke((Action)(() =>
+            return Done(PostToUI(() =>
             {
                 if (captchaForm != null && !captchaForm.IsDisposed) captchaForm.Close();
                 captchaForm = null;
@@ -427,9 +421,8 @@ namespace DRADETO.SCPI
                     timer.Tick += (s, e) => { timer.Dispose(); form.Close(); };
                     timer.Start();
                 }
-                form.Show(owner);
-            }));
-            return true;
+                form.Show();
+            }), commandInfo);
         }
 
         private static System.Drawing.FontFamily FontFamily()

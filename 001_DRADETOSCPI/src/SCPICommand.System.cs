@@ -4,7 +4,6 @@ using System.Diagnostics;
 using System.Globalization;
 using System.IO;
 using System.Linq;
-using System.Security.Cryptography;
 using System.Text;
 using System.Windows.Forms;
 
@@ -30,20 +29,6 @@ namespace DRADETO.SCPI
         /// True while the local (touch) control is locked by SYSTem:KLOCk.
         /// </summary>
         private static bool localControlLocked;
-
-        /// <summary>
-        /// Runs an action on the UI thread (handlers run on the carrier's thread; module events
-        /// update the screens), or directly when no window is open.
-        /// </summary>
-        private static bool OnUI(Func<bool> action)
-        {
-            Form form = Application.OpenForms.Count > 0 ? Application.OpenForms[0] : null;
-            if (form != null && !form.IsDisposed && form.InvokeRequired)
-            {
-                return (bool)form.Invoke(action);
-            }
-            return action();
-        }
 
         /// <summary>
         /// A field of the host profile (Host.config, section "Host").
@@ -374,9 +359,9 @@ namespace DRADETO.SCPI
         #region Registry
 
         /// <summary>
-        /// The root key of a full key name.
+        /// The root key of a full key name; subKey is the rest of the name.
         /// </summary>
-        private static RegistryKey OpenKey(string name, bool write, out string subKey)
+        private static RegistryKey OpenKey(string name, out string subKey)
         {
             int slash = name.IndexOf('\\');
             string root = slash < 0 ? name : name.Substring(0, slash);
@@ -404,7 +389,7 @@ namespace DRADETO.SCPI
         private static bool SetRegistry(CommandInfo commandInfo)
         {
             string subKey;
-            RegistryKey root = OpenKey(GetParam(commandInfo, 0), true, out subKey);
+            RegistryKey root = OpenKey(GetParam(commandInfo, 0), out subKey);
             string text = GetParam(commandInfo, 2);
             try
             {
@@ -435,7 +420,7 @@ namespace DRADETO.SCPI
         private static bool GetRegistry(CommandInfo commandInfo)
         {
             string subKey;
-            RegistryKey root = OpenKey(GetParam(commandInfo, 0), false, out subKey);
+            RegistryKey root = OpenKey(GetParam(commandInfo, 0), out subKey);
             using (RegistryKey key = root.OpenSubKey(subKey))
             {
                 object value = key == null ? null : key.GetValue(GetParam(commandInfo, 1));
@@ -458,7 +443,7 @@ namespace DRADETO.SCPI
         private static bool DeleteRegistry(CommandInfo commandInfo)
         {
             string subKey;
-            RegistryKey root = OpenKey(GetParam(commandInfo, 0), true, out subKey);
+            RegistryKey root = OpenKey(GetParam(commandInfo, 0), out subKey);
             string name = GetParam(commandInfo, 1);
             if (string.IsNullOrEmpty(name))
             {
@@ -486,7 +471,7 @@ namespace DRADETO.SCPI
                 Registry.CurrentUser.Flush();
                 Registry.Users.Flush();
             }
-            else OpenKey(hive, true, out subKey).Flush();
+            else OpenKey(hive, out subKey).Flush();
             return true;
         }
 
@@ -568,14 +553,7 @@ namespace DRADETO.SCPI
         private static bool DisplayMessagebox(CommandInfo commandInfo)
         {
             string text = GetParam(commandInfo, 0);
-            Form form = Application.OpenForms.Count > 0 ? Application.OpenForms[0] : null;
-            if (form == null)
-            {
-                AddMessageToErrorQueue(ExecutionError.ExecutionFailed, commandInfo);
-                return false;
-            }
-            form.BeginInvoke((Action)(() => MessageBox.Show(form, text)));
-            return true;
+            return Done(PostToUI(() => MessageBox.Show(text)), commandInfo);
         }
 
         /// <summary>DISPlay:DECimals:CONTrol? : decimals of the block temperature.</summary>
@@ -962,14 +940,7 @@ namespace DRADETO.SCPI
         /// </summary>
         private static bool SystemReboot(CommandInfo commandInfo)
         {
-            Form form = Application.OpenForms.Count > 0 ? Application.OpenForms[0] : null;
-            if (form == null)
-            {
-                AddMessageToErrorQueue(ExecutionError.ExecutionFailed, commandInfo);
-                return false;
-            }
-            form.BeginInvoke((Action)Application.Restart);
-            return true;
+            return Done(PostToUI(DRADETO.Core.Platform.PlatformHelper.ReBoot), commandInfo);
         }
 
         /// <summary>
@@ -1065,13 +1036,7 @@ namespace DRADETO.SCPI
             System.Drawing.Color[] colors = { System.Drawing.Color.Red, System.Drawing.Color.Green, System.Drawing.Color.Blue,
                 System.Drawing.Color.White, System.Drawing.Color.Black };
             System.Drawing.Color color = colors[((int)n - 1) % colors.Length];
-            Form owner = Application.OpenForms.Count > 0 ? Application.OpenForms[0] : null;
-            if (owner == null)
-            {
-                AddMessageToErrorQueue(ExecutionError.ExecutionFailed, commandInfo);
-                return false;
-            }
-            owner.BeginInvoke((Action)(() =>
+            return Done(PostToUI(() =>
             {
                 Form check = new Form { FormBorderStyle = FormBorderStyle.None, WindowState = FormWindowState.Maximized, BackColor = color, TopMost = true };
                 Timer timer = new Timer { Interval = Math.Max(1, (int)(seconds * 1000)) };
@@ -1079,8 +1044,7 @@ namespace DRADETO.SCPI
                 check.Click += (s, e) => check.Close();
                 check.Show();
                 timer.Start();
-            }));
-            return true;
+            }), commandInfo);
         }
 
         /// <summary>

@@ -72,6 +72,7 @@ namespace DRADETO.Apps.StepTest
 
         public override int GetDatasCount()
         {
+            StepTestDataManager.InitializeDatabase();
             var dbConnection = new System.Data.SQLite.SQLiteConnection(
                 "Data Source=" + StepTestDataManager.DBSource + ";Pooling=true;FailIfMissing=false");
             dbConnection.Open();

@@ -162,10 +162,7 @@ namespace DRADETO.Apps.SwitchTest
             SetSwitchParams(param, enable);
 
             // 离合器类型
-            types.Add(SwitchCategory.OFF);
-            types.Add(SwitchCategory.CTS);
-            types.Add(SwitchCategory.MANUAL);
-            types.Add(SwitchCategory.CONTACTOR);
+            types.AddRange(SwitchParams.GetSwitchTypes());
             this.ResumeLayout(false);
         }
 

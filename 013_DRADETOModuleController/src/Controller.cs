@@ -260,6 +260,14 @@ namespace DRADETO.Module.Controller
             get { return InnerURV + 5f; }
         }
 
+        /// <summary>
+        /// The temperature channels of the controller: the block temperature it controls.
+        /// </summary>
+        public TemperatureChannel[] Channels
+        {
+            get { return new TemperatureChannel[] { this }; }
+        }
+
         public string SN { get; set; } = string.Empty;
 
         public string HWVersion { get; set; } = string.Empty;
@@ -287,6 +295,15 @@ namespace DRADETO.Module.Controller
         public bool IsInternalReference
         {
             get { return _tempReference == TemperatureReference.Internal; }
+        }
+
+        /// <summary>
+        /// Sends the control reference to the board; telegram 518 carries only the reference, not
+        /// where an external one comes from.
+        /// </summary>
+        public bool SetControlTemperatureReference(TemperatureReference reference, ExtRefSource source)
+        {
+            return SetControlTemperatureReference(reference);
         }
 
         /// <summary>
@@ -367,6 +384,15 @@ namespace DRADETO.Module.Controller
         }
 
         /// <summary>
+        /// Starts control on a set point now (the board has no delayed start to cancel, so
+        /// cancelDelay changes nothing).
+        /// </summary>
+        public bool SetTargetValue(double value, bool cancelDelay)
+        {
+            return SetTargetValue(value);
+        }
+
+        /// <summary>
         /// Starts control on a set point within the range, ignoring the user limits.
         /// </summary>
         public bool SetTargetValueWithoutLimit(double value, double diff, TemperatureUnit unit)
@@ -409,6 +435,16 @@ namespace DRADETO.Module.Controller
         {
             if (double.IsNaN(_targetValueCelsius)) return false;
             return SetAutoControlParam(ControlStatus.Control, _targetValueCelsius, 0, TemperatureUnit.C, CtrlOptions.SlewRateCelsiusPerSeconds);
+        }
+
+        /// <summary>
+        /// Starts control on a set point (controller unit) within the set point limits, moving
+        /// at the given slew rate (°C/s).
+        /// </summary>
+        public bool SetControl(double value, double slewRateCelsiusPerSeconds)
+        {
+            if (double.IsNaN(value) || value < SetpointLower || value > SetpointUpper) return false;
+            return SetAutoControlParam(ControlStatus.Control, value, 0, TemperatureUnit, slewRateCelsiusPerSeconds);
         }
 
         /// <summary>

@@ -34,6 +34,15 @@ namespace DRADETO.Module.Controller
         public float IntRefUserTemperatureRaw { get; private set; } = float.NaN;
         public float DiffTemperature { get; private set; } = float.NaN;
         public float ExtRefTemperature { get; private set; } = float.NaN;
+
+        /// <summary>
+        /// Difference of the external reference from the internal reference temperature.
+        /// </summary>
+        public float ExtDiffTemperature
+        {
+            get { return ExtRefTemperature - IntRefTemperature; }
+        }
+
         public float EnvironmentTemperature { get; private set; } = float.NaN;
         public float BarometicPressure { get; private set; } = float.NaN;
         public float LowLevelOutput { get; private set; }

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using DRADETO.Core.Module;
 using SelreFen.Application.Core;
 using SelreFen.Comm.Core;
 using SelreFen.Conversion;
@@ -129,6 +130,24 @@ namespace DRADETO.Module.Electric
             data.Add(cjcItem);
             data.AddRange(IBitConverter.GetBytes(r0, false));
             return IsOk(Execute(0x0114, data.ToArray()));
+        }
+
+        /// <summary>
+        /// Sends the data of the reference probe on the PRT input (0x0115): its sensor type, then
+        /// as floats its range (TMin, TMax) and the coefficients of its curve (R0 or Rtp, A, B, C,
+        /// D, W(660.323), a4, b4).
+        /// </summary>
+        public bool SetPRTInfo(SmartReferenceSensorInfo info)
+        {
+            if (info == null) return false;
+            List<byte> data = new List<byte>();
+            data.Add((byte)info.SensorType);
+            double[] values = { info.TMin, info.TMax, info.R0_Rtp, info.A, info.B, info.C, info.D, info.W660_323, info.A4, info.B4 };
+            foreach (double value in values)
+            {
+                data.AddRange(IBitConverter.GetBytes((float)value, false));
+            }
+            return IsOk(Execute(0x0115, data.ToArray()));
         }
 
         /// <summary>

@@ -35,8 +35,8 @@ namespace DRADETO.Module.Electric
             Item = item;
             InChannelGroup = isCHAGroup;
             Accuracy = accuracy;
-            Image = img;
-            SmallImage = smallImg;
+            Image = img ?? ItemImage(item);
+            SmallImage = smallImg ?? Image;
             TVUnit = SVUnit = PVRawUnit = FVUnit = Unit;
             TVDigits = digits;
             TVDecimals = SVDecimals = FVDecimals = decimals;
@@ -64,6 +64,8 @@ namespace DRADETO.Module.Electric
         public static readonly ElectricalChannel CHB_TC = new TCChannel(ChannelGroup.CHB, "TC", -270, 1820, -270, 1820, 6, 5, 7, 2, string.Empty);
         public static readonly ElectricalChannel CHA_Switch = new SwitchChannel(ChannelGroup.CHA, "Switch", (short)ElectricUnit.kohm.Id, 0, 100, 0, 100, 6, 5, 7, 3, string.Empty, null, null);
         public static readonly ElectricalChannel CHB_Switch = new SwitchChannel(ChannelGroup.CHB, "Switch", (short)ElectricUnit.kohm.Id, 0, 100, 0, 100, 6, 5, 7, 3, string.Empty, null, null);
+        public static readonly ElectricalHartChannel CHA_HART = new ElectricalHartChannel(ChannelGroup.CHA);
+        public static readonly ElectricalHartChannel CHB_HART = new ElectricalHartChannel(ChannelGroup.CHB);
 
         /// <summary>
         /// The channel of an item in a group (the None channel for items the board has not).
@@ -81,9 +83,31 @@ namespace DRADETO.Module.Electric
                 case ElectricalChannelItem.RTD: return a ? CHA_RTD : CHB_RTD;
                 case ElectricalChannelItem.TC: return a ? CHA_TC : CHB_TC;
                 case ElectricalChannelItem.Switch: return a ? CHA_Switch : CHB_Switch;
+                case ElectricalChannelItem.HART: return a ? CHA_HART : CHB_HART;
                 case ElectricalChannelItem.CJC: return a ? CJCA : CJCB;
             }
             return a ? CHA_None : CHB_None;
+        }
+
+        /// <summary>
+        /// The picture of an item, for channels made without one.
+        /// </summary>
+        private static Image ItemImage(ElectricalChannelItem item)
+        {
+            switch (item)
+            {
+                case ElectricalChannelItem.mA: return DRADETO.Resources.ImagesManager.Ch_mAIn;
+                case ElectricalChannelItem.V: return DRADETO.Resources.ImagesManager.Ch_VIn;
+                case ElectricalChannelItem.mV: return DRADETO.Resources.ImagesManager.Ch_mVIn;
+                case ElectricalChannelItem.R400:
+                case ElectricalChannelItem.R4k: return DRADETO.Resources.ImagesManager.Ch_OhmIn;
+                case ElectricalChannelItem.RTD: return DRADETO.Resources.ImagesManager.Ch_RTDIn;
+                case ElectricalChannelItem.TC: return DRADETO.Resources.ImagesManager.Ch_TCIn;
+                case ElectricalChannelItem.Switch: return DRADETO.Resources.ImagesManager.Ch_Switch;
+                case ElectricalChannelItem.HART: return DRADETO.Resources.ImagesManager.Ch_Hart;
+                case ElectricalChannelItem.CJC: return DRADETO.Resources.ImagesManager.Ch_CJC;
+            }
+            return DRADETO.Resources.ImagesManager.Ch_UnAttached;
         }
 
         /// <summary>
@@ -248,6 +272,15 @@ namespace DRADETO.Module.Electric
         }
 
         /// <summary>
+        /// Sets the value a sourcing channel puts out; the board's channels only measure, so
+        /// nothing is set.
+        /// </summary>
+        public bool SetTargetValue(double value, bool start)
+        {
+            return false;
+        }
+
+        /// <summary>
         /// The electrical value.
         /// </summary>
         public double TV
@@ -263,6 +296,38 @@ namespace DRADETO.Module.Electric
         public virtual string SVText
         {
             get { return TrimF(SV, SVDecimals); }
+        }
+
+        private ScaleProfile _scale;
+
+        /// <summary>
+        /// True while the reading is shown scaled.
+        /// </summary>
+        public bool IsScale { get; private set; }
+
+        /// <summary>
+        /// The reading scaled by the channel's scale profile (the reading itself when not scaled).
+        /// </summary>
+        public double ScalePV
+        {
+            get { return IsScale && _scale != null ? _scale.GetXferFunctionValue(PV) : PV; }
+        }
+
+        /// <summary>
+        /// Decimals of the scaled reading.
+        /// </summary>
+        public int ScaleDecimal
+        {
+            get { return IsScale && _scale != null ? _scale.ScaleDecimals : Decimals; }
+        }
+
+        /// <summary>
+        /// Switches the scaling of the reading on (with its profile) or off.
+        /// </summary>
+        public void SetScaleConfig(bool isScale, ScaleProfile profile)
+        {
+            IsScale = isScale && profile != null;
+            _scale = profile;
         }
 
         private readonly Queue<KeyValuePair<DateTime, double>> _samples = new Queue<KeyValuePair<DateTime, double>>();
@@ -306,6 +371,14 @@ namespace DRADETO.Module.Electric
         {
             OnSwitchStatusChangedEventHandler handler = OnSwitchStatusChanged;
             if (handler != null) handler(this, ref action);
+        }
+
+        /// <summary>
+        /// Takes new parameters (not kept in the profile).
+        /// </summary>
+        public bool Load(ElectricChannelParams chParams)
+        {
+            return Load(chParams, false, true);
         }
 
         /// <summary>

@@ -52,6 +52,7 @@ namespace DRADETO.Module.Electric
         {
             CHA = ElectricalChannel.CHA_None;
             CHB = ElectricalChannel.CHB_None;
+            PRT = new PRTChannel();
         }
 
         #region Static members
@@ -155,9 +156,55 @@ namespace DRADETO.Module.Electric
         public ElectricalChannel CHB { get; private set; }
 
         /// <summary>
+        /// The user calibration data of the channel under a switch test, read from the board; null
+        /// when no channel is switch testing or the board holds none.
+        /// </summary>
+        public ElectricCalibrationData SwitchCalibrationData
+        {
+            get
+            {
+                ElectricalChannel ch = CHA.IsSwitchTesting ? CHA : (CHB.IsSwitchTesting ? CHB : null);
+                bool isCalibrated;
+                ElectricCalibrationData data;
+                if (ch == null || !Commands.GetCalibrationData(SelreFen.Application.Core.CalibrationRole.User, ch.ChannelCode, out isCalibrated, out data))
+                    return null;
+                return data;
+            }
+        }
+
+        /// <summary>
+        /// Writes the switch channel's calibration data back to the board, after a calibration save
+        /// during a switch test.
+        /// </summary>
+        public bool SetCalibrateDataSwitch(ElectricCalibrationData data)
+        {
+            return data != null && Commands.SetCalibrationData(SelreFen.Application.Core.CalibrationRole.User, data);
+        }
+
+        /// <summary>
+        /// The reference input (PRT).
+        /// </summary>
+        public PRTChannel PRT { get; private set; }
+
+        /// <summary>
         /// True while the board answers the reading requests.
         /// </summary>
         public bool IsOnline { get; private set; }
+
+        /// <summary>
+        /// False while the service screens test the memory of the smart reference probe.
+        /// </summary>
+        public bool IsRefNotInTesting { get; set; } = true;
+
+        /// <summary>
+        /// Hardware version of the board.
+        /// </summary>
+        public string HWVersion { get; set; } = string.Empty;
+
+        /// <summary>
+        /// Firmware version of the board.
+        /// </summary>
+        public string SWVersion { get; set; } = string.Empty;
 
         /// <summary>
         /// 测量模式 of the mV item.
@@ -260,6 +307,26 @@ namespace DRADETO.Module.Electric
         }
 
         /// <summary>
+        /// Switches the scaling of a channel's reading on (with its profile) or off.
+        /// </summary>
+        public void SetScale(ElectricalChannel channel, bool isScale, ScaleProfile profile)
+        {
+            channel.SetScaleConfig(isScale, profile);
+        }
+
+        /// <summary>
+        /// Takes the CJC sensors' R0 from the board (after they were calibrated).
+        /// </summary>
+        public bool InitializeCJCChannels()
+        {
+            float cjcaR0, cjcbR0, rref, cjcamtR0, cjcbmtR0, initialR0;
+            if (!Commands.GetCJCRTDR0(out cjcaR0, out cjcbR0, out rref, out cjcamtR0, out cjcbmtR0, out initialR0)) return false;
+            ElectricalChannel.CJCA.Load(cjcaR0);
+            ElectricalChannel.CJCB.Load(cjcbR0);
+            return true;
+        }
+
+        /// <summary>
         /// Zeroes a measurement at its present reading.
         /// </summary>
         public bool Zero(ElectricalChannelCode code)
@@ -359,6 +426,27 @@ namespace DRADETO.Module.Electric
         }
 
         /// <summary>
+        /// Simulates the fault of a diagnosis item (304-312): its live value is set far outside
+        /// its limits until the next reading of the board state.
+        /// </summary>
+        public void SetElectricityLiveData(ushort funcId)
+        {
+            const float Fault = 1000f;
+            if (funcId == 312)
+            {
+                ADTemperature = Fault;
+                return;
+            }
+            // Rails in the order of the power status: +5, -5, +2.5, -2.5, CH1 24, CH2 24, 5.8, 24 V.
+            int[] rail = { 7, 0, 1, 2, 3, 4, 5, 6 };
+            if (funcId < 304 || funcId > 311) return;
+            ElectricityVoltageValue v = VoltageValue;
+            float[] rails = { v.PositiveV5, v.NegativeV5, v.PositiveV2_5, v.NegativeV2_5, v.ChaV24Value, v.ChbV24Value, v.V5_8, v.V24Value };
+            rails[rail[funcId - 304]] = Fault;
+            VoltageValue = new ElectricityVoltageValue(rails);
+        }
+
+        /// <summary>
         /// Reads the rails, the AD temperature and the fault bits.
         /// </summary>
         private void PollBoardState()
@@ -402,6 +490,7 @@ namespace DRADETO.Module.Electric
             if (++_pollCount % 10 == 1) PollBoardState();
             ElectricalChannel.CJCA.SetProcessValues(v[2], v[2], 0);
             ElectricalChannel.CJCB.SetProcessValues(v[3], v[3], 0);
+            PRT.SetProcessValues(v[4], v[4], 0);
             Hand(chA, v[0]);
             Hand(chB, v[1]);
             OnMeasuringValueChangedEventHandler handler = OnMeasuringValueChanged;

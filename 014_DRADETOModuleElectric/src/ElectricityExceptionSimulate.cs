@@ -1,6 +1,3 @@
-using DRADETO.Module.SensorException;
-using DRADETO.Resources.Strings;
-using DRADETO.SkyeySensor;
 using SDCModule;
 using System.Collections.Generic;
 

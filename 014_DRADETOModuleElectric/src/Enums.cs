@@ -116,6 +116,11 @@ namespace DRADETO.Module.Electric
         Ch_R4kIn_B_2 = R4k_2W_2,
         Ch_R4kIn_B_3 = R4k_3W_2,
         Ch_R4kIn_B_4 = R4k_4W_2,
+        // The HART channel (CH1) under the names the HART screens compare with.
+        HART = HART_1,
+        CHA = HART_1,
+        HART4 = HART_1,
+        PressureInternalInput = HART_1,
     }
     /// <summary>
     /// Numbers are explicit and not continuous; R400 to HART follow on from mV = 3, and CJC and Ref
@@ -136,6 +141,18 @@ namespace DRADETO.Module.Electric
         CJC,
         Ref,
         TC = 20,
+
+        // Items of other board models (24 V loop on CH1, sourcing, simulation, thermistor, 2/3-wire
+        // voltage and RTD calibration); this board has none of them.
+        CH1_24V = 30,
+        VOT2,
+        VOT3,
+        RTD2,
+        RThm,
+        SimRTD,
+        SimTC,
+        SourceMA,
+        SourceV,
 
         // The names other parts use for the same items.
         NONE = None,
@@ -162,6 +179,10 @@ namespace DRADETO.Module.Electric
     }
     public enum HartProcessItem
     {
+        /// <summary>
+        /// No item: the channel reads nothing from the device.
+        /// </summary>
+        None = -1,
         [EnumDescription("DRADETO_HART_PV")]
         PV,
         [EnumDescription("DRADETO_HART_PVAO")]
@@ -203,5 +224,11 @@ namespace DRADETO.Module.Electric
         Two = 2,
         Three = 3,
         Four = 4,
+
+        // The names other screens use for the same wirings.
+        TwoWire = Two,
+        ThreeWire = Three,
+        FourWire = Four,
+        _2 = Two,
     }
 }

@@ -208,7 +208,17 @@ namespace DRADETO.Module.Electric
 		public RTDChannel(ChannelGroup isCHAGroup,
             string name, double lrv, double urv, double lowerLimit, double upperLimit,
             int digits, int minDigits, int maxDigits, int deciamls, string accuracy)
-            : base(ElectricalChannelItem.RTD, isCHAGroup, name, 1001, lrv, urv, lowerLimit, upperLimit, digits, minDigits, maxDigits, deciamls, accuracy,
+            : this(ElectricalChannelItem.RTD, isCHAGroup, name, lrv, urv, lowerLimit, upperLimit, digits, minDigits, maxDigits, deciamls, accuracy)
+		{
+		}
+
+		/// <summary>
+		/// An RTD channel measuring as the given item (RTD, or the PRT reference).
+		/// </summary>
+		internal RTDChannel(ElectricalChannelItem item, ChannelGroup isCHAGroup,
+            string name, double lrv, double urv, double lowerLimit, double upperLimit,
+            int digits, int minDigits, int maxDigits, int deciamls, string accuracy)
+            : base(item, isCHAGroup, name, 1001, lrv, urv, lowerLimit, upperLimit, digits, minDigits, maxDigits, deciamls, accuracy,
                 ImagesManager.Ch_RTDIn, ImagesManager.Ch_RTDIn_Small)
 		{
             TVUnit = SVUnit = ElectricUnit.ohm;

@@ -226,7 +226,7 @@ namespace DRADETO.UI.HART
                         current = 4;
                     else
                         current = 20;
-                    currentData = IBitConverter.GetBytes((float)current, false);
+                    currentData = IBitConverter.GetBytes((float)current, true);
                     // 在线更改
                     DRADETO.FieldBus.HART.HartError err = hartChannel.HART.OnlineHartDDDevice.SendCommand(
                         param.WriteCommand, currentData);
@@ -332,9 +332,8 @@ namespace DRADETO.UI.HART
             if (param != null && param.WriteCommand != null)
             {
                 byte[] valData = null;
-                // Sends the entered value as a float, for example 12.5 mA, in the byte order
-                // selected by the false argument.
-                valData = IBitConverter.GetBytes((float)val, false);
+                // Sends the entered value as a big-endian float (HART order), for example 12.5 mA.
+                valData = IBitConverter.GetBytes((float)val, true);
                 // 在线更改
                 DRADETO.FieldBus.HART.HartError err = hartChannel.HART.OnlineHartDDDevice.SendCommand(param.WriteCommand, valData);
                 if (!err.IsNoError)
@@ -421,7 +420,7 @@ namespace DRADETO.UI.HART
             {
                 byte[] currentData = null;
                 float current = 0;
-                currentData = IBitConverter.GetBytes((float)current, false);
+                currentData = IBitConverter.GetBytes((float)current, true);
                 DRADETO.FieldBus.HART.HartError err = hartChannel.HART.OnlineHartDDDevice.SendCommand(
                         param.WriteCommand, currentData);
                 if (err.IsNoError)

@@ -4,11 +4,18 @@ using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using DRADETO.Apps.AppBase;
+using DRADETO.Apps.StepTest;
 using DRADETO.Core.Module;
 using DRADETO.Core.Settings;
+using DRADETO.Module.Electric;
 using DRADETO.Resources;
 using DRADETO.UI.Base;
+using DRADETO.UI.Base.Application.Dehumidification;
+using DRADETO.UI.Base.Main;
 using DRADETO.UI.Components;
+using DRADETO.UI.Documenting;
+using DRADETO.UI.HART;
+using DRADETO.UI.Setup;
 using DRADETO.UI.SmartDiagnosisCenter;
 using DRADETO.Windows.Forms;
 using DRADETO.Wlan.WIFI.Lrd;
@@ -18,17 +25,26 @@ namespace DRADETO.UI
 {
     /// <summary>
     /// The program's main window, titled "DRADETO": the home bar with the ways to the other screens
-    /// and the status, over the controller view and the UUT view.
+    /// and the status, over the controller view and the UUT view. The views tell it by window
+    /// messages when their sub windows change, and it shares the height between them.
     /// </summary>
     public class MainForm : Form
     {
         const int BarHeight = 40;
+        const int ViewsHeight = 480 - BarHeight;
 
         private ucPanel pnlBar;
         private ucButton btnApps;
         private ucButton btnDiagnosis;
         private ucButton btnNotification;
+        private ucButton btnChannels;
+        private ucButton btnSetup;
+        private ucButton btnTask;
         private ucWLANSignalIndicator wlanIndicator;
+        private ucController ctlController;
+        private ucElectricity ctlElectricity;
+        private ucButton btnTools;
+        private bool layingOut;
 
         public MainForm()
         {
@@ -48,6 +64,9 @@ namespace DRADETO.UI
             btnApps = AddBarButton("Apps", 0, btnApps_Tapped);
             btnDiagnosis = AddBarButton("Diagnosis", 1, btnDiagnosis_Tapped);
             btnNotification = AddBarButton("Notice", 2, btnNotification_Tapped);
+            btnChannels = AddBarButton("CH1/CH2", 3, btnChannels_Tapped);
+            btnSetup = AddBarButton("Setup", 4, btnSetup_Tapped);
+            btnTask = AddBarButton("Task", 5, btnTask_Tapped);
 
             wlanIndicator = new ucWLANSignalIndicator();
             wlanIndicator.Location = new Point(640 - BarHeight, 4);
@@ -57,20 +76,129 @@ namespace DRADETO.UI
             pnlBar.Controls.Add(wlanIndicator);
             WLAN.Entity.OnWLanConnectionStatusChanged += new OnWLanConnectionStatusChangedEventHandler(WLAN_OnWLanConnectionStatusChanged);
 
+            ctlController = new ucController();
+            ctlController.Location = new Point(0, BarHeight);
+            ctlController.Name = "ctlController";
+            ctlController.Menu.menuAutoStep.ClickedHandler = new EventHandler(menuAutoStep_Clicked);
+
+            ucElectricity.ShowHartForms = new ShowHartFormsEventHandler(ShowHartForms);
+            ctlElectricity = new ucElectricity();
+            ctlElectricity.Location = new Point(0, BarHeight + 210);
+            ctlElectricity.Name = "ctlElectricity";
+
+            btnTools = new ucButton();
+            btnTools.Location = new Point(575, BarHeight + 2);
+            btnTools.Size = new Size(55, 55);
+            btnTools.Name = "btnTools";
+            btnTools.TransParent = true;
+            btnTools.Image = ImagesManager.MainScreen_Tools;
+            btnTools.Text = "Tools";
+            btnTools.ForeColor = Color.White;
+            btnTools.Tapped += new EventHandler(btnTools_Tapped);
+
             Controls.Add(pnlBar);
+            Controls.Add(btnTools);
+            Controls.Add(ctlController);
+            Controls.Add(ctlElectricity);
+            btnTools.BringToFront();
             ResumeLayout(false);
+            LayoutViews();
         }
 
         /// <summary>
-        /// The status bar's WLAN icon follows the connection and its signal.
+        /// Once the window is up, the dehumidification reminder checks the operating time.
         /// </summary>
-        private void WLAN_OnWLanConnectionStatusChanged(object sender, WLANConnectionStatus connectionStatus)
+        protected override void OnShown(EventArgs e)
         {
-            UIHelper.UIThread(this, () =>
+            base.OnShown(e);
+            BeginInvoke((MethodInvoker)delegate { Dehumidification.Entity.StartLogOperationTimeTimer(); });
+        }
+
+        /// <summary>
+        /// The views' messages: each asks for its share of the height again.
+        /// </summary>
+        protected override void WndProc(ref Message m)
+        {
+            switch (m.Msg)
             {
-                wlanIndicator.SignalStrength = SignalConverter.DBToStrength(WLAN.Entity.Rssi);
-                wlanIndicator.Invalidate();
-            });
+                case WM.ADDTITLEGRIDBTN:
+                case WM.RESIZEVIEW:
+                case WM.CHVISBLECHANGED:
+                case WM.PARENTSUBWNDCHANGED:
+                case WM.USR_WND_NOTIFY:
+                    LayoutViews();
+                    return;
+            }
+            base.WndProc(ref m);
+        }
+
+        /// <summary>
+        /// Shares the height below the bar: the controller view takes all of it while no UUT
+        /// channel is shown, 270 with one and 210 with two (the UUT view the rest).
+        /// </summary>
+        private void LayoutViews()
+        {
+            if (layingOut || ctlController == null || ctlElectricity == null) return;
+            layingOut = true;
+            try
+            {
+                int channels = ctlElectricity.SubWndCount;
+                int controllerHeight = ctlController.SubWndCount == 0 ? 0
+                    : channels == 0 ? ViewsHeight : channels == 1 ? 270 : 210;
+                ctlController.SuspendLayout();
+                ctlController.Bounds = new Rectangle(0, BarHeight, 640, Math.Max(controllerHeight, 1));
+                ctlController.ResumeLayout(true);
+                ctlElectricity.SuspendLayout();
+                ctlElectricity.Bounds = new Rectangle(0, BarHeight + controllerHeight, 640, Math.Max(ViewsHeight - controllerHeight, 1));
+                ctlElectricity.ResumeLayout(true);
+                btnTools.Visible = ctlController.SubWndCount > 0 && ctlController.Menu.DisplayedMenuItemCount > 0;
+            }
+            finally
+            {
+                layingOut = false;
+            }
+        }
+
+        /// <summary>
+        /// Shows the controller's tool menu below the tools button.
+        /// </summary>
+        private void btnTools_Tapped(object sender, EventArgs e)
+        {
+            ucControllerMenu menu = ctlController.Menu;
+            menu.InitializeMenuItems();
+            Point location = btnTools.PointToScreen(new Point(btnTools.Width, btnTools.Height));
+            location.X -= menu.Width;
+            menu.Location = location;
+            menu.Show(btnTools, MenuPopupDirection.PopupAtRightBottom);
+        }
+
+        /// <summary>
+        /// Opens the HART screen of the name for the transmitter on CH1, as the task screens do:
+        /// "PollingForm" gives the DialogResult of the search, "ItemList" and "ServiceForm" open
+        /// the device's setup and service menus, "ProcessForm" gives the process item chosen
+        /// (null when none was chosen).
+        /// </summary>
+        private static object ShowHartForms(string formName)
+        {
+            ElectricalHartChannel channel = Electricity.Entity.CHA as ElectricalHartChannel;
+            switch (formName)
+            {
+                case "PollingForm":
+                    return PollingForm.ShowBoxA(channel);
+                case "ItemList":
+                    ItemList.ShowSetupForm(HartMenu.FindChildMenu("SetupMenu", channel.HART.OnlineHartDDDevice.Menu), channel);
+                    return null;
+                case "ServiceForm":
+                    ServiceForm.ShowServiceForm(HartMenu.FindChildMenu("ServiceMenu", channel.HART.OnlineHartDDDevice.Menu), channel);
+                    return null;
+                case "ProcessForm":
+                    using (ProcessForm form = new ProcessForm(HartMenu.FindChildMenu("ProcessMenu", channel.HART.OnlineHartDDDevice.Menu), true, channel))
+                    {
+                        form.SelectItem = channel.ProccessItem.ToString();
+                        return form.ShowDialog() == DialogResult.OK ? form.SelectItem : null;
+                    }
+            }
+            return null;
         }
 
         /// <summary>
@@ -86,6 +214,60 @@ namespace DRADETO.UI
             btn.Tapped += tapped;
             pnlBar.Controls.Add(btn);
             return btn;
+        }
+
+        /// <summary>
+        /// The status bar's WLAN icon follows the connection and its signal.
+        /// </summary>
+        private void WLAN_OnWLanConnectionStatusChanged(object sender, WLANConnectionStatus connectionStatus)
+        {
+            UIHelper.UIThread(this, () =>
+            {
+                wlanIndicator.SignalStrength = SignalConverter.DBToStrength(WLAN.Entity.Rssi);
+                wlanIndicator.Invalidate();
+            });
+        }
+
+        /// <summary>
+        /// Opens the UUT channel settings (also while no channel is shown, when the UUT view and
+        /// its settings button are hidden).
+        /// </summary>
+        private void btnChannels_Tapped(object sender, EventArgs e)
+        {
+            using (ElectricitySettingsForm frm = new ElectricitySettingsForm())
+            {
+                frm.ShowDialog();
+            }
+        }
+
+        /// <summary>
+        /// Opens the documenting (instruments, tasks, tests and results).
+        /// </summary>
+        private void btnTask_Tapped(object sender, EventArgs e)
+        {
+            using (DocumentMainForm frm = new DocumentMainForm())
+            {
+                frm.ShowDialog();
+            }
+        }
+
+        /// <summary>
+        /// The controller tools menu's Auto Step opens the step test application.
+        /// </summary>
+        private void menuAutoStep_Clicked(object sender, EventArgs e)
+        {
+            Applications.Apps.OfType<StepTestApp>().First().Open();
+        }
+
+        /// <summary>
+        /// Opens the setup (settings, sensor and block libraries, service).
+        /// </summary>
+        private void btnSetup_Tapped(object sender, EventArgs e)
+        {
+            using (SetupForm frm = new SetupForm())
+            {
+                frm.ShowDialog();
+            }
         }
 
         /// <summary>

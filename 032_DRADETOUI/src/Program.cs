@@ -1,19 +1,30 @@
 using System;
 using System.IO;
 using System.Windows.Forms;
+using DRADETO.CloudClient.LinkToServer;
 using DRADETO.Communication.Comm;
 using DRADETO.Core;
+using DRADETO.Core.Configs.Settings;
 using DRADETO.Core.Settings;
 using DRADETO.Diagnosis;
 using DRADETO.LiveDataLog;
 using DRADETO.Marketing.Authoriaztion;
 using DRADETO.Module.Controller;
+using DRADETO.Module.Controller.Diagnosis;
 using DRADETO.Module.Electric;
+using DRADETO.Module.Electric.Diagnosis;
+using DRADETO.RemoteUpdater;
 using DRADETO.Resources;
+using DRADETO.Resources.Themes;
+using DRADETO.SCPI;
 using DRADETO.UI.Base.Application;
 using DRADETO.UI.Components;
+using DRADETO.Wlan.BT.Lrd;
 using SelreFen.Application.Core;
+using SelreFen.Application.ExceptionV2;
 using SelreFen.Comm.Core;
+using SelreFen.Communication.Core;
+using SelreFen.Protocols.SCPI;
 using SelreFen.SensorLib.DataAccess;
 
 namespace DRADETO.UI
@@ -21,9 +32,12 @@ namespace DRADETO.UI
     static class Program
     {
         /// <summary>
-        /// The program's start: sets the language, refuses to run once the authorization has
-        /// expired, connects the boards, starts the running diagnosis, the live data log and the
-        /// operating-time statistics, asks for the boot password when it is enabled and runs the
+        /// The program's start: sets the language and the theme, refuses to run once the authorization has
+        /// expired, connects the boards, registers the diagnosis items and runs the power-on
+        /// diagnosis, starts the running diagnosis, the live data log, the SCPI remote commands
+        /// (on the loopback port of the host setting "ScpiPort", any free port without it), the
+        /// operating-time statistics, the stand-ins of the cloud and update servers, the cloud link
+        /// and Bluetooth when they are switched on, asks for the boot password when it is enabled and runs the
         /// main window.
         /// </summary>
         [STAThread]
@@ -32,6 +46,7 @@ namespace DRADETO.UI
             Application.EnableVisualStyles();
 
             StringsManager.SetCurrentLanguage(Helper.GetCurrentLanguageName());
+            ThemeResourceManager.Load(SystemSettings.SelectedThemeName);
 
             if (AuthorizationExpiration.IsExpired)
             {
@@ -47,9 +62,21 @@ namespace DRADETO.UI
             Controller.Initialize();
             Electricity.Initialize();
 
+            MainBoardMapping.InitItems((DeviceType)Controller.Entity.ControllerType);
+            ControlBoardMapping.InitDiagItems();
+            ElectricBoardMapping.InitItems();
+            ElectricBoardPowerOnDiagnosis.PowerOnDiagnosis();
             SelfTestManager.InitialRunningDiagnosis((int)Controller.Entity.ControllerType);
             LiveDataLogger.Initialize(FilePath.LiveDataLogFilePath);
+            SCPICommand.InitialApplicationCommands();
+            int scpiPort;
+            int.TryParse(DRADETOHost.Read("ScpiPort", "0"), out scpiPort);
+            new TcpLineServer(scpiPort, ScpiListener.Entity.ProcessLine).Start();
             TimeStatisticsLog.Entity.Start();
+            new CloudServer.StandInServer(LinkProfile.ServerPort).Start();
+            if (LinkProfile.LinkedToServer) ClientWrapper.Enable();
+            if (BTSettingProfile.IsOpened) BT.Entity.Open();
+            UpdateServer.UpdateServerStandIn.Start(UpdateService.UpdateProfile.ServerUrl, (DRADETOHost.AppVersion.Major + 1) + ".0.0");
 
             if (DRADETOHost.BootUpPasswordProtectionEnable
                 && !AuthorityManagerHelper.CheckDataSecurityPassword(null))

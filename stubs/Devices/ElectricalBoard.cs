@@ -1,7 +1,8 @@
 // Device stand-in for the electrical measurement board (EB): not the real board, a plain
 // simulated board reached through a virtual port. It answers the CPPI telegrams of the program's
 // electric command set with readings of a simple simulated unit under test placed in the block of
-// the controller board stand-in: a 4-20 mA (1-5 V) transmitter for 0..200 °C, a type K
+// the controller board stand-in: the HART transmitter's 4-20 mA loop (read on the mA and HART
+// codes), a 1-5 V transmitter for 0..200 °C, a type K
 // thermocouple, a Pt100 (Pt1000 on the 4 kΩ range) and the PRT reference, and a switch that opens
 // above 100 °C (reading 0 closed, 1 open); the cold junction sensors read a Pt100 at 23 °C. It keeps the calibration data,
 // CJC R0 values and smart probe memory it is sent.
@@ -149,7 +150,7 @@ namespace Devices
         {
             double value;
             double span = Math.Max(0, Math.Min(1, t / 200.0));
-            if (code <= 1 || code == 21 || code == 22) value = 4 + 16 * span;
+            if (code <= 1 || code == 21 || code == 22) value = HartModem.For(block).Transmitter.LoopCurrent;
             else if (code <= 3 || code == 33 || code == 34) value = TC.K.ConvertToElectrical(t) - TC.K.ConvertToElectrical(Terminals);
             else if (code <= 5) value = Pt(Terminals, 100);
             else if (code <= 11 || code == 18) value = Pt(t, 100);

@@ -92,6 +92,61 @@ namespace Tests.Electric
         }
 
         [Fact]
+        public void HartChannelReadsTheTransmitterThroughTheBoard()
+        {
+            Assert.NotNull(Started);
+            Electricity e = Electricity.Entity;
+            ElectricalHartChannel hart = ElectricalChannel.CHA_HART;
+            ElectricalChannel before = e.CHA;
+            try
+            {
+                // The transmitter (0..200 °C on 4-20 mA) sits in the block held at 150 °C.
+                Assert.True(e.LoadChannels(hart, null, e.CHB, null));
+                Assert.True(WaitFor(() => hart.IsHartConnected && hart.IsHartProcessInfoInitialled && Math.Abs(hart.PV - 150.0) < 0.5, 30));
+                Assert.Equal(TemperatureUnit.C.Id, hart.Unit.Id);
+                Assert.InRange(hart.LoopCurrent, 15.9, 16.1);
+
+                // The loop current item shows what the board measures on the loop.
+                Assert.True(hart.SetProccessItem(HartProcessItem.LoopCurrent, false));
+                Assert.True(WaitFor(() => Math.Abs(hart.PV - 16.0) < 0.1, 5));
+                Assert.Equal("mA", hart.UnitName);
+            }
+            finally
+            {
+                hart.SetProccessItem(HartProcessItem.PV, false);
+                e.LoadChannels(before, null, e.CHB, null);
+            }
+        }
+
+        [Fact]
+        public void ScaledReadingMapsTheMeasuringRangeOntoTheScale()
+        {
+            ElectricalChannel ch = ElectricalChannel.CHB_mA;
+            ScaleProfile scale = new ScaleProfile(ch.Id, "ScaleTest");
+            scale.ChannelLrv = 4;
+            scale.ChannelUrv = 20;
+            scale.ScaleLrv = 0;
+            scale.ScaleUrv = 200;
+            scale.ScaleDecimals = 1;
+            scale.TransferFunc = 0;
+            ch.SetProcessValues(16.0, 16.0, 0, 0);
+
+            Electricity.Entity.SetScale(ch, true, scale);
+            Assert.True(ch.IsScale);
+            Assert.Equal(150.0, ch.ScalePV, 6);
+            Assert.Equal(1, ch.ScaleDecimal);
+
+            // Square root: 200 * sqrt(0.75); below the range it stays at the scale's start.
+            scale.TransferFunc = 1;
+            Assert.Equal(173.205, ch.ScalePV, 3);
+            ch.SetProcessValues(3.0, 3.0, 0, 0);
+            Assert.Equal(0.0, ch.ScalePV, 6);
+
+            Electricity.Entity.SetScale(ch, false, null);
+            Assert.Equal(3.0, ch.ScalePV, 6);
+        }
+
+        [Fact]
         public void CalibrationDataIsWrittenAndReadBack()
         {
             Assert.NotNull(Started);

@@ -59,6 +59,17 @@ namespace Tests.DocumentingScreens
         }
 
         /// <summary>
+        /// Starts the controller on the block stand-in the controller tests put on its port (the
+        /// port is opened again in case another stand-in was on it when it was first opened).
+        /// </summary>
+        private static void StartBlock()
+        {
+            RuntimeHelpers.RunClassConstructor(typeof(Tests.Controller.ControllerTests).TypeHandle);
+            Block.CommClient.Close();
+            Assert.True(Block.CommClient.Connect());
+        }
+
+        /// <summary>
         /// A thermometer read by hand, 0..100 °C, tolerance ± 0.5 °C, tested at 40 and 60 °C once
         /// each, the set points reached when the block arrives (no dwell).
         /// </summary>
@@ -88,7 +99,7 @@ namespace Tests.DocumentingScreens
         [Fact]
         public void TaskRunOverTwoPointsJudgesEachPoint()
         {
-            RuntimeHelpers.RunClassConstructor(typeof(Tests.Controller.ControllerTests).TypeHandle);
+            StartBlock();
             Assert.True(Block.IsControllerInitializedOk);
 
             ManualInputChannel thermometer = new ManualInputChannel("ST1", TemperatureUnit.C, 0, 100, 6, 2);
@@ -122,7 +133,7 @@ namespace Tests.DocumentingScreens
         [Fact]
         public void AutomaticRunReadsEachPointOnceTheBlockArrives()
         {
-            RuntimeHelpers.RunClassConstructor(typeof(Tests.Controller.ControllerTests).TypeHandle);
+            StartBlock();
             ManualInputChannel thermometer = new ManualInputChannel("ST1", TemperatureUnit.C, 0, 100, 6, 2);
             TRunningInfo runningInfo = NewRun(thermometer);
             TRunningPointList points = runningInfo.RunningPoints;

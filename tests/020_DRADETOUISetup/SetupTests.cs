@@ -2,7 +2,6 @@ using System;
 using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
-using Devices;
 using DRADETO.Apps.ThermalCalculator;
 using DRADETO.Core;
 using DRADETO.Core.Settings;
@@ -15,18 +14,12 @@ using DRADETO.UI.Setup.Service.Maintenance;
 using DRADETO.UI.Setup.Service.Update;
 using DRADETO.Windows.Forms;
 using SelreFen.Application.Core;
-using SelreFen.Comm.Core;
 using SelreFen.Formulae.Temperature.RTDS;
 using Tests.Windows;
 using Xunit;
 
 namespace Tests.Setup
 {
-    [CollectionDefinition("FactoryRestore", DisableParallelization = true)]
-    public class FactoryRestoreCollection
-    {
-    }
-
     public class SetupTests
     {
         [Fact]
@@ -103,7 +96,6 @@ namespace Tests.Setup
         }
     }
 
-    [Collection("FactoryRestore")]
     public class ServiceAndRestoreTests
     {
         /// <summary>
@@ -164,11 +156,7 @@ namespace Tests.Setup
         [Fact]
         public void ACVoltCalibrationIsWrittenToTheBoardAndReadBack()
         {
-            if (!DRADETO.Module.Controller.Controller.CommClient.IsOpen)
-            {
-                VirtualPorts.Register(DRADETO.Module.Controller.Controller.CommClient.PortName ?? string.Empty, new ControllerBoard());
-                Assert.True(DRADETO.Module.Controller.Controller.CommClient.Connect());
-            }
+            System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(Tests.Controller.ControllerTests).TypeHandle);
             ControllerItemClass item = new ControllerItemClass(CalItem.AC_V, CalibrationRole.User);
             ControllerCalibrationData data = new ControllerCalibrationData((ushort)item.Unit.Id, item.BaseCalPoints, new float[] { 221.5f }, new DateTime(2026, 12, 1));
             Assert.True(item.SetCalInfo(data));

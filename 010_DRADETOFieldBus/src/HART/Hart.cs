@@ -91,11 +91,22 @@ namespace DRADETO.FieldBus.HART
             }
         }
 
+        private readonly System.Collections.Generic.List<HartUniversalDevice> _Devices = new System.Collections.Generic.List<HartUniversalDevice>();
+
+        /// <summary>
+        /// The devices that answered the polls since the last clear.
+        /// </summary>
+        public System.Collections.Generic.List<HartUniversalDevice> Devices
+        {
+            get { return _Devices; }
+        }
+
         /// <summary>
         /// Sends command 0 to a polling address (0-15) and gives the device that answers, or null.
         /// </summary>
         public HartUniversalDevice StartPolling(byte address)
         {
+            _Devices.RemoveAll(d => d.IdentifierInfo.PollingAddress == address);
             HartFrame reply;
             HartError error = SendCommand(new byte[] { address }, 0, null, out reply);
             if (reply == null || reply.Data == null || (!error.IsNoError && !error.IsWarning))
@@ -105,7 +116,9 @@ namespace DRADETO.FieldBus.HART
             if (identifier == null)
                 return null;
             identifier.PollingAddress = address;
-            return new HartUniversalDevice(this, identifier);
+            HartUniversalDevice device = new HartUniversalDevice(this, identifier);
+            _Devices.Add(device);
+            return device;
         }
 
         /// <summary>
@@ -135,6 +148,7 @@ namespace DRADETO.FieldBus.HART
         public void ClearAllConnectedDevices()
         {
             _OnlineHartDDDevice = null;
+            _Devices.Clear();
         }
 
         /// <summary>

@@ -11,12 +11,30 @@ namespace DRADETO.Module.Electric.Enums
         CHRef = 0x1,
         CHA = 0x2,
         CHB = 0x3,
+
+        // The names other screens use for the same groups.
+        A = CHA,
+        NA = CHA,
+        PowerModule_Group_CHA = CHA,
+        TC_CHA = CHA,
+        Main = CHA,
+        B = CHB,
+        Ch2 = CHB,
+        Dual = CHB,
+        CHAWithCHB = CHB,
+        TC_CHB = CHB,
+        Sub = CHB,
     }
 
     public enum ElectricCategory
     {
         Normal = 0,
         MeteringFurnace,
+
+        /// <summary>
+        /// The name the calibration screens use for Normal (mV for thermocouples).
+        /// </summary>
+        TC = Normal,
     }
 
     /// <summary>

@@ -18,6 +18,14 @@ namespace DRADETO.Module.Electric.Parameters
         {
         }
 
+        /// <summary>
+        /// A thermocouple of the given type, compensated by the board's CJC sensor.
+        /// </summary>
+        public TCParams(ChannelGroup isCHAGroup, TemperatureSensor sensor)
+            : base(isCHAGroup, Wires.Two, sensor ?? TC.K)
+        {
+        }
+
         public TCParams(ChannelGroup isCHAGroup, CJCType cjcType, double fixedCelsius, TemperatureSensor sensor)
             : base(isCHAGroup, Wires.Two, sensor ?? TC.K)
         {

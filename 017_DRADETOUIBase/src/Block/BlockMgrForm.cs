@@ -6,7 +6,6 @@ using DRADETO.Resources;
 using System.Drawing;
 using DRADETO.UI.Components;
 using System.Windows.Forms;
-using DRADETO.UI.Base.Util;
 using DRADETO.Core;
 
 namespace DRADETO.UI.Base.Block

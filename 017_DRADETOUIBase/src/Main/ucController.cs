@@ -134,7 +134,7 @@ namespace DRADETO.UI.Base.Main
         /// <summary>
         /// 调整子窗的尺寸。
         /// </summary>
-        public new void ResumeLayout(bool bPerformLayout)
+        public override void ResumeLayout(bool bPerformLayout)
         {
             // The view is laid out again before the base layout resumes, so child sizes follow the
             // current view mode.

@@ -1452,7 +1452,7 @@ namespace DRADETO.UI.Base.Main
         /// The view lays out its sub-windows before the base layout runs, so that the base layout
         /// sees the final positions.
         /// </summary>
-        public new void ResumeLayout(bool bPerformLayout)
+        public override void ResumeLayout(bool bPerformLayout)
         {
             if (this.View != null)
             {

@@ -61,14 +61,6 @@ namespace DRADETO.UI.Documenting.Test
             }
         }
 
-        /// <summary>
-        /// For the designer only.
-        /// </summary>
-        public TestForm()
-            : this(null)
-        {
-        }
-
         public TestForm(TRunningInfo runningInfo)
         {
             _runningInfo = runningInfo;

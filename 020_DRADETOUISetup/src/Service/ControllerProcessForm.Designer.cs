@@ -554,7 +554,7 @@ namespace DRADETO.UI.Setup.Service {
         private string FormatCalDate(bool isCalibrated, ControllerCalibrationData calData) {
             string message = NotExistString;
             if (isCalibrated) {
-                message = DateTimeEx.ToDateString(calData.Date.DateTime);
+                message = DateTimeEx.ToDateString(calData.Date);
             }
             return message;
         }

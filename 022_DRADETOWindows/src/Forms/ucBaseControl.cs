@@ -235,5 +235,13 @@ namespace DRADETO.Windows.Forms
             }
             return font;
         }
+
+        /// <summary>
+        /// Resumes layout; views that arrange nested children override it.
+        /// </summary>
+        public new virtual void ResumeLayout(bool performLayout)
+        {
+            base.ResumeLayout(performLayout);
+        }
     }
 }

@@ -65,6 +65,15 @@ namespace DRADETO.Windows.Forms
         }
 
         /// <summary>
+        /// Whether the button shows as the chosen one of its group (the pressed look).
+        /// </summary>
+        public new bool Focused
+        {
+            get { return Active; }
+            set { Active = value; }
+        }
+
+        /// <summary>
         /// The designer sets the plain text after the keyword, so the keyword's text is applied
         /// again when the control is created.
         /// </summary>

@@ -4,6 +4,7 @@ using System.Reflection;
 using DRADETO.FieldBus.HART.Common;
 using DRADETO.FieldBus.HARTDD.Parser.Common;
 using DRADETO.FieldBus.HARTDD.Parser.Xml;
+using DRADETO.UI.HART;
 
 namespace DRADETO.FieldBus.HART.Device
 {
@@ -23,7 +24,7 @@ namespace DRADETO.FieldBus.HART.Device
             if (file == null)
                 return;
 
-            XmlDDLibrary.Load(file, _ParamList, _Commands);
+            Menu = XmlDDLibrary.Load(file, _ParamList, _Commands);
             foreach (Param p in _ParamList)
             {
                 PropertyParam property = p as PropertyParam;
@@ -42,6 +43,11 @@ namespace DRADETO.FieldBus.HART.Device
         {
             get { return _ParamList; }
         }
+
+        /// <summary>
+        /// Root of the menu tree of the device description, or null when it has none.
+        /// </summary>
+        public HartMenu Menu { get; private set; }
 
         /// <summary>
         /// True when the device has a second sensor input.

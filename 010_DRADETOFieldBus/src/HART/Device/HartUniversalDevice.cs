@@ -33,5 +33,13 @@ namespace DRADETO.FieldBus.HART.Device
         {
             get { return _IdentifierInfo.DeviceType; }
         }
+
+        /// <summary>
+        /// What the device measures; the default category unless a driver knows better.
+        /// </summary>
+        public virtual HDeviceCategory DeviceCategory
+        {
+            get { return Hart.DEFUALT_DEVICE_CATEGORY; }
+        }
     }
 }

@@ -51,10 +51,7 @@ namespace DRADETO.UI.Base.Main.ChannelChange
             this.liSwitchType.TailText = pa.SwitchTypeName;
             // The order here sets both the names shown in the picker and how a selected index maps
             // back to a category.
-            types.Add(SwitchCategory.SwitchInput);
-            types.Add(SwitchCategory.FrostControl);
-            types.Add(SwitchCategory.Humidity);
-            types.Add(SwitchCategory.Deice);
+            types.AddRange(SwitchParams.GetSwitchTypes());
             ResumeLayout(false);
         }
         #endregion

@@ -15,13 +15,6 @@ namespace DRADETO.UI.Documenting.Test.TestingViews
         /// </summary>
         public virtual string DUTName { get; set; }
 
-        /// <summary>
-        /// For the designer only.
-        /// </summary>
-        public ucChannelControl()
-        {
-        }
-
         public ucChannelControl(TestChannel testChannel)
         {
             TestChannel = testChannel;

@@ -228,7 +228,7 @@ namespace DRADETO.UI.Setup.Service.ControllerCal
                 try
                 {
                     DRADETO.Module.Controller.ControllerCalibrationData controllerPeriodCal = DRADETO.Module.Controller.ControllerCalibrationData.Parse(userData.IndicationData);
-                    dateValue1 = controllerPeriodCal.Date.ToDateString();
+                    dateValue1 = SelreFen.Application.Core.DateTimeEx.ToDateString(controllerPeriodCal.Date);
                 }
                 catch
                 {
@@ -238,7 +238,7 @@ namespace DRADETO.UI.Setup.Service.ControllerCal
                 try
                 {
                     DRADETO.Module.Controller.TemperatureFieldCalibrationData tempPeriodCal = DRADETO.Module.Controller.TemperatureFieldCalibrationData.Parse(userData.TempFieldData);
-                    dateValue11 = tempPeriodCal.Date.ToDateString();
+                    dateValue11 = SelreFen.Application.Core.DateTimeEx.ToDateString(tempPeriodCal.Date);
                 }
                 catch
                 {

@@ -1147,7 +1147,7 @@ namespace DRADETO.UI.Setup.Service.ControllerCal
             string ret = NotExistString;
             if (calData != null)
             {
-                ret = DateTimeEx.ToDateString(calData.Date.DateTime);
+                ret = DateTimeEx.ToDateString(calData.Date);
             }
             return ret;
         }

@@ -65,6 +65,20 @@ namespace DRADETO.FieldBus.HARTDD.Parser.Common
         }
 
         /// <summary>
+        /// This command for a clone of one of its request parameters: the clone's value is sent in
+        /// that parameter's place.
+        /// </summary>
+        internal virtual HARTCommand ForClone(Param original, Param clone)
+        {
+            if (_Request == null)
+                return this;
+            List<DataItem> request = new List<DataItem>();
+            foreach (DataItem item in _Request)
+                request.Add(item.DataParam == original && item.GetType() == typeof(DataItem) ? new DataItem(clone) : item);
+            return new HARTCommand(_Name, _Number, _Operation, _LogicType, request, _Reply, _ResponseCodes);
+        }
+
+        /// <summary>
         /// The request data: the bytes of the request items in order.
         /// </summary>
         public byte[] GetRequestData()

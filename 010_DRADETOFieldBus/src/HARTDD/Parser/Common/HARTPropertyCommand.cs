@@ -26,5 +26,13 @@ namespace DRADETO.FieldBus.HARTDD.Parser.Common
 
         public PropertyParam PropertyParam { get { return propertyParam; } }
 
+        /// <summary>
+        /// The same operation on the clone's property value.
+        /// </summary>
+        internal override HARTCommand ForClone(Param original, Param clone)
+        {
+            return new HARTPropertyCommand(Operation, (PropertyParam)clone);
+        }
+
     }
 }

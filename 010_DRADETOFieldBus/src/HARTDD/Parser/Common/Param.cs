@@ -187,11 +187,15 @@ namespace DRADETO.FieldBus.HARTDD.Parser.Common
         }
 
         /// <summary>
-        /// A copy to change without changing this parameter.
+        /// A copy to change without changing this parameter; its write command sends the copy's
+        /// value.
         /// </summary>
         public Param Clone()
         {
-            return (Param)MemberwiseClone();
+            Param clone = (Param)MemberwiseClone();
+            if (_WriteCommand != null)
+                clone._WriteCommand = _WriteCommand.ForClone(this, clone);
+            return clone;
         }
 
         public abstract string ToString(string format);

@@ -1,20 +1,23 @@
+using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Xml;
 using DRADETO.FieldBus.HARTDD.Parser.Common;
+using DRADETO.UI.HART;
 
 namespace DRADETO.FieldBus.HARTDD.Parser.Xml
 {
     /// <summary>
     /// The XML device descriptions in the DD folder beside the program, one file per device:
     /// MMMM_TTTT_RR.xml (manufacturer, device type, revision in hex) or MMMM_TTTT.xml for all
-    /// revisions. A file holds PARAMS (PARAM elements) and COMMANDS (COMMAND elements).
+    /// revisions. A file holds PARAMS (PARAM elements), COMMANDS (COMMAND elements) and MENUS
+    /// (one root MENU of nested MENU and VARIABLE elements).
     /// </summary>
     internal static class XmlDDLibrary
     {
         public static string Folder
         {
-            get { return Path.Combine(Path.GetDirectoryName(typeof(XmlDDLibrary).Assembly.Location), "DD"); }
+            get { return Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "DD"); }
         }
 
         /// <summary>
@@ -32,9 +35,10 @@ namespace DRADETO.FieldBus.HARTDD.Parser.Xml
 
         /// <summary>
         /// Reads the parameters and commands of a description file; each parameter gets the first
-        /// command that reads it and the first that writes it.
+        /// command that reads it and the first that writes it. Returns the root of the menu tree,
+        /// or null when the file has none.
         /// </summary>
-        public static void Load(string file, List<Param> paramList, List<HARTCommand> commands)
+        public static HartMenu Load(string file, List<Param> paramList, List<HARTCommand> commands)
         {
             XmlDocument doc = new XmlDocument();
             doc.Load(file);
@@ -54,6 +58,38 @@ namespace DRADETO.FieldBus.HARTDD.Parser.Xml
                 if (parsed != null)
                     commands.AddRange(parsed);
             }
+
+            XmlNode menuNode = doc.SelectSingleNode("/DD/MENUS/MENU");
+            return menuNode != null ? ParseMenu(menuNode, paramList) : null;
+        }
+
+        /// <summary>
+        /// A MENU element with its MENU and VARIABLE children; a VARIABLE carries the parameter it
+        /// names (param attribute) as Tag and, without a label of its own, the parameter's label.
+        /// </summary>
+        private static HartMenu ParseMenu(XmlNode node, List<Param> paramList)
+        {
+            string name = node.Attributes["name"].Value;
+            XmlAttribute label = node.Attributes["label"];
+            HartMenu menu = new HartMenu(name, label != null ? label.Value : name, MenuType.ditMenu);
+            foreach (XmlNode child in node.ChildNodes)
+            {
+                if (child.Name == "MENU")
+                {
+                    menu.ChildMenuList.Add(ParseMenu(child, paramList));
+                }
+                else if (child.Name == "VARIABLE")
+                {
+                    Param param = Param.Find(paramList, child.Attributes["param"].Value);
+                    if (param == null)
+                        continue;
+                    XmlAttribute childLabel = child.Attributes["label"];
+                    HartMenu item = new HartMenu(param.Name, childLabel != null ? childLabel.Value : param.Label, MenuType.ditVariable);
+                    item.Tag = param;
+                    menu.ChildMenuList.Add(item);
+                }
+            }
+            return menu;
         }
     }
 }

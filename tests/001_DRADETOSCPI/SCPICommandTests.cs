@@ -1,0 +1,233 @@
+using System;
+using System.Diagnostics;
+using System.Globalization;
+using System.Linq;
+using System.Runtime.CompilerServices;
+using System.Threading;
+using DRADETO.Apps.AppBase;
+using DRADETO.Core.Settings;
+using DRADETO.Module.Electric;
+using DRADETO.SCPI;
+using SelreFen.Protocols.Cppi;
+using SelreFen.Protocols.SCPI;
+using Xunit;
+
+namespace Tests.Scpi
+{
+    /// <summary>
+    /// Sends lines to the program's listener with the application commands registered once.
+    /// </summary>
+    internal static class Remote
+    {
+        private static readonly object Registered = Register();
+
+        private static object Register()
+        {
+            SCPICommand.InitialApplicationCommands();
+            return new object();
+        }
+
+        /// <summary>The reply to a line.</summary>
+        public static string Send(string line)
+        {
+            Assert.NotNull(Registered);
+            return ScpiListener.Entity.ProcessLine(line);
+        }
+
+        /// <summary>The code of the oldest queued error (0 when none).</summary>
+        public static int NextErrorCode()
+        {
+            string error = Send("SYST:ERR?");
+            return int.Parse(error.Substring(0, error.IndexOf(',')), CultureInfo.InvariantCulture);
+        }
+
+        public static bool WaitFor(Func<bool> condition, int seconds)
+        {
+            Stopwatch watch = Stopwatch.StartNew();
+            while (!condition() && watch.Elapsed.TotalSeconds < seconds) Thread.Sleep(100);
+            return condition();
+        }
+    }
+
+    /// <summary>
+    /// The listener, its error queue and forward mode are the program's one: the remote tests run
+    /// alone, after the others, on the boards' stand-ins the module tests start.
+    /// </summary>
+    [CollectionDefinition("SCPI remote", DisableParallelization = true)]
+    public class ScpiRemoteCollection
+    {
+    }
+
+    [Collection("SCPI remote")]
+    public class ScpiControllerTests
+    {
+        public ScpiControllerTests()
+        {
+            RuntimeHelpers.RunClassConstructor(typeof(Tests.Controller.ControllerTests).TypeHandle);
+            Remote.Send("*CLS");
+        }
+
+        [Fact]
+        public void TargetIsSetAndTheBlockMeasuredRemotely()
+        {
+            Assert.Null(Remote.Send("SOUR:TEMP:TARG 45,0"));
+            Assert.Equal(0, Remote.NextErrorCode());
+            Assert.StartsWith("45", Remote.Send("TEMP:TARG?"));
+            Assert.True(Remote.WaitFor(() => Math.Abs(double.Parse(Remote.Send("MEAS:TEMP?").Split(',')[0], CultureInfo.InvariantCulture) - 45) < 0.5, 60));
+            Assert.Equal("1", Remote.Send("SOUR:TEMP:STAT?").Split(',')[0]);
+
+            Assert.Null(Remote.Send("TEMP:STAT:MEAS"));
+            Assert.Equal("0", Remote.Send("TEMP:STAT?").Split(',')[0]);
+        }
+
+        [Fact]
+        public void BadParametersGoToTheErrorQueue()
+        {
+            Remote.Send("SOUR:TEMP:TARG abc,0");
+            Assert.Equal((int)CommandError.DataTypeError, Remote.NextErrorCode());
+            Remote.Send("SOUR:TEMP:TARG 10000,0");
+            Assert.Equal((int)ExecutionError.DataOutOfRange, Remote.NextErrorCode());
+            Remote.Send("SOUR:TEMP:NOSUCH?");
+            Assert.Equal((int)CommandError.UndefinedHeader, Remote.NextErrorCode());
+            Assert.Equal(0, Remote.NextErrorCode());
+        }
+
+        [Fact]
+        public void CalibrationWritesNeedThePassword()
+        {
+            Remote.Send("CAL:CONT:DATA:IND:ABS User,wrong,7500,2,\"0,100\",\"0.1,100.2\",2024,1,1");
+            Assert.Equal((int)CustomError.PasswordError, Remote.NextErrorCode());
+            Remote.Send("CAL:CONT:DATA:IND? Manufactor,wrong");
+            Assert.Equal((int)CustomError.PasswordError, Remote.NextErrorCode());
+        }
+
+        [Fact]
+        public void ForwardModePassesTelegramsToTheBoard()
+        {
+            Assert.Null(Remote.Send("DIAG:FORW 1,\"CONTroller\""));
+            try
+            {
+                // Telegram 502 asks the controller board for its range (two floats).
+                string request = BitConverter.ToString(CppiFrame.Encode(new iCppiTelegram(0, 502))).Replace("-", string.Empty);
+                string reply = Remote.Send(request);
+                byte[] frame = new byte[reply.Length / 2];
+                for (int i = 0; i < frame.Length; i++) frame[i] = byte.Parse(reply.Substring(i * 2, 2), NumberStyles.HexNumber, CultureInfo.InvariantCulture);
+                iCppiTelegram answer = CppiFrame.Decode(frame);
+                Assert.True(iCppiTelegram.IsStatusOk(answer));
+                Assert.Equal(8, answer.Block.Length);
+            }
+            finally
+            {
+                Remote.Send("DIAG:FORW 0");
+            }
+            Assert.StartsWith("0,", Remote.Send("DIAG:FORW?"));
+            Assert.Equal(0, Remote.NextErrorCode());
+        }
+
+        [Fact]
+        public void CalibrationHistoryCountIsANumber()
+        {
+            int count;
+            Assert.True(int.TryParse(Remote.Send("CAL:CONT:PER:COUN?"), out count));
+            Assert.Equal(0, Remote.NextErrorCode());
+        }
+    }
+
+    [Collection("SCPI remote")]
+    public class ScpiElectricityTests
+    {
+        public ScpiElectricityTests()
+        {
+            RuntimeHelpers.RunClassConstructor(typeof(Tests.Electric.ElectricityTests).TypeHandle);
+            Remote.Send("*CLS");
+        }
+
+        [Fact]
+        public void ChannelIsConfiguredAndReadRemotely()
+        {
+            Assert.Null(Remote.Send("SENS:ELEC:CHIT1 Current"));
+            Assert.Equal(0, Remote.NextErrorCode());
+            Assert.StartsWith("Current,", Remote.Send("SENS:ELEC:CHIT?"));
+            // The stand-in's 4-20 mA transmitter for 0..200 °C sits in its block at 150 °C: 16 mA.
+            Assert.True(Remote.WaitFor(() =>
+            {
+                string[] reading = Remote.Send("MEAS:ELEC1?").Split(',');
+                double value;
+                return reading.Length == 2 && double.TryParse(reading[0], NumberStyles.Float, CultureInfo.InvariantCulture, out value) && Math.Abs(value - 16) < 0.05;
+            }, 10));
+        }
+    }
+
+    /// <summary>
+    /// Commands that need neither board.
+    /// </summary>
+    [Collection("SCPI remote")]
+    public class ScpiSystemTests
+    {
+        public ScpiSystemTests()
+        {
+            Remote.Send("*CLS");
+        }
+
+        [Fact]
+        public void IdentityIsWrittenAndRead()
+        {
+            string old = Remote.Send("DIAG:IDN?") ?? string.Empty;
+            try
+            {
+                Assert.Null(Remote.Send("DIAG:IDN SN-4711"));
+                Assert.Equal("SN-4711", Remote.Send("DIAG:IDN?"));
+                Assert.Equal("SN-4711", DRADETOHost.SerialNumber);
+            }
+            finally
+            {
+                new SelreFen.IO.Profile.iProfile(DRADETOHost.ProfileName).SetValue("Host", "SerialNumber", old);
+            }
+        }
+
+        [Fact]
+        public void HartQueriesAreRefusedWithoutTheHartFeature()
+        {
+            string old = Remote.Send("DIAG:FEAT:ENAB? HART");
+            try
+            {
+                Remote.Send("DIAG:FEAT:ENAB HART,0");
+                Assert.Null(Remote.Send("HART:ONLDEV:CONN?"));
+                Assert.Equal((int)CustomError.Function_Not_Support, Remote.NextErrorCode());
+
+                Remote.Send("DIAG:FEAT:ENAB HART,1");
+                bool connected = ((ElectricalHartChannel)ElectricalChannel.CHA_HART).IsHartConnected;
+                Assert.Equal(connected ? "1" : "0", Remote.Send("HART:ONLDEV:CONN?"));
+                Assert.Equal(0, Remote.NextErrorCode());
+            }
+            finally
+            {
+                Remote.Send("DIAG:FEAT:ENAB HART," + old);
+            }
+        }
+
+        [Fact]
+        public void AppDataCountsAnswerAndMissingAppsAreNotSupported()
+        {
+            // The step test app's stored runs, when the program holds the app.
+            IApplication step = Applications.Apps.FirstOrDefault(a => a.GetType().Name == "StepTestApp" && a.Enable);
+            string reply = Remote.Send("APPL:DAT:COUN? STEP");
+            if (step != null) Assert.Equal(step.GetDatasCount().ToString(CultureInfo.InvariantCulture), reply);
+            else Assert.Equal((int)CustomError.Function_Not_Support, Remote.NextErrorCode());
+            Assert.Equal(0, Remote.NextErrorCode());
+
+            // The instrument has no snapshot app.
+            Assert.Null(Remote.Send("APPL:DAT:COUN? SNAP"));
+            Assert.Equal((int)CustomError.Function_Not_Support, Remote.NextErrorCode());
+        }
+
+        [Fact]
+        public void AuthorizationCannotBeSwitchedOffWithoutThePassword()
+        {
+            Remote.Send("DIAG:AUTH:ENAB 0");
+            Assert.Equal((int)CustomError.PasswordError, Remote.NextErrorCode());
+            Remote.Send("DIAG:AUTH:WRIT nokey,0,\"0\"");
+            Assert.Equal((int)CustomError.PasswordError, Remote.NextErrorCode());
+        }
+    }
+}

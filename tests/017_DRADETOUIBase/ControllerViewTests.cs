@@ -1,0 +1,92 @@
+using System;
+using System.Runtime.CompilerServices;
+using System.Windows.Forms;
+using DRADETO.Module.Controller;
+using DRADETO.UI.Base;
+using DRADETO.UI.Base.Main;
+using DRADETO.UI.Components;
+using Tests.Windows;
+using Xunit;
+
+namespace Tests.UIBase
+{
+    /// <summary>
+    /// Runs in the controller tests' collection: it uses the controller they start on the board
+    /// stand-in.
+    /// </summary>
+    [Collection("Test collection for Tests.Controller.ControllerTests")]
+    public class ControllerViewTests
+    {
+        /// <summary>
+        /// Builds the controller view; a question it asks at once (the calibration data of the
+        /// board differing from the stored copy) is answered No.
+        /// </summary>
+        private static ucController NewView()
+        {
+            Timer timer = new Timer { Interval = 200 };
+            timer.Tick += delegate
+            {
+                foreach (Form f in Application.OpenForms)
+                {
+                    if (f is IMessageBox)
+                    {
+                        Finger.Tap(f.Controls["btn" + DialogResult.No]);
+                        return;
+                    }
+                }
+            };
+            timer.Start();
+            try
+            {
+                return new ucController();
+            }
+            finally
+            {
+                timer.Stop();
+            }
+        }
+
+        [Fact]
+        public void SetpointEnteredOnTheViewReachesTheController()
+        {
+            RuntimeHelpers.RunClassConstructor(typeof(Tests.Controller.ControllerTests).TypeHandle);
+            DRADETO.Module.Controller.Controller c = DRADETO.Module.Controller.Controller.Entity;
+            double setpoint = Math.Round(c.TemperatureUnit.ConvertFromCelsius(80.5), 1);
+
+            bool entered = false;
+            Timer timer = new Timer { Interval = 200 };
+            timer.Tick += delegate
+            {
+                foreach (Form f in Application.OpenForms)
+                {
+                    SetpointBox box = f as SetpointBox;
+                    if (box != null)
+                    {
+                        if (entered)
+                        {
+                            // The box refused the value: leave it rather than wait forever.
+                            timer.Stop();
+                            box.DialogResult = DialogResult.Cancel;
+                            return;
+                        }
+                        entered = true;
+                        box.Controls.Find("textBox", true)[0].Text = setpoint.ToString(System.Globalization.CultureInfo.InvariantCulture);
+                        Finger.Tap(Finger.FindAll<ucToolBar>(box)[0].BottomButton);
+                        return;
+                    }
+                }
+            };
+            using (ucController view = NewView())
+            {
+                timer.Start();
+                Finger.Tap(view.Controls.Find("lblSetPoint", true)[0]);
+                timer.Stop();
+            }
+
+            Assert.Equal(setpoint, c.TargetValue, 3);
+            ControlParams sent;
+            Assert.True(DRADETO.Module.Controller.Controller.Commands.GetControlParams(out sent));
+            Assert.Equal(80.5, ((AutoControlParams)sent).SetpointCelsius, 3);
+        }
+    }
+}
