@@ -43,23 +43,14 @@ namespace DRADETO.Apps.PowerQuality
         }
 
         /// <summary>
-        /// Opens the shared connection, creating the file and the table where missing.
+        /// Opens the shared connection; the folder, the file and the table are made where missing.
         /// </summary>
         public static void InitializeDatabase()
         {
-            if (!File.Exists(DBSource))
-            {
-                Directory.CreateDirectory(PROFILES_PATH);
-                SQLiteConnection.CreateFile(DBSource);
-            }
+            Directory.CreateDirectory(PROFILES_PATH);
             _SqlConn = new SQLiteConnection("Data Source=" + DBSource + ";Pooling=true;FailIfMissing=false");
             _SqlConn.Open();
-
-            using (SQLiteCommand cmd = new SQLiteCommand(_SqlConn))
-            {
-                cmd.CommandText = "CREATE TABLE IF NOT EXISTS PowerInfo (Guid VARCHAR(40) PRIMARY KEY, RecordDate DATETIME, SupplyVoltage REAL, SupplyCurrent REAL, ACFrequency REAL);";
-                cmd.ExecuteNonQuery();
-            }
+            SQLiteHelper.Execute(_SqlConn, "CREATE TABLE IF NOT EXISTS PowerInfo (Guid VARCHAR(40) PRIMARY KEY, RecordDate DATETIME, SupplyVoltage REAL, SupplyCurrent REAL, ACFrequency REAL);");
         }
 
         /// <summary>
@@ -80,16 +71,16 @@ namespace DRADETO.Apps.PowerQuality
         /// </summary>
         public static void AddPowerInfo(PowerInfo info)
         {
-            using (SQLiteCommand cmd = new SQLiteCommand(SqlConn))
+            Dictionary<string, object> values = new Dictionary<string, object>
             {
-                cmd.CommandText = "INSERT INTO PowerInfo (Guid, RecordDate, SupplyVoltage, SupplyCurrent, ACFrequency) VALUES (@Guid, @RecordDate, @SupplyVoltage, @SupplyCurrent, @ACFrequency);";
-                cmd.Parameters.Add(new SQLiteParameter("@Guid", info.Guid));
-                cmd.Parameters.Add(new SQLiteParameter("@RecordDate", info.RecordDate.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture)));
-                cmd.Parameters.Add(new SQLiteParameter("@SupplyVoltage", info.SupplyVoltage));
-                cmd.Parameters.Add(new SQLiteParameter("@SupplyCurrent", info.SupplyCurrent));
-                cmd.Parameters.Add(new SQLiteParameter("@ACFrequency", info.ACFrequency));
-                cmd.ExecuteNonQuery();
-            }
+                { "Guid", info.Guid },
+                { "RecordDate", info.RecordDate.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture) },
+                { "SupplyVoltage", info.SupplyVoltage },
+                { "SupplyCurrent", info.SupplyCurrent },
+                { "ACFrequency", info.ACFrequency },
+            };
+            using (SQLiteCommand cmd = new SQLiteCommand(SqlConn))
+                SQLiteHelper.Insert(cmd, "PowerInfo", values);
         }
 
         /// <summary>
@@ -102,10 +93,9 @@ namespace DRADETO.Apps.PowerQuality
 
         public static void DeleteInfo(SQLiteConnection conn, string guid)
         {
-            using (SQLiteCommand cmd = new SQLiteCommand(conn))
+            using (SQLiteCommand cmd = new SQLiteCommand("DELETE FROM PowerInfo WHERE Guid=@Guid;", conn))
             {
-                cmd.CommandText = "DELETE FROM PowerInfo WHERE Guid=@Guid;";
-                cmd.Parameters.Add(new SQLiteParameter("@Guid", guid));
+                cmd.Parameters.AddWithValue("@Guid", guid);
                 cmd.ExecuteNonQuery();
             }
         }
@@ -120,21 +110,8 @@ namespace DRADETO.Apps.PowerQuality
 
         public static List<PowerInfo> LoadHeadPage(SQLiteConnection conn, int offsetIndex, int count)
         {
-            List<PowerInfo> list = new List<PowerInfo>();
-            using (SQLiteCommand cmd = new SQLiteCommand(conn))
-            {
-                cmd.CommandText = "SELECT * FROM PowerInfo ORDER BY rowid DESC LIMIT @Count OFFSET @Offset;";
-                cmd.Parameters.Add(new SQLiteParameter("@Count", count));
-                cmd.Parameters.Add(new SQLiteParameter("@Offset", offsetIndex));
-                using (SQLiteDataReader reader = cmd.ExecuteReader())
-                {
-                    while (reader.Read())
-                    {
-                        list.Add(Read(reader));
-                    }
-                }
-            }
-            return list;
+            return Load(conn, "SELECT * FROM PowerInfo ORDER BY rowid DESC LIMIT @Count OFFSET @Offset;",
+                new SQLiteParameter("@Count", count), new SQLiteParameter("@Offset", offsetIndex));
         }
 
         /// <summary>
@@ -147,26 +124,24 @@ namespace DRADETO.Apps.PowerQuality
 
         public static PowerInfo LoadInfo(SQLiteConnection conn, string guid)
         {
-            using (SQLiteCommand cmd = new SQLiteCommand(conn))
-            {
-                cmd.CommandText = "SELECT * FROM PowerInfo WHERE Guid=@Guid;";
-                cmd.Parameters.Add(new SQLiteParameter("@Guid", guid));
-                using (SQLiteDataReader reader = cmd.ExecuteReader())
-                {
-                    return reader.Read() ? Read(reader) : null;
-                }
-            }
+            List<PowerInfo> list = Load(conn, "SELECT * FROM PowerInfo WHERE Guid=@Guid;", new SQLiteParameter("@Guid", guid));
+            return list.Count > 0 ? list[0] : null;
         }
 
-        private static PowerInfo Read(SQLiteDataReader reader)
+        private static List<PowerInfo> Load(SQLiteConnection conn, string sql, params SQLiteParameter[] parameters)
         {
-            PowerInfo info = new PowerInfo();
-            info.Guid = Convert.ToString(reader["Guid"]);
-            info.RecordDate = DateTime.Parse(Convert.ToString(reader["RecordDate"]), CultureInfo.InvariantCulture);
-            info.SupplyVoltage = Convert.ToSingle(reader["SupplyVoltage"]);
-            info.SupplyCurrent = Convert.ToSingle(reader["SupplyCurrent"]);
-            info.ACFrequency = Convert.ToSingle(reader["ACFrequency"]);
-            return info;
+            List<PowerInfo> list = new List<PowerInfo>();
+            foreach (DataRow row in SQLiteHelper.ExecuteDataSet(conn, sql, parameters).Tables[0].Rows)
+            {
+                PowerInfo info = new PowerInfo();
+                info.Guid = Convert.ToString(row["Guid"]);
+                info.RecordDate = Convert.ToDateTime(row["RecordDate"], CultureInfo.InvariantCulture);
+                info.SupplyVoltage = Convert.ToSingle(row["SupplyVoltage"]);
+                info.SupplyCurrent = Convert.ToSingle(row["SupplyCurrent"]);
+                info.ACFrequency = Convert.ToSingle(row["ACFrequency"]);
+                list.Add(info);
+            }
+            return list;
         }
 
         /// <summary>
@@ -180,14 +155,10 @@ namespace DRADETO.Apps.PowerQuality
 
         public static void ConnectionClose(SQLiteConnection conn)
         {
-            try
+            if (conn != null)
             {
-                if (conn != null)
-                {
-                    conn.Dispose();
-                }
+                conn.Dispose();
             }
-            catch { }
         }
 
         /// <summary>

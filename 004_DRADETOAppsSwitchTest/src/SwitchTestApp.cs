@@ -50,33 +50,23 @@ namespace DRADETO.Apps.SwitchTest
 
         public override int GetDatasCount()
         {
-            SQLiteConnection conn = Open(SwitchTestDataManager.DBSource);
-            int count = SwitchTestDataManager.GetCount(conn);
-            SwitchTestDataManager.ConnectionClose(conn);
-            return count;
+            using (SQLiteConnection conn = SwitchTestDataManager.OpenConnection())
+                return SwitchTestDataManager.GetCount(conn);
         }
 
         public override string GetDataConfigInfo(int index)
         {
-            SQLiteConnection conn = Open(SwitchTestDataManager.DBSource);
-            List<SwitchInfo> list = SwitchTestDataManager.LoadHeadPage(conn, index, 1);
-            string json = list.Count > 0 ? Newtonsoft.Json.JsonConvert.SerializeObject(list[0]) : string.Empty;
-            SwitchTestDataManager.ConnectionClose(conn);
-            return json;
+            using (SQLiteConnection conn = SwitchTestDataManager.OpenConnection())
+            {
+                List<SwitchInfo> list = SwitchTestDataManager.LoadHeadPage(conn, index, 1);
+                return list.Count > 0 ? Newtonsoft.Json.JsonConvert.SerializeObject(list[0]) : string.Empty;
+            }
         }
 
         public override void DeleteData(string guid)
         {
-            SQLiteConnection conn = Open(SwitchTestDataManager.DBSource);
-            SwitchTestDataManager.DeleteInfo(conn, guid);
-            SwitchTestDataManager.ConnectionClose(conn);
-        }
-
-        private static SQLiteConnection Open(string source)
-        {
-            SQLiteConnection conn = new SQLiteConnection("Data Source=" + source + ";Pooling=true;FailIfMissing=false");
-            conn.Open();
-            return conn;
+            using (SQLiteConnection conn = SwitchTestDataManager.OpenConnection())
+                SwitchTestDataManager.DeleteInfo(conn, guid);
         }
     }
 }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Data;
 using System.Data.SQLite;
 using System.Globalization;
 using System.IO;
@@ -44,22 +45,23 @@ namespace DRADETO.Apps.SwitchTest
         }
 
         /// <summary>
-        /// Opens the shared connection, creating the file and the table where missing.
+        /// Opens the shared connection, making the table where missing.
         /// </summary>
         public static void InitializeDatabase()
         {
-            if (!File.Exists(DBSource))
-            {
-                Directory.CreateDirectory(PROFILES_PATH);
-                SQLiteConnection.CreateFile(DBSource);
-            }
-            _SqlConn = new SQLiteConnection("Data Source=" + DBSource + ";Pooling=true;FailIfMissing=false");
-            _SqlConn.Open();
-            using (SQLiteCommand cmd = new SQLiteCommand(_SqlConn))
-            {
-                cmd.CommandText = "CREATE TABLE IF NOT EXISTS SwitchInfo (Guid VARCHAR(40) PRIMARY KEY, Name VARCHAR(30), Operator VARCHAR(30), Notes VARCHAR(30), TestDate DATETIME, Configuration TEXT, TestData TEXT);";
-                cmd.ExecuteNonQuery();
-            }
+            _SqlConn = OpenConnection();
+            SQLiteHelper.Execute(_SqlConn, "CREATE TABLE IF NOT EXISTS SwitchInfo (Guid VARCHAR(40) PRIMARY KEY, Name VARCHAR(30), Operator VARCHAR(30), Notes VARCHAR(30), TestDate DATETIME, Configuration TEXT, TestData TEXT);");
+        }
+
+        /// <summary>
+        /// A new open connection to the database; the folder and the file are made where missing.
+        /// </summary>
+        internal static SQLiteConnection OpenConnection()
+        {
+            Directory.CreateDirectory(PROFILES_PATH);
+            SQLiteConnection conn = new SQLiteConnection("Data Source=" + DBSource + ";Pooling=true;FailIfMissing=false");
+            conn.Open();
+            return conn;
         }
 
         /// <summary>
@@ -81,11 +83,7 @@ namespace DRADETO.Apps.SwitchTest
         public static void AddSwitchInfo(SwitchInfo info)
         {
             using (SQLiteCommand cmd = new SQLiteCommand(SqlConn))
-            {
-                cmd.CommandText = "INSERT INTO SwitchInfo (Guid, Name, Operator, Notes, TestDate, Configuration, TestData) VALUES (@Guid, @Name, @Operator, @Notes, @TestDate, @Configuration, @TestData);";
-                AddParameters(cmd, info);
-                cmd.ExecuteNonQuery();
-            }
+                SQLiteHelper.Insert(cmd, "SwitchInfo", GetValues(info));
         }
 
         /// <summary>
@@ -94,22 +92,21 @@ namespace DRADETO.Apps.SwitchTest
         public static void UpdateSwitchInfo(SwitchInfo info)
         {
             using (SQLiteCommand cmd = new SQLiteCommand(SqlConn))
-            {
-                cmd.CommandText = "UPDATE SwitchInfo SET Name=@Name, Operator=@Operator, Notes=@Notes, TestDate=@TestDate, Configuration=@Configuration, TestData=@TestData WHERE Guid=@Guid;";
-                AddParameters(cmd, info);
-                cmd.ExecuteNonQuery();
-            }
+                SQLiteHelper.Update(cmd, "SwitchInfo", GetValues(info), new Dictionary<string, object> { { "Guid", info.Guid } });
         }
 
-        private static void AddParameters(SQLiteCommand cmd, SwitchInfo info)
+        private static Dictionary<string, object> GetValues(SwitchInfo info)
         {
-            cmd.Parameters.Add(new SQLiteParameter("@Guid", info.Guid));
-            cmd.Parameters.Add(new SQLiteParameter("@Name", info.Name));
-            cmd.Parameters.Add(new SQLiteParameter("@Operator", info.Operator));
-            cmd.Parameters.Add(new SQLiteParameter("@Notes", info.Note));
-            cmd.Parameters.Add(new SQLiteParameter("@TestDate", info.StartTime.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture)));
-            cmd.Parameters.Add(new SQLiteParameter("@Configuration", JsonConvert.SerializeObject(info.TestConfig)));
-            cmd.Parameters.Add(new SQLiteParameter("@TestData", JsonConvert.SerializeObject(info.TestData)));
+            return new Dictionary<string, object>
+            {
+                { "Guid", info.Guid },
+                { "Name", info.Name },
+                { "Operator", info.Operator },
+                { "Notes", info.Note },
+                { "TestDate", info.StartTime.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture) },
+                { "Configuration", JsonConvert.SerializeObject(info.TestConfig) },
+                { "TestData", JsonConvert.SerializeObject(info.TestData) },
+            };
         }
 
         /// <summary>
@@ -122,10 +119,9 @@ namespace DRADETO.Apps.SwitchTest
 
         public static void DeleteInfo(SQLiteConnection conn, string guid)
         {
-            using (SQLiteCommand cmd = new SQLiteCommand(conn))
+            using (SQLiteCommand cmd = new SQLiteCommand("DELETE FROM SwitchInfo WHERE Guid=@Guid;", conn))
             {
-                cmd.CommandText = "DELETE FROM SwitchInfo WHERE Guid=@Guid;";
-                cmd.Parameters.Add(new SQLiteParameter("@Guid", guid));
+                cmd.Parameters.AddWithValue("@Guid", guid);
                 cmd.ExecuteNonQuery();
             }
         }
@@ -140,21 +136,8 @@ namespace DRADETO.Apps.SwitchTest
 
         public static List<SwitchInfo> LoadHeadPage(SQLiteConnection conn, int offsetIndex, int count)
         {
-            List<SwitchInfo> list = new List<SwitchInfo>();
-            using (SQLiteCommand cmd = new SQLiteCommand(conn))
-            {
-                cmd.CommandText = "SELECT * FROM SwitchInfo ORDER BY rowid DESC LIMIT @Count OFFSET @Offset;";
-                cmd.Parameters.Add(new SQLiteParameter("@Count", count));
-                cmd.Parameters.Add(new SQLiteParameter("@Offset", offsetIndex));
-                using (SQLiteDataReader reader = cmd.ExecuteReader())
-                {
-                    while (reader.Read())
-                    {
-                        list.Add(Read(reader));
-                    }
-                }
-            }
-            return list;
+            return Load(conn, "SELECT * FROM SwitchInfo ORDER BY rowid DESC LIMIT @Count OFFSET @Offset;",
+                new SQLiteParameter("@Count", count), new SQLiteParameter("@Offset", offsetIndex));
         }
 
         /// <summary>
@@ -162,33 +145,26 @@ namespace DRADETO.Apps.SwitchTest
         /// </summary>
         public static SwitchInfo LoadInfo(string guid)
         {
-            return LoadInfo(SqlConn, guid);
+            List<SwitchInfo> list = Load(SqlConn, "SELECT * FROM SwitchInfo WHERE Guid=@Guid;", new SQLiteParameter("@Guid", guid));
+            return list.Count > 0 ? list[0] : null;
         }
 
-        public static SwitchInfo LoadInfo(SQLiteConnection conn, string guid)
+        private static List<SwitchInfo> Load(SQLiteConnection conn, string sql, params SQLiteParameter[] parameters)
         {
-            using (SQLiteCommand cmd = new SQLiteCommand(conn))
+            List<SwitchInfo> list = new List<SwitchInfo>();
+            foreach (DataRow row in SQLiteHelper.ExecuteDataSet(conn, sql, parameters).Tables[0].Rows)
             {
-                cmd.CommandText = "SELECT * FROM SwitchInfo WHERE Guid=@Guid;";
-                cmd.Parameters.Add(new SQLiteParameter("@Guid", guid));
-                using (SQLiteDataReader reader = cmd.ExecuteReader())
-                {
-                    return reader.Read() ? Read(reader) : null;
-                }
+                SwitchInfo info = new SwitchInfo();
+                info.Guid = Convert.ToString(row["Guid"]);
+                info.Name = Convert.ToString(row["Name"]);
+                info.Operator = Convert.ToString(row["Operator"]);
+                info.Note = Convert.ToString(row["Notes"]);
+                info.StartTime = Convert.ToDateTime(row["TestDate"], CultureInfo.InvariantCulture);
+                info.TestConfig = JsonConvert.DeserializeObject<SwitchTestConfig>(Convert.ToString(row["Configuration"])) ?? new SwitchTestConfig();
+                info.TestData = JsonConvert.DeserializeObject<SwitchTestData>(Convert.ToString(row["TestData"])) ?? new SwitchTestData();
+                list.Add(info);
             }
-        }
-
-        private static SwitchInfo Read(SQLiteDataReader reader)
-        {
-            SwitchInfo info = new SwitchInfo();
-            info.Guid = Convert.ToString(reader["Guid"]);
-            info.Name = Convert.ToString(reader["Name"]);
-            info.Operator = Convert.ToString(reader["Operator"]);
-            info.Note = Convert.ToString(reader["Notes"]);
-            info.StartTime = DateTime.Parse(Convert.ToString(reader["TestDate"]), CultureInfo.InvariantCulture);
-            info.TestConfig = JsonConvert.DeserializeObject<SwitchTestConfig>(Convert.ToString(reader["Configuration"])) ?? new SwitchTestConfig();
-            info.TestData = JsonConvert.DeserializeObject<SwitchTestData>(Convert.ToString(reader["TestData"])) ?? new SwitchTestData();
-            return info;
+            return list;
         }
 
         /// <summary>
@@ -196,20 +172,11 @@ namespace DRADETO.Apps.SwitchTest
         /// </summary>
         public static void ConnectionClose()
         {
-            ConnectionClose(_SqlConn);
-            _SqlConn = null;
-        }
-
-        public static void ConnectionClose(SQLiteConnection conn)
-        {
-            try
+            if (_SqlConn != null)
             {
-                if (conn != null)
-                {
-                    conn.Dispose();
-                }
+                _SqlConn.Dispose();
             }
-            catch { }
+            _SqlConn = null;
         }
 
         /// <summary>

@@ -21,7 +21,7 @@ namespace DRADETO.Apps.SwitchTest
             {
                 if (_profile == null)
                 {
-                    _profile = new iProfile(string.Format(@"{0}\SwitchTestSettings.config", FilePath.Profiles));
+                    _profile = new iProfile(string.Format(@"{0}\Applications\SwitchTestSettings.config", FilePath.Profiles));
                 }
                 return _profile;
             }

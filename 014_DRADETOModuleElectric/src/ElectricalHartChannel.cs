@@ -1,10 +1,15 @@
 using System;
+using System.Collections.Generic;
 using System.Threading;
 using DRADETO.FieldBus.HART;
 using DRADETO.FieldBus.HART.DataLink;
 using DRADETO.FieldBus.HART.Device;
+using DRADETO.FieldBus.HARTDD.Parser.Common;
 using DRADETO.Module.Electric.Enums;
 using DRADETO.Module.Electric.Parameters;
+using DRADETO.SDCControls.Forms;
+using DRADETO.UI.HART;
+using SDCModule.SDCDrawClass;
 using SelreFen.Application.Core;
 
 namespace DRADETO.Module.Electric
@@ -140,8 +145,7 @@ namespace DRADETO.Module.Electric
         public TransferFunctionType TransferFunction { get; private set; }
 
         /// <summary>
-        /// True when the HART communicator is connected. Its engine is not part of this program,
-        /// so it never is.
+        /// True when the HART communicator is connected to the transmitter.
         /// </summary>
         public bool IsSDCReady { get; private set; }
 
@@ -578,19 +582,74 @@ namespace DRADETO.Module.Electric
         #region HART communicator
 
         /// <summary>
-        /// Connects the HART communicator to the transmitter. The communicator's engine is not
-        /// part of this program, so IsSDCReady stays false.
+        /// Connects the HART communicator to the transmitter: it is ready when a transmitter with
+        /// a menu tree is connected. When it is not, the paused reading resumes.
         /// </summary>
         public void ConnectToSDC()
         {
-            IsSDCReady = false;
+            IsSDCReady = IsHartConnected && Device != null && Device.Menu != null;
+            if (!IsSDCReady) RestartToReadHart();
         }
 
         /// <summary>
-        /// Shows the HART communicator once it is connected.
+        /// Shows the communicator's list of the transmitter's root menu; once it is closed the
+        /// process item is put back and the reading resumes.
         /// </summary>
         public void ShowSDCForm()
         {
+            try
+            {
+                using (SDCDrawDialog root = SDCMenu(Device.Menu))
+                {
+                    root.FillSelf(root.SymbolID, new menuHist(), IntPtr.Zero);
+                    using (SDCDrawItemListForm form = new SDCDrawItemListForm(root, true))
+                    {
+                        if (form.InitialForm()) form.ShowDialog();
+                    }
+                }
+            }
+            finally
+            {
+                SetProccessItem(PreProcessItem);
+                RestartToReadHart();
+            }
+        }
+
+        /// <summary>
+        /// The communicator's item of a menu: a dialog filled with the menu's entries when opened.
+        /// </summary>
+        private SDCDrawDialog SDCMenu(HartMenu menu)
+        {
+            SDCDrawDialog dialog = new SDCDrawDialog(0, menu.Label.Replace('_', ' '));
+            dialog.ItemSource = () => SDCItems(menu);
+            return dialog;
+        }
+
+        /// <summary>
+        /// The entries of a menu: submenus, and variables with the value read from the transmitter.
+        /// </summary>
+        private IEnumerable<SDCDrawBase> SDCItems(HartMenu menu)
+        {
+            foreach (HartMenu child in menu.ChildMenuList)
+            {
+                Param param = child.Tag as Param;
+                if (child.MenuType == MenuType.ditMenu)
+                    yield return SDCMenu(child);
+                else if (param != null)
+                    yield return new SDCDrawBase(0, child.Label.Replace('_', ' '), menuItemDrawingStyles.MI_DIALOG) { Value = ReadValue(param) };
+            }
+        }
+
+        private string ReadValue(Param param)
+        {
+            try
+            {
+                if (!param.IsGood && param.ReadCommand != null) Device.SendCommand(param.ReadCommand);
+            }
+            catch (HartException)
+            {
+            }
+            return param.IsGood ? param.ToString() : string.Empty;
         }
 
         #endregion

@@ -245,13 +245,15 @@ namespace DRADETO.UI.HART
         }
 
         /// <summary>
-        /// Stops any pending write and puts back the process item that was active before the form
-        /// opened. It does not call base.OnClosing, so Closing handlers are not raised from here.
+        /// Stops any pending write and the live PVAO read and puts back the process item that was
+        /// active before the form opened. It does not call base.OnClosing, so Closing handlers are
+        /// not raised from here.
         /// </summary>
         protected override void OnClosing(System.ComponentModel.CancelEventArgs e)
         {
             t.Enabled = false;
             ISplashingBox.CloseBox();
+            AsyncHartWorker.Entity.ClearListA();
             if (hartChannel.ProccessItem != _LastProccessItem)
                 hartChannel.SetProccessItem(_LastProccessItem, false);
         }

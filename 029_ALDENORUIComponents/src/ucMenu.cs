@@ -19,6 +19,7 @@ namespace DRADETO.UI.Components
             ShowInTaskbar = false;
             TopMost = true;
             BackColor = ThemesManager.Theme.BackColor;
+            ForeColor = ThemesManager.Theme.LabelForeClr;
         }
 
         /// <summary>

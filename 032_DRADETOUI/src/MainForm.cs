@@ -55,6 +55,7 @@ namespace DRADETO.UI
             ClientSize = new Size(640, 480);
             StartPosition = FormStartPosition.CenterScreen;
             BackColor = ThemesManager.Theme.BackColor;
+            ForeColor = ThemesManager.Theme.LabelForeClr;
 
             pnlBar = new ucPanel();
             pnlBar.Location = new Point(0, 0);
@@ -112,6 +113,17 @@ namespace DRADETO.UI
         {
             base.OnShown(e);
             BeginInvoke((MethodInvoker)delegate { Dehumidification.Entity.StartLogOperationTimeTimer(); });
+        }
+
+        /// <summary>
+        /// Closing the window stops the WLAN status reaching it (the views let go of their modules
+        /// when they are disposed with it).
+        /// </summary>
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+                WLAN.Entity.OnWLanConnectionStatusChanged -= new OnWLanConnectionStatusChangedEventHandler(WLAN_OnWLanConnectionStatusChanged);
+            base.Dispose(disposing);
         }
 
         /// <summary>

@@ -11,7 +11,7 @@ namespace Tests.SwitchTest
         public void SettingsAreLoadedFromTheProfileAndChangesAreSaved()
         {
             // The profile as an earlier run left it; the class reads it on first use.
-            string path = string.Format(@"{0}\SwitchTestSettings.config", FilePath.Profiles);
+            string path = string.Format(@"{0}\Applications\SwitchTestSettings.config", FilePath.Profiles);
             iProfile stored = new iProfile(path);
             stored.SetValue("SwitchTest", "TempStart", 30.5f);
             stored.SetValue("SwitchTest", "TempEnd", 80f);

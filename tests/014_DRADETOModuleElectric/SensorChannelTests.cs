@@ -24,6 +24,17 @@ namespace Tests.ModuleElectric
         }
 
         [Fact]
+        public void TypeATcChannelReadsTheGostReferenceFunction()
+        {
+            TCChannel channel = new TCChannel(ChannelGroup.CHA, "TC", 0, 2500, 0, 2500, 6, 5, 7, 2, string.Empty);
+            channel.ChannelParams = new TCParams(ChannelGroup.CHA, CJCType.Fixed, 0, TC.A);
+
+            // GOST R 8.585 type A-1: 33.640 mV at 2500 °C.
+            channel.SetProcessValues(33.640, 33.640, 0, 0);
+            Assert.Equal(2500.0, channel.PVRaw, 0);
+        }
+
+        [Fact]
         public void ResistanceOnlySensorReadsOhmsUpToItsRange()
         {
             RTDChannel channel = new RTDChannel(ChannelGroup.CHA, "RTD", -200, 850, -200, 850, 6, 5, 7, 3, string.Empty);

@@ -154,6 +154,45 @@ namespace Tests.Setup
         }
 
         [Fact]
+        public void WrongServicePasswordOpensNothing()
+        {
+            using (ServiceForm form = new ServiceForm())
+            {
+                bool shown = false;
+                form.Shown += delegate { shown = true; form.Close(); };
+                AnswerPasswordBox("1357");
+                Assert.Equal(DialogResult.Cancel, form.ShowDialog());
+                Assert.False(shown);
+            }
+        }
+
+        [Fact]
+        public void DataPasswordOpensTheFieldRows()
+        {
+            string oldPassword = AuthorityManager.DataPassword;
+            try
+            {
+                AuthorityManager.SetAuthorityDataPassword(AuthorityManager.GetPasswordMD5("2468"));
+                using (ServiceForm form = new ServiceForm())
+                {
+                    string rows = "";
+                    form.Shown += delegate
+                    {
+                        foreach (Control c in form.Controls) if (c is ucListItem && c.Visible) rows += c.Name + c.Top + " ";
+                        form.Close();
+                    };
+                    AnswerPasswordBox("2468");
+                    form.ShowDialog();
+                    Assert.Equal("liUpdate115 liCalibration60 ", rows);
+                }
+            }
+            finally
+            {
+                AuthorityManager.SetAuthorityDataPassword(oldPassword);
+            }
+        }
+
+        [Fact]
         public void ACVoltCalibrationIsWrittenToTheBoardAndReadBack()
         {
             System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(Tests.Controller.ControllerTests).TypeHandle);

@@ -19,6 +19,7 @@ namespace DRADETO.SDCControls.DrawBaseListItem
         public SDCDrawBaseListItem()
         {
             Dock = System.Windows.Forms.DockStyle.Top;
+            Height = 55;
             Tapped += SDCBaseListItem_Tapped;
         }
 

@@ -1,4 +1,5 @@
 using System.Windows.Forms;
+using DRADETO.Windows.Forms;
 using DRADETO.SDCControls.DrawBaseListItem;
 using DRADETO.SDCControls.DrawLayoutListItem;
 using SDCModule.SDCDrawClass;
@@ -20,6 +21,7 @@ namespace DRADETO.SDCControls.Forms
             this.showToolBar = showToolBar;
             itemPanel.Dock = DockStyle.Fill;
             itemPanel.AutoScroll = true;
+            ddItemTitleBar.Dock = DockStyle.Top;
             Controls.Add(itemPanel);
             itemPanel.BringToFront();
         }
@@ -50,6 +52,8 @@ namespace DRADETO.SDCControls.Forms
                 return new SDCDrawLayoutListItem((SDCDrawLayout)item);
             SDCDrawBaseListItem row = new SDCDrawBaseListItem();
             row.HeadText = item.GetLabel();
+            row.TailText = item.Value;
+            row.ItemStyle = ListItemStyle.NoLink;
             return row;
         }
     }

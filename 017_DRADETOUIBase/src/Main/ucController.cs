@@ -152,6 +152,8 @@ namespace DRADETO.UI.Base.Main
         /// <param name="disposing">true if managed resources should be disposed; otherwise, false.</param>
         protected override void Dispose(bool disposing)
         {
+            if (disposing)
+                RegisterEvents(false);
             if (disposing && (components != null))
             {
                 components.Dispose();

@@ -14,6 +14,8 @@ namespace DRADETO.UI.Base.Main
         /// disposed; otherwise, false.</param>
         protected override void Dispose(bool disposing)
         {
+            if (disposing)
+                RegisterEvents(false);
             if (disposing && (components != null))
             {
                 components.Dispose();

@@ -1,5 +1,6 @@
 // Stand-in for the managed interface of the HART communicator engine (SDCDll.dll): an item of a
-// device menu the engine draws. Without the native engine no item is ever created or filled.
+// device menu the engine draws. Without the native engine the program makes the items itself from
+// the device's menu tree (see SDCDrawLayout.ItemSource).
 using System;
 using System.Collections.Generic;
 
@@ -32,6 +33,11 @@ namespace SDCModule.SDCDrawClass
         public menuItemDrawingStyles DisplayType { get; private set; }
 
         protected string Label { get; set; }
+
+        /// <summary>
+        /// The value read for a variable item, shown beside its label.
+        /// </summary>
+        public string Value { get; set; }
 
         /// <summary>
         /// The items the engine filled this item with.

@@ -1,5 +1,5 @@
 // Stand-in for the managed interface of the HART communicator engine (SDCDll.dll): a dialog of a
-// device menu; the engine fills it.
+// device menu; the engine fills it (here: the items of SDCDrawLayout.ItemSource).
 using System;
 
 namespace SDCModule.SDCDrawClass
@@ -22,10 +22,11 @@ namespace SDCModule.SDCDrawClass
         public bool IsSingleMenuItem { get; set; }
 
         /// <summary>
-        /// Fills the item list; without the native engine there is nothing to fill.
+        /// Fills the item list.
         /// </summary>
         public void FillSelf(int symbolID, menuHist hist, IntPtr handle)
         {
+            Fill();
         }
     }
 }

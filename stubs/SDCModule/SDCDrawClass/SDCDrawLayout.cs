@@ -1,5 +1,9 @@
 // Stand-in for the managed interface of the HART communicator engine (SDCDll.dll): a menu item
-// holding other items (a table); the engine fills it.
+// holding other items (a table); the engine fills it. Without the native engine a fill takes the
+// items ItemSource makes.
+using System;
+using System.Collections.Generic;
+
 namespace SDCModule.SDCDrawClass
 {
     public class SDCDrawLayout : SDCDrawBase
@@ -10,10 +14,23 @@ namespace SDCModule.SDCDrawClass
         }
 
         /// <summary>
-        /// Fills the item list as a table; without the native engine there is nothing to fill.
+        /// Makes the items a fill adds (stand-in only: the native engine makes them from the device
+        /// description); null fills nothing.
+        /// </summary>
+        public Func<IEnumerable<SDCDrawBase>> ItemSource { get; set; }
+
+        /// <summary>
+        /// Fills the item list as a table.
         /// </summary>
         public void FillSelfForTable(int symbolID, menuHist hist)
         {
+            Fill();
+        }
+
+        protected void Fill()
+        {
+            if (ItemSource != null)
+                DrawList.AddRange(ItemSource());
         }
     }
 }

@@ -35,11 +35,18 @@ namespace DRADETO.FieldBus.HART.Device
         }
 
         /// <summary>
-        /// What the device measures; the default category unless a driver knows better.
+        /// What the device measures: a connected device is a temperature transmitter when its
+        /// driver says so, else a pressure transmitter (the devices the service screens zero);
+        /// the default category for a device only polled.
         /// </summary>
         public virtual HDeviceCategory DeviceCategory
         {
-            get { return Hart.DEFUALT_DEVICE_CATEGORY; }
+            get
+            {
+                HartCommonDevice device = this as HartCommonDevice;
+                if (device == null) return Hart.DEFUALT_DEVICE_CATEGORY;
+                return device.IsTemperatureHart ? HDeviceCategory.Temperature : HDeviceCategory.Pressure;
+            }
         }
     }
 }

@@ -243,6 +243,7 @@ namespace DRADETO.UI.Base.Main.ElectricSettings
             this.Decimals = CombinationFuncProfile.Decimals;
             // The displayed formula is the profile's Functions entry at the stored SelectIndex.
             this.Function = CombinationFuncProfile.Functions[CombinationFuncProfile.SelectIndex];
+            this.selectIndex = CombinationFuncProfile.SelectIndex;
             this.ResumeLayout(false);
             #endregion
         }

@@ -9,47 +9,41 @@ namespace DRADETO.UI.Documenting.Instrument.Creation
 {
     /// <summary>
     /// Creates or edits a bimetallic (dial) thermometer: range, tolerance and scale interval. The contact values
-    /// come from the edited record, or from the profile for a new one.
+    /// come from the edited record, or from the profile for a new one. The filled-system form is this form with
+    /// its own category, profile and record type.
     /// </summary>
     public class BimetallicThermometerForm : ThermometerInfoForm
     {
-        private int contactCount;
-        private double firstContact, firstContactLower, firstContactUpper;
-        private double secondContact, secondContactLower, secondContactUpper;
+        protected int contactCount;
+        protected double firstContact, firstContactLower, firstContactUpper;
+        protected double secondContact, secondContactLower, secondContactUpper;
 
         public BimetallicThermometerForm(string title, TInstrument instrument, CreationMode mode, string oldName)
-            : base(title, instrument, mode, oldName, InstrumentCategory.BimetallicThermometer,
+            : this(title, instrument, mode, oldName, InstrumentCategory.BimetallicThermometer,
                    ReadProfile<BimetallicThermometerProfile>(BimetallicThermometerProfile.FILEPATH) ?? new BimetallicThermometerProfile(),
-                   BimetallicThermometerProfile.FILEPATH, true)
+                   BimetallicThermometerProfile.FILEPATH)
+        {
+        }
+
+        protected BimetallicThermometerForm(string title, TInstrument instrument, CreationMode mode, string oldName,
+            InstrumentCategory category, InstrumentProfile profile, string profilePath)
+            : base(title, instrument, mode, oldName, category, profile, profilePath, true)
         {
         }
 
         protected override void LoadValues(TInstrument instrument)
         {
-            TContactThermometerInstrument ci = instrument as TContactThermometerInstrument;
-            BimetallicThermometerProfile p = (BimetallicThermometerProfile)Profile;
-            if (ci != null)
-            {
-                scaleInterval = ci.ScaleInterval;
-                contactCount = ci.ContactCount;
-                firstContact = ci.FirstContact;
-                firstContactLower = ci.FirstContactLower;
-                firstContactUpper = ci.FirstContactUpper;
-                secondContact = ci.SecondContact;
-                secondContactLower = ci.SecondContactLower;
-                secondContactUpper = ci.SecondContactUpper;
-            }
-            else
-            {
-                scaleInterval = p.ScaleInterval;
-                contactCount = p.ContactCount;
-                firstContact = p.FirstContact;
-                firstContactLower = p.FirstContactLower;
-                firstContactUpper = p.FirstContactUpper;
-                secondContact = p.SecondContact;
-                secondContactLower = p.SecondContactLower;
-                secondContactUpper = p.SecondContactUpper;
-            }
+            // The contact records and the bimetallic and filled-system profiles name these values
+            // alike but share no type.
+            dynamic source = (object)(instrument as TContactThermometerInstrument) ?? Profile;
+            scaleInterval = source.ScaleInterval;
+            contactCount = source.ContactCount;
+            firstContact = source.FirstContact;
+            firstContactLower = source.FirstContactLower;
+            firstContactUpper = source.FirstContactUpper;
+            secondContact = source.SecondContact;
+            secondContactLower = source.SecondContactLower;
+            secondContactUpper = source.SecondContactUpper;
         }
 
         protected override TInstrument CreateInstrument(CreationFlag flag)
@@ -62,7 +56,7 @@ namespace DRADETO.UI.Documenting.Instrument.Creation
 
         protected override void FillProfile()
         {
-            ((BimetallicThermometerProfile)Profile).ScaleInterval = scaleInterval;
+            ((dynamic)Profile).ScaleInterval = scaleInterval;
         }
     }
 }

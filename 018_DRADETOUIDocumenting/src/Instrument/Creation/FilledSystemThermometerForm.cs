@@ -8,48 +8,15 @@ using DRADETO.UI.Documenting.Instrument.Profile;
 namespace DRADETO.UI.Documenting.Instrument.Creation
 {
     /// <summary>
-    /// Creates or edits a filled-system thermometer: range, tolerance and scale interval. The contact values
-    /// come from the edited record, or from the profile for a new one.
+    /// Creates or edits a filled-system thermometer: the bimetallic form with this category, profile and record type.
     /// </summary>
-    public class FilledSystemThermometerForm : ThermometerInfoForm
+    public class FilledSystemThermometerForm : BimetallicThermometerForm
     {
-        private int contactCount;
-        private double firstContact, firstContactLower, firstContactUpper;
-        private double secondContact, secondContactLower, secondContactUpper;
-
         public FilledSystemThermometerForm(string title, TInstrument instrument, CreationMode mode, string oldName)
             : base(title, instrument, mode, oldName, InstrumentCategory.FilledSystemThermometer,
                    ReadProfile<FilledSystemThermometerProfile>(FilledSystemThermometerProfile.FILEPATH) ?? new FilledSystemThermometerProfile(),
-                   FilledSystemThermometerProfile.FILEPATH, true)
+                   FilledSystemThermometerProfile.FILEPATH)
         {
-        }
-
-        protected override void LoadValues(TInstrument instrument)
-        {
-            TContactThermometerInstrument ci = instrument as TContactThermometerInstrument;
-            FilledSystemThermometerProfile p = (FilledSystemThermometerProfile)Profile;
-            if (ci != null)
-            {
-                scaleInterval = ci.ScaleInterval;
-                contactCount = ci.ContactCount;
-                firstContact = ci.FirstContact;
-                firstContactLower = ci.FirstContactLower;
-                firstContactUpper = ci.FirstContactUpper;
-                secondContact = ci.SecondContact;
-                secondContactLower = ci.SecondContactLower;
-                secondContactUpper = ci.SecondContactUpper;
-            }
-            else
-            {
-                scaleInterval = p.ScaleInterval;
-                contactCount = p.ContactCount;
-                firstContact = p.FirstContact;
-                firstContactLower = p.FirstContactLower;
-                firstContactUpper = p.FirstContactUpper;
-                secondContact = p.SecondContact;
-                secondContactLower = p.SecondContactLower;
-                secondContactUpper = p.SecondContactUpper;
-            }
         }
 
         protected override TInstrument CreateInstrument(CreationFlag flag)
@@ -58,11 +25,6 @@ namespace DRADETO.UI.Documenting.Instrument.Creation
                 liOwner.TailText, liNotes.TailText, flag, range, accuracy, tolerance, DateTime.Now, DateTime.Now,
                 contactCount, firstContact, firstContactLower, firstContactUpper,
                 secondContact, secondContactLower, secondContactUpper, scaleInterval, resolution);
-        }
-
-        protected override void FillProfile()
-        {
-            ((FilledSystemThermometerProfile)Profile).ScaleInterval = scaleInterval;
         }
     }
 }

@@ -136,7 +136,8 @@ namespace SelreFen.Formulae.Temperature.RTDS
 
         private static double Ni672(double t)
         {
-            // Nickel alpha 0.00672 (120 ohm), quadratic through R(100) = 200.64 and R(260) = 380.31 ohm
+            // Nickel alpha 0.00672 (120 ohm), quadratic through R(100) = 200.64 and R(260) = 380.31 ohm; only
+            // R(0) and R(100) (from alpha) are checked, R(260) and the curve below 0 °C are not.
             return 1 + 5.70546e-3 * t + 1.01454e-5 * t * t;
         }
 

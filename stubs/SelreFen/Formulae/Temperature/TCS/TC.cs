@@ -1,8 +1,10 @@
 // Replacement of the maker's framework SelreFen.Formulae.Temperature.TCS: TC, the thermocouple reference
 // functions emf(t) in mV (reference junction at 0 °C): types B, E, J, K, N, R, S, T by the IEC 60584-1
-// (ITS-90) polynomials; L and U by the DIN 43710 table, LR (GOST R 8.585 type L) and C (ASTM E988
-// W-5Re/W-26Re) by their tables in 100 °C steps with monotone cubic interpolation. Temperatures come from
-// the reference function by inversion.
+// (ITS-90) polynomials, C (W-5Re/W-26Re) by the ASTM E230/E988 polynomials, A (W-5Re/W-20Re) by the
+// GOST R 8.585 type A-1 polynomial; L and U by the DIN 43710 table and LR (GOST R 8.585 type L) by its
+// table, in 100 °C steps with monotone cubic interpolation (L and LR of their difference from the sister
+// type J and E). Temperatures come from the reference function by inversion. Type D (W-3Re/W-25Re) has no
+// reference function here and reads plain mV.
 using System;
 using System.Collections.Generic;
 
@@ -25,6 +27,7 @@ namespace SelreFen.Formulae.Temperature.TCS
         private readonly Piece[] pieces;
         private readonly double[] tableT;
         private readonly double[] tableE;
+        private readonly TC carrier;
         private readonly double lowInvert;
 
         private TC(string name, double tMin, double tMax, Piece[] pieces, double lowInvert)
@@ -34,12 +37,21 @@ namespace SelreFen.Formulae.Temperature.TCS
             this.lowInvert = lowInvert;
         }
 
-        private TC(string name, double[] tableT, double[] tableE)
+        /// <summary>
+        /// A tabulated type; with a carrier, the table's difference from the carrier type is interpolated.
+        /// </summary>
+        private TC(string name, TC carrier, double[] tableT, double[] tableE)
             : base(string.Empty, name, "Type " + name, string.Empty, tableT[0], tableT[tableT.Length - 1])
         {
             this.tableT = tableT;
             this.tableE = tableE;
+            this.carrier = carrier;
             this.lowInvert = tableT[0];
+            if (carrier != null)
+            {
+                for (int i = 0; i < tableT.Length; i++)
+                    tableE[i] -= carrier.ConvertToElectrical(tableT[i]);
+            }
         }
 
         private static Piece P(double upper, params double[] c)
@@ -53,7 +65,7 @@ namespace SelreFen.Formulae.Temperature.TCS
         public override double ConvertToElectrical(double temperature)
         {
             if (this.tableT != null)
-                return Interpolate(this.tableT, this.tableE, temperature);
+                return Interpolate(this.tableT, this.tableE, temperature) + (this.carrier == null ? 0 : this.carrier.ConvertToElectrical(temperature));
             if (this.pieces == null)
                 return temperature;
             Piece piece = this.pieces[this.pieces.Length - 1];
@@ -173,45 +185,51 @@ namespace SelreFen.Formulae.Temperature.TCS
 
         #endregion
 
+        /// <summary>
+        /// ASTM E230/E988 type C (W-5Re/W-26Re).
+        /// </summary>
+        public static readonly TC C = new TC("C", 0, 2315, new Piece[]
+        {
+            P(630.615, 0, 1.3406032E-02, 1.1924992E-05, -7.9806354E-09, -5.0787515E-12, 1.3164197E-14, -7.9197332E-18),
+            P(2315, 4.0528823E-01, 1.1509355E-02, 1.5696453E-05, -1.3704412E-08, 5.2290873E-12, -9.2082758E-16, 4.5245112E-20),
+        }, 0);
+
+        /// <summary>
+        /// GOST R 8.585 type A-1 (W-5Re/W-20Re).
+        /// </summary>
+        public static readonly TC A = new TC("A", 0, 2500, new Piece[]
+        {
+            P(2500, 0, 1.1951905E-02, 1.6672625E-05, -2.8287807E-08, 2.8397839E-11, -1.8505007E-14, 7.3632123E-18, -1.6148878E-21, 1.4901679E-25),
+        }, 0);
+
         #region Tabulated types
 
         /// <summary>
         /// DIN 43710 type L (Fe-CuNi).
         /// </summary>
-        public static readonly TC L = new TC("L",
+        public static readonly TC L = new TC("L", J,
             new double[] { -200, -100, 0, 100, 200, 300, 400, 500, 600, 700, 800, 900 },
             new double[] { -8.15, -4.75, 0, 5.37, 10.95, 16.56, 22.16, 27.85, 33.67, 39.72, 46.22, 53.14 });
 
         /// <summary>
-        /// DIN 43710 type U (Cu-CuNi).
+        /// DIN 43710 type U (Cu-CuNi), interpolated directly: its sister type T is defined only to 400 °C.
         /// </summary>
-        public static readonly TC U = new TC("U",
+        public static readonly TC U = new TC("U", null,
             new double[] { -200, -100, 0, 100, 200, 300, 400, 500, 600 },
             new double[] { -5.70, -3.40, 0, 4.25, 9.20, 14.90, 21.00, 27.41, 34.31 });
 
         /// <summary>
         /// GOST R 8.585 type L (chromel-copel).
         /// </summary>
-        public static readonly TC LR = new TC("LR",
+        public static readonly TC LR = new TC("LR", E,
             new double[] { -200, -100, 0, 100, 200, 300, 400, 500, 600, 700, 800 },
             new double[] { -9.488, -5.641, 0, 6.862, 14.560, 22.843, 31.492, 40.299, 49.108, 57.859, 66.466 });
-
-        /// <summary>
-        /// ASTM E988 type C (W-5Re/W-26Re).
-        /// </summary>
-        public static readonly TC C = new TC("C",
-            new double[] { 0, 100, 200, 300, 400, 500, 600, 700, 800, 900, 1000, 1100, 1200, 1300, 1400, 1500, 1600, 1700, 1800, 1900, 2000, 2100, 2200, 2300 },
-            new double[] { 0, 1.451, 3.089, 4.863, 6.731, 8.656, 10.609, 12.566, 14.506, 16.411, 18.271, 20.076, 21.820, 23.498, 25.105, 26.637, 28.093, 29.469, 30.762, 31.968, 33.085, 34.109, 35.037, 35.864 });
 
         #endregion
 
         /// <summary>
-        /// Type A (W-5Re/W-20Re, GOST R 8.585 A-1): no reference table here, so it reads plain mV.
-        /// </summary>
-        public static readonly TC A = new TC("A", 0, 2500, null, 0);
-
-        /// <summary>
-        /// Type D (W-3Re/W-25Re): no reference table here, so it reads plain mV.
+        /// Type D (W-3Re/W-25Re, ASTM E1751): its reference function could not be checked here, so it
+        /// reads plain mV.
         /// </summary>
         public static readonly TC D = new TC("D", 0, 2315, null, 0);
 

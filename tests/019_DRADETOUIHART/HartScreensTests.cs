@@ -1,0 +1,171 @@
+using System;
+using System.Diagnostics;
+using System.Drawing;
+using System.Reflection;
+using System.Runtime.CompilerServices;
+using System.Windows.Forms;
+using DRADETO.FieldBus.HART;
+using DRADETO.FieldBus.HART.DataLink;
+using DRADETO.FieldBus.HART.Device;
+using DRADETO.FieldBus.HARTDD.Parser.Common;
+using DRADETO.Module.Electric;
+using DRADETO.Module.Electric.Enums;
+using DRADETO.UI.HART;
+using DRADETO.UI.HART.Service;
+using DRADETO.UI.Components;
+using DRADETO.Windows.Forms;
+using SelreFen.OS.Async;
+using Tests.Windows;
+using Xunit;
+
+namespace Tests.HART
+{
+    // The SCPI tests drive the same electrical board; they run one after the other with these.
+    [Collection("SCPI remote")]
+    public class HartScreensTests
+    {
+        /// <summary>
+        /// A CH1 HART channel talking through the electrical board stand-in (with its simulated
+        /// transmitter at polling address 0), connected through the search screen.
+        /// </summary>
+        private static ElectricalHartChannel Connected()
+        {
+            // The electrical module's tests put the board stand-in on the module's port and start
+            // the module; that one start serves these tests too.
+            RuntimeHelpers.RunClassConstructor(typeof(Tests.Electric.ElectricityTests).TypeHandle);
+            Assert.True(Electricity.IsElectricityInitializedOk);
+
+            ElectricalHartChannel channel = new ElectricalHartChannel(ChannelGroup.CHA);
+            // Silent addresses are given up after one short try, so the search of 0-15 is quick.
+            CPPIDataLink link = (CPPIDataLink)channel.HART.DataLink;
+            link.DLinkParam.Retries = 1;
+            link.DLinkParam.ResponseRetries = 2;
+            using (PollingForm form = new PollingForm(channel))
+            {
+                form.Search();
+                HartUniversalDevice device = Assert.Single(form.Devices);
+                Assert.Equal(0, device.PollingAddress);
+                Assert.True(form.Connect(device));
+            }
+            return channel;
+        }
+
+        [Fact]
+        public void SearchFindsTheTransmitterAndConnectsIt()
+        {
+            ElectricalHartChannel channel = Connected();
+            Assert.True(channel.IsHartConnected);
+            Assert.Equal(0x11C8, channel.HART.OnlineHartDDDevice.DeviceType);
+        }
+
+        [Fact]
+        public void TheScreensMenusComeFromTheDeviceDescription()
+        {
+            HartDDDevice device = Connected().HART.OnlineHartDDDevice;
+            HartMenu process = HartMenu.FindChildMenu("ProcessMenu", device.Menu);
+            Assert.Equal(new[] { "PV", "PVAO", "PercentOfRange", "SV", "TV", "FV" }, process.ChildMenuList.ConvertAll(m => m.Name));
+            Assert.Same(device.FindParam("PVAO"), process.ChildMenuList[1].Tag);
+            Assert.NotNull(HartMenu.FindChildMenu("SensorMenu", HartMenu.FindChildMenu("SetupMenu", device.Menu)));
+            Assert.NotEmpty(HartMenu.FindChildMenu("SensorTrim", device.Menu).ChildMenuList);
+        }
+
+        [Fact]
+        public void ATagWrittenThroughTheSetupScreenIsReadBack()
+        {
+            ElectricalHartChannel channel = Connected();
+            HartDDDevice device = channel.HART.OnlineHartDDDevice;
+            Param tag = device.FindParam("Tag");
+            MethodInfo write = typeof(ItemList).GetMethod("SetParamValue", BindingFlags.NonPublic | BindingFlags.Instance);
+            using (ItemList list = new ItemList(HartMenu.FindChildMenu("SetupMenu", device.Menu), channel))
+            {
+                try
+                {
+                    // What the keypad's OK sends: the edited copy of the parameter.
+                    Assert.True((bool)write.Invoke(list, new object[] { tag.Clone(), "TT-202" }));
+                    Assert.True(device.SendCommand(tag.ReadCommand).IsNoError);
+                    Assert.Equal("TT-202", tag.ToString().Trim());
+                }
+                finally
+                {
+                    write.Invoke(list, new object[] { tag.Clone(), "TT-101" });
+                    ISplashingBox.CloseBox();
+                    // The screen's reads of its other rows are stopped, as its closing does.
+                    AsyncHartWorker.Entity.ClearList();
+                }
+            }
+        }
+
+        [Fact]
+        public void TheLoopTestDrivesTheTransmitterToTheEnteredCurrent()
+        {
+            ElectricalHartChannel channel = Connected();
+            HartDDDevice device = channel.HART.OnlineHartDDDevice;
+            Param loopCurrent = device.FindParam("LoopCurrent");
+            using (DAService service = new DAService(DAType.Loop_Test, channel))
+            {
+                try
+                {
+                    service.Value = 12.5;
+                    // What Enter on the keypad sends once the splash is up.
+                    typeof(DAService).GetMethod("t_Tick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(service, new object[] { null, EventArgs.Empty });
+                    Assert.True(device.SendCommand(loopCurrent.ReadCommand).IsNoError);
+                    Assert.InRange(float.Parse(loopCurrent.ToString()), 12.49f, 12.51f);
+                }
+                finally
+                {
+                    // Leaving the screen sends 0 mA, which ends the loop test.
+                    XAsyncCallResult result;
+                    service.ExitDACallBack(new XAsyncCall(device.FindParam("FixedCurrent"), service.ExitDACallBack, 1, 3, null), out result);
+                    Assert.Equal(XAsyncCallResult.Succeeded, result);
+                    // The screen's PVAO display is read by the worker until the screen closes.
+                    AsyncHartWorker.Entity.ClearListA();
+                }
+            }
+        }
+
+        [Fact]
+        public void TheChosenProcessItemIsWhatTheChannelShows()
+        {
+            ElectricalHartChannel channel = Connected();
+            using (ProcessForm form = new ProcessForm(HartMenu.FindChildMenu("ProcessMenu", channel.HART.OnlineHartDDDevice.Menu), true, channel))
+            {
+                // The third row of 50 px: percent of range.
+                Finger.Tap(Finger.FindAll<ucListBox>(form)[0], new Point(100, 125));
+                Assert.Equal(DialogResult.OK, form.DialogResult);
+                Assert.True(channel.SetProccessItem(form.SelectItem));
+            }
+            Assert.Equal(HartProcessItem.PercentOfRange, channel.ProccessItem);
+            Assert.Equal("%", channel.UnitName);
+        }
+
+        [Fact]
+        public void ASinglePointTrimShiftsTheSensorReadingToTheReference()
+        {
+            ElectricalHartChannel channel = Connected();
+            HartTemperatureTransmitterDevice device = (HartTemperatureTransmitterDevice)channel.HART.OnlineHartDDDevice;
+            float before = device.SensorValue01;
+            try
+            {
+                using (SensorTrimProceed form = new SensorTrimProceed(TrimType.SinglePoint_Sensor01, channel))
+                {
+                    // With its window made, the worker's report is handed to this thread.
+                    IntPtr handle = form.Handle;
+                    form.Value = before + 1.5;
+                    // The send button: the trim is written on a worker thread that reports back here.
+                    typeof(SensorTrimProceed).GetMethod("ProceedTrim", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { null, EventArgs.Empty });
+                    // The splash closes when the worker has reported back.
+                    Stopwatch watch = Stopwatch.StartNew();
+                    while (ISplashingBox.Entity != null && watch.Elapsed.TotalSeconds < 10)
+                        Application.DoEvents();
+                    Assert.Null(ISplashingBox.Entity);
+                }
+                Assert.InRange(device.SensorValue01, before + 1.3f, before + 1.7f);
+            }
+            finally
+            {
+                // The factory trim is restored: the transmitter in the shared block reads true again.
+                device.SensorTrimRestore01 = 1;
+            }
+        }
+    }
+}
