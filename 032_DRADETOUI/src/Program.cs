@@ -19,6 +19,7 @@ using DRADETO.Resources.Themes;
 using DRADETO.SCPI;
 using DRADETO.UI.Base.Application;
 using DRADETO.UI.Components;
+using DRADETO.UI.Setup;
 using DRADETO.Wlan.BT.Lrd;
 using SelreFen.Application.Core;
 using SelreFen.Application.ExceptionV2;
@@ -37,8 +38,8 @@ namespace DRADETO.UI
         /// diagnosis, starts the running diagnosis, the live data log, the SCPI remote commands
         /// (on the loopback port of the host setting "ScpiPort", any free port without it), the
         /// operating-time statistics, the stand-ins of the cloud and update servers, the cloud link
-        /// and Bluetooth when they are switched on, asks for the boot password when it is enabled and runs the
-        /// main window.
+        /// and Bluetooth when they are switched on, asks for the boot password when it is enabled, asks
+        /// for date and time on the first start and runs the main window.
         /// </summary>
         [STAThread]
         static void Main()
@@ -82,6 +83,13 @@ namespace DRADETO.UI
                 && !AuthorityManagerHelper.CheckDataSecurityPassword(null))
             {
                 return;
+            }
+
+            if (!SystemSettings.Initialized)
+            {
+                using (DateTimeForm form = new DateTimeForm(true, Controller.IsControllerInitializedOk))
+                    form.ShowDialog();
+                SystemSettings.Initialized = true;
             }
 
             Application.Run(new MainForm());

@@ -316,6 +316,16 @@ namespace DRADETO.Core.Settings
         }
 
         /// <summary>
+        /// Whether the first-start initialisation (date, time, supply) was done; a factory restore
+        /// clears it.
+        /// </summary>
+        public static bool Initialized
+        {
+            get { return ReadBool("Initialized", false); }
+            set { Write("Initialized", value); }
+        }
+
+        /// <summary>
         /// Puts the settings back to their defaults: the profile file is removed and read again.
         /// </summary>
         public static void FactoryRestore(Roles role)
