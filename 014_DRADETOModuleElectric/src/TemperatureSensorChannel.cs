@@ -574,7 +574,7 @@ namespace DRADETO.Module.Electric
                                     base.UpperLimit = Sensor.EMax;
                             }
                             else
-                                base.UpperLimit = double.MinValue;
+                                base.UpperLimit = double.MaxValue;
                             isUpperLimitCalculated = true;
                         }
                     }

@@ -26,6 +26,8 @@ namespace DRADETO.UI.Setup
                 {
                     List<iTimeZoneInfo> list = new List<iTimeZoneInfo>();
                     foreach (TimeZoneInfo zone in TimeZoneInfo.GetSystemTimeZones()) list.Add(new iTimeZoneInfo(zone));
+                    // The machine's own zone may be known under an id the list lacks (Etc/UTC).
+                    if (!list.Exists(x => x.Id == TimeZoneInfo.Local.Id)) list.Add(new iTimeZoneInfo(TimeZoneInfo.Local));
                     timeZoneInfoList = list;
                 }
                 return timeZoneInfoList;

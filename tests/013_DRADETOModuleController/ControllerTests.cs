@@ -129,6 +129,16 @@ namespace Tests.Controller
             Assert.InRange(watch.ElapsedMilliseconds, 900, 5000);
         }
 
+        [Fact]
+        public void ExternalReadingWithoutSensorIsNotOverRange()
+        {
+            Assert.NotNull(Started);
+            ExternalReferenceChannel ext = ExternalReferenceChannel.Entity;
+            Assert.True(WaitFor(() => ext.IsOnline && !double.IsNaN(ext.PV), 5));
+            Assert.Null(ext.Sensor);
+            Assert.False(ext.IsPVOverRange);
+        }
+
         private class SilentDevice : iVirtualDevice
         {
             public byte[] Exchange(byte[] request)

@@ -97,11 +97,19 @@ namespace DRADETO.Windows.Forms
         {
             Rectangle bounds = new Rectangle(Padding.Left, Padding.Top,
                 Width - Padding.Horizontal, Height - Padding.Vertical);
-            Font font = FitFont(e.Graphics, Text, bounds.Width - (image != null ? image.Width : 0));
+            Font font = FitHeight(e.Graphics, FitFont(e.Graphics, Text, bounds.Width - (image != null ? image.Width : 0)), bounds);
             ContentPainter.Draw(e.Graphics, bounds, Text, font, Enabled ? ForeColor : ThemesManager.Theme.DisabledTextClr, image,
                 alignment, textImageRelationStyle, isEllipsis, wrapped, widthInImageText);
             if (!ReferenceEquals(font, Font)) font.Dispose();
             DrawBorder(e.Graphics);
+        }
+
+        /// <summary>
+        /// The font to draw with after the width fit; a plain label keeps it as it is.
+        /// </summary>
+        protected virtual Font FitHeight(Graphics g, Font font, Rectangle bounds)
+        {
+            return font;
         }
 
         /// <summary>
