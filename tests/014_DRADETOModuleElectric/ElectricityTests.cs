@@ -69,19 +69,18 @@ namespace Tests.Electric
             Assert.NotNull(Started);
             Electricity e = Electricity.Entity;
             SwitchStatus reported = SwitchStatus.Close;
-            int actions = 0;
-            ElectricalChannel.CHB_Switch.OnSwitchStatusChanged += (object sender, ref SwitchAction a) => { reported = a.Status; actions++; };
+            ElectricalChannel.CHB_Switch.OnSwitchStatusChanged += (object sender, ref SwitchAction a) => { reported = a.Status; };
             try
             {
                 Assert.True(blockCommands.SetControlParams(new AutoControlParams(ControlStatus.Control, 80f, 0f, 0f)));
                 Assert.True(e.LoadChannels(e.CHA, null, ElectricalChannel.CHB_Switch, null));
                 SwitchChannel sw = (SwitchChannel)ElectricalChannel.CHB_Switch;
                 Assert.True(WaitFor(() => sw.PV == 0, 5));
-                actions = 0;
+                // The closing on the way down may be reported just after the reading.
+                reported = SwitchStatus.Close;
 
                 Assert.True(blockCommands.SetControlParams(new AutoControlParams(ControlStatus.Control, 120f, 0f, 0f)));
-                Assert.True(WaitFor(() => actions > 0, 5));
-                Assert.Equal(SwitchStatus.Open, reported);
+                Assert.True(WaitFor(() => reported == SwitchStatus.Open, 5));
                 Assert.Equal(SwitchStatus.Open, sw.SwichStatu);
             }
             finally

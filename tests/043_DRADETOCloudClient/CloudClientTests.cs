@@ -19,8 +19,14 @@ namespace Tests.CloudClient
             server.Start();
             LinkProfile.ServerIP = "localhost";
             LinkProfile.ServerPort = server.Port;
+            // The link reads the relation once it is up; a test starts after that read, so that
+            // its answer can't overwrite a later one.
+            bool refreshed = false;
+            Action onRefresh = () => refreshed = true;
+            ClientWrapper.DevRelationReflesh += onRefresh;
             ClientWrapper.Enable();
-            Assert.True(WaitFor(() => ClientWrapper.Devstate == DevState.StateReady));
+            Assert.True(WaitFor(() => ClientWrapper.Devstate == DevState.StateReady && refreshed));
+            ClientWrapper.DevRelationReflesh -= onRefresh;
         }
 
         public void Dispose()
