@@ -23,17 +23,6 @@ namespace Tests.UIBase
     [Collection("Test collection for Tests.Electric.ElectricityTests")]
     public class ChannelFunctionTests
     {
-        private static bool WaitFor(Func<bool> condition, int seconds)
-        {
-            Stopwatch watch = Stopwatch.StartNew();
-            while (!condition() && watch.Elapsed.TotalSeconds < seconds)
-            {
-                Application.DoEvents();
-                Thread.Sleep(100);
-            }
-            return condition();
-        }
-
         [Fact]
         public void FunctionOfBothChannelsIsShownInPlaceOfCh1()
         {
@@ -45,7 +34,7 @@ namespace Tests.UIBase
             {
                 // CH1 reads the 4-20 mA transmitter (16 mA), CH2 the RTD (150 °C); B-A is chosen.
                 Assert.True(e.LoadChannels(ElectricalChannel.CHA_mA, null, ElectricalChannel.CHB_RTD, new RTDParams(ChannelGroup.CHB, Wires.Four, RTD.Pt100_385)));
-                Assert.True(WaitFor(() => Math.Abs(e.CHA.PV - 16.0) < 0.01 && Math.Abs(e.CHB.PV - 150.0) < 0.05, 10));
+                Assert.True(Finger.WaitFor(() => Math.Abs(e.CHA.PV - 16.0) < 0.01 && Math.Abs(e.CHB.PV - 150.0) < 0.05, 10));
                 CombinationFuncProfile.SelectIndex = 1;
                 using (Form host = new Form())
                 {
@@ -70,7 +59,7 @@ namespace Tests.UIBase
 
                     double shown = double.NaN;
                     Control label = view.Controls.Find("lblCHAPV", true)[0];
-                    Assert.True(WaitFor(() => double.TryParse(label.Text, NumberStyles.Float, CultureInfo.InvariantCulture, out shown) && Math.Abs(shown - 134.0) < 0.1, 10), label.Text);
+                    Assert.True(Finger.WaitFor(() => double.TryParse(label.Text, NumberStyles.Float, CultureInfo.InvariantCulture, out shown) && Math.Abs(shown - 134.0) < 0.1, 10), label.Text);
                 }
                 // Confirming the screen unchanged keeps the formula chosen.
                 Assert.Equal(1, CombinationFuncProfile.SelectIndex);

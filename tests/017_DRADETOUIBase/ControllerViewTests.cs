@@ -17,35 +17,6 @@ namespace Tests.UIBase
     [Collection("Test collection for Tests.Controller.ControllerTests")]
     public class ControllerViewTests
     {
-        /// <summary>
-        /// Builds the controller view; a question it asks at once (the calibration data of the
-        /// board differing from the stored copy) is answered No.
-        /// </summary>
-        private static ucController NewView()
-        {
-            Timer timer = new Timer { Interval = 200 };
-            timer.Tick += delegate
-            {
-                foreach (Form f in Application.OpenForms)
-                {
-                    if (f is IMessageBox)
-                    {
-                        Finger.Tap(f.Controls["btn" + DialogResult.No]);
-                        return;
-                    }
-                }
-            };
-            timer.Start();
-            try
-            {
-                return new ucController();
-            }
-            finally
-            {
-                timer.Stop();
-            }
-        }
-
         [Fact]
         public void SetpointEnteredOnTheViewReachesTheController()
         {
@@ -76,7 +47,7 @@ namespace Tests.UIBase
                     }
                 }
             };
-            using (ucController view = NewView())
+            using (ucController view = Finger.BuildAnsweringNo(() => new ucController()))
             {
                 timer.Start();
                 Finger.Tap(view.Controls.Find("lblSetPoint", true)[0]);

@@ -26,21 +26,6 @@ namespace Tests.DocumentingScreens
     [Collection("Test collection for Tests.Controller.ControllerTests")]
     public class TaskRunTests
     {
-        /// <summary>
-        /// Waits for the condition while the form's thread handles the events the controller
-        /// raises.
-        /// </summary>
-        private static bool WaitFor(Func<bool> condition, int seconds)
-        {
-            Stopwatch watch = Stopwatch.StartNew();
-            while (!condition() && watch.Elapsed.TotalSeconds < seconds)
-            {
-                Application.DoEvents();
-                Thread.Sleep(50);
-            }
-            return condition();
-        }
-
         private static ucButton Key(Form form, string name)
         {
             return Finger.FindAll<ucButton>(form).Find(b => b.Name == name);
@@ -52,8 +37,8 @@ namespace Tests.DocumentingScreens
         /// </summary>
         private static void ReadAt(TypicalTestForm form, ManualInputChannel thermometer, double setValue, double offset)
         {
-            Assert.True(WaitFor(() => Math.Abs(Block.Entity.PV - setValue) < 0.2, 30));
-            Assert.True(WaitFor(() => Math.Abs(Block.Entity.PV - setValue) < 0.05, 5));
+            Assert.True(Finger.WaitFor(() => Math.Abs(Block.Entity.PV - setValue) < 0.2, 30));
+            Assert.True(Finger.WaitFor(() => Math.Abs(Block.Entity.PV - setValue) < 0.05, 5));
             thermometer.SetPVValue(Math.Round(Block.Entity.PV + offset, 2));
             Finger.Tap(Key(form, "btnF6"));
         }
@@ -119,7 +104,7 @@ namespace Tests.DocumentingScreens
                 Assert.Same(points[1], points.Current);
                 ReadAt(form, thermometer, 60, 1.5);
 
-                Assert.True(WaitFor(() => runningInfo.State == TRunningState.Finished, 5));
+                Assert.True(Finger.WaitFor(() => runningInfo.State == TRunningState.Finished, 5));
                 TRunningProcessResultPointList results = runningInfo.FirstRunningResultPointList;
                 Assert.True(results[(TProcessRunningPoint)points[0]].ErrorResult.IsPassed);
                 Assert.False(results[(TProcessRunningPoint)points[1]].ErrorResult.IsPassed);
@@ -149,7 +134,7 @@ namespace Tests.DocumentingScreens
                 Finger.Tap(Key(form, "btnF6"));
                 Assert.Equal(TRunningState.AutoRunning, runningInfo.State);
 
-                Assert.True(WaitFor(() => runningInfo.State == TRunningState.Finished, 60));
+                Assert.True(Finger.WaitFor(() => runningInfo.State == TRunningState.Finished, 60));
                 TRunningProcessResultPointList results = runningInfo.FirstRunningResultPointList;
                 TRunningProcessResultPoint first = results[(TProcessRunningPoint)points[0]];
                 TRunningProcessResultPoint second = results[(TProcessRunningPoint)points[1]];

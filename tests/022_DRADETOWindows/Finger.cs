@@ -1,6 +1,9 @@
+using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.Drawing;
 using System.Reflection;
+using System.Threading;
 using System.Windows.Forms;
 
 namespace Tests.Windows
@@ -21,6 +24,49 @@ namespace Tests.Windows
         public static void Tap(Control control)
         {
             Tap(control, new Point(control.Width / 2, control.Height / 2));
+        }
+
+        /// <summary>
+        /// Waits for the condition while this thread handles its window events.
+        /// </summary>
+        public static bool WaitFor(Func<bool> condition, int seconds)
+        {
+            Stopwatch watch = Stopwatch.StartNew();
+            while (!condition() && watch.Elapsed.TotalSeconds < seconds)
+            {
+                Application.DoEvents();
+                Thread.Sleep(50);
+            }
+            return condition();
+        }
+
+        /// <summary>
+        /// Builds a view or window; a message box it shows meanwhile (the controller view's
+        /// question whether the board's calibration data differ from the stored copy) is answered No.
+        /// </summary>
+        public static T BuildAnsweringNo<T>(Func<T> build)
+        {
+            System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 200 };
+            timer.Tick += delegate
+            {
+                foreach (Form f in Application.OpenForms)
+                {
+                    if (f is DRADETO.UI.Components.IMessageBox)
+                    {
+                        Tap(f.Controls["btn" + DialogResult.No]);
+                        return;
+                    }
+                }
+            };
+            timer.Start();
+            try
+            {
+                return build();
+            }
+            finally
+            {
+                timer.Stop();
+            }
         }
 
         /// <summary>

@@ -24,50 +24,10 @@ namespace Tests.UIBase
     [Collection("Test collection for Tests.Electric.ElectricityTests")]
     public class MainWindowTests
     {
-        private static bool WaitFor(Func<bool> condition, int seconds)
-        {
-            Stopwatch watch = Stopwatch.StartNew();
-            while (!condition() && watch.Elapsed.TotalSeconds < seconds)
-            {
-                Application.DoEvents();
-                Thread.Sleep(100);
-            }
-            return condition();
-        }
-
         private static double Shown(Control view, string label)
         {
             double value;
             return double.TryParse(view.Controls.Find(label, true)[0].Text, NumberStyles.Float, CultureInfo.InvariantCulture, out value) ? value : double.NaN;
-        }
-
-        /// <summary>
-        /// Builds the main window; a question the controller view asks at once (the calibration
-        /// data of the board differing from the stored copy) is answered No.
-        /// </summary>
-        private static MainForm NewMainForm()
-        {
-            System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 200 };
-            timer.Tick += delegate
-            {
-                foreach (Form f in Application.OpenForms)
-                {
-                    if (f is IMessageBox)
-                    {
-                        Finger.Tap(f.Controls["btn" + DialogResult.No]);
-                        return;
-                    }
-                }
-            };
-            timer.Start();
-            try
-            {
-                return new MainForm();
-            }
-            finally
-            {
-                timer.Stop();
-            }
         }
 
         [Fact]
@@ -82,13 +42,13 @@ namespace Tests.UIBase
                 // CH1 is set to RTD before the window is built, so that the views hold only the
                 // channels they let go of when the window is disposed.
                 Assert.True(e.LoadChannels(ElectricalChannel.CHA_RTD, new RTDParams(ChannelGroup.CHA, Wires.Four, RTD.Pt100_385), ElectricalChannel.CHB_None, null));
-                using (MainForm main = NewMainForm())
+                using (MainForm main = Finger.BuildAnsweringNo(() => new MainForm()))
                 {
                     main.Show();
                     ucElectricity view = Finger.FindAll<ucElectricity>(main)[0];
 
                     // The UUT view shows CH1 below the controller view, with its reading.
-                    Assert.True(WaitFor(() => view.Visible && Math.Abs(Shown(view, "lblCHAPV") - 150.0) < 0.1, 10),
+                    Assert.True(Finger.WaitFor(() => view.Visible && Math.Abs(Shown(view, "lblCHAPV") - 150.0) < 0.1, 10),
                         string.Format("shown: {0} '{1}'", view.Visible, view.Controls.Find("lblCHAPV", true)[0].Text));
                     Assert.True(Finger.FindAll<ucController>(main)[0].Bottom <= view.Top);
                     Assert.True(view.Height > 0);
