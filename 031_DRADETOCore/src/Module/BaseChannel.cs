@@ -419,11 +419,11 @@ namespace DRADETO.Core.Module
         }
 
         /// <summary>
-        /// The value as text with the given decimals.
+        /// The value as text with the given decimals; no value (NaN) shows as dashes, as the channel view shows it.
         /// </summary>
         public static string TrimF(double value, int decimals)
         {
-            return TextConverter.Format(value, decimals);
+            return double.IsNaN(value) ? "------" : TextConverter.Format(value, decimals);
         }
 
         #endregion
