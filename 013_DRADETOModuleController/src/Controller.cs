@@ -481,7 +481,9 @@ namespace DRADETO.Module.Controller
             _targetValueCelsius = celsius;
             _stableSince = DateTime.MaxValue;
             PVStabled = false;
-            TargetArrived = false;
+            // A new set point is reported as not arrived at once (the documenting run's reference
+            // channel takes its stability from this event), even when the flag already read false.
+            ReportTargetArrival(false);
             OnTargerValueChangedEventHandler handler = OnTargetValueChanged;
             if (handler != null) handler(this, TargetValue);
         }

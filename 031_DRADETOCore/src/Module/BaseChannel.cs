@@ -324,13 +324,19 @@ namespace DRADETO.Core.Module
             protected set
             {
                 if (_targetArrived != value)
-                {
-                    _targetArrived = value;
-                    OnTargetArrivalChangedEventHandler handler = OnTargetArrivalChanged;
-                    if (handler != null)
-                        handler(this, value);
-                }
+                    ReportTargetArrival(value);
             }
+        }
+
+        /// <summary>
+        /// Sets TargetArrived and raises OnTargetArrivalChanged even when the flag keeps its value.
+        /// </summary>
+        protected void ReportTargetArrival(bool value)
+        {
+            _targetArrived = value;
+            OnTargetArrivalChangedEventHandler handler = OnTargetArrivalChanged;
+            if (handler != null)
+                handler(this, value);
         }
 
         /// <summary>
