@@ -18,14 +18,17 @@ namespace DRADETO.SCPI
         private static bool applicationCommandsInitialed;
 
         /// <summary>
-        /// The UI thread's context: the thread that first uses the class (the program's start,
-        /// registering the commands), when it runs the windows.
+        /// A control of the UI thread: the thread that first uses the class (the program's start,
+        /// registering the commands), when it runs the windows (an STA thread). It is made here,
+        /// since that thread has no window yet.
         /// </summary>
-        private static readonly SynchronizationContext uiContext;
+        private static readonly Control uiControl;
 
         static SCPICommand()
         {
-            uiContext = SynchronizationContext.Current as WindowsFormsSynchronizationContext;
+            if (Thread.CurrentThread.GetApartmentState() != ApartmentState.STA) return;
+            uiControl = new Control();
+            uiControl.CreateControl();
         }
 
         /// <summary>
@@ -34,10 +37,10 @@ namespace DRADETO.SCPI
         /// </summary>
         private static bool OnUI(Func<bool> action)
         {
-            if (uiContext == null || uiContext == SynchronizationContext.Current) return action();
+            if (uiControl == null || !uiControl.InvokeRequired) return action();
             bool result = false;
             Exception error = null;
-            uiContext.Send(state =>
+            uiControl.Invoke(new Action(() =>
             {
                 try
                 {
@@ -47,7 +50,7 @@ namespace DRADETO.SCPI
                 {
                     error = ex;
                 }
-            }, null);
+            }));
             if (error != null) throw new InvalidOperationException(error.Message, error);
             return result;
         }
@@ -57,8 +60,8 @@ namespace DRADETO.SCPI
         /// </summary>
         private static bool PostToUI(Action action)
         {
-            if (uiContext == null) return false;
-            uiContext.Post(state => action(), null);
+            if (uiControl == null) return false;
+            uiControl.BeginInvoke(action);
             return true;
         }
 
