@@ -1,8 +1,8 @@
 // Replacement of the maker's framework SelreFen.Protocols.SCPI: the SCPI listener. It takes the
 // lines a carrier receives, finds the registered command of each unit, calls its handler with the
 // parsed parameters and gives back what the handlers wrote to the out buffer; failures go into
-// the error queue (read by SYSTem:ERRor?), and the common commands *CLS, *ESR? and *STB? are
-// answered here.
+// the error queue (read by SYSTem:ERRor?), and the IEEE 488.2 common commands of the error queue
+// and the status registers (*CLS, *ESR?, *STB?, *ESE[?], *SRE[?], *OPC[?]) are answered here.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -230,7 +230,9 @@ namespace SelreFen.Protocols.SCPI
 
         /// <summary>
         /// The common commands: *CLS clears the error queue and event status, *ESR? reads and
-        /// clears the event status, *STB? reads the status byte.
+        /// clears the event status, *STB? reads the status byte, *ESE and *SRE set and *ESE? and
+        /// *SRE? read the event status and service request enable registers, *OPC sets the
+        /// operation complete bit and *OPC? answers 1 (each line is done before the next is read).
         /// </summary>
         private void ProcessCommon(string header, CommandInfo info)
         {
@@ -256,6 +258,27 @@ namespace SelreFen.Protocols.SCPI
                     if (((int)StandardEventStatus & (int)StandardEventStatusEnable) != 0) status |= (int)StatusByteEnableRegister.EventStatusReady;
                     if ((status & (int)StatusByteEnable) != 0) status |= 0x40;
                     WriteToOutBuffer(status.ToString(CultureInfo.InvariantCulture));
+                    break;
+                case "*ESE":
+                case "*SRE":
+                    double number;
+                    if (info.ParamInfo.Length != 1) AddErrorToQueue(info.ParamInfo.Length == 0 ? CommandError.MissingParameter : CommandError.ParameterNotAllowed, info);
+                    else if (!double.TryParse(info.ParamInfo[0].Value, NumberStyles.Float, CultureInfo.InvariantCulture, out number)) AddErrorToQueue(CommandError.DataTypeError, info);
+                    else if (DecimalRound(number) < 0 || DecimalRound(number) > 255) AddErrorToQueue(ExecutionError.DataOutOfRange, info);
+                    else if (header == "*ESE") StandardEventStatusEnable = (StandardEventStatusEnableRegister)DecimalRound(number);
+                    else StatusByteEnable = (StatusByteEnableRegister)(DecimalRound(number) & ~0x40);
+                    break;
+                case "*ESE?":
+                    WriteToOutBuffer(((int)StandardEventStatusEnable).ToString(CultureInfo.InvariantCulture));
+                    break;
+                case "*SRE?":
+                    WriteToOutBuffer(((int)StatusByteEnable).ToString(CultureInfo.InvariantCulture));
+                    break;
+                case "*OPC":
+                    StandardEventStatus |= StandardEventStatusRegister.OperationComplete;
+                    break;
+                case "*OPC?":
+                    WriteToOutBuffer("1");
                     break;
                 default:
                     AddErrorToQueue(CommandError.UndefinedHeader, info);

@@ -23,6 +23,7 @@ namespace SelreFen.Protocols.SCPI
     public enum StandardEventStatusRegister
     {
         None = 0,
+        OperationComplete = 0x01,
         DeviceError = 0x08,
         ExecutionError = 0x10,
         CommandError = 0x20,
