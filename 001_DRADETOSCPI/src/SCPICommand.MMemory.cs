@@ -112,7 +112,7 @@ namespace DRADETO.SCPI
         private static bool WriteFile(CommandInfo commandInfo)
         {
             byte[] bytes = FromBase64(GetParam(commandInfo, 1), commandInfo);
-            if (bytes == null) return false;
+            if (bytes == null || IsGuarded(GetPath(GetParam(commandInfo, 0)), null, commandInfo)) return false;
             WriteBytes(GetPath(GetParam(commandInfo, 0)), bytes, GetParam(commandInfo, 2) == "APPend");
             return true;
         }
@@ -123,7 +123,7 @@ namespace DRADETO.SCPI
         private static bool WriteFileWiCheck(CommandInfo commandInfo)
         {
             byte[] bytes = FromBase64(GetParam(commandInfo, 1), commandInfo);
-            if (bytes == null) return false;
+            if (bytes == null || IsGuarded(GetPath(GetParam(commandInfo, 0)), null, commandInfo)) return false;
             double length;
             if (!TryGetDouble(commandInfo, 2, out length)) return false;
             if (bytes.Length != (int)length)
@@ -141,6 +141,7 @@ namespace DRADETO.SCPI
         private static bool ReadFile(CommandInfo commandInfo)
         {
             string file = GetPath(GetParam(commandInfo, 0));
+            if (IsGuarded(file, null, commandInfo)) return false;
             if (!File.Exists(file))
             {
                 AddMessageToErrorQueue(ExecutionError.DataOutOfRange, commandInfo);
@@ -173,6 +174,7 @@ namespace DRADETO.SCPI
                     string name = file.Substring(temp.Length + 1);
                     if (only != null && !name.Replace('\\', '/').Equals(only.Replace('\\', '/'), StringComparison.OrdinalIgnoreCase)) continue;
                     string target = Path.Combine(folder, name);
+                    if (IsGuarded(target, null, commandInfo)) return false;
                     Directory.CreateDirectory(Path.GetDirectoryName(target));
                     File.Copy(file, target, true);
                 }
@@ -193,6 +195,7 @@ namespace DRADETO.SCPI
         private static bool DeleteFile(CommandInfo commandInfo)
         {
             string file = GetPath(GetParam(commandInfo, 0));
+            if (IsGuarded(file, null, commandInfo)) return false;
             if (!File.Exists(file))
             {
                 AddMessageToErrorQueue(ExecutionError.DataOutOfRange, commandInfo);
@@ -206,6 +209,7 @@ namespace DRADETO.SCPI
         private static bool DeleteDirectory(CommandInfo commandInfo)
         {
             string folder = GetPath(GetParam(commandInfo, 0));
+            if (IsGuarded(folder, null, commandInfo)) return false;
             if (!Directory.Exists(folder))
             {
                 AddMessageToErrorQueue(ExecutionError.DataOutOfRange, commandInfo);
@@ -248,6 +252,7 @@ namespace DRADETO.SCPI
                 AddMessageToErrorQueue(ExecutionError.ParameterError, commandInfo);
                 return false;
             }
+            if (IsGuarded(GetPath(GetParam(commandInfo, 0)), key, commandInfo)) return false;
             new iProfile(GetPath(GetParam(commandInfo, 0))).SetValue(section, key, value);
             return true;
         }
@@ -264,6 +269,7 @@ namespace DRADETO.SCPI
                 AddMessageToErrorQueue(ExecutionError.ParameterError, commandInfo);
                 return false;
             }
+            if (IsGuarded(file, key, commandInfo)) return false;
             Entity.WriteToOutBuffer(new iProfile(file).GetValue(section, key, string.Empty));
             return true;
         }

@@ -4,6 +4,7 @@ using System.Diagnostics;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Runtime.InteropServices;
 using System.Text;
 using System.Windows.Forms;
 
@@ -65,6 +66,60 @@ namespace DRADETO.SCPI
             path = path.Replace('\\', Path.DirectorySeparatorChar);
             return Path.IsPathRooted(path) ? path : Path.Combine(AppDomain.CurrentDomain.BaseDirectory, path);
         }
+
+        /// <summary>
+        /// The password keys of the host settings.
+        /// </summary>
+        private static readonly string[] HostPasswordKeys = { "FacturerAdminPassword", "SuperManagePassword", "EngineerPassword" };
+
+        /// <summary>
+        /// True (ExecutionFailed queued) when a setting or file command reaches the authorization
+        /// record or a folder holding it, or the host settings as a whole (key null) or one of
+        /// their password keys: these are left to the DIAGnostic:AUTHoriaztion commands.
+        /// </summary>
+        private static bool IsGuarded(string path, string key, CommandInfo commandInfo)
+        {
+            string full = RealPath(path);
+            string record = RealPath(Path.Combine(FilePath.Profiles_Config, "Authorization.config"));
+            bool guarded = record.Equals(full, StringComparison.OrdinalIgnoreCase)
+                || record.StartsWith(full.TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar, StringComparison.OrdinalIgnoreCase)
+                || (RealPath(DRADETOHost.ProfileName).Equals(full, StringComparison.OrdinalIgnoreCase)
+                    && (key == null || HostPasswordKeys.Contains(key.Trim(), StringComparer.OrdinalIgnoreCase)));
+            if (guarded) AddMessageToErrorQueue(ExecutionError.ExecutionFailed, commandInfo);
+            return guarded;
+        }
+
+        /// <summary>
+        /// The full path with its links resolved where the C library resolves them (a path that
+        /// doesn't exist is resolved through its folder); the full path as it is elsewhere.
+        /// </summary>
+        private static string RealPath(string path)
+        {
+            string full = Path.GetFullPath(path);
+            try
+            {
+                IntPtr real = realpath(full, IntPtr.Zero);
+                if (real == IntPtr.Zero)
+                {
+                    full = full.TrimEnd(Path.DirectorySeparatorChar);
+                    string folder = Path.GetDirectoryName(full);
+                    return folder == null ? full : Path.Combine(RealPath(folder), Path.GetFileName(full));
+                }
+                string resolved = Marshal.PtrToStringAnsi(real);
+                free(real);
+                return resolved;
+            }
+            catch (Exception ex) when (ex is DllNotFoundException || ex is EntryPointNotFoundException)
+            {
+                return full.TrimEnd(Path.DirectorySeparatorChar);
+            }
+        }
+
+        [DllImport("libc", CharSet = CharSet.Ansi)]
+        private static extern IntPtr realpath(string path, IntPtr resolved);
+
+        [DllImport("libc")]
+        private static extern void free(IntPtr memory);
 
         #endregion
 
@@ -772,6 +827,7 @@ namespace DRADETO.SCPI
         /// <summary>DIAGnostic:HOST? field : a field of the host profile.</summary>
         private static bool QueryHostFieldValue(CommandInfo commandInfo)
         {
+            if (IsGuarded(DRADETOHost.ProfileName, GetParam(commandInfo, 0), commandInfo)) return false;
             Entity.WriteToOutBuffer(ReadHostField(GetParam(commandInfo, 0)));
             return true;
         }
@@ -779,6 +835,7 @@ namespace DRADETO.SCPI
         /// <summary>DIAGnostic:HOST field,value.</summary>
         private static bool SetHostFieldValue(CommandInfo commandInfo)
         {
+            if (IsGuarded(DRADETOHost.ProfileName, GetParam(commandInfo, 0), commandInfo)) return false;
             WriteHostField(GetParam(commandInfo, 0), GetParam(commandInfo, 1));
             return true;
         }
@@ -816,6 +873,7 @@ namespace DRADETO.SCPI
         private static bool QueryProfileFieldValue(CommandInfo commandInfo)
         {
             string file = Path.Combine(FilePath.Profiles, GetParam(commandInfo, 0).Replace('\\', Path.DirectorySeparatorChar));
+            if (IsGuarded(file, GetParam(commandInfo, 2), commandInfo)) return false;
             Entity.WriteToOutBuffer(new iProfile(file).GetValue(GetParam(commandInfo, 1), GetParam(commandInfo, 2), string.Empty));
             return true;
         }
@@ -826,6 +884,7 @@ namespace DRADETO.SCPI
         private static bool SetProfileFieldValue(CommandInfo commandInfo)
         {
             string file = Path.Combine(FilePath.Profiles, GetParam(commandInfo, 0).Replace('\\', Path.DirectorySeparatorChar));
+            if (IsGuarded(file, GetParam(commandInfo, 2), commandInfo)) return false;
             new iProfile(file).SetValue(GetParam(commandInfo, 1), GetParam(commandInfo, 2), GetParam(commandInfo, 3));
             return true;
         }
@@ -1086,6 +1145,7 @@ namespace DRADETO.SCPI
         private static bool DeleteLogo(CommandInfo commandInfo)
         {
             string file = Path.Combine(LogoFolder, GetParam(commandInfo, 0));
+            if (IsGuarded(file, null, commandInfo)) return false;
             if (!File.Exists(file))
             {
                 AddMessageToErrorQueue(ExecutionError.DataOutOfRange, commandInfo);
@@ -1101,6 +1161,7 @@ namespace DRADETO.SCPI
         private static bool SetBootLogo(CommandInfo commandInfo)
         {
             string file = GetPath(GetParam(commandInfo, 0));
+            if (IsGuarded(file, null, commandInfo)) return false;
             if (!File.Exists(file))
             {
                 AddMessageToErrorQueue(ExecutionError.DataOutOfRange, commandInfo);
