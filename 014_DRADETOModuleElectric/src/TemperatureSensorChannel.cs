@@ -392,13 +392,23 @@ namespace DRADETO.Module.Electric
         
 
         /// <summary>
-        /// Gets or sets the decimals.
+        /// True once the decimals are set: the set number is shown from then on.
+        /// </summary>
+        private bool isDecimalsSet = false;
+
+        /// <summary>
+        /// Gets or sets the decimals (derived from the sensor's span or the current/voltage
+        /// resolution until they are set).
         /// </summary>
         /// <value>The decimals.</value>
         public override int Decimals
         {
             get
             {
+                if (isDecimalsSet)
+                {
+                    return base.Decimals;
+                }
                 if (Sensor != null && Sensor.IsTemperatureConvertible)
                 {
                     if (!isDeicmalsCalculated)
@@ -419,6 +429,7 @@ namespace DRADETO.Module.Electric
             }
             set
             {
+                isDecimalsSet = true;
                 base.Decimals = value;
             }
         }

@@ -77,6 +77,7 @@ namespace DRADETO.UI
             new CloudServer.StandInServer(LinkProfile.ServerPort).Start();
             if (LinkProfile.LinkedToServer) ClientWrapper.Enable();
             if (BTSettingProfile.IsOpened) BT.Entity.Open();
+            if (CommClients.BLEAvaliable) GC.KeepAlive(DRADETO.BTLE.BLE.Entity); // the module starts with its one instance
             UpdateServer.UpdateServerStandIn.Start(UpdateService.UpdateProfile.ServerUrl, (DRADETOHost.AppVersion.Major + 1) + ".0.0");
 
             if (DRADETOHost.BootUpPasswordProtectionEnable
@@ -106,13 +107,17 @@ namespace DRADETO.UI
 
         /// <summary>
         /// This machine has no controller and electrical boards: their stand-ins answer on the
-        /// port names the host settings give the boards' clients.
+        /// port names the host settings give the boards' clients. Nor has it a USB function link:
+        /// its stand-in carries the link over the loopback port of the host setting "UsbLinkPort".
         /// </summary>
         static void RegisterBoards()
         {
             Devices.ControllerBoard block = new Devices.ControllerBoard();
             VirtualPorts.Register(CommClients.ControllerClient.PortName, block);
             VirtualPorts.Register(CommClients.ElectricityClient.PortName, new Devices.ElectricalBoard(block));
+            int usbLinkPort;
+            int.TryParse(DRADETOHost.Read("UsbLinkPort", "0"), out usbLinkPort);
+            VirtualPorts.Register(CommClients.UsbClient.PortName, new Devices.UsbFunctionLink(usbLinkPort));
         }
     }
 }

@@ -1,6 +1,6 @@
 // Replacement of the maker's framework SelreFen.Comm.Core (part): the in-process ports.
 // A serial client whose port name is registered here talks to the registered device
-// stand-in instead of a real serial port.
+// stand-in instead of a real serial port (or, for a link, to what the stand-in carries).
 using System.Collections.Generic;
 
 namespace SelreFen.Comm.Core
@@ -14,6 +14,19 @@ namespace SelreFen.Comm.Core
         /// Takes one request and gives the reply bytes, or null when the device gives no answer.
         /// </summary>
         byte[] Exchange(byte[] request);
+    }
+
+    /// <summary>
+    /// A device that also sends by itself (a link to another machine): what it sends is read
+    /// from the port.
+    /// </summary>
+    public interface iVirtualLink : iVirtualDevice
+    {
+        /// <summary>
+        /// Reads up to count bytes the device sent, waiting at most timeout milliseconds for the
+        /// first; 0 when none came.
+        /// </summary>
+        int Read(byte[] buffer, int offset, int count, int timeout);
     }
 
     /// <summary>

@@ -125,6 +125,8 @@ namespace SelreFen.Comm.Core
                     while (n < count && received.Count > 0) buffer[offset + n++] = received.Dequeue();
                     if (n > 0) return n;
                 }
+                iVirtualLink link = device as iVirtualLink;
+                if (link != null) return link.Read(buffer, offset, count, timeout);
                 // A virtual device answers at once: nothing received means no answer comes.
                 Thread.Sleep(Math.Max(0, timeout));
                 return 0;
