@@ -1,10 +1,13 @@
 using System;
 using System.Diagnostics;
 using System.Globalization;
+using System.IO;
 using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Threading;
+using System.Windows.Forms;
 using DRADETO.Apps.AppBase;
+using DRADETO.Core;
 using DRADETO.Core.Settings;
 using DRADETO.Module.Electric;
 using DRADETO.SCPI;
@@ -21,9 +24,21 @@ namespace Tests.Scpi
     {
         private static readonly object Registered = Register();
 
+        /// <summary>
+        /// Registers the commands as the program does: on the thread that then runs the windows.
+        /// </summary>
         private static object Register()
         {
-            SCPICommand.InitialApplicationCommands();
+            ManualResetEvent registered = new ManualResetEvent(false);
+            Thread ui = new Thread(() =>
+            {
+                SCPICommand.InitialApplicationCommands();
+                registered.Set();
+                Application.Run();
+            }) { IsBackground = true };
+            ui.SetApartmentState(ApartmentState.STA);
+            ui.Start();
+            registered.WaitOne();
             return new object();
         }
 
@@ -73,7 +88,8 @@ namespace Tests.Scpi
             Assert.Null(Remote.Send("SOUR:TEMP:TARG 45,0"));
             Assert.Equal(0, Remote.NextErrorCode());
             Assert.StartsWith("45", Remote.Send("TEMP:TARG?"));
-            Assert.True(Remote.WaitFor(() => Math.Abs(double.Parse(Remote.Send("MEAS:TEMP?").Split(',')[0], CultureInfo.InvariantCulture) - 45) < 0.5, 60));
+            double pv = double.NaN;
+            Assert.True(Remote.WaitFor(() => double.TryParse(Remote.Send("MEAS:TEMP?").Split(',')[0], NumberStyles.Float, CultureInfo.InvariantCulture, out pv) && Math.Abs(pv - 45) < 0.5, 60));
             Assert.Equal("1", Remote.Send("SOUR:TEMP:STAT?").Split(',')[0]);
 
             Assert.Null(Remote.Send("TEMP:STAT:MEAS"));
@@ -219,6 +235,56 @@ namespace Tests.Scpi
             // The instrument has no snapshot app.
             Assert.Null(Remote.Send("APPL:DAT:COUN? SNAP"));
             Assert.Equal((int)CustomError.Function_Not_Support, Remote.NextErrorCode());
+        }
+
+        [Fact]
+        public void RunOpensAnAppOnTheScreen()
+        {
+            Assert.Null(Remote.Send("PROG:RUN \"ThermalCalculatorApp\""));
+            try
+            {
+                Assert.Equal(0, Remote.NextErrorCode());
+                Assert.True(Remote.WaitFor(() => Remote.Send("PROG:STAT? \"ThermalCalculatorApp\"") == "1", 10));
+            }
+            finally
+            {
+                Remote.Send("PROG:EXIT \"ThermalCalculatorApp\"");
+            }
+            Assert.True(Remote.WaitFor(() => Remote.Send("PROG:STAT? \"ThermalCalculatorApp\"") == "0", 10));
+            Assert.Equal(0, Remote.NextErrorCode());
+        }
+
+        [Fact]
+        public void SettingAndFileCommandsRefuseTheAuthorizationRecordAndHostPasswords()
+        {
+            string record = Path.Combine(FilePath.Profiles_Config, "Authorization.config");
+            string kept = File.Exists(record) ? File.ReadAllText(record) : null;
+            string password = AuthorityManager.SuperManagePassword;
+            string[] refused =
+            {
+                "DIAG:HOST SuperManagePassword,1234",
+                "DIAG:HOST? engineerpassword",
+                "DIAG:PROF \"Config\\Authorization.config\",Authorization,ExpirationEnable,\"False\"",
+                "MMEM:VAL \"UserData/Profiles/Config/../Config/AUTHORIZATION.config\",\"Authorization/ExpirationEnable=False\"",
+                "MMEM:VAL? \"UserData/Profiles/Config/Host.config\",\"Host/FacturerAdminPassword\"",
+                "MMEM:DATA? \"UserData/Profiles/Config/Host.config\"",
+                "MMEM:DEL \"UserData/Profiles/Config/Authorization.config\"",
+                "MMEM:DEL:DIR \"UserData\",1"
+            };
+            foreach (string line in refused)
+            {
+                Assert.Null(Remote.Send(line));
+                Assert.Equal((int)ExecutionError.ExecutionFailed, Remote.NextErrorCode());
+            }
+            Assert.Equal(kept, File.Exists(record) ? File.ReadAllText(record) : null);
+            Assert.Equal(password, AuthorityManager.SuperManagePassword);
+
+            // Other files and keys stay open to them.
+            Assert.Equal(new SelreFen.IO.Profile.iProfile(DRADETOHost.ProfileName).GetValue("Host", "Model", string.Empty), Remote.Send("DIAG:HOST? Model"));
+            Assert.Null(Remote.Send("MMEM:VAL \"UserData/scpi.config\",\"Bench/Tag=T-29\""));
+            Assert.Equal("T-29", Remote.Send("MMEM:VAL? \"UserData/scpi.config\",\"Bench/Tag\""));
+            Assert.Null(Remote.Send("MMEM:DEL \"UserData/scpi.config\""));
+            Assert.Equal(0, Remote.NextErrorCode());
         }
 
         [Fact]
