@@ -138,13 +138,15 @@ namespace DRADETO.Apps.TemperatureControlDataLogging
 
         /// <summary>
         /// Writes the log and its chart; the run is stored when the user saves it, else its files go.
+        /// GDI+ saves and loads the chart by its path as it is, so both files are kept under the log's
+        /// full path on this machine.
         /// </summary>
         private void Finish()
         {
             this.timer.Stop();
             Controller.Entity.SetMeasure();
             this.logger.Flush();
-            string dataFile = this.logger.DataFileFullPath;
+            string dataFile = Path.GetFullPath(this.logger.DataFileFullPath);
             this.logger.Dispose();
             this.logger = null;
             string imageFile = Path.ChangeExtension(dataFile, ".png");

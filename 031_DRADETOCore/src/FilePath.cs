@@ -4,7 +4,8 @@ using System.IO;
 namespace DRADETO.Core
 {
     /// <summary>
-    /// The folders the program keeps its data in: all below the folder UserData beside the program.
+    /// The folders the program keeps its data in: below the folder UserData beside the program, the
+    /// live data logs on the SD card.
     /// </summary>
     public static class FilePath
     {
@@ -34,8 +35,8 @@ namespace DRADETO.Core
         public static readonly string DiagnosisLog = Path.Combine(UserData, "DiagnosisLog");
 
         /// <summary>
-        /// The live data logs.
+        /// The live data logs, in the SD card's folder that the maintenance log export reads.
         /// </summary>
-        public static readonly string LiveDataLogFilePath = Path.Combine(UserData, "LiveDataLog");
+        public static readonly string LiveDataLogFilePath = @"\Storage_Card\Maintenance\LiveDataLog";
     }
 }

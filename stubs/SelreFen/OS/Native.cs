@@ -6,6 +6,7 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Drawing2D;
+using System.IO;
 using System.Net.NetworkInformation;
 using System.Net.Sockets;
 using System.Reflection;
@@ -204,11 +205,12 @@ namespace SelreFen.OS
         }
 
         /// <summary>
-        /// Draws the image file stretched into the rectangle.
+        /// Draws the image file stretched into the rectangle. GDI+ opens the file itself, so a
+        /// device path (back-slashes) is first made this machine's full path.
         /// </summary>
         public static void LoadBitmapFromFile(Graphics g, int x, int y, int width, int height, string fileName)
         {
-            using (Image image = Image.FromFile(fileName))
+            using (Image image = Image.FromFile(Path.GetFullPath(fileName)))
                 g.DrawImage(image, new Rectangle(x, y, width, height));
         }
 

@@ -70,9 +70,9 @@ namespace DRADETO.UI.Setup.Service.Maintenance
             // and restarted afterwards on the configured log path.
             LiveDataLog.LiveDataLogger.Uninitialize();
 
-            // Relative path, unlike SDCardPath; a missing folder leaves the list empty rather than
-            // throwing.
-            string livedatapath = @"Storage_Card\Maintenance\LiveDataLog";
+            // The SD card's folder of the live data logs; a missing folder leaves the list empty
+            // rather than throwing.
+            string livedatapath = @"\Storage_Card\Maintenance\LiveDataLog";
             string[] files = new string[] { };
             List<string> fileList = new List<string>();
             if (Directory.Exists(livedatapath))

@@ -1,12 +1,13 @@
 // Replacement of the maker's framework SelreFen.IO.Log: LogHelper, writing the program's log
-// lines (time, level, source type, message) into a daily file in the Log folder beside the program.
+// lines (time, level, source type, message) into a daily text file in UserData/Log beside the
+// program, where the program's log viewer looks for them.
 using System;
 using System.IO;
 
 namespace SelreFen.IO.Log
 {
     /// <summary>
-    /// Writes log lines to "Log/yyyy-MM-dd.log" beside the program.
+    /// Writes log lines to "UserData/Log/yyyy-MM-dd.txt" beside the program.
     /// </summary>
     public static class LogHelper
     {
@@ -15,7 +16,7 @@ namespace SelreFen.IO.Log
         /// <summary>
         /// The folder the log files go to.
         /// </summary>
-        public static string LogFolder = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Log");
+        public static string LogFolder = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "UserData", "Log");
 
         public static void WriteDebug(Type type, string message)
         {
@@ -46,7 +47,7 @@ namespace SelreFen.IO.Log
                 lock (sync)
                 {
                     Directory.CreateDirectory(LogFolder);
-                    File.AppendAllText(Path.Combine(LogFolder, now.ToString("yyyy-MM-dd") + ".log"), line);
+                    File.AppendAllText(Path.Combine(LogFolder, now.ToString("yyyy-MM-dd") + ".txt"), line);
                 }
             }
             catch (IOException)

@@ -377,7 +377,7 @@ namespace DRADETO.UI.Setup.Service.Update.Diagnosis
             {
                 layerIndex++;
                 // Parent folder of the file, so Back returns to the listing that contained it.
-                lastPath = path.Substring(0, path.LastIndexOf(@"\"));
+                lastPath = Path.GetDirectoryName(path);
                 textList.Clear();
                 textList.AddRange(longText);
                 pnlTxtList.TotalItemCount = textList.Count;
@@ -429,7 +429,7 @@ namespace DRADETO.UI.Setup.Service.Update.Diagnosis
                 }
             }
             // Back from this folder goes to its parent; the list is then rebuilt from that path.
-            lastPath = path.Substring(0, path.LastIndexOf(@"\"));
+            lastPath = Path.GetDirectoryName(path);
             pnlList.TotalItemCount = fileSystemInfoList.Count;
             pnlList.Update();
             pnlList.BringToFront();

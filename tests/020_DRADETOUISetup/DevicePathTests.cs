@@ -1,0 +1,107 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
+using System.Windows.Forms;
+using DRADETO.Core;
+using DRADETO.LiveDataLog;
+using DRADETO.UI.Components;
+using DRADETO.UI.Setup.Service.Maintenance;
+using DRADETO.UI.Setup.Service.Update.Diagnosis;
+using DRADETO.Windows.Forms;
+using SelreFen.Application.Core;
+using SelreFen.IO.Log;
+using SelreFen.OS;
+using Tests.Windows;
+using Xunit;
+
+namespace Tests.Setup
+{
+    /// <summary>
+    /// The service tools find the files under the device's paths (back-slashes, the SD card
+    /// "\Storage_Card", the USB disk "\Hard Disk") where the program writes them.
+    /// </summary>
+    public class DevicePathTests
+    {
+        /// <summary>
+        /// The names of the files and folders in the list the form shows in front.
+        /// </summary>
+        private static List<string> Shown(Form form)
+        {
+            ucListBox list = (ucListBox)form.Controls[0];
+            return list.GetData(0, list.TotalItemCount).ConvertAll(o => ((FileSystemInfo)o).Name);
+        }
+
+        private static void TapRow(Form form, string name)
+        {
+            ucListBox list = (ucListBox)form.Controls[0];
+            Finger.Tap(list, new Point(100, Shown(form).IndexOf(name) * list.ItemHeight + list.ItemHeight / 2));
+        }
+
+        [Fact]
+        public void EditConfigurationFileOpensAFolderAndGoesBack()
+        {
+            using (EditConfigFileForm form = new EditConfigFileForm(0, "Edit"))
+            {
+                TapRow(form, "Config");
+                Assert.Contains("Host.config", Shown(form));
+                ucToolBar bar = Finger.FindAll<ucToolBar>(form)[0];
+                Finger.Tap(bar.TopButton);
+                Assert.Contains("Config", Shown(form));
+                Finger.Tap(bar.TopButton);
+                Assert.Equal(DialogResult.OK, form.DialogResult);
+            }
+        }
+
+        [Fact]
+        public void UpdateLogoShowsTheLogoPictures()
+        {
+            string folder = Utility.StartupPath + @"\Logo";
+            Directory.CreateDirectory(folder);
+            string logo = folder + @"\Test" + Guid.NewGuid().ToString("N").Substring(0, 8) + ".bmp";
+            using (Bitmap bitmap = new Bitmap(40, 30))
+            using (FileStream file = File.Create(logo))
+                bitmap.Save(file, System.Drawing.Imaging.ImageFormat.Bmp);
+            try
+            {
+                using (UpdateLogoForm form = new UpdateLogoForm())
+                    Assert.Contains(Finger.FindAll<ucRadioButton>(form), b => b.Text == Path.GetFileNameWithoutExtension(logo) && b.Image != null);
+            }
+            finally
+            {
+                File.Delete(logo);
+            }
+        }
+
+        [Fact]
+        public void ViewLogListsTheProgramsLog()
+        {
+            LogHelper.WriteInfo(typeof(DevicePathTests), "view log");
+            using (EditConfigFileForm form = new EditConfigFileForm(1, "View log"))
+                Assert.Contains(DateTime.Now.ToString("yyyy-MM-dd") + ".txt", Shown(form));
+        }
+
+        [Fact]
+        public void ExportLogCopiesTheLiveDataLogsToTheUsbDisk()
+        {
+            string name = LiveDataLogFileManager.GetDateFileNameWithExtension(DateTime.Now);
+            bool created = !Directory.Exists(DeviceMonitor.UsbDiskName);
+            Directory.CreateDirectory(DeviceMonitor.UsbDiskName);
+            string exported = DeviceMonitor.UsbDiskName + @"\LiveDataLog\" + name;
+            LiveDataLogger.Initialize(FilePath.LiveDataLogFilePath);
+            try
+            {
+                Assert.True(Finger.WaitFor(() => File.Exists(FilePath.LiveDataLogFilePath + @"\" + name), 10));
+                using (MaintenanceForm form = new MaintenanceForm(CalibrationRole.Engineer))
+                    Finger.Tap(form.Controls["liExportLog"]);
+                Assert.True(new FileInfo(exported).Length > 0);
+            }
+            finally
+            {
+                LiveDataLogger.Uninitialize();
+                File.Delete(exported);
+                if (created) Directory.Delete(DeviceMonitor.UsbDiskName, true);
+            }
+        }
+    }
+}
