@@ -247,6 +247,7 @@ namespace DRADETO.Apps.TemperatureControlDataLogging
             button.Title = title;
             button.Location = location;
             button.Size = new Size(160, 100);
+            button.ValueTextColor = ThemesManager.Theme.HighlightTextClr;
             return button;
         }
 
