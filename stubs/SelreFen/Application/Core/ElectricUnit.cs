@@ -9,9 +9,9 @@ namespace SelreFen.Application.Core
     /// </summary>
     public class ElectricUnit : Unit
     {
-        public static readonly ElectricUnit mA = new ElectricUnit(1240, "mA", "A", 0.001);
+        public static readonly ElectricUnit mA = new ElectricUnit(1211, "mA", "A", 0.001);
         public static readonly ElectricUnit V = new ElectricUnit(1210, "V", "V", 1.0);
-        public static readonly ElectricUnit mV = new ElectricUnit(1211, "mV", "V", 0.001);
+        public static readonly ElectricUnit mV = new ElectricUnit(1212, "mV", "V", 0.001);
         public static readonly ElectricUnit ohm = new ElectricUnit(1220, "Ω", "ohm", 1.0);
         public static readonly ElectricUnit kohm = new ElectricUnit(1221, "kΩ", "ohm", 1000.0);
 
