@@ -18,6 +18,7 @@ using DRADETO.Core.Module;
 using DRADETO.Core.Settings;
 using DRADETO.Module.Controller;
 using DRADETO.Module.Electric;
+using DRADETO.Resources.Themes;
 
 namespace DRADETO.SCPI
 {
@@ -71,12 +72,15 @@ namespace DRADETO.SCPI
         #region Date and time
 
         /// <summary>
-        /// SYSTem:DATE y,m,d : the program can't set the system clock here; Function_Not_Support.
+        /// SYSTem:DATE y,m,d : sets the instrument's clock to the date (2000-2099), keeping the time of day.
         /// </summary>
         private static bool SetSystemDate(CommandInfo commandInfo)
         {
-            AddMessageToErrorQueue(CustomError.Function_Not_Support, commandInfo);
-            return false;
+            double year, month, day;
+            if (!TryGetInRange(commandInfo, 0, 2000, 2099, out year) || !TryGetInRange(commandInfo, 1, 1, 12, out month)
+                || !TryGetInRange(commandInfo, 2, 1, DateTime.DaysInMonth((int)year, (int)month), out day)) return false;
+            SystemClock.Set(new DateTime((int)year, (int)month, (int)day).Add(DateTimeEx.Now.DateTime.TimeOfDay));
+            return true;
         }
 
         /// <summary>
@@ -84,18 +88,21 @@ namespace DRADETO.SCPI
         /// </summary>
         private static bool GetSystemDate(CommandInfo commandInfo)
         {
-            DateTime now = DateTime.Now;
+            DateTime now = DateTimeEx.Now;
             Entity.WriteToOutBuffer(string.Format("{0},{1},{2}", now.Year, now.Month, now.Day));
             return true;
         }
 
         /// <summary>
-        /// SYSTem:TIME h,m,s : the program can't set the system clock here; Function_Not_Support.
+        /// SYSTem:TIME h,m,s : sets the instrument's clock to the time of day, keeping the date.
         /// </summary>
         private static bool SetSystemTime(CommandInfo commandInfo)
         {
-            AddMessageToErrorQueue(CustomError.Function_Not_Support, commandInfo);
-            return false;
+            double hour, minute, second;
+            if (!TryGetInRange(commandInfo, 0, 0, 23, out hour) || !TryGetInRange(commandInfo, 1, 0, 59, out minute)
+                || !TryGetInRange(commandInfo, 2, 0, 59, out second)) return false;
+            SystemClock.Set(DateTimeEx.Now.Date.Add(new TimeSpan((int)hour, (int)minute, (int)second)));
+            return true;
         }
 
         /// <summary>
@@ -103,7 +110,7 @@ namespace DRADETO.SCPI
         /// </summary>
         private static bool GetSystemTime(CommandInfo commandInfo)
         {
-            DateTime now = DateTime.Now;
+            DateTime now = DateTimeEx.Now;
             Entity.WriteToOutBuffer(string.Format("{0},{1},{2}", now.Hour, now.Minute, now.Second));
             return true;
         }
@@ -654,22 +661,11 @@ namespace DRADETO.SCPI
         }
 
         /// <summary>
-        /// The themes installed: the folders of the Themes folder beside the program.
-        /// </summary>
-        private static string[] GetThemeNames()
-        {
-            string folder = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Themes");
-            if (!Directory.Exists(folder)) return new string[0];
-            return Directory.GetDirectories(folder).Select(Path.GetFileName)
-                .Concat(Directory.GetFiles(folder).Select(Path.GetFileNameWithoutExtension)).Distinct().ToArray();
-        }
-
-        /// <summary>
-        /// DISPlay:THEMe:ALLNames? : the installed themes, comma-separated.
+        /// DISPlay:THEMe:ALLNames? : the installed themes (their files beside the program), comma-separated.
         /// </summary>
         private static bool GetSystemThemesAllName(CommandInfo commandInfo)
         {
-            Entity.WriteToOutBuffer(string.Join(",", GetThemeNames()));
+            Entity.WriteToOutBuffer(string.Join(",", ThemeResourceManager.GetThemeNames()));
             return true;
         }
 
@@ -678,8 +674,8 @@ namespace DRADETO.SCPI
         /// </summary>
         private static bool SetSystemTheme(CommandInfo commandInfo)
         {
-            string name = GetParam(commandInfo, 0);
-            if (!GetThemeNames().Any(t => t.Equals(name, StringComparison.OrdinalIgnoreCase)))
+            string name = ThemeResourceManager.GetThemeNames().FirstOrDefault(t => t.Equals(GetParam(commandInfo, 0), StringComparison.OrdinalIgnoreCase));
+            if (name == null)
             {
                 AddMessageToErrorQueue(ExecutionError.DataOutOfRange, commandInfo);
                 return false;

@@ -26,6 +26,7 @@ namespace DRADETO.UI.Setup
             InitializeComponent();
 
             this.SuspendLayout();
+            this.Text = StringsManager.GetString("DRADETO_Setup_DateTimeForm");
             this.titleBar.Title = StringsManager.GetString("DRADETO_Setup_DateTime");
             this.toolBar.TopButton.DialogResult = System.Windows.Forms.DialogResult.None;
             this.toolBar.TopButton.Tapped += Cancel_Click;

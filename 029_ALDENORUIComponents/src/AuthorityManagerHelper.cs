@@ -10,7 +10,7 @@ namespace DRADETO.UI.Components
     public static class AuthorityManagerHelper
     {
         /// <summary>
-        /// Asks for the data password; true when it was typed right.
+        /// With a data password set, asks for it; true when there is none or it was typed right.
         /// </summary>
         public static bool CheckPassword(string dataPassword)
         {
@@ -18,11 +18,14 @@ namespace DRADETO.UI.Components
         }
 
         /// <summary>
-        /// Asks for a password; true when it is the data password (given as its MD5 hash) or one
-        /// of engPasswords, false when it is wrong or the box is cancelled.
+        /// With a data password set (given as its MD5 hash), asks for a password; true when there
+        /// is none or it is the data password or one of engPasswords, false when it is wrong or
+        /// the box is cancelled.
         /// </summary>
         public static bool CheckPassword(string dataPassword, string[] engPasswords, string title)
         {
+            if (string.IsNullOrEmpty(dataPassword))
+                return true;
             using (NumericBox box = new NumericBox(AuthorityManager.ComparePassword, dataPassword, engPasswords))
             {
                 if (!string.IsNullOrEmpty(title))

@@ -12,13 +12,15 @@ namespace DRADETO.UI.Components
     {
         private const int Year = 0, Month = 1, Day = 2;
 
+        private readonly bool isSystemDate;
+
         public DateEditForm()
             : this(false, DateTimeEx.Now)
         {
         }
 
-        /// <param name="isSystemDate">The box edits the system date (starts from today); setting the
-        /// clock waits for a clock setter in the framework replacement.</param>
+        /// <param name="isSystemDate">The box edits the system date (starts from today); OK sets the
+        /// instrument's clock to it, keeping the time of day.</param>
         public DateEditForm(bool isSystemDate)
             : this(isSystemDate, DateTimeEx.Now)
         {
@@ -32,6 +34,7 @@ namespace DRADETO.UI.Components
         public DateEditForm(bool isSystemDate, DateTimeEx date)
         {
             DateTime start = date != null ? date.DateTime : DateTime.Now;
+            this.isSystemDate = isSystemDate;
             Name = "DateEditForm";
             AddColumn(StringsManager.GetString("DRADETO_Year"), 2000, 2099, start.Year, "0000");
             AddColumn(StringsManager.GetString("DRADETO_Month"), 1, 12, start.Month, "00");
@@ -56,6 +59,13 @@ namespace DRADETO.UI.Components
         public DateTimeEx CurrentDateEx
         {
             get { return new DateTimeEx(CurrentDate); }
+        }
+
+        protected override bool OnConfirm()
+        {
+            if (isSystemDate)
+                SystemClock.Set(CurrentDate.Add(DateTimeEx.Now.DateTime.TimeOfDay));
+            return true;
         }
 
         protected override void OnValueChanged(int index)

@@ -5,6 +5,7 @@ using DRADETO.CloudClient.LinkToServer;
 using DRADETO.Communication.Comm;
 using DRADETO.Core;
 using DRADETO.Core.Configs.Settings;
+using DRADETO.Core.Platform;
 using DRADETO.Core.Settings;
 using DRADETO.Diagnosis;
 using DRADETO.LiveDataLog;
@@ -44,6 +45,7 @@ namespace DRADETO.UI
         [STAThread]
         static void Main()
         {
+            PlatformHelper.WaitForRestart();
             Application.EnableVisualStyles();
 
             StringsManager.SetCurrentLanguage(Helper.GetCurrentLanguageName());

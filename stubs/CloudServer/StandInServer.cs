@@ -1,8 +1,10 @@
 // Stand-in for the cloud server (outside the instrument, not rebuilt): a plain server on a
 // loopback TCP port that speaks the device link's line protocol (one JSON message per line). It
 // signs devices in by serial number, keeps each device's relation (organization and followers),
-// removes it on request, passes a user's binding request (as if the user had scanned the device's
-// QR code) to the device and records the follower when the device accepts, and keeps the live
+// removes it on request, takes a user's binding request from outside as the phone app sends it
+// after scanning the device's QR code (a line {"Type":"Bind","DeviceId":serial number,
+// "UserAccount","Email","OrganizationName"}, answered Ok false while the device is not connected),
+// passes it to the device and records the follower when the device accepts, and keeps the live
 // data devices upload.
 using System;
 using System.Collections.Generic;
@@ -188,6 +190,11 @@ namespace CloudServer
                         {
                             deviceId = (string)message["DeviceId"];
                             GetDevice(deviceId).Writer = writer;
+                        }
+                        else if (type == "Bind")
+                        {
+                            answer["Ok"] = RequestBinding((string)message["DeviceId"], (string)message["UserAccount"], (string)message["Email"],
+                                (string)message["OrganizationName"], (int?)message["TimeLimit"] ?? 60);
                         }
                         else if (deviceId == null)
                         {

@@ -99,20 +99,23 @@ namespace Tests.Setup
     public class ServiceAndRestoreTests
     {
         /// <summary>
-        /// Types the password into the next password box that opens and confirms it; a box that
-        /// refuses it is cancelled.
+        /// Types the passwords into the next password boxes that open, one each, and confirms
+        /// them; a box that refuses its password is cancelled.
         /// </summary>
-        private static void AnswerPasswordBox(string password)
+        private static void AnswerPasswordBox(params string[] passwords)
         {
             Timer timer = new Timer { Interval = 200 };
+            int next = 0;
+            Form answered = null;
             timer.Tick += delegate
             {
                 foreach (Form f in Application.OpenForms)
                 {
-                    if (!(f is NumericBox)) continue;
-                    timer.Stop();
+                    if (!(f is NumericBox) || f == answered) continue;
+                    answered = f;
+                    if (++next == passwords.Length) timer.Stop();
                     ucNumericKeyPad pad = Finger.FindAll<ucNumericKeyPad>(f)[0];
-                    foreach (char c in password + "K")
+                    foreach (char c in passwords[next - 1] + "K")
                     {
                         // Keys: 7 8 9 / 4 5 6 / 1 2 3 / 0 . E OK (K), 4 columns.
                         int i = "789 456 123 0..K".IndexOf(c);
@@ -150,6 +153,30 @@ namespace Tests.Setup
             {
                 AuthorityManager.SetAuthorityDataPassword(oldPassword);
                 AuthorityManager.EnabledTaskDataSecurity = oldTask;
+            }
+        }
+
+        [Fact]
+        public void FirstDataPasswordIsSetWithoutAnOldOneAndThenAskedForToChangeIt()
+        {
+            string oldPassword = AuthorityManager.DataPassword;
+            try
+            {
+                AuthorityManager.SetAuthorityDataPassword(string.Empty);
+                using (SafetyDataMgrForm form = new SafetyDataMgrForm())
+                {
+                    AnswerPasswordBox("1234", "1234");
+                    Finger.Tap(form.Controls["liEditPassword"]);
+                    Assert.Equal(AuthorityManager.GetPasswordMD5("1234"), AuthorityManager.DataPassword);
+
+                    AnswerPasswordBox("1234", "5678", "5678");
+                    Finger.Tap(form.Controls["liEditPassword"]);
+                    Assert.Equal(AuthorityManager.GetPasswordMD5("5678"), AuthorityManager.DataPassword);
+                }
+            }
+            finally
+            {
+                AuthorityManager.SetAuthorityDataPassword(oldPassword);
             }
         }
 

@@ -4,6 +4,7 @@ using System.Windows.Forms;
 using DRADETO.Resources;
 using DRADETO.UI.Components;
 using DRADETO.Windows.Forms;
+using SelreFen.Application.Core;
 using Tests.Windows;
 using Xunit;
 
@@ -92,6 +93,31 @@ namespace Tests.Components
                 Assert.Equal("Power quality", bar.Title);
             }
             Assert.Equal("Yes", StringsManager.GetString("DRADETO_Yes"));
+        }
+    
+        [Fact]
+        public void DateAndTimeSetInTheBoxesAreTheProgramsTimeNotTheMachines()
+        {
+            try
+            {
+                using (DateEditForm form = new DateEditForm(true))
+                {
+                    Finger.Tap(form.Controls["up0"]);  // year + 1
+                    Finger.Tap(((ucToolBar)form.Controls["toolBar"]).BottomButton);
+                }
+                Assert.Equal(DateTime.Now.Year + 1, DateTimeEx.Now.Year);
+                using (TimeEditForm form = new TimeEditForm())
+                {
+                    Finger.Tap(form.Controls["up0"]);  // hour + 1
+                    Finger.Tap(((ucToolBar)form.Controls["toolBar"]).BottomButton);
+                }
+                Assert.Equal((DateTime.Now.Hour + 1) % 24, DateTimeEx.Now.DateTime.Hour);
+                Assert.Equal(DateTime.Now.Year + 1, DateTimeEx.Now.Year);
+            }
+            finally
+            {
+                SystemClock.Set(DateTime.Now);
+            }
         }
     }
 }

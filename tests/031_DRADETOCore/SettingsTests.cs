@@ -1,6 +1,10 @@
+using System;
 using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
 using DRADETO.Communication.Comm;
 using DRADETO.Core;
+using DRADETO.Core.Platform;
 using DRADETO.Core.Settings;
 using SelreFen.Application.Core;
 using SelreFen.IO.Profile;
@@ -80,6 +84,26 @@ namespace Tests.Core
             finally
             {
                 host.SetValue("Host", "Bluetooth", old);
+            }
+        }
+    
+        [Fact]
+        public void RestartedProgramWaitsUntilTheProgramItRestartsFromHasEnded()
+        {
+            // The old program: a process this one did not start, as after a restart.
+            ProcessStartInfo info = new ProcessStartInfo("sh", "-c \"sleep 1 & echo $!\"") { UseShellExecute = false, RedirectStandardOutput = true };
+            string id;
+            using (Process sh = Process.Start(info))
+                id = sh.StandardOutput.ReadLine();
+            Environment.SetEnvironmentVariable("DRADETO_RESTARTED_FROM", id);
+            try
+            {
+                PlatformHelper.WaitForRestart();
+                Assert.False(Directory.Exists("/proc/" + id));
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("DRADETO_RESTARTED_FROM", null);
             }
         }
     }

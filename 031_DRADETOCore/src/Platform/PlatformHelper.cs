@@ -1,5 +1,8 @@
+using System;
+using System.Diagnostics;
 using System.Globalization;
-using System.Windows.Forms;
+using System.Reflection;
+using System.Threading;
 
 namespace DRADETO.Core.Platform
 {
@@ -11,11 +14,50 @@ namespace DRADETO.Core.Platform
     public static class PlatformHelper
     {
         /// <summary>
-        /// Restarts the program (the instrument restarts its system).
+        /// The environment variable that gives a restarted program the id of the process it
+        /// restarts from.
+        /// </summary>
+        private const string RestartedFrom = "DRADETO_RESTARTED_FROM";
+
+        /// <summary>
+        /// Restarts the program (the instrument restarts its system): starts it again and ends
+        /// this process; the new one waits for this one to end (<see cref="WaitForRestart"/>).
         /// </summary>
         public static void ReBoot()
         {
-            Application.Restart();
+            Process current = Process.GetCurrentProcess();
+            string exe = Assembly.GetEntryAssembly().Location;
+            ProcessStartInfo info = Type.GetType("Mono.Runtime") != null
+                ? new ProcessStartInfo(current.MainModule.FileName, "\"" + exe + "\"")
+                : new ProcessStartInfo(exe);
+            info.UseShellExecute = false;
+            info.WorkingDirectory = Environment.CurrentDirectory;
+            info.EnvironmentVariables[RestartedFrom] = current.Id.ToString(CultureInfo.InvariantCulture);
+            Process.Start(info);
+            Environment.Exit(0);
+        }
+
+        /// <summary>
+        /// In a restarted program, waits until the process it restarts from has ended, so that
+        /// its ports and files are free; returns at once in a program started otherwise.
+        /// </summary>
+        public static void WaitForRestart()
+        {
+            int id;
+            if (!int.TryParse(Environment.GetEnvironmentVariable(RestartedFrom), out id)) return;
+            // Polled: under Mono, WaitForExit returns at once for a process this one did not start.
+            while (true)
+            {
+                try
+                {
+                    using (Process.GetProcessById(id)) { }
+                }
+                catch (ArgumentException)
+                {
+                    return;
+                }
+                Thread.Sleep(100);
+            }
         }
 
         /// <summary>

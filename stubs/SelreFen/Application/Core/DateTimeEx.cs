@@ -1,7 +1,11 @@
 // Replacement of the maker's framework SelreFen.Application.Core: DateTimeEx, a date and time
-// shown in the device's chosen date format, date separator and 12/24-hour clock.
+// shown in the device's chosen date format, date separator and 12/24-hour clock (kept in the file
+// DateTimeFormat.config beside the program); the current time is the instrument's clock's.
 using System;
 using System.Globalization;
+using System.IO;
+
+using SelreFen.IO.Profile;
 
 namespace SelreFen.Application.Core
 {
@@ -20,7 +24,13 @@ namespace SelreFen.Application.Core
         /// </summary>
         public static readonly char[] DateSeparators = new char[] { '-', '/', '.', '_', ' ' };
 
-        private static string dateFormat = DateFormats[0];
+        private static readonly iProfile profile = new iProfile(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "DateTimeFormat.config"));
+
+        private static string dateFormat = profile.GetValue("Format", "DateFormat", DateFormats[0]);
+
+        private static char dateSeparator = (char)int.Parse(profile.GetValue("Format", "DateSeparator", "45"), CultureInfo.InvariantCulture);
+
+        private static bool is24HourFormat = bool.Parse(profile.GetValue("Format", "Is24HourFormat", bool.TrueString));
 
         /// <summary>
         /// The chosen date format (a space stands for the separator).
@@ -28,18 +38,38 @@ namespace SelreFen.Application.Core
         public static string DateFormat
         {
             get { return dateFormat; }
-            set { dateFormat = value ?? DateFormats[0]; }
+            set
+            {
+                dateFormat = value ?? DateFormats[0];
+                profile.SetValue("Format", "DateFormat", dateFormat);
+            }
         }
 
         /// <summary>
-        /// The chosen date separator.
+        /// The chosen date separator (kept as its character code).
         /// </summary>
-        public static char DateSeparator { get; set; } = '-';
+        public static char DateSeparator
+        {
+            get { return dateSeparator; }
+            set
+            {
+                dateSeparator = value;
+                profile.SetValue("Format", "DateSeparator", (int)value);
+            }
+        }
 
         /// <summary>
         /// True when times are shown with the 24-hour clock.
         /// </summary>
-        public static bool Is24HourFormat { get; set; } = true;
+        public static bool Is24HourFormat
+        {
+            get { return is24HourFormat; }
+            set
+            {
+                is24HourFormat = value;
+                profile.SetValue("Format", "Is24HourFormat", value);
+            }
+        }
 
         /// <summary>
         /// The date format with the chosen separator in place of the spaces.
@@ -55,7 +85,7 @@ namespace SelreFen.Application.Core
         }
 
         public DateTimeEx()
-            : this(DateTime.Now)
+            : this(Devices.RealTimeClock.Now)
         {
         }
 
@@ -65,11 +95,11 @@ namespace SelreFen.Application.Core
         }
 
         /// <summary>
-        /// The current local time.
+        /// The current local time of the instrument's clock.
         /// </summary>
         public static DateTimeEx Now
         {
-            get { return new DateTimeEx(DateTime.Now); }
+            get { return new DateTimeEx(Devices.RealTimeClock.Now); }
         }
 
         public DateTime DateTime { get; private set; }

@@ -1,5 +1,6 @@
 // Replacement of the maker's framework SelreFen.Application.Core: SystemClock, the clock that
-// tells its listeners the current time every second (from a timer thread).
+// tells its listeners the current time every second (from a timer thread) and sets the
+// instrument's clock (the real-time clock stand-in, Devices.RealTimeClock).
 using System;
 using System.Threading;
 
@@ -21,6 +22,15 @@ namespace SelreFen.Application.Core
         /// Raised every second with the current time, off the UI thread.
         /// </summary>
         public static event OnDateTimeChangedHandler OnDateTimeChanged;
+
+        /// <summary>
+        /// Sets the instrument's clock to the time given and tells the listeners at once.
+        /// </summary>
+        public static void Set(DateTime time)
+        {
+            Devices.RealTimeClock.Set(time);
+            Tick(null);
+        }
 
         private static void Tick(object state)
         {
