@@ -203,11 +203,11 @@ namespace DRADETO.Module.Controller
         }
 
         /// <summary>
-        /// 加热状态 for the standby button: heating on or off.
+        /// 加热状态 for the standby button: controlling (on a set point or by hand) or off.
         /// </summary>
         public ControlFurnaceStatus StatusFurnace
         {
-            get { return IsControlling ? ControlFurnaceStatus.Standby : ControlFurnaceStatus.Off; }
+            get { return IsControlling || _status == ControlStatus.Manual ? ControlFurnaceStatus.Controlling : ControlFurnaceStatus.Off; }
         }
 
         /// <summary>

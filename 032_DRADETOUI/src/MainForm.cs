@@ -163,6 +163,12 @@ namespace DRADETO.UI
                 ctlElectricity.SuspendLayout();
                 ctlElectricity.Bounds = new Rectangle(0, BarHeight + controllerHeight, 640, Math.Max(ViewsHeight - controllerHeight, 1));
                 ctlElectricity.ResumeLayout(true);
+                // The tools button sits at the top right of the controller view, or below the
+                // start/stop circle where the view puts the circle there (two UUT channels shown).
+                Rectangle circle = ctlController.btnStandby.Bounds;
+                circle.Offset(ctlController.Location);
+                btnTools.Top = BarHeight + 2;
+                if (btnTools.Bounds.IntersectsWith(circle)) btnTools.Top = circle.Bottom + 2;
                 btnTools.Visible = ctlController.SubWndCount > 0 && ctlController.Menu.DisplayedMenuItemCount > 0;
             }
             finally

@@ -1,7 +1,8 @@
 namespace DRADETO.Core.Module
 {
     /// <summary>
-    /// The state of the block heating: switched off, or held in standby.
+    /// The state of the block heating: switched off, held in standby, or controlling (its heating
+    /// output and fan then shown).
     /// </summary>
     public enum ControlFurnaceStatus
     {
@@ -13,5 +14,9 @@ namespace DRADETO.Core.Module
         /// 待机
         /// </summary>
         Standby,
+        /// <summary>
+        /// 控制中
+        /// </summary>
+        Controlling,
     }
 }
