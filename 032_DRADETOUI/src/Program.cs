@@ -96,12 +96,14 @@ namespace DRADETO.UI
         }
 
         /// <summary>
-        /// The block temperatures are shown in the system temperature unit.
+        /// The block and UUT temperatures are shown in the system temperature unit.
         /// </summary>
         static void FollowSystemTemperatureUnit(TemperatureUnit unit)
         {
             Controller.Entity.TemperatureUnit = unit;
             ExternalReferenceChannel.Entity.TemperatureUnit = unit;
+            foreach (ElectricalChannel ch in new[] { ElectricalChannel.CHA_RTD, ElectricalChannel.CHB_RTD, ElectricalChannel.CHA_TC, ElectricalChannel.CHB_TC })
+                ((TemperatureSensorChannel)ch).TemperatureUnit = unit;
         }
 
         /// <summary>

@@ -10,7 +10,7 @@ namespace Tests.Core
         [Fact]
         public void CvdRecordWithIecCoefficientsConvertsAsPt100()
         {
-            TemperatureSensor pt100 = SensorInfosMgr.GetSensor(new RTDCVDSensor { Name = "Ref", R0 = 100, A = 3.9083e-3, B = -5.775e-7, C = -4.183e-12 });
+            TemperatureSensor pt100 = SensorInfosMgr.GetSensor(new RTDCVDSensor { Name = "Ref", R0 = 100, A = 3.9083e-3, B = -5.775e-7, C = -4.183e-12, TMin = -200, TMax = 660 });
 
             // IEC 60751 table; C only acts below 0 °C.
             Assert.Equal(100.0, pt100.ConvertToElectrical(0), 4);

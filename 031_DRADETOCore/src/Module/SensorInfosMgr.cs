@@ -89,7 +89,7 @@ namespace DRADETO.Core.Module
             if (info is RTDCVDSensor)
             {
                 RTDCVDSensor cvd = (RTDCVDSensor)info;
-                sensor = new CVDEquation(id, info.Name, info.SN, cvd.R0, cvd.A, cvd.B, cvd.C);
+                sensor = new CVDEquation(id, info.Name, info.SN, cvd.R0, cvd.A, cvd.B, cvd.C, info.TMin, info.TMax);
             }
             else if (info is RTDSensor)
             {

@@ -11,7 +11,15 @@ namespace SelreFen.Formulae.Temperature.RTDS
     public class CVDEquation : TemperatureSensor
     {
         public CVDEquation(string id, string name, string sn, double r0, double a, double b, double c)
-            : base(id, name, "CVD", sn, -200, 850)
+            : this(id, name, sn, r0, a, b, c, -200, 850)
+        {
+        }
+
+        /// <summary>
+        /// A calibrated PRT used over the range tMin..tMax (°C).
+        /// </summary>
+        public CVDEquation(string id, string name, string sn, double r0, double a, double b, double c, double tMin, double tMax)
+            : base(id, name, "CVD", sn, tMin, tMax)
         {
             this.R0 = r0;
             this.A = a;
