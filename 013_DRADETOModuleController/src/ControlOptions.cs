@@ -1,13 +1,15 @@
 using DRADETO.Core.Module;
 using SelreFen.Application.Core;
+using SelreFen.IO.Profile;
 
 namespace DRADETO.Module.Controller
 {
     /// <summary>
     /// 控制选项: set point limits, tolerances, dwell time and slew rate of the control, in the
     /// controller's temperature unit; the Celsius members give the values the board and the
-    /// stability check use.
+    /// stability check use. The user's options are kept in the controller's profile.
     /// </summary>
+    [iProfileContract]
     public class ControlOptions
     {
         public ControlOptions()
@@ -36,6 +38,7 @@ namespace DRADETO.Module.Controller
         /// <summary>
         /// 自动控制模式
         /// </summary>
+        [iProfileKey]
         public bool AutoCtrlMode { get; set; } = true;
 
         /// <summary>
@@ -46,6 +49,7 @@ namespace DRADETO.Module.Controller
         /// <summary>
         /// 升降温速率 per second (0 = as fast as the block can).
         /// </summary>
+        [iProfileKey]
         public double SlewRatePerSeconds { get; set; }
 
         /// <summary>
@@ -69,6 +73,7 @@ namespace DRADETO.Module.Controller
         /// <summary>
         /// 稳定时间 (min)
         /// </summary>
+        [iProfileKey]
         public double StabilizationDwellMinutes { get; set; } = 5;
 
         /// <summary>
@@ -82,6 +87,7 @@ namespace DRADETO.Module.Controller
         /// <summary>
         /// 稳定度 (±, controller unit)
         /// </summary>
+        [iProfileKey]
         public double StabilityTolerance { get; set; } = 0.02;
 
         /// <summary>
@@ -96,6 +102,7 @@ namespace DRADETO.Module.Controller
         /// <summary>
         /// 到达范围 (±, controller unit)
         /// </summary>
+        [iProfileKey]
         public double TargetTolerance { get; set; } = 0.1;
 
         /// <summary>
@@ -110,16 +117,19 @@ namespace DRADETO.Module.Controller
         /// <summary>
         /// 防风罩
         /// </summary>
+        [iProfileKey]
         public bool WindBreakEnabled { get; set; }
 
         /// <summary>
         /// 半自动控制的偏差 in °C
         /// </summary>
+        [iProfileKey]
         public double ControlDifferentialCelsius { get; set; }
 
         /// <summary>
         /// 半自动控制是否开启
         /// </summary>
+        [iProfileKey]
         public bool IsSemiAutoControlOpen { get; set; }
 
         /// <summary>

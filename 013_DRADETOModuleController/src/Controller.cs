@@ -1,10 +1,15 @@
 using System;
 using System.Drawing;
+using System.IO;
 using System.Threading;
 using DRADETO.Communication.Comm;
+using DRADETO.Core;
 using DRADETO.Core.Module;
+using DRADETO.Core.Settings;
 using SelreFen.Application.Core;
 using SelreFen.Comm.Core;
+using SelreFen.IO.Profile;
+using SelreFen.SensorLib.DataAccess;
 
 namespace DRADETO.Module.Controller
 {
@@ -30,6 +35,21 @@ namespace DRADETO.Module.Controller
         /// Interval of the live data polling (ms).
         /// </summary>
         private const int PollInterval = 500;
+
+        /// <summary>
+        /// The board's identity in its FRAM, after the range words at 1792 and 1796: the type
+        /// byte at 1800, then the serial number, the hardware and the firmware version at 1808,
+        /// 1824 and 1840 (16 ASCII bytes each, NUL padded).
+        /// </summary>
+        private const uint IdentityAddress = 1800;
+        private const ushort IdentityLength = 56;
+
+        /// <summary>
+        /// The user's control settings (options, reference, external reference sensor) are kept in
+        /// the section "Controller" and the options' own sections of Controller.config.
+        /// </summary>
+        internal const string Section = "Controller";
+        internal static readonly string ProfileName = Path.Combine(FilePath.Profiles_Config, "Controller.config");
 
         private static readonly Controller _entity = new Controller();
         private static ControlCommands _commands;
@@ -106,8 +126,9 @@ namespace DRADETO.Module.Controller
         public static bool IsControllerInitializedOk { get; private set; }
 
         /// <summary>
-        /// Opens the board's client, reads the range and the control status, and starts polling
-        /// the live data. Called once at the program's start.
+        /// Opens the board's client, reads the range, the board's identity (else the type of the
+        /// host setting "ControllerType") and the control status, puts back the user's kept control
+        /// settings and resolution, and starts polling the live data. Called once at the program's start.
         /// </summary>
         public static bool Initialize()
         {
@@ -120,6 +141,27 @@ namespace DRADETO.Module.Controller
                 c.InnerURV = urv;
             }
             else ok = false;
+            byte[] identity;
+            ControllerType hostType;
+            if (ok && Commands.ReadFRAMSection(IdentityAddress, IdentityLength, out identity) && identity.Length == IdentityLength)
+            {
+                c.ControllerType = (ControllerType)identity[0];
+                c.SN = Text(identity, 8);
+                c.HWVersion = Text(identity, 24);
+                c.SWVersion = Text(identity, 40);
+            }
+            else if (Enum.TryParse(DRADETOHost.Read("ControllerType", null), true, out hostType)) c.ControllerType = hostType;
+            ControlOptions options = new ControlOptions();
+            iProfile.Load(ProfileName, options);
+            iProfile.Load(ProfileName, options.SetpointLimits);
+            c.SetControlParams(options);
+            c.SetControllerDecimals(ControlConfigSettings.ControlResolution);
+            iProfile profile = new iProfile(ProfileName);
+            Guid sensorId;
+            if (Guid.TryParse(profile.GetValue(Section, "ExtRefSensorId", null), out sensorId))
+                ExternalReferenceChannel.Entity.Take(TableUUTSensor.GetSensor(sensorId));
+            TemperatureReference reference;
+            if (ok && Enum.TryParse(profile.GetValue(Section, "Reference", null), out reference)) c.TempReference = reference;
             ControlParams ctrlParams;
             if (ok && Commands.GetControlParams(out ctrlParams))
             {
@@ -169,6 +211,14 @@ namespace DRADETO.Module.Controller
                 if (a[i] != b[i]) return false;
             }
             return true;
+        }
+
+        /// <summary>
+        /// A NUL padded ASCII field of 16 bytes.
+        /// </summary>
+        private static string Text(byte[] bytes, int index)
+        {
+            return System.Text.Encoding.ASCII.GetString(bytes, index, 16).TrimEnd('\0');
         }
 
         private static void PollLoop()
@@ -284,12 +334,17 @@ namespace DRADETO.Module.Controller
         #region Reference
 
         /// <summary>
-        /// 控制参考: the sensor the board controls on.
+        /// 控制参考: the sensor the board controls on; the one set here is kept as the user's.
         /// </summary>
         public TemperatureReference TempReference
         {
             get { return _tempReference; }
-            set { _userReference = value; SetControlTemperatureReference(value); }
+            set
+            {
+                _userReference = value;
+                new iProfile(ProfileName).SetValue(Section, "Reference", value);
+                SetControlTemperatureReference(value);
+            }
         }
 
         public bool IsInternalReference
@@ -493,11 +548,14 @@ namespace DRADETO.Module.Controller
         #region Options
 
         /// <summary>
-        /// Takes new control options (limits, tolerances, dwell time, slew rate) as the user's.
+        /// Takes new control options (limits, tolerances, dwell time, slew rate) as the user's and
+        /// keeps them in the profile.
         /// </summary>
         public bool SetControlParams(ControlOptions options)
         {
             _userOptions = new ControlOptions(options);
+            iProfile.Save(ProfileName, _userOptions);
+            iProfile.Save(ProfileName, _userOptions.SetpointLimits);
             ApplyOptions(options);
             return true;
         }

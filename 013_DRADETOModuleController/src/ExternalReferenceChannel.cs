@@ -3,6 +3,7 @@ using DRADETO.Core.Module;
 using DRADETO.Module.Electric;
 using DRADETO.Module.Electric.Enums;
 using SelreFen.Application.Core;
+using SelreFen.IO.Profile;
 using SelreFen.SensorLib;
 
 namespace DRADETO.Module.Controller
@@ -37,7 +38,8 @@ namespace DRADETO.Module.Controller
         }
 
         /// <summary>
-        /// The sensor on the input (null until one is chosen).
+        /// The sensor on the input (null until one is chosen); a library sensor chosen is kept in
+        /// the controller's profile.
         /// </summary>
         public new ExternalRefTemperatureParams TemperatureParams
         {
@@ -46,6 +48,8 @@ namespace DRADETO.Module.Controller
             {
                 _params = value;
                 if (value != null) ChannelParams = value;
+                if (value != null && value.Sensor != null)
+                    new iProfile(Controller.ProfileName).SetValue(Controller.Section, "ExtRefSensorId", value.Sensor.Id);
                 OnExtChannelParamsChangedHandler handler = OnExtChannelParamsChanged;
                 if (handler != null) handler(this, value);
             }
@@ -125,7 +129,14 @@ namespace DRADETO.Module.Controller
         private void AskSensor()
         {
             OnSensorSelectionUINotifyHandler ask = OnSensorSelectionUINotify;
-            TemperatureSensorInfo info = ask != null ? ask(this) : null;
+            Take(ask != null ? ask(this) : null);
+        }
+
+        /// <summary>
+        /// Takes the library sensor as the one on the input (nothing when it is null).
+        /// </summary>
+        internal void Take(TemperatureSensorInfo info)
+        {
             if (info == null) return;
             ValidityTimeEnd = info.NextCalDate;
             TemperatureParams = new ExternalRefTemperatureParams(SensorInfosMgr.GetSensor(info));

@@ -13,7 +13,7 @@ namespace DRADETO.Module.Electric
     /// 0x0100 channels, 0x0101 readings, 0x0102 24 V supply, 0x0103 zero, 0x0104 cancel zero,
     /// 0x0110/0x0111/0x0112 calibration get/set/restore, 0x0113/0x0114 CJC R0 get/set,
     /// 0x0115 PRT info, 0x0116 item diagnosis, 0x0117/0x0118 smart probe memory get/set,
-    /// 0x0119 power status, 0x011A board status.
+    /// 0x0119 power status, 0x011A board status, 0x011B versions.
     /// </summary>
     public class ElectricCommands : CppiCommands
     {
@@ -208,6 +208,20 @@ namespace DRADETO.Module.Electric
             if (!IsOk(reply) || reply.Block.Length < 6) return false;
             adTemperature = IBitConverter.ToSingle(reply.Block, 0, false);
             faultBits = (ushort)(reply.Block[4] << 8 | reply.Block[5]);
+            return true;
+        }
+
+        /// <summary>
+        /// Reads the board's hardware and firmware versions (ASCII, separated by a NUL).
+        /// </summary>
+        public bool GetVersions(out string hardware, out string firmware)
+        {
+            hardware = firmware = string.Empty;
+            iCppiTelegram reply = Execute(0x011B, new byte[0]);
+            if (!IsOk(reply)) return false;
+            string[] parts = System.Text.Encoding.ASCII.GetString(reply.Block).Split('\0');
+            hardware = parts[0];
+            if (parts.Length > 1) firmware = parts[1];
             return true;
         }
 

@@ -1,9 +1,11 @@
+using System;
 using System.Threading;
 using DRADETO.Communication.Comm;
 using DRADETO.Core.Module;
 using DRADETO.Module.Electric.Enums;
 using DRADETO.Module.Electric.Parameters;
 using SelreFen.Comm.Core;
+using SelreFen.IO.Profile;
 
 namespace DRADETO.Module.Electric
 {
@@ -95,12 +97,20 @@ namespace DRADETO.Module.Electric
         public static bool IsElectricityInitializedOk { get; private set; }
 
         /// <summary>
-        /// Opens the board's client, sets the channels and starts polling the readings. Called
-        /// once at the program's start.
+        /// Opens the board's client, reads its versions, sets the channels last kept (see
+        /// LoadChannels) and starts polling the readings. Called once at the program's start.
         /// </summary>
         public static bool Initialize()
         {
+            Entity.CHA = KeptChannel(ChannelGroup.CHA);
+            Entity.CHB = KeptChannel(ChannelGroup.CHB);
             bool ok = CommClient.Connect() && Entity.SendChannels();
+            string hardware, firmware;
+            if (ok && Commands.GetVersions(out hardware, out firmware))
+            {
+                Entity.HWVersion = hardware;
+                Entity.SWVersion = firmware;
+            }
             Enabled = ok;
             if (_pollThread == null)
             {
@@ -114,6 +124,20 @@ namespace DRADETO.Module.Electric
             OnElectricityInitializedHandle handler = OnElectricityInitialized;
             if (handler != null) handler(ok);
             return ok;
+        }
+
+        /// <summary>
+        /// The channel of the item kept for a group (section "Channel" of the group's profile),
+        /// with its kept parameters.
+        /// </summary>
+        private static ElectricalChannel KeptChannel(ChannelGroup group)
+        {
+            ElectricalChannelItem item;
+            string profile = group == ChannelGroup.CHA ? ElectricChannelParams.CHAProfileName : ElectricChannelParams.CHBProfileName;
+            Enum.TryParse(new iProfile(profile).GetValue("Channel", "Item", "-1"), out item);
+            ElectricalChannel ch = ElectricalChannel.GetChannel(item, group);
+            if (ch.ChannelParams != null) ch.ChannelParams.Load();
+            return ch;
         }
 
         /// <summary>
@@ -234,7 +258,8 @@ namespace DRADETO.Module.Electric
 
         /// <summary>
         /// Sets CH1 and CH2 (a null channel switches it off, null parameters keep the channel's) and
-        /// tells the board; with isWhetherConfigurationToSave the parameters are kept in the profile.
+        /// tells the board; with isWhetherConfigurationToSave the channels and their parameters are
+        /// kept in the profiles, for the next start.
         /// </summary>
         public bool LoadChannels(ElectricalChannel chA, ElectricChannelParams paramsA, ElectricalChannel chB, ElectricChannelParams paramsB, bool isWhetherConfigurationToSave)
         {
@@ -248,6 +273,12 @@ namespace DRADETO.Module.Electric
                 bool changedB = newB != CHB;
                 CHA = newA;
                 CHB = newB;
+                ElectricitySettings.CHAVisible = ElectricitySettings.CHBVisible = true;
+                if (isWhetherConfigurationToSave)
+                {
+                    new iProfile(ElectricChannelParams.CHAProfileName).SetValue("Channel", "Item", (int)newA.Item);
+                    new iProfile(ElectricChannelParams.CHBProfileName).SetValue("Channel", "Item", (int)newB.Item);
+                }
                 bool ok = SendChannels();
                 if (changedA || changedB)
                 {
@@ -264,12 +295,19 @@ namespace DRADETO.Module.Electric
         }
 
         /// <summary>
-        /// Switches CH1 and CH2 on or off at the board (the channels are kept).
+        /// Switches CH1 and CH2 on or off at the board and shows or hides them (the channels are
+        /// kept); the views follow OnChannelChanged.
         /// </summary>
         public bool SetChannelsEnable(bool chAEnabled, bool chBEnabled)
         {
-            return Commands.SetChannels(chAEnabled ? CHA.ChannelCode : ElectricalChannelCode.None,
-                chBEnabled ? CHB.ChannelCode : ElectricalChannelCode.None);
+            if (!Commands.SetChannels(chAEnabled ? CHA.ChannelCode : ElectricalChannelCode.None,
+                chBEnabled ? CHB.ChannelCode : ElectricalChannelCode.None)) return false;
+            bool changedA = ElectricitySettings.CHAVisible != chAEnabled, changedB = ElectricitySettings.CHBVisible != chBEnabled;
+            ElectricitySettings.CHAVisible = chAEnabled;
+            ElectricitySettings.CHBVisible = chBEnabled;
+            OnChannelChangedEventHandler handler = OnChannelChanged;
+            if (handler != null) handler(this, changedA, changedB);
+            return true;
         }
 
         /// <summary>

@@ -108,11 +108,14 @@ namespace DRADETO.UI
 
         /// <summary>
         /// This machine has no controller and electrical boards: their stand-ins answer on the
-        /// port names the host settings give the boards' clients.
+        /// port names the host settings give the boards' clients, the controller board as the
+        /// type the host setting "ControllerType" names, if any.
         /// </summary>
         static void RegisterBoards()
         {
             Devices.ControllerBoard block = new Devices.ControllerBoard();
+            ControllerType type;
+            if (Enum.TryParse(DRADETOHost.Read("ControllerType", null), true, out type)) block.Type = (byte)type;
             VirtualPorts.Register(CommClients.ControllerClient.PortName, block);
             VirtualPorts.Register(CommClients.ElectricityClient.PortName, new Devices.ElectricalBoard(block));
         }

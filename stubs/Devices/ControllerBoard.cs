@@ -1,8 +1,10 @@
 // Device stand-in for the temperature controller board (CB): not the real board, a plain
 // simulated block reached through a virtual port. It answers the CPPI telegrams the program sends
 // to the board (control parameters, range, live data, options, calibration data, FRAM, versions)
-// and keeps what it is sent. The block temperature moves toward the set point at a fixed rate while
-// control is on, settles there and is reported stable; with control off it drifts to the ambient.
+// and keeps what it is sent. Its FRAM holds the range and, from byte 1800, its identity: the type
+// (the low-temperature dry block unless set), serial number and versions. The block temperature
+// moves toward the set point at a fixed rate while control is on, settles there and is reported
+// stable; with control off it drifts to the ambient.
 // Numbers in data blocks are in the byte order the program's commands send them.
 using System;
 using System.Collections.Generic;
@@ -61,6 +63,10 @@ namespace Devices
             temperature = ambient;
             Array.Copy(Big(-30f), 0, fram, 1792, 4);
             Array.Copy(Big(155f), 0, fram, 1796, 4);
+            fram[1800] = 1;
+            Ascii(1808, "CB-000001");
+            Ascii(1824, "1.0");
+            Ascii(1840, "2.1.0");
             kept[520] = Floats(0.7f, 30f, 8f, 120f, 10f, 2f);
             kept[506] = PtInfo();
             kept[508] = System.Text.Encoding.ASCII.GetBytes("PT-100-0001");
@@ -80,6 +86,15 @@ namespace Devices
                     return temperature;
                 }
             }
+        }
+
+        /// <summary>
+        /// The controller type the board reports (FRAM byte 1800; 1 is the low-temperature dry block).
+        /// </summary>
+        public byte Type
+        {
+            get { lock (sync) return fram[1800]; }
+            set { lock (sync) fram[1800] = value; }
         }
 
         /// <summary>
@@ -342,6 +357,15 @@ namespace Devices
             b.Add(1);
             b.Add(1);
             return b.ToArray();
+        }
+
+        /// <summary>
+        /// Writes a text of up to 16 ASCII bytes into the FRAM (the rest stays NUL).
+        /// </summary>
+        private void Ascii(int address, string text)
+        {
+            byte[] b = System.Text.Encoding.ASCII.GetBytes(text);
+            Array.Copy(b, 0, fram, address, Math.Min(16, b.Length));
         }
 
         private static byte[] PtInfo()

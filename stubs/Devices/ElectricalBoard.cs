@@ -5,7 +5,7 @@
 // codes), a 1-5 V transmitter for 0..200 °C, a type K
 // thermocouple, a Pt100 (Pt1000 on the 4 kΩ range) and the PRT reference, and a switch that opens
 // above 100 °C (reading 0 closed, 1 open); the cold junction sensors read a Pt100 at 23 °C. It keeps the calibration data,
-// CJC R0 values and smart probe memory it is sent.
+// CJC R0 values and smart probe memory it is sent, and answers its own versions.
 // Codes are the board's channel codes; numbers are in the byte order the program's commands use.
 using System;
 using System.Collections.Generic;
@@ -134,6 +134,9 @@ namespace Devices
                     status.Add(0);
                     status.Add(0);
                     reply = status.ToArray();
+                    return true;
+                case 0x011B:
+                    reply = System.Text.Encoding.ASCII.GetBytes("1.2\0" + "3.0.4");
                     return true;
             }
             if (HartModem.For(block).Handle(command, data, out reply)) return true;

@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics;
 using System.Threading;
 using Devices;
+using DRADETO.Core.Module;
 using DRADETO.Module.Controller;
 using SelreFen.Comm.Core;
 using Xunit;
@@ -64,6 +65,78 @@ namespace Tests.Controller
             Assert.True(c.SetMeasure());
             Assert.Equal(ControlStatus.Measure, c.Status);
             Assert.True(WaitFor(() => !c.TargetArrived, 5));
+        }
+
+        [Fact]
+        public void ControllingShowsItsOutputOnTheCircle()
+        {
+            Assert.NotNull(Started);
+            var c = DRADETO.Module.Controller.Controller.Entity;
+            Assert.True(c.SetTargetValue(40));
+            Assert.Equal(ControlFurnaceStatus.Controlling, c.StatusFurnace);
+            Assert.True(WaitFor(() => c.OutputPowerPercent > 0, 5));
+            Assert.True(c.SetMeasure());
+            Assert.Equal(ControlFurnaceStatus.Off, c.StatusFurnace);
+        }
+
+        [Fact]
+        public void ControlSettingsComeBackAtTheNextStart()
+        {
+            Assert.NotNull(Started);
+            var c = DRADETO.Module.Controller.Controller.Entity;
+            int resolution = DRADETO.ControlConfigSettings.ControlResolution;
+            ControlOptions kept = new ControlOptions(c.CtrlOptions);
+            kept.StabilityTolerance = 0.07;
+            kept.StabilizationDwellMinutes = 4;
+            kept.SetpointLimits.Enabled = true;
+            kept.SetpointLimits.Upper = 120;
+            try
+            {
+                Assert.True(c.SetControlParams(kept));
+                c.TempReference = TemperatureReference.External;
+                DRADETO.ControlConfigSettings.ControlResolution = 1;
+                // A run changes them for itself only.
+                c.CtrlOptions.StabilityTolerance = 0.5;
+                c.CtrlOptions.SetpointLimits.Enabled = false;
+                c.SetControllerDecimals(3, TemperatureReference.Internal);
+
+                Assert.True(DRADETO.Module.Controller.Controller.Initialize());
+                Assert.Equal(0.07, c.CtrlOptions.StabilityTolerance);
+                Assert.Equal(4, c.CtrlOptions.StabilizationDwellMinutes);
+                Assert.True(c.CtrlOptions.SetpointLimits.Enabled);
+                Assert.Equal(120, c.SetpointLimits.Upper);
+                Assert.Equal(1, c.Decimals);
+                Assert.Equal(TemperatureReference.External, c.TempReference);
+            }
+            finally
+            {
+                c.SetControlParams(new ControlOptions());
+                c.TempReference = TemperatureReference.Internal;
+                DRADETO.ControlConfigSettings.ControlResolution = resolution;
+                c.SetControllerDecimals(resolution);
+            }
+        }
+
+        [Fact]
+        public void TypeAndVersionsAreTheBoards()
+        {
+            Assert.NotNull(Started);
+            var c = DRADETO.Module.Controller.Controller.Entity;
+            Assert.Equal(ControllerType.LowTemperatureDryBlock, c.ControllerType);
+            Assert.False(c.IsHighTemperatureDryBlock);
+            Assert.Equal("CB-000001", c.SN);
+            Assert.Equal("2.1.0", c.SWVersion);
+            Board.Type = (byte)ControllerType.PowerQualityController;
+            try
+            {
+                Assert.True(DRADETO.Module.Controller.Controller.Initialize());
+                Assert.Equal(ControllerType.PowerQualityController, c.ControllerType);
+            }
+            finally
+            {
+                Board.Type = (byte)ControllerType.LowTemperatureDryBlock;
+                DRADETO.Module.Controller.Controller.Initialize();
+            }
         }
 
         [Fact]

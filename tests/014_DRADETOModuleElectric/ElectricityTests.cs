@@ -10,6 +10,7 @@ using DRADETO.Module.Electric.Parameters;
 using SelreFen.Application.Core;
 using SelreFen.Comm.Core;
 using SelreFen.Formulae.Temperature.RTDS;
+using SelreFen.Formulae.Temperature.TCS;
 using Xunit;
 
 namespace Tests.Electric
@@ -61,6 +62,56 @@ namespace Tests.Electric
             Assert.True(WaitFor(() => Math.Abs(e.CHA.PV - 150.0) < 0.05, 5));
             Assert.InRange(ElectricalChannel.CJCA.PV, 22.95, 23.05);
             Assert.InRange(e.CHA.SV, 5.1, 5.3);
+        }
+
+        [Fact]
+        public void ChannelsSetOnTheSettingsComeBackAtTheNextStart()
+        {
+            Assert.NotNull(Started);
+            Electricity e = Electricity.Entity;
+            try
+            {
+                Assert.True(e.LoadChannels(ElectricalChannel.CHA_RTD, new RTDParams(ChannelGroup.CHA, Wires.Three, RTD.Pt100_385),
+                    ElectricalChannel.CHB_TC, new TCParams(ChannelGroup.CHB, TC.J), true));
+                // An application's channels for its run are not kept.
+                Assert.True(e.LoadChannels(ElectricalChannel.CHA_mA, null, ElectricalChannel.CHB_TC, new TCParams(ChannelGroup.CHB)));
+
+                Assert.True(Electricity.Initialize());
+                Assert.Same(ElectricalChannel.CHA_RTD, e.CHA);
+                Assert.Equal(Wires.Three, e.CHA.ChannelParams.Wire);
+                Assert.Same(ElectricalChannel.CHB_TC, e.CHB);
+                Assert.Same(TC.J, ((TCParams)e.CHB.ChannelParams).Sensor);
+            }
+            finally
+            {
+                e.LoadChannels(ElectricalChannel.CHA_None, null, ElectricalChannel.CHB_None, null, true);
+            }
+        }
+
+        [Fact]
+        public void ClosedChannelIsHiddenUntilChannelsAreLoaded()
+        {
+            Assert.NotNull(Started);
+            Electricity e = Electricity.Entity;
+            bool changedB = false;
+            OnChannelChangedEventHandler handler = (s, a, b) => changedB = b;
+            e.OnChannelChanged += handler;
+            try
+            {
+                Assert.True(e.LoadChannels(ElectricalChannel.CHA_mA, null, ElectricalChannel.CHB_RTD, null));
+                Assert.True(e.SetChannelsEnable(true, false));
+                Assert.True(changedB);
+                Assert.False(ElectricitySettings.CHBVisible);
+                Assert.True(ElectricitySettings.CHAVisible);
+
+                Assert.True(e.LoadChannels(e.CHA, null, e.CHB, null));
+                Assert.True(ElectricitySettings.CHBVisible);
+            }
+            finally
+            {
+                e.OnChannelChanged -= handler;
+                e.LoadChannels(ElectricalChannel.CHA_None, null, ElectricalChannel.CHB_None, null);
+            }
         }
 
         [Fact]

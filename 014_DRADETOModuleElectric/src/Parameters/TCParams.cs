@@ -64,6 +64,16 @@ namespace DRADETO.Module.Electric.Parameters
         /// </summary>
         public TemperatureUnit Unit { get; set; } = TemperatureUnit.C;
 
+        /// <summary>
+        /// Loads the kept parameters and takes the thermocouple type kept by its name.
+        /// </summary>
+        public override bool Load()
+        {
+            base.Load();
+            Sensor = TC.GetTCByName(SensorNameInProfile);
+            return true;
+        }
+
         public override ElectricChannelParams Clone()
         {
             TCParams p = new TCParams(IsCHAGroup, CJCType, FixedCelsius, Sensor);

@@ -451,7 +451,7 @@ namespace DRADETO.UI.Base.Main
                 && this._CH1Params == this._Electricity.CHA.ChannelParams
                 && (object)this._CH2 == (object)this._Electricity.CHB
                 && this._CH2Params == this._Electricity.CHB.ChannelParams))
-                loadSuccess = this._Electricity.LoadChannels(this._CH1, this._CH1Params, this._CH2, this._CH2Params);
+                loadSuccess = this._Electricity.LoadChannels(this._CH1, this._CH1Params, this._CH2, this._CH2Params, true);
 
             // Loop power is switched on only after a successful load, and only if it is not
             // already enabled.

@@ -63,7 +63,8 @@ namespace DRADETO.UI.Base.Main
 
             RegisterEvents(true);
 
-            this.Ext_OnExtChannelParamsChanged(ExternalReferenceChannel.Entity, ExternalReferenceChannel.Entity.TemperatureParams);
+            // No new sensor at start (null): the sensor kept is shown and the kept reference stays.
+            this.Ext_OnExtChannelParamsChanged(ExternalReferenceChannel.Entity, null);
            
 
             this.ResumeLayout(false);
@@ -988,14 +989,14 @@ namespace DRADETO.UI.Base.Main
                         {
                             IMessageBox.Show(StringsManager.GetString("DRADETO_ExSensor_Overdue"), StringsManager.GetString("DRADETO_ExSensor_Msg_Title"), MessageBoxButtons.OK, MessageBoxIcon.Warning);
                         }
-                        // An available external sensor switches control to the external reference
-                        // only when automatic external source is enabled; otherwise control stays
+                        // A new external sensor switches control to the external reference only
+                        // when automatic external source is enabled; otherwise control stays
                         // internal.
-                        if (ControlConfigSettings.IsAutoExtRefSource)
+                        if (config != null && ControlConfigSettings.IsAutoExtRefSource)
                         {
                             controller.SetControlTemperatureReference(TemperatureReference.External);
                         }
-                        else
+                        else if (config != null)
                         {
                             controller.SetControlTemperatureReference(TemperatureReference.Internal);
                         }

@@ -499,7 +499,7 @@ namespace DRADETO.UI.Base.Main
                 if (sender.CHA.Item == ElectricalChannelItem.CHA_HART)
                 {
                     this.lblCHAUnit.Width = 150;
-                    mode = ElectricityViewMode.HART;
+                    if (ElectricitySettings.CHAVisible) mode = ElectricityViewMode.HART;
 
                     this.CHA_HART_OnHartDeviceConnected(ElectricalChannel.CHA_HART.HART.OnlineHartDDDevice, 
                         ElectricalChannel.CHA_HART.IsHartConnected);
@@ -523,10 +523,11 @@ namespace DRADETO.UI.Base.Main
                     ElectricalChannel.CHA_HART.OnHartDeviceConnected -=
                         new ElectricalHartChannel.OnDeviceConnectedEventHandler(CHA_HART_OnHartDeviceConnected);
 
-                    if (sender.CHA.Item != ElectricalChannelItem.NONE)
+                    // A channel closed from its menu stays hidden until channels are loaded again.
+                    if (sender.CHA.Item != ElectricalChannelItem.NONE && ElectricitySettings.CHAVisible)
                         mode |= ElectricityViewMode.SingleA;
 
-                    if (sender.CHB.Item != ElectricalChannelItem.NONE)
+                    if (sender.CHB.Item != ElectricalChannelItem.NONE && ElectricitySettings.CHBVisible)
                         mode |= ElectricityViewMode.SingleB;
                 }
 

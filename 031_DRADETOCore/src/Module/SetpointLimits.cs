@@ -1,8 +1,11 @@
+using SelreFen.IO.Profile;
+
 namespace DRADETO.Core.Module
 {
     /// <summary>
     /// The range the setpoint is held to, when enabled.
     /// </summary>
+    [iProfileContract]
     public class SetpointLimits
     {
         private bool _enabled;
@@ -12,6 +15,7 @@ namespace DRADETO.Core.Module
         /// <summary>
         /// Gets or sets whether the limits apply.
         /// </summary>
+        [iProfileKey]
         public bool Enabled
         {
             get { return _enabled; }
@@ -21,6 +25,7 @@ namespace DRADETO.Core.Module
         /// <summary>
         /// Gets or sets the lowest setpoint.
         /// </summary>
+        [iProfileKey]
         public double Lower
         {
             get { return _lower; }
@@ -30,6 +35,7 @@ namespace DRADETO.Core.Module
         /// <summary>
         /// Gets or sets the highest setpoint.
         /// </summary>
+        [iProfileKey]
         public double Upper
         {
             get { return _upper; }

@@ -15,5 +15,13 @@ namespace DRADETO.Core.Module
             get { return _text; }
             set { _text = value; }
         }
+
+        /// <summary>
+        /// The version text.
+        /// </summary>
+        public override string ToString()
+        {
+            return _text;
+        }
     }
 }
