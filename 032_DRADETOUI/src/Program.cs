@@ -99,22 +99,27 @@ namespace DRADETO.UI
         }
 
         /// <summary>
-        /// The block temperatures are shown in the system temperature unit.
+        /// The block and UUT temperatures are shown in the system temperature unit.
         /// </summary>
         static void FollowSystemTemperatureUnit(TemperatureUnit unit)
         {
             Controller.Entity.TemperatureUnit = unit;
             ExternalReferenceChannel.Entity.TemperatureUnit = unit;
+            foreach (ElectricalChannel ch in new[] { ElectricalChannel.CHA_RTD, ElectricalChannel.CHB_RTD, ElectricalChannel.CHA_TC, ElectricalChannel.CHB_TC })
+                ((TemperatureSensorChannel)ch).TemperatureUnit = unit;
         }
 
         /// <summary>
         /// This machine has no controller and electrical boards: their stand-ins answer on the
-        /// port names the host settings give the boards' clients. Nor has it a USB function link:
+        /// port names the host settings give the boards' clients, the controller board as the
+        /// type the host setting "ControllerType" names, if any. Nor has it a USB function link:
         /// its stand-in carries the link over the loopback port of the host setting "UsbLinkPort".
         /// </summary>
         static void RegisterBoards()
         {
             Devices.ControllerBoard block = new Devices.ControllerBoard();
+            ControllerType type;
+            if (Enum.TryParse(DRADETOHost.Read("ControllerType", null), true, out type)) block.Type = (byte)type;
             VirtualPorts.Register(CommClients.ControllerClient.PortName, block);
             VirtualPorts.Register(CommClients.ElectricityClient.PortName, new Devices.ElectricalBoard(block));
             int usbLinkPort;
