@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Threading;
 using DRADETO.FieldBus.HART;
+using DRADETO.FieldBus.HART.Common;
 using DRADETO.FieldBus.HART.DataLink;
 using DRADETO.FieldBus.HART.Device;
 using DRADETO.FieldBus.HARTDD.Parser.Common;
@@ -46,6 +47,11 @@ namespace DRADETO.Module.Electric
         private const int MaxFailures = 3;
 
         private static readonly Unit Percent = new Unit(0, "%");
+
+        /// <summary>
+        /// HART unit code of percent.
+        /// </summary>
+        private const byte PercentCode = 57;
 
         private readonly object _sync = new object();
         private Hart _hart;
@@ -358,6 +364,7 @@ namespace DRADETO.Module.Electric
             {
                 _itemValue = value;
                 _failures = 0;
+                UpdateUnit();
             }
             else Failed();
         }
@@ -400,6 +407,11 @@ namespace DRADETO.Module.Electric
             }
             LRV = lrv;
             URV = urv;
+            // The description's range parameters take the same reply, so the communicator and
+            // remote control read the range the transmitter holds now.
+            Param range = device.FindParam("URV");
+            if (range != null && range.ReadCommand != null && range.ReadCommand.Number == 15)
+                range.ReadCommand.ParseReply(reply.Data);
             UpdateUnit();
             IsHartProcessInfoInitialled = true;
             return true;
@@ -463,12 +475,18 @@ namespace DRADETO.Module.Electric
         }
 
         /// <summary>
-        /// The unit of the PV follows the process item.
+        /// The unit of the PV follows the process item: a device variable takes the unit the
+        /// transmitter gave with it.
         /// </summary>
         private void UpdateUnit()
         {
             switch (ProccessItem)
             {
+                case HartProcessItem.SV:
+                case HartProcessItem.TV:
+                case HartProcessItem.FV:
+                    Unit = VariableUnit(ProccessItem);
+                    break;
                 case HartProcessItem.PVAO:
                 case HartProcessItem.LoopCurrent:
                     Unit = ElectricUnit.mA;
@@ -483,6 +501,20 @@ namespace DRADETO.Module.Electric
                     Unit = PVUnit;
                     break;
             }
+        }
+
+        /// <summary>
+        /// The unit the transmitter gave with the secondary, tertiary or quaternary variable when
+        /// it was read last (command 3); Unit.Empty before.
+        /// </summary>
+        private Unit VariableUnit(HartProcessItem item)
+        {
+            HartDDDevice device = Device;
+            if (device == null) return Unit.Empty;
+            HValueStatus<byte> code = item == HartProcessItem.SV ? device.iSV_Unit_Code
+                : item == HartProcessItem.TV ? device.iTV_Unit_Code : device.iFV_Unit_Code;
+            if (!code.IsGood) return Unit.Empty;
+            return code.Value == PercentCode ? Percent : HUnitMaps.GetSystemUnitId(code.Value);
         }
 
         #endregion
@@ -588,6 +620,7 @@ namespace DRADETO.Module.Electric
         public void ConnectToSDC()
         {
             IsSDCReady = IsHartConnected && Device != null && Device.Menu != null;
+            SDCBaseForm.Device = IsSDCReady ? Device : null;
             if (!IsSDCReady) RestartToReadHart();
         }
 

@@ -78,7 +78,8 @@ namespace DRADETO.UI.HART
             double lrv, urv, lower, upper;
             Unit unit;
             hartChannel.GetHartRange(out lrv, out urv, out lower, out upper, out unit);
-            tmPV.btnRange.Text = string.Format("HART-{2}({0} ~ {1})", lrv, urv, StringsManager.GetString("DRADETO_HART_PV"));
+            tmPV.btnRange.Text = string.Format("HART-{2}({0} ~ {1})", BaseChannel.TrimF(lrv, hartChannel.PvDecimal),
+                BaseChannel.TrimF(urv, hartChannel.PvDecimal), StringsManager.GetString("DRADETO_HART_PV"));
         }
 
         private void btnLRV_Click(object sender, EventArgs e)

@@ -1,9 +1,11 @@
 // Device stand-in for a HART field device: not a real transmitter, a plain simulated HART 7
 // temperature transmitter (manufacturer 0x0011, expanded device type 0x11C8, revision 1) with a
 // Pt100 input placed in the controller board stand-in's block. It answers the universal and
-// common-practice commands (0, 1, 2, 3, 6, 12, 13, 14, 15, 18, 34, 35, 40, 44) and the device's
-// own attribute read/write commands 144/145; other commands get response code 64. Its 4-20 mA
-// output follows the primary variable over the range (or the fixed loop test current).
+// common-practice commands (0, 1, 2, 3, 6, 12, 13, 14, 15, 16, 18, 34, 35, 38, 40, 43, 44, 45, 46)
+// and the device's own attribute read/write commands 144/145; other commands get response code
+// 64. Its 4-20 mA output follows the primary variable over the range (or the fixed loop test
+// current), off by its D/A converter's error until the D/A trims (45, 46) correct it; each reply
+// carries its field device status (configuration changed, loop current fixed or saturated).
 using System;
 using System.Collections.Generic;
 using System.Text;
@@ -41,6 +43,8 @@ namespace Devices
         private float lowerRange = 0f, upperRange = 200f;
         private float damping = 1.0f;
         private double fixedCurrent = double.NaN;
+        private double dacZeroError = 0.008, dacGainError = -0.006;
+        private bool configurationChanged;
 
         /// <summary>
         /// A transmitter whose sensor sits in the given block (at 23 °C when none is given).
@@ -51,8 +55,9 @@ namespace Devices
         }
 
         /// <summary>
-        /// The loop current in mA: the fixed current in loop test, otherwise 4-20 mA over the
-        /// range, limited to 3.8-20.5 mA.
+        /// The loop current in mA as the loop carries it: the fixed current in loop test, otherwise
+        /// 4-20 mA over the range, limited to 3.8-20.5 mA, with the D/A converter's error (its
+        /// error at 4 and 20 mA, straight between them).
         /// </summary>
         public double LoopCurrent
         {
@@ -60,7 +65,8 @@ namespace Devices
             {
                 lock (sync)
                 {
-                    return Current();
+                    double ma = Current();
+                    return ma + dacZeroError + (dacGainError - dacZeroError) * (ma - 4) / 16;
                 }
             }
         }
@@ -107,7 +113,10 @@ namespace Devices
 
                 byte code;
                 byte[] reply = Answer(command, data, out code);
-                return Reply(delimiter, address, command, code, reply);
+                if (code == 0 && (command == 18 || command == 34 || command == 35 || command == 43 || command == 44
+                    || command == 45 || command == 46 || command == 145))
+                    configurationChanged = true;
+                return Reply(delimiter, address, command, code, Status(), reply);
             }
         }
 
@@ -147,6 +156,10 @@ namespace Devices
                     break;
                 case 12:
                     r.AddRange(Pack(message, 32));
+                    break;
+                case 16:
+                    // Final assembly number 12345.
+                    r.AddRange(new byte[] { 0x00, 0x30, 0x39 });
                     break;
                 case 13:
                     r.AddRange(Pack(tag, 8));
@@ -193,11 +206,34 @@ namespace Devices
                     lowerRange = lower;
                     r.AddRange(data);
                     break;
+                case 38:
+                    configurationChanged = false;
+                    break;
                 case 40:
                     if (data.Length < 4) { code = 5; break; }
                     float current = Single(data, 0);
                     fixedCurrent = current == 0f ? double.NaN : Math.Max(3.8, Math.Min(20.5, current));
                     r.AddRange(Big((float)Current()));
+                    break;
+                case 43:
+                    // The PV is zeroed through the sensor trim, within 10 °C of zero.
+                    if (Temperature() > 10) { code = 9; break; }
+                    if (Temperature() < -10) { code = 10; break; }
+                    attributeFloats[0x05] = -(float)Temperature();
+                    break;
+                case 45:
+                case 46:
+                    // The trim takes the current measured at the fixed 4 (45) or 20 mA (46) and
+                    // corrects the output by its difference, within 1 mA.
+                    if (data.Length < 4) { code = 5; break; }
+                    double point = command == 45 ? 4 : 20;
+                    if (fixedCurrent != point) { code = 9; break; }
+                    float measured = Single(data, 0);
+                    if (measured > point + 1) { code = 3; break; }
+                    if (measured < point - 1) { code = 4; break; }
+                    if (command == 45) dacZeroError -= measured - point;
+                    else dacGainError -= measured - point;
+                    r.AddRange(data);
                     break;
                 case 44:
                     if (data.Length < 1) { code = 5; break; }
@@ -265,7 +301,18 @@ namespace Devices
             return FromUnit(value, code);
         }
 
-        private static byte[] Reply(byte delimiter, byte[] address, byte command, byte code, byte[] data)
+        /// <summary>
+        /// Field device status: configuration changed (0x40), loop current fixed (0x08),
+        /// loop current saturated (0x04).
+        /// </summary>
+        private byte Status()
+        {
+            double ma = Current();
+            return (byte)((configurationChanged ? 0x40 : 0) | (!double.IsNaN(fixedCurrent) ? 0x08 : 0)
+                | (double.IsNaN(fixedCurrent) && (ma <= 3.8 || ma >= 20.5) ? 0x04 : 0));
+        }
+
+        private static byte[] Reply(byte delimiter, byte[] address, byte command, byte code, byte status, byte[] data)
         {
             List<byte> b = new List<byte>();
             for (int k = 0; k < 5; k++) b.Add(0xFF);
@@ -275,7 +322,7 @@ namespace Devices
             b.Add(command);
             b.Add((byte)(data.Length + 2));
             b.Add(code);
-            b.Add(0x00);
+            b.Add(status);
             b.AddRange(data);
             byte check = 0;
             for (int k = start; k < b.Count; k++) check ^= b[k];

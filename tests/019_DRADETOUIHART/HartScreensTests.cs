@@ -14,6 +14,7 @@ using DRADETO.UI.HART;
 using DRADETO.UI.HART.Service;
 using DRADETO.UI.Components;
 using DRADETO.Windows.Forms;
+using SelreFen.Application.Core;
 using SelreFen.OS.Async;
 using Tests.Windows;
 using Xunit;
@@ -165,6 +166,102 @@ namespace Tests.HART
             {
                 // The factory trim is restored: the transmitter in the shared block reads true again.
                 device.SensorTrimRestore01 = 1;
+            }
+        }
+
+        [Fact]
+        public void AZeroTrimBringsTheMeasuredLoopCurrentToFourMilliamps()
+        {
+            ElectricalHartChannel channel = Connected();
+            // The board measures the loop on CH1's mA input.
+            Electricity e = Electricity.Entity;
+            ElectricalChannel before = e.CHA;
+            Assert.True(e.LoadChannels(ElectricalChannel.CHA_mA, null, e.CHB, null));
+            DAService service = new DAService(DAType.DA_Zero, channel);
+            // A message box (the trim refused) is closed, so that the test fails instead of waiting.
+            Timer timer = new Timer { Interval = 500 };
+            timer.Tick += delegate
+            {
+                foreach (Form f in Application.OpenForms)
+                {
+                    if (f is IMessageBox) { f.Close(); return; }
+                }
+            };
+            timer.Start();
+            try
+            {
+                // Opening the screen drives the output to 4 mA; the board measures it a little off.
+                typeof(DAService).GetMethod("OnLoad", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(service, new object[] { EventArgs.Empty });
+                Assert.True(Finger.WaitFor(() => Math.Abs(e.CHA.PV - 4) > 0.005 && Math.Abs(e.CHA.PV - 4) < 0.1, 5));
+                // The measured current is entered and sent (Enter on the keypad).
+                service.Value = e.CHA.PV;
+                typeof(DAService).GetMethod("t_Tick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(service, new object[] { null, EventArgs.Empty });
+                Assert.True(Finger.WaitFor(() => Math.Abs(e.CHA.PV - 4) < 0.001, 5));
+            }
+            finally
+            {
+                XAsyncCallResult result;
+                service.ExitDACallBack(new XAsyncCall(channel.HART.OnlineHartDDDevice.FindParam("FixedCurrent"), service.ExitDACallBack, 1, 3, null), out result);
+                AsyncHartWorker.Entity.ClearListA();
+                timer.Dispose();
+                service.Dispose();
+                e.LoadChannels(before, null, e.CHB, null);
+            }
+        }
+
+        [Fact]
+        public void FactoryResetOfTheSensorTrimRestoresThePV()
+        {
+            ElectricalHartChannel channel = Connected();
+            HartTemperatureTransmitterDevice device = (HartTemperatureTransmitterDevice)channel.HART.OnlineHartDDDevice;
+            float before = device.SensorValue01;
+            device.SensorTrimSinglePoint01 = before + 2;
+            Assert.InRange(device.SensorValue01, before + 1.8f, before + 2.2f);
+            Timer timer = new Timer { Interval = 200 };
+            timer.Tick += delegate
+            {
+                foreach (Form f in Application.OpenForms)
+                {
+                    if (f is SensorTrimReset)
+                    {
+                        timer.Stop();
+                        Finger.Tap(Finger.FindAll<ucToolBar>(f)[0].BottomButton);
+                        return;
+                    }
+                }
+            };
+            using (SensorTrim form = new SensorTrim(HartMenu.FindChildMenu("SensorTrim", device.Menu), channel))
+            {
+                timer.Start();
+                try
+                {
+                    // The second row: Factory Reset, confirmed with OK.
+                    Finger.Tap(Finger.FindAll<ucListBox>(form)[0], new Point(100, 75));
+                }
+                finally
+                {
+                    timer.Dispose();
+                }
+            }
+            Assert.InRange(device.SensorValue01, before - 0.2f, before + 0.2f);
+        }
+
+        [Fact]
+        public void ARangeWrittenByTheChannelIsWhatTheDescriptionHolds()
+        {
+            ElectricalHartChannel channel = Connected();
+            HartDDDevice device = channel.HART.OnlineHartDDDevice;
+            Param lrv = device.FindParam("LRV"), urv = device.FindParam("URV");
+            Assert.True(device.SendCommand(lrv.ReadCommand).IsNoError);
+            try
+            {
+                Assert.True(channel.SetHartRange(10, 190, TemperatureUnit.C));
+                Assert.Equal(10f, float.Parse(lrv.ToString()));
+                Assert.Equal(190f, float.Parse(urv.ToString()));
+            }
+            finally
+            {
+                Assert.True(channel.SetHartRange(0, 200, TemperatureUnit.C));
             }
         }
     }

@@ -20,6 +20,7 @@ namespace DRADETO.FieldBus.HART.Device
         protected HValueStatus<float> _iSV = new HValueStatus<float>();
         protected HValueStatus<byte> _iTV_Unit_Code = new HValueStatus<byte>();
         protected HValueStatus<float> _iTV = new HValueStatus<float>();
+        protected HValueStatus<byte> _iFV_Unit_Code = new HValueStatus<byte>();
         protected HValueStatus<float> _iFV = new HValueStatus<float>();
         protected HValueStatus<string> _iTag = new HValueStatus<string>();
         protected HValueStatus<uint> _iSensor_SN = new HValueStatus<uint>();
@@ -50,6 +51,30 @@ namespace DRADETO.FieldBus.HART.Device
         public HValueStatus<byte> iPV_Unit_Code
         {
             get { return _iPV_Unit_Code; }
+        }
+
+        /// <summary>
+        /// Unit code of the secondary variable as last read.
+        /// </summary>
+        public HValueStatus<byte> iSV_Unit_Code
+        {
+            get { return _iSV_Unit_Code; }
+        }
+
+        /// <summary>
+        /// Unit code of the tertiary variable as last read.
+        /// </summary>
+        public HValueStatus<byte> iTV_Unit_Code
+        {
+            get { return _iTV_Unit_Code; }
+        }
+
+        /// <summary>
+        /// Unit code of the quaternary variable as last read.
+        /// </summary>
+        public HValueStatus<byte> iFV_Unit_Code
+        {
+            get { return _iFV_Unit_Code; }
         }
 
         /// <summary>
@@ -338,8 +363,9 @@ namespace DRADETO.FieldBus.HART.Device
             }
             if (count >= 24)
             {
+                _iFV_Unit_Code.Value = rcvFrame.Data[19];
                 _iFV.Value = Hart.BytesToFloat(rcvFrame.Data, 20);
-                _iFV.Status = HValueStatus.Good;
+                _iFV_Unit_Code.Status = _iFV.Status = HValueStatus.Good;
             }
             return HartError.NoError;
         }

@@ -123,7 +123,12 @@ namespace DRADETO.FieldBus.HART.Device
                 }
                 else
                 {
-                    property.SetValue(this, Convert.ChangeType(param.Value, property.PropertyType), null);
+                    // A parameter written without a value (a command without data) sets the
+                    // property's empty value.
+                    object value = param.Value == null
+                        ? (property.PropertyType.IsValueType ? Activator.CreateInstance(property.PropertyType) : null)
+                        : Convert.ChangeType(param.Value, property.PropertyType);
+                    property.SetValue(this, value, null);
                 }
                 return HartError.NoError;
             }

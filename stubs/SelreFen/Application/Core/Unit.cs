@@ -57,11 +57,13 @@ namespace SelreFen.Application.Core
         }
 
         /// <summary>
-        /// Finds the unit whose name is the text (case sensitive first, then ignoring case); Empty when none.
+        /// Finds the unit whose id is the text, else whose name is the text (case sensitive first,
+        /// then ignoring case); Empty when none.
         /// </summary>
         public static Unit ParseText(string text)
         {
-            Unit unit = Units.GetUnitByName(text);
+            int id;
+            Unit unit = int.TryParse(text, out id) ? Units.GetUnitById(id) : Units.GetUnitByName(text);
             return unit ?? Empty;
         }
 

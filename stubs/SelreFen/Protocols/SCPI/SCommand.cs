@@ -202,7 +202,13 @@ namespace SelreFen.Protocols.SCPI
                 if (fits && MatchGroups(g + 1, values, v + group.Slots.Count, units, result)) return true;
                 result.RemoveRange(mark, result.Count - mark);
             }
-            return group.Optional && MatchGroups(g + 1, values, v, units, result);
+            if (!group.Optional) return false;
+            // An absent optional group keeps its places as empty parameters, so the handler finds
+            // each parameter at the place the pattern gives it.
+            foreach (string[] slot in group.Slots) result.Add(new ParameterInfo(ParameterType.CHARACTER_PROGRAM_DATA, string.Empty));
+            if (MatchGroups(g + 1, values, v, units, result)) return true;
+            result.RemoveRange(mark, result.Count - mark);
+            return false;
         }
 
         private static ParameterInfo MatchSlot(string[] choices, string value, IList<UnitInfo> units)
