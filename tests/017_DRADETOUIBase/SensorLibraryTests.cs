@@ -1,8 +1,12 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Windows.Forms;
+using DRADETO.Module.Controller;
+using DRADETO.UI.Base.Main;
 using DRADETO.UI.Base.Sensors;
 using DRADETO.UI.Components;
+using DRADETO.Windows.Forms;
 using SelreFen.SensorLib;
 using SelreFen.SensorLib.DataAccess;
 using SelreFen.SensorLib.Enums;
@@ -32,6 +36,30 @@ namespace Tests.UIBase
             Assert.Equal(-5.775e-7, found.B, 15);
             Assert.Equal(400, found.TMax);
             Assert.True(found.NextCalDate > DateTime.Today);
+        }
+
+        [Fact]
+        public void SensorAddedFromTheReferencePickerIsListedAtOnce()
+        {
+            TableUUTSensor.DataSource = Path.Combine(Path.GetTempPath(), "UUTSensor-" + Guid.NewGuid().ToString("N") + ".db");
+            using (ExternalSensorSelectForm picker = new ExternalSensorSelectForm(ReferenceSensorType.SPRT))
+            {
+                picker.Show();
+                ucListBox list = Finger.FindAll<ucListBox>(picker).Single();
+                list.Refresh();
+                Assert.Equal(0, list.TotalItemCount);
+
+                // The sensor editor the picker opens adds a CVD sensor.
+                RTDCVDSensor sensor = new RTDCVDSensor() { Name = "Ref 8", SN = "CVD-8", R0 = 100, A = 3.9083e-3, B = -5.775e-7, C = -4.183e-12, TMin = -50, TMax = 400 };
+                Assert.NotNull(Finger.Opens<SensorsTypeSelectForm>(() =>
+                {
+                    using (SensorsCVDInfoForm form = new SensorsCVDInfoForm(sensor, true))
+                        Finger.Tap(Finger.FindAll<ucToolBar>(form)[0].BottomButton);
+                    Finger.Tap(Finger.FindAll<ucToolButton>(picker).Find(b => b.Name == "btnEdit"));
+                }));
+
+                Assert.Equal(1, list.TotalItemCount);
+            }
         }
 
         [Fact]

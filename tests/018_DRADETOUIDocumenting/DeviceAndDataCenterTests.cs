@@ -15,6 +15,8 @@ using DRADETO.UI.Components;
 using DRADETO.UI.Documenting.Common;
 using DRADETO.UI.Documenting.Instrument.Creation;
 using DRADETO.UI.Documenting.Results;
+using DRADETO.UI.Documenting.Tasks;
+using DRADETO.UI.Documenting.Tasks.TaskDetail;
 using SelreFen.Application.Core;
 using Tests.Windows;
 using Xunit;
@@ -44,6 +46,22 @@ namespace Tests.DocumentingScreens
             RTDInstrument rtd = Assert.IsType<RTDInstrument>(InstrumentManager.Load(found[0].Id));
             Assert.Equal(0, (double)rtd.InputInfo.Lrv, 6);
             Assert.Equal(100, (double)rtd.InputInfo.Urv, 6);
+        }
+
+        [Fact]
+        public void TaskScreenOpensForTheInstrumentPicked()
+        {
+            using (RTDForm form = new RTDForm("RTD", null, CreationMode.New, string.Empty))
+            {
+                Finger.Tap(Finger.FindAll<ucToolBar>(form)[0].BottomButton);
+            }
+            TInstrument rtd = InstrumentManager.Load(InstrumentManager.LoadInstrumentHeaders(0, 1)[0].Id);
+
+            using (AddDUTForm form = new AddDUTForm(rtd, null, CreationMode.New))
+            {
+                form.Show();
+                Assert.NotNull(Finger.Opens<TaskDetailForm>(() => Finger.Tap(Finger.FindAll<ucToolBar>(form)[0].BottomButton)));
+            }
         }
 
         [Fact]

@@ -70,6 +70,38 @@ namespace Tests.Windows
         }
 
         /// <summary>
+        /// Does the tap and catches the dialog of the type that it opens: paints each control of
+        /// it, closes it and gives it back (null when none opened).
+        /// </summary>
+        public static T Opens<T>(Action tap) where T : Form
+        {
+            T shown = null;
+            System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 200 };
+            timer.Tick += delegate
+            {
+                foreach (Form f in Application.OpenForms)
+                {
+                    if (!(f is T)) continue;
+                    timer.Stop();
+                    shown = (T)f;
+                    foreach (Control c in FindAll<Control>(f)) c.Refresh();
+                    f.Close();
+                    return;
+                }
+            };
+            timer.Start();
+            try
+            {
+                tap();
+            }
+            finally
+            {
+                timer.Dispose();
+            }
+            return shown;
+        }
+
+        /// <summary>
         /// Presses at from, moves to to in a few steps and lifts there (points as they were on
         /// the control when pressed; the control may move under the finger).
         /// </summary>

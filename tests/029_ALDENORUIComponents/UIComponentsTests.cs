@@ -22,6 +22,24 @@ namespace Tests.Components
         }
 
         [Fact]
+        public void ListLongerThanTheScreenScrollsToItsLastEntry()
+        {
+            string[] options = new string[13];
+            for (int i = 0; i < options.Length; i++) options[i] = "Category " + i;
+            using (RadioListForm form = new RadioListForm("Category", options))
+            {
+                form.Show();
+                System.Collections.Generic.List<ucRadioButton> rows = Finger.FindAll<ucRadioButton>(form);
+
+                // 13 rows of 60 in a 420 high panel: the list moves up by 360 at most.
+                Finger.Drag(rows[0], new Point(100, 30), new Point(100, -400));
+                Assert.Equal(360, rows[12].Top);
+                Finger.Tap(rows[12]);
+                Assert.Equal(12, form.SelectedIndex);
+            }
+        }
+
+        [Fact]
         public void MessageBoxAnswersTheButtonTapped()
         {
             Timer timer = new Timer { Interval = 200 };

@@ -2,7 +2,7 @@ namespace DRADETO.Windows.Forms
 {
     /// <summary>
     /// How a list options item shows its options: as tappable option buttons (text or image),
-    /// or only the selected option as text or image (read-only).
+    /// or only the selected option as text (read-only).
     /// </summary>
     public enum ListOptionsItemStyle
     {
@@ -12,7 +12,7 @@ namespace DRADETO.Windows.Forms
         ImageOptions,
         /// <summary>Only the selected option's text, read-only.</summary>
         Text,
-        /// <summary>Only the selected option's image, read-only.</summary>
+        /// <summary>Option buttons with images; tapping one selects it.</summary>
         Image,
 
         Detail = Options,

@@ -27,6 +27,7 @@ namespace DRADETO.Windows.Forms
         private Color backColor = Color.Empty;
         private Font font;
         private Alignment alignment = Alignment.MiddleCenter;
+        private BaseTableCell mergedCell;
 
         internal TableCell(int rowNumber, int columnNumber)
         {
@@ -75,8 +76,12 @@ namespace DRADETO.Windows.Forms
         }
 
         /// <summary>
-        /// The merged cell this cell is part of (null when it stands alone).
+        /// The merged cell this cell is part of, or the cell itself when it stands alone.
         /// </summary>
-        public BaseTableCell MergedCell { get; internal set; }
+        public BaseTableCell MergedCell
+        {
+            get { return mergedCell ?? this; }
+            internal set { mergedCell = value; }
+        }
     }
 }

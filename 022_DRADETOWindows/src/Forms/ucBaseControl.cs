@@ -8,8 +8,8 @@ namespace DRADETO.Windows.Forms
 {
     /// <summary>
     /// Base of the touch controls: draws its own background and border and answers the mouse as a
-    /// finger. A press and release inside the control is a tap and raises Tapped, unless the
-    /// control is locked or disabled; with IsForwardingClickToParent the tap goes to the parent
+    /// finger. A press and release inside the control is a tap and raises Click and Tapped, unless
+    /// the control is locked or disabled; with IsForwardingClickToParent the tap goes to the parent
     /// touch control instead.
     /// </summary>
     public class ucBaseControl : UserControl
@@ -29,6 +29,8 @@ namespace DRADETO.Windows.Forms
         {
             SetStyle(ControlStyles.AllPaintingInWmPaint | ControlStyles.OptimizedDoubleBuffer
                 | ControlStyles.ResizeRedraw | ControlStyles.UserPaint | ControlStyles.SupportsTransparentBackColor, true);
+            // Click comes with the tap (OnTapped), not from the window's own mouse handling.
+            SetStyle(ControlStyles.StandardClick, false);
         }
 
         /// <summary>
@@ -131,7 +133,7 @@ namespace DRADETO.Windows.Forms
         }
 
         /// <summary>
-        /// Raises Tapped (or forwards the tap to the parent touch control).
+        /// Raises Click and Tapped (or forwards the tap to the parent touch control).
         /// </summary>
         protected virtual void OnTapped(EventArgs e)
         {
@@ -144,6 +146,7 @@ namespace DRADETO.Windows.Forms
                     return;
                 }
             }
+            OnClick(e);
             if (Tapped != null) Tapped(this, e);
         }
 

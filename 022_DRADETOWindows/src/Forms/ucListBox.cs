@@ -32,6 +32,7 @@ namespace DRADETO.Windows.Forms
         private readonly bool rowBorder;
         private readonly Dictionary<int, LBItem> loaded = new Dictionary<int, LBItem>();
         private int totalItemCount;
+        private bool countGiven;
         private int itemHeight = 60;
         private int scrollerPos;
         private int downY = -1;
@@ -101,7 +102,8 @@ namespace DRADETO.Windows.Forms
         }
 
         /// <summary>
-        /// Number of rows in the whole list; setting it drops the loaded rows.
+        /// Number of rows in the whole list; setting it drops the loaded rows. Update takes it
+        /// from GetData when it was not set since the list was last painted.
         /// </summary>
         [DefaultValue(0)]
         public int TotalItemCount
@@ -110,6 +112,7 @@ namespace DRADETO.Windows.Forms
             set
             {
                 totalItemCount = Math.Max(0, value);
+                countGiven = true;
                 loaded.Clear();
                 ScrollerPos = scrollerPos;
                 Invalidate();
@@ -132,10 +135,13 @@ namespace DRADETO.Windows.Forms
         }
 
         /// <summary>
-        /// Fetches the shown rows again and repaints.
+        /// Fetches the shown rows again and repaints; without a new TotalItemCount the count is
+        /// that of the whole list GetData gives now.
         /// </summary>
         public new void Update()
         {
+            List<object> all = countGiven || GetData == null ? null : GetData(0, int.MaxValue);
+            if (all != null) totalItemCount = all.Count;
             loaded.Clear();
             ScrollerPos = scrollerPos;
             Invalidate();
@@ -238,6 +244,7 @@ namespace DRADETO.Windows.Forms
         protected override void OnPaint(PaintEventArgs e)
         {
             Graphics g = e.Graphics;
+            countGiven = false;
             if (secondTextFont == null) secondTextFont = new Font(Font.FontFamily, Font.Size * 0.75f, Font.Style);
             int first = scrollerPos / itemHeight;
             int last = Math.Min(totalItemCount - 1, (scrollerPos + Height) / itemHeight);

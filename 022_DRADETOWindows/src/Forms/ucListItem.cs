@@ -28,7 +28,7 @@ namespace DRADETO.Windows.Forms
         private VerticalAlignment headTextAlign = VerticalAlignment.Center;
         private string tailText;
         private string tailAdditionalText;
-        private Image tailImage;
+        private Image tailImage = ImagesManager.DetailArrow;
         private Color tailTextColor = ThemesManager.Theme.InfoTextClr;
         private Font textFont;
         private ListItemStyle itemStyle = ListItemStyle.Normal;
@@ -123,9 +123,9 @@ namespace DRADETO.Windows.Forms
         }
 
         /// <summary>
-        /// Image at the right end; without one the tappable styles draw an arrow.
+        /// Image at the right end: the row arrow (ImagesManager.DetailArrow) unless set; for the
+        /// arrow or no image, the tappable styles draw the arrow or the check box.
         /// </summary>
-        [DefaultValue(null)]
         public Image TailImage
         {
             get { return tailImage; }
@@ -307,7 +307,7 @@ namespace DRADETO.Windows.Forms
         public void DrawListTail(Graphics g)
         {
             int right = Width - Margin - TailReserve;
-            if (tailImage != null)
+            if (tailImage != null && tailImage != ImagesManager.DetailArrow)
             {
                 GraphicsHelper.DrawImageWithDefaultColorKey(g, tailImage,
                     new Rectangle(right - tailImage.Width, (Height - tailImage.Height) / 2, tailImage.Width, tailImage.Height),

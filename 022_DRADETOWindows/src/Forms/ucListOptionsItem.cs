@@ -9,7 +9,7 @@ namespace DRADETO.Windows.Forms
     /// <summary>
     /// A list row with a head text on the left and a row of option buttons (texts or images) on
     /// the right, one of them selected. Tapping another option selects it and raises
-    /// OnOptionsSelectedChanged. The Text and Image styles show only the selected option, read-only.
+    /// OnOptionsSelectedChanged. The Text style shows only the selected option, read-only.
     /// </summary>
     public class ucListOptionsItem : ucBaseControl
     {
@@ -133,7 +133,7 @@ namespace DRADETO.Windows.Forms
 
         private bool ReadOnly
         {
-            get { return itemStyle == ListOptionsItemStyle.Text || itemStyle == ListOptionsItemStyle.Image; }
+            get { return itemStyle == ListOptionsItemStyle.Text; }
         }
 
         /// <summary>
@@ -172,15 +172,7 @@ namespace DRADETO.Windows.Forms
             if (ReadOnly)
             {
                 Rectangle tail = new Rectangle(Width / 2, 0, Width / 2 - Margin, Height);
-                if (itemStyle == ListOptionsItemStyle.Image && optionImages != null && selectedIndex >= 0 && selectedIndex < optionImages.Length && optionImages[selectedIndex] != null)
-                {
-                    Image image = optionImages[selectedIndex];
-                    GraphicsHelper.DrawImageWithDefaultColorKey(g, image, tail, new Rectangle(Point.Empty, image.Size), Alignment.MiddleRight);
-                }
-                else
-                {
-                    GraphicsHelper.DrawString(g, OptionText(selectedIndex), Font, ThemesManager.Theme.DisabledTextClr, tail, Alignment.MiddleRight, true);
-                }
+                GraphicsHelper.DrawString(g, OptionText(selectedIndex), Font, ThemesManager.Theme.DisabledTextClr, tail, Alignment.MiddleRight, true);
             }
             else
             {

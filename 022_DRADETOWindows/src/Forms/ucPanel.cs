@@ -25,6 +25,7 @@ namespace DRADETO.Windows.Forms
         private const int DragThreshold = 8;
 
         private bool autoScroll;
+        private bool measured;
         private bool dragging;
         private bool moved;
         private int dragY;
@@ -53,10 +54,12 @@ namespace DRADETO.Windows.Forms
 
         /// <summary>
         /// Takes the scroll range from the children: from 0 to the bottom of the lowest visible
-        /// child, a page being the panel's height.
+        /// child, a page being the panel's height. Measured again when the panel is shown (no
+        /// child counts as visible before) and when a finger goes down, until SetScrollInfo.
         /// </summary>
         public void InitializeScrollBar()
         {
+            measured = true;
             int bottom = 0;
             foreach (Control c in Controls)
             {
@@ -79,6 +82,7 @@ namespace DRADETO.Windows.Forms
         /// </summary>
         public void SetScrollInfo(SCROLLINFO info)
         {
+            measured = false;
             SetScrollRange(info.nPos, info.nPage, info.nMin, info.nMax);
         }
 
@@ -166,7 +170,7 @@ namespace DRADETO.Windows.Forms
         private void StartDrag(int y)
         {
             // Children may have been added or moved without a layout since.
-            if (autoScroll) InitializeScrollBar();
+            if (autoScroll || measured) InitializeScrollBar();
             dragging = true;
             moved = false;
             dragY = y;
@@ -190,6 +194,12 @@ namespace DRADETO.Windows.Forms
         {
             base.OnMouseDown(e);
             StartDrag(e.Y);
+        }
+
+        protected override void OnVisibleChanged(EventArgs e)
+        {
+            base.OnVisibleChanged(e);
+            if (measured && Visible) InitializeScrollBar();
         }
 
         protected override void OnMouseMove(MouseEventArgs e)

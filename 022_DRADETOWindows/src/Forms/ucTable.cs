@@ -338,8 +338,7 @@ namespace DRADETO.Windows.Forms
             TableCell cell = CellAt(tapPoint);
             if (cell != null && Enabled && !Locked)
             {
-                if (cell.MergedCell != null) cell.MergedCell.RaiseClick();
-                else cell.RaiseClick();
+                cell.MergedCell.RaiseClick();
                 if (OnTableCellClicked != null) OnTableCellClicked(this, cell);
             }
             base.OnTapped(e);

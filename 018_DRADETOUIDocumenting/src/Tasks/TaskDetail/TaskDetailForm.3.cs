@@ -246,8 +246,7 @@ namespace DRADETO.UI.Documenting.Tasks.TaskDetail
 			Brush forBrush = new SolidBrush(item.ForeColor);
 
 			// The text area is split into two columns, left-aligned and right-aligned, after
-			// leaving room for the tail image, and into two rows. This reads item.TailImage.Width
-			// before the null check further down.
+			// leaving room for the tail image (the row arrow unless set), and into two rows.
 			int width = (rect.Width - item.TailImage.Width) / 2;
 			int height = rect.Height / 2;
 			// Meter tasks show only name, note and repeat count. Other categories also show

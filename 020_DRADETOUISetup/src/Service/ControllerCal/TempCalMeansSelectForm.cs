@@ -433,8 +433,7 @@ namespace DRADETO.UI.Setup.Service.ControllerCal
 		{
 			int left = 4;
 			int top = 4;
-			// This reads TailImage.Width without a null check, while DrawListTail allows TailImage
-			// to be null.
+			// The head text leaves room for the tail image (the row arrow unless set).
 			int width = listItem.Width - listItem.TailImage.Width - 10;
 			string headText = listItem.HeadText;
 			Rectangle headRect = new Rectangle(left, top, width, listItem.Height / 2);

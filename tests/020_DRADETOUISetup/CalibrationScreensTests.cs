@@ -1,0 +1,39 @@
+using SelreFen.Application.Core;
+using DRADETO.UI.Setup.Service;
+using DRADETO.UI.Setup.Service.ControllerCal;
+using DRADETO.UI.Setup.Service.Update;
+using DRADETO.Windows.Forms;
+using Tests.Windows;
+using Xunit;
+
+namespace Tests.Setup
+{
+    public class CalibrationScreensTests
+    {
+        private static ucListItem Item(System.Windows.Forms.Form form, string name)
+        {
+            return Finger.FindAll<ucListItem>(form).Find(i => i.Name == name);
+        }
+
+        [Fact]
+        public void TemperatureCalibrationOpensItsMeansScreen()
+        {
+            using (CalibrationSelectForm form = new CalibrationSelectForm(CalibrationRole.Field))
+            {
+                form.Show();
+                Assert.NotNull(Finger.Opens<TempCalMeansSelectForm>(() => Finger.Tap(Item(form, "liTempCal"))));
+            }
+        }
+
+        [Fact]
+        public void BoardReplacementRowOpensOnATapBesideItsText()
+        {
+            using (RunInfoForm form = new RunInfoForm(CalibrationRole.Manufacturing))
+            {
+                form.Show();
+                ucListItem row = Item(form, "liSystemBoardReplace");
+                Assert.NotNull(Finger.Opens<SystemBoardReplacementForm>(() => Finger.Tap(row, new System.Drawing.Point(row.Width - 20, row.Height / 2))));
+            }
+        }
+    }
+}
