@@ -1,0 +1,49 @@
+using System;
+using System.Drawing;
+using DRADETO.Apps.SwitchTest;
+using DRADETO.Core.Module;
+using DRADETO.UI.Components;
+using DRADETO.Windows.Forms;
+using Tests.Windows;
+using Xunit;
+
+namespace Tests.SwitchTest
+{
+    public class SwitchTestScreensTests
+    {
+        [Fact]
+        public void StrokeRowTakesTheUpAndDownStroke()
+        {
+            SwitchTestSettings.Stroke = 0;
+            using (SwitchTestForm form = new SwitchTestForm())
+            {
+                ucListOptionsItem stroke = Finger.FindAll<ucListOptionsItem>(form).Find(i => i.Name == "liStroke");
+                // Two options in the right half of the 530 wide row: the second from x 393.
+                Finger.Tap(stroke, new Point(457, 27));
+                Assert.Equal(1, stroke.SelectedIndex);
+            }
+            Assert.Equal(1, SwitchTestSettings.Stroke);
+            SwitchTestSettings.Stroke = 0;
+        }
+
+        [Fact]
+        public void StoredResultShowsAndEditsTheSecondChannelsSetpoint()
+        {
+            SwitchInfo info = new SwitchInfo();
+            info.Guid = Guid.NewGuid().ToString("N");
+            info.TestConfig = new SwitchTestConfig(90f, 110f, 10f, 0, 1, true, true, "°C");
+            info.TestData.ChbSwitchData.Add(new SwitchPoint(SwitchStatus.Open, 100.2f));
+            info.TestData.ChbSetpointEnable = true;
+            info.TestData.ChbSetpoint = 100f;
+            using (ResultDetailForm form = new ResultDetailForm(info))
+            {
+                ucTable table = Finger.FindAll<ucTable>(form)[0];
+                // One repeat: the set point row is row 5 and the contact type row 6; CH2 is column 2.
+                Assert.StartsWith("100.0", table[5, 2].Text);
+                Assert.Equal("NO", table[6, 2].Text);
+                // Rows of 40 above it and columns of 116 and 210 before it.
+                Assert.NotNull(Finger.Opens<NumericBox>(() => Finger.Tap(table, new Point(116 + 210 + 105, 5 * 40 + 27))));
+            }
+        }
+    }
+}
