@@ -95,6 +95,21 @@ namespace Tests.Windows
         }
 
         [Fact]
+        public void OptionsRowWithImagesTakesATap()
+        {
+            using (ucListOptionsItem item = new ucListOptionsItem { Size = new System.Drawing.Size(530, 55), ItemStyle = ListOptionsItemStyle.Image })
+            {
+                item.OptionImages = new System.Drawing.Image[] { new System.Drawing.Bitmap(24, 24), new System.Drawing.Bitmap(24, 24) };
+                int changes = 0;
+                item.OnOptionsSelectedChanged += (s, e) => changes++;
+                // Two options in the right half of the row: the second from x 393.
+                Finger.Tap(item, new System.Drawing.Point(457, 27));
+                Assert.Equal(1, item.SelectedIndex);
+                Assert.Equal(1, changes);
+            }
+        }
+
+        [Fact]
         public void TableShowsTheRowsItWasGiven()
         {
             using (TempFieldCalSensorInconsistentForm form = new TempFieldCalSensorInconsistentForm("Pt100", "A1", "Pt25", "B1", "Pt100", "A2", "Pt25", "B2"))

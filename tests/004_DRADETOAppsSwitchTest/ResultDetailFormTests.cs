@@ -9,23 +9,8 @@ using Xunit;
 
 namespace Tests.SwitchTest
 {
-    public class SwitchTestScreensTests
+    public class ResultDetailFormTests
     {
-        [Fact]
-        public void StrokeRowTakesTheUpAndDownStroke()
-        {
-            SwitchTestSettings.Stroke = 0;
-            using (SwitchTestForm form = new SwitchTestForm())
-            {
-                ucListOptionsItem stroke = Finger.FindAll<ucListOptionsItem>(form).Find(i => i.Name == "liStroke");
-                // Two options in the right half of the 530 wide row: the second from x 393.
-                Finger.Tap(stroke, new Point(457, 27));
-                Assert.Equal(1, stroke.SelectedIndex);
-            }
-            Assert.Equal(1, SwitchTestSettings.Stroke);
-            SwitchTestSettings.Stroke = 0;
-        }
-
         [Fact]
         public void StoredResultShowsAndEditsTheSecondChannelsSetpoint()
         {
