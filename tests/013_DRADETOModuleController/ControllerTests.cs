@@ -72,7 +72,8 @@ namespace Tests.Controller
         {
             Assert.NotNull(Started);
             var c = DRADETO.Module.Controller.Controller.Entity;
-            Assert.True(c.SetTargetValue(40));
+            // Above the block, wherever earlier tests left it, so that it heats.
+            Assert.True(c.SetTargetValue(Math.Min(c.PV + 10, 140)));
             Assert.Equal(ControlFurnaceStatus.Controlling, c.StatusFurnace);
             Assert.True(WaitFor(() => c.OutputPowerPercent > 0, 5));
             Assert.True(c.SetMeasure());
