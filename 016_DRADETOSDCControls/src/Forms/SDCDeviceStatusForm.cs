@@ -1,7 +1,4 @@
-using System.Drawing;
 using System.Text;
-using System.Windows.Forms;
-using DRADETO.UI.Components;
 
 namespace DRADETO.SDCControls.Forms
 {
@@ -21,33 +18,9 @@ namespace DRADETO.SDCControls.Forms
             "Primary variable out of limits"
         };
 
-        private ucTitleBar titleBar;
-        private ucToolBar toolBar;
-        private Label statusLabel;
-
         public SDCDeviceStatusForm()
         {
-            titleBar = new ucTitleBar();
-            toolBar = new ucToolBar();
-            statusLabel = new Label();
-            SuspendLayout();
-            titleBar.Location = new Point(0, 0);
-            titleBar.Size = new Size(540, 55);
-            titleBar.Title = "Device Status";
-            toolBar.Dock = DockStyle.Right;
-            toolBar.TitleButtons = TitleButtons.Top;
-            toolBar.BottomButton.Visible = false;
-            statusLabel.Font = new Font("Lucida Sans Unicode", 15F);
-            statusLabel.Location = new Point(0, 55);
-            statusLabel.Size = new Size(540, 425);
-            statusLabel.TextAlign = ContentAlignment.MiddleCenter;
-            statusLabel.Text = StatusText(ReadStatus());
-            ClientSize = new Size(640, 480);
-            FormBorderStyle = FormBorderStyle.None;
-            Controls.Add(statusLabel);
-            Controls.Add(titleBar);
-            Controls.Add(toolBar);
-            ResumeLayout(false);
+            ShowStatus("Device Status", StatusText(ReadStatus()));
         }
 
         /// <summary>
@@ -58,11 +31,7 @@ namespace DRADETO.SDCControls.Forms
             if (status == null)
                 return "The device does not answer.";
             StringBuilder text = new StringBuilder(string.Format("Field device status: 0x{0:X2}", status[1]));
-            for (int bit = 7; bit >= 0; bit--)
-            {
-                if ((status[1] & (1 << bit)) != 0)
-                    text.AppendLine().Append(Bits[7 - bit]);
-            }
+            AppendBits(text, status[1], Bits);
             if (status[1] == 0)
                 text.AppendLine().Append("No status bit set");
             return text.ToString();
