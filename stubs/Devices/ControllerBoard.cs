@@ -1,7 +1,7 @@
 // Device stand-in for the temperature controller board (CB): not the real board, a plain
 // simulated block reached through a virtual port. It answers the CPPI telegrams the program sends
 // to the board (control parameters, range, live data, options, calibration data, FRAM, versions)
-// and keeps what it is sent. The block temperature moves toward the set point at a fixed rate while
+// and keeps what it is sent; calibration increments are added to the data it keeps. The block temperature moves toward the set point at a fixed rate while
 // control is on, settles there and is reported stable; with control off it drifts to the ambient.
 // Numbers in data blocks are in the byte order the program's commands send them.
 using System;
@@ -182,14 +182,17 @@ namespace Devices
                     return true;
                 case 511:
                 case 540:
-                case 541:
                 case 543:
-                case 545:
                 case 643:
-                    // Calibration datagrams: byte 2 is the type ('F' or 'U'); increments are kept
-                    // as the user data.
+                    // Calibration datagrams: byte 2 is the type ('F' or 'U').
                     if (data.Length < 3) return false;
                     kept[Key(command, data[2])] = data;
+                    return true;
+                case 541:
+                case 545:
+                    // Increments are added to the data of their type, which the board keeps.
+                    if (data.Length < 6 || data.Length < (command == 545 ? 14 : 10) + data[5] * 8) return false;
+                    kept[Key(command, data[2])] = AddIncrements(command, data);
                     return true;
                 case 512:
                 case 542:
@@ -311,6 +314,62 @@ namespace Devices
             int read = command == 511 ? 512 : command == 540 || command == 541 ? 542
                 : command == 543 || command == 545 ? 544 : command == 643 ? 644 : command;
             return 100000 + read * 256 + type;
+        }
+
+        /// <summary>
+        /// The kept calibration data of the increments' type (self calibration for 541, the
+        /// temperature field for 545) with the increments added: at each point of the increments
+        /// the correction the kept data gives there (straight between its points, its end values
+        /// beyond them) plus the increment; unit, ambient temperature and date are the increments'.
+        /// </summary>
+        private byte[] AddIncrements(int command, byte[] increments)
+        {
+            bool field = command == 545;
+            byte[] old;
+            if (!kept.TryGetValue(Key(command, increments[2]), out old)) old = CalibrationDefault(field ? 544 : 542, increments[2]);
+            int count = increments[5], oldCount = old[5];
+            int at = field ? 10 : 6, oldAt = field ? 14 : 6;
+            List<byte> b = new List<byte>();
+            b.AddRange(new ArraySegment<byte>(increments, 0, 6));
+            if (field)
+            {
+                b.AddRange(new ArraySegment<byte>(old, 6, 4));
+                b.AddRange(new ArraySegment<byte>(increments, 6, 4));
+            }
+            b.AddRange(new ArraySegment<byte>(increments, at, count * 4));
+            for (int column = 1; column <= (field ? 3 : 1); column++)
+            {
+                for (int i = 0; i < count; i++)
+                {
+                    float point = Single(increments, at + i * 4);
+                    float value = Between(old, oldAt, oldCount, column, point);
+                    if (column == 1) value += Single(increments, at + (count + i) * 4);
+                    b.AddRange(Floats(value));
+                }
+            }
+            b.AddRange(new ArraySegment<byte>(increments, at + count * 8, 4));
+            return b.ToArray();
+        }
+
+        /// <summary>
+        /// A column of kept calibration data (1 corrections, 2 and 3 the field's coefficients) at a
+        /// point: straight between the two kept points around it, the end value beyond them.
+        /// </summary>
+        private static float Between(byte[] data, int at, int count, int column, float point)
+        {
+            int below = -1, above = -1;
+            for (int i = 0; i < count; i++)
+            {
+                float p = Single(data, at + i * 4);
+                if (p <= point && (below < 0 || p > Single(data, at + below * 4))) below = i;
+                if (p >= point && (above < 0 || p < Single(data, at + above * 4))) above = i;
+            }
+            if (below < 0) below = above;
+            if (above < 0) above = below;
+            if (below < 0) return column == 1 ? 0f : 1f;
+            float p0 = Single(data, at + below * 4), p1 = Single(data, at + above * 4);
+            float v0 = Single(data, at + (column * count + below) * 4), v1 = Single(data, at + (column * count + above) * 4);
+            return p1 == p0 ? v0 : v0 + (v1 - v0) * (point - p0) / (p1 - p0);
         }
 
         /// <summary>

@@ -103,6 +103,26 @@ namespace Tests.Controller
         }
 
         [Fact]
+        public void FieldIncrementsAddUpToTheFieldDataReadBack()
+        {
+            ControlCommands commands = NewCommands("TEST-CB-FIELD", new ControllerBoard());
+            TemperatureFieldIncreaseCalData increments = new TemperatureFieldIncreaseCalData(1001, 21.5f,
+                new[] { -25f, 50f, 150f }, new[] { 0.1f, -0.05f, 0.2f }, new DateTime(2026, 5, 6));
+
+            Assert.True(commands.SetAxialTempCorrectionIncrement(increments));
+            TemperatureFieldCalibrationData back;
+            Assert.True(commands.GetAxialTempCorrection(out back, SelreFen.Application.Core.CalibrationRole.User));
+            Assert.Equal(21.5f, back.EnvironmentTemperature);
+            Assert.Equal(increments.CalPoints, back.CalPoints);
+            Assert.Equal(increments.Actuals, back.Actuals);
+            Assert.Equal(new DateTime(2026, 5, 6), back.Date);
+
+            Assert.True(commands.SetAxialTempCorrectionIncrement(increments));
+            Assert.True(commands.GetAxialTempCorrection(out back, SelreFen.Application.Core.CalibrationRole.User));
+            Assert.Equal(new[] { 0.2f, -0.1f, 0.4f }, back.Actuals);
+        }
+
+        [Fact]
         public void RangeLowerIsWrittenOnlyBehindTheGuardWord()
         {
             ControlCommands commands = NewCommands("TEST-CB-FRAM", new ControllerBoard());
