@@ -109,10 +109,11 @@ namespace DRADETO.SCPI
             {
                 try
                 {
-                    if (kind.Equals("DDLib", StringComparison.OrdinalIgnoreCase)) UpdateHelper.UpdateDDLibrary(file);
-                    else if (kind.Equals("Language", StringComparison.OrdinalIgnoreCase)) UpdateHelper.UpdateLanguage(file);
-                    else UpdateHelper.Update(file);
-                    updateStatus = 2;
+                    bool done;
+                    if (kind.Equals("DDLib", StringComparison.OrdinalIgnoreCase)) done = UpdateHelper.UpdateDDLibrary(file);
+                    else if (kind.Equals("Language", StringComparison.OrdinalIgnoreCase)) done = UpdateHelper.UpdateLanguage(file);
+                    else done = UpdateHelper.Update(file);
+                    updateStatus = done ? 2 : -1;
                 }
                 catch (Exception ex)
                 {

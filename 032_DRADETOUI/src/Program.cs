@@ -20,6 +20,7 @@ using DRADETO.SCPI;
 using DRADETO.UI.Base.Application;
 using DRADETO.UI.Components;
 using DRADETO.UI.Setup;
+using DRADETO.UI.Setup.Service.Update;
 using DRADETO.Wlan.BT.Lrd;
 using SelreFen.Application.Core;
 using SelreFen.Application.ExceptionV2;
@@ -45,6 +46,8 @@ namespace DRADETO.UI
         static void Main()
         {
             Application.EnableVisualStyles();
+            Backup.Restore();
+            Backup.Write();
 
             StringsManager.SetCurrentLanguage(Helper.GetCurrentLanguageName());
             ThemeResourceManager.Load(SystemSettings.SelectedThemeName);

@@ -1,10 +1,13 @@
 // Server stand-in for the maker's update server: not the real server, a plain HTTP server on a
 // loopback address that offers one version. It serves the version file "version.json" (version,
 // size, SHA-256 and path of the package) and the package itself under "packages/", honouring a
-// byte range so that a download can resume. The package is a placeholder of 1 MB sent in slices,
-// so a download takes a few seconds and can be cancelled.
+// byte range so that a download can resume. The package is a zip that the program installs by
+// unpacking it over its folder: it holds the release notes of the version (ReleaseNotes.txt). It
+// is sent in slices with a pause between them, so a download takes a few seconds and can be
+// cancelled.
 using System;
 using System.IO;
+using System.IO.Compression;
 using System.Net;
 using System.Security.Cryptography;
 using System.Text;
@@ -18,7 +21,7 @@ namespace UpdateServer
     public static class UpdateServerStandIn
     {
         private const string PackageName = "DRADETO.DRADETOUpdate";
-        private const int SliceSize = 32 * 1024;
+        private const int Slices = 32;
         private const int SliceDelay = 100;
 
         private static HttpListener listener;
@@ -31,10 +34,7 @@ namespace UpdateServer
         public static void Start(string baseUrl, string versionCode)
         {
             Stop();
-            package = new byte[1024 * 1024];
-            byte[] text = Encoding.ASCII.GetBytes("DRADETO update package " + versionCode + "\n");
-            for (int i = 0; i < package.Length; i++)
-                package[i] = text[i % text.Length];
+            package = Package(versionCode);
             string hash;
             using (SHA256 sha = SHA256.Create())
             {
@@ -61,6 +61,23 @@ namespace UpdateServer
             {
                 listener.Close();
                 listener = null;
+            }
+        }
+
+        /// <summary>
+        /// The zip of the version: its release notes.
+        /// </summary>
+        private static byte[] Package(string versionCode)
+        {
+            byte[] text = Encoding.ASCII.GetBytes("DRADETO " + versionCode + "\r\n");
+            using (MemoryStream zip = new MemoryStream())
+            {
+                using (ZipArchive archive = new ZipArchive(zip, ZipArchiveMode.Create, true))
+                using (Stream notes = archive.CreateEntry("ReleaseNotes.txt").Open())
+                {
+                    notes.Write(text, 0, text.Length);
+                }
+                return zip.ToArray();
             }
         }
 
@@ -117,9 +134,10 @@ namespace UpdateServer
                     }
                     response.ContentType = "application/octet-stream";
                     response.ContentLength64 = package.Length - from;
-                    for (long at = from; at < package.Length; at += SliceSize)
+                    int slice = Math.Max(1, package.Length / Slices);
+                    for (long at = from; at < package.Length; at += slice)
                     {
-                        response.OutputStream.Write(package, (int)at, (int)Math.Min(SliceSize, package.Length - at));
+                        response.OutputStream.Write(package, (int)at, (int)Math.Min(slice, package.Length - at));
                         Thread.Sleep(SliceDelay);
                     }
                 }

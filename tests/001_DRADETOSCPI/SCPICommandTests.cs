@@ -222,6 +222,23 @@ namespace Tests.Scpi
         }
 
         [Fact]
+        public void BrokenUpdatePackageIsReportedFailed()
+        {
+            string file = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "broken-" + Guid.NewGuid().ToString("N") + ".DRADETOUpdate");
+            System.IO.File.WriteAllText(file, "not a zip");
+            try
+            {
+                Assert.Null(Remote.Send("DIAG:SYST:UPDA \"" + file + "\""));
+                Assert.Equal(0, Remote.NextErrorCode());
+                Assert.True(Remote.WaitFor(() => Remote.Send("DIAG:SYST:UPDA?") == "-1", 10));
+            }
+            finally
+            {
+                System.IO.File.Delete(file);
+            }
+        }
+
+        [Fact]
         public void AuthorizationCannotBeSwitchedOffWithoutThePassword()
         {
             Remote.Send("DIAG:AUTH:ENAB 0");

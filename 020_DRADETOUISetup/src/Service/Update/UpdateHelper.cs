@@ -1,9 +1,11 @@
 using System;
 using System.IO;
 using System.IO.Compression;
+using System.Windows.Forms;
 using DRADETO.Core;
 using DRADETO.Core.Platform;
 using DRADETO.Resources;
+using DRADETO.UI.Components;
 using SelreFen.IO.Log;
 
 namespace DRADETO.UI.Setup.Service.Update
@@ -12,7 +14,8 @@ namespace DRADETO.UI.Setup.Service.Update
     /// Installs the update packages: a program package (*.DRADETOUpdate, a zip of the program's
     /// files) is unpacked over the program's folder and the program restarts; a device
     /// description library (*.GTCDDLib, *.ATCDDLib) is copied into UserData\DDLib; a language
-    /// pack (*.ALDENORLangPack, a zip of language files) is unpacked into the lang folder.
+    /// pack (*.ALDENORLangPack, a zip of language files) is unpacked into the lang folder. A failed
+    /// install is told to the user and answered false.
     /// </summary>
     public static class UpdateHelper
     {
@@ -22,20 +25,21 @@ namespace DRADETO.UI.Setup.Service.Update
         public static Action<string> ShowUpdateMessage;
 
         /// <summary>
-        /// Installs a program package and restarts the program.
+        /// Installs a program package and restarts the program; false when it failed.
         /// </summary>
-        public static void Update(string bin)
+        public static bool Update(string bin)
         {
-            if (Unpack(bin, AppDomain.CurrentDomain.BaseDirectory))
-                PlatformHelper.ReBoot();
+            if (!Unpack(bin, AppDomain.CurrentDomain.BaseDirectory)) return false;
+            PlatformHelper.ReBoot();
+            return true;
         }
 
         /// <summary>
-        /// Installs a device description library.
+        /// Installs a device description library; false when it failed.
         /// </summary>
-        public static void UpdateDDLibrary(string bin)
+        public static bool UpdateDDLibrary(string bin)
         {
-            Run(bin, () =>
+            return Run(bin, () =>
             {
                 string folder = Path.Combine(FilePath.UserData, "DDLib");
                 Directory.CreateDirectory(folder);
@@ -44,11 +48,11 @@ namespace DRADETO.UI.Setup.Service.Update
         }
 
         /// <summary>
-        /// Installs the language files of a language pack.
+        /// Installs the language files of a language pack; false when it failed.
         /// </summary>
-        public static void UpdateLanguage(string bin)
+        public static bool UpdateLanguage(string bin)
         {
-            Unpack(bin, Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "lang"));
+            return Unpack(bin, Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "lang"));
         }
 
         /// <summary>
@@ -77,7 +81,8 @@ namespace DRADETO.UI.Setup.Service.Update
         }
 
         /// <summary>
-        /// Runs an install step with its message; false when it failed (the error is logged).
+        /// Runs an install step with its message; false when it failed (the error is logged and
+        /// shown over the program's first window).
         /// </summary>
         private static bool Run(string bin, Action install)
         {
@@ -92,8 +97,22 @@ namespace DRADETO.UI.Setup.Service.Update
             {
                 LogHelper.WriteError(typeof(UpdateHelper), ex.Message);
                 Show(null);
+                ShowFailure(StringsManager.GetString("DRADETO_Update_Failed") + " " + Path.GetFileName(bin) + ": " + ex.Message);
                 return false;
             }
+        }
+
+        /// <summary>
+        /// Shows a failed install in a message box over the program's first window.
+        /// </summary>
+        private static void ShowFailure(string message)
+        {
+            Form main = Application.OpenForms.Count > 0 ? Application.OpenForms[0] : null;
+            if (main == null || !main.IsHandleCreated) return;
+            main.BeginInvoke((MethodInvoker)delegate
+            {
+                IMessageBox.Show(message, StringsManager.GetString("DRADETO_Update_Service_Update"), MessageBoxButtons.OK, MessageBoxIcon.Warning);
+            });
         }
 
         private static void Show(string message)
