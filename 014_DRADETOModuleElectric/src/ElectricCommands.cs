@@ -182,7 +182,7 @@ namespace DRADETO.Module.Electric
         }
 
         /// <summary>
-        /// Reads the rails: +5 V, -5 V, +2.5 V, -2.5 V, CH1 24 V, CH2 24 V, 5.8 V, +24 V supply.
+        /// Reads the rails: +24 V supply, +5 V, -5 V, +2.5 V, -2.5 V, 5.8 V, CH1 24 V, CH2 24 V.
         /// </summary>
         public bool GetPowerStatus(out float[] powerStatus)
         {

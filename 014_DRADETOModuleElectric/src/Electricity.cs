@@ -95,13 +95,14 @@ namespace DRADETO.Module.Electric
         public static bool IsElectricityInitializedOk { get; private set; }
 
         /// <summary>
-        /// Opens the board's client, sets the channels and starts polling the readings. Called
-        /// once at the program's start.
+        /// Opens the board's client, sets the channels (the board is online when it takes them) and
+        /// starts polling the readings. Called once at the program's start.
         /// </summary>
         public static bool Initialize()
         {
             bool ok = CommClient.Connect() && Entity.SendChannels();
             Enabled = ok;
+            Entity.IsOnline = ok;
             if (_pollThread == null)
             {
                 _pollThread = new Thread(PollLoop);
@@ -437,17 +438,19 @@ namespace DRADETO.Module.Electric
                 ADTemperature = Fault;
                 return;
             }
-            // Rails in the order of the power status: +5, -5, +2.5, -2.5, CH1 24, CH2 24, 5.8, 24 V.
-            int[] rail = { 7, 0, 1, 2, 3, 4, 5, 6 };
+            // Rails in the order of the power status: 24 V, +5, -5, +2.5, -2.5, 5.8, CH1 24, CH2 24;
+            // items 304-311 check 24 V, +5, -5, +2.5, -2.5, CH1 24, CH2 24, 5.8.
+            int[] rail = { 0, 1, 2, 3, 4, 6, 7, 5 };
             if (funcId < 304 || funcId > 311) return;
             ElectricityVoltageValue v = VoltageValue;
-            float[] rails = { v.PositiveV5, v.NegativeV5, v.PositiveV2_5, v.NegativeV2_5, v.ChaV24Value, v.ChbV24Value, v.V5_8, v.V24Value };
+            float[] rails = { v.V24Value, v.PositiveV5, v.NegativeV5, v.PositiveV2_5, v.NegativeV2_5, v.V5_8, v.ChaV24Value, v.ChbV24Value };
             rails[rail[funcId - 304]] = Fault;
             VoltageValue = new ElectricityVoltageValue(rails);
         }
 
         /// <summary>
-        /// Reads the rails, the AD temperature and the fault bits.
+        /// Reads the rails, the AD temperature and the fault bits; the simulated faults switched
+        /// on then replace their readings.
         /// </summary>
         private void PollBoardState()
         {

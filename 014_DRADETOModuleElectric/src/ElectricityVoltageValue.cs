@@ -7,14 +7,14 @@ namespace DRADETO.Module.Electric
     {
         public ElectricityVoltageValue(float[] rails)
         {
-            PositiveV5 = rails[0];
-            NegativeV5 = rails[1];
-            PositiveV2_5 = rails[2];
-            NegativeV2_5 = rails[3];
-            ChaV24Value = rails[4];
-            ChbV24Value = rails[5];
-            V5_8 = rails[6];
-            V24Value = rails[7];
+            V24Value = rails[0];
+            PositiveV5 = rails[1];
+            NegativeV5 = rails[2];
+            PositiveV2_5 = rails[3];
+            NegativeV2_5 = rails[4];
+            V5_8 = rails[5];
+            ChaV24Value = rails[6];
+            ChbV24Value = rails[7];
         }
 
         public float PositiveV5 { get; private set; }

@@ -126,8 +126,9 @@ namespace Devices
                     Array.Copy(data, 2, storage, at, data.Length - 2);
                     return true;
                 case 0x0119:
+                    // The +24 V supply and the channels' 24 V read near zero while it is switched off.
                     float rail = supply24V ? 24.0f : 0.2f;
-                    reply = Floats(5.0f, -5.0f, 2.5f, -2.5f, rail, rail, 5.8f, 24.0f);
+                    reply = Floats(rail, 5.0f, -5.0f, 2.5f, -2.5f, 5.8f, rail, rail);
                     return true;
                 case 0x011A:
                     List<byte> status = new List<byte>(Floats(31.5f));
