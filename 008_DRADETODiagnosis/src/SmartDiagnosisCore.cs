@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Threading;
 using SelreFen.Application.Core;
 using SelreFen.Application.ExceptionV2;
+using DRADETO.Core.Log4Function;
 
 namespace DRADETO.Diagnosis
 {
@@ -13,7 +14,7 @@ namespace DRADETO.Diagnosis
 
     /// <summary>
     /// The start-up and running self-test notifications: the active faults of the exception
-    /// manager that the diagnosis center lists, watched every second.
+    /// manager, watched every second.
     /// </summary>
     public static class SmartDiagnosisCore
     {
@@ -53,7 +54,7 @@ namespace DRADETO.Diagnosis
         /// </summary>
         public static void Refresh()
         {
-            List<TException> active = ExceptionManager.DiagnosableExceptions;
+            List<TException> active = ExceptionManager.ActiveExceptions;
             Dictionary<int, IDiagnosisItem> changed = null;
             lock (sync)
             {
@@ -95,27 +96,37 @@ namespace DRADETO.Diagnosis
         }
 
         /// <summary>
-        /// A fault as a notification.
+        /// A fault as a notification; as the function log its detail screen reads, it is
+        /// "code:message", the time, and the causes and solution.
         /// </summary>
-        private class Notification : IDiagnosisItem
+        private class Notification : FunctionLog, IDiagnosisItem
         {
             public Notification(TException exception, DateTime time)
             {
                 this.Level = exception.Option.Prompt ? LogLevel.Error : LogLevel.Warn;
-                this.Name = exception.ErrorCode.ToString();
+                this.Code = exception.ErrorCode.ToString();
                 this.Message = exception.Message;
                 this.Time = time;
+                this.Name = Code + ":" + Message;
+                this.Datetime = time;
+                this.ValueText = exception.Causes;
+                this.UnitText = exception.Solution;
             }
 
             public LogLevel Level { get; private set; }
 
-            public string Name { get; private set; }
+            public string Code { get; private set; }
 
             public string Message { get; private set; }
 
             public DateTime Time { get; private set; }
 
-            public string ValueText
+            string IDiagnosisItem.Name
+            {
+                get { return Code; }
+            }
+
+            string IDiagnosisItem.ValueText
             {
                 get { return ((DateTimeEx)Time).ToString(); }
             }

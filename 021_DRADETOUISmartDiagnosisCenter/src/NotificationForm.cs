@@ -19,7 +19,6 @@ namespace DRADETO.UI.SmartDiagnosisCenter
     {
         private ucListBox _listBox = null;
         private List<IDiagnosisItem> localInfos = new List<IDiagnosisItem>();
-        private int itemRefreshCounter = 0;
         /// <summary>
         /// Layout is suspended while the toolbar is wired and the first list is built from the
         /// current exceptions, so the form draws once.
@@ -57,15 +56,7 @@ namespace DRADETO.UI.SmartDiagnosisCenter
                 // Dictionary order is reversed so the list shows the most recently added entries
                 // first, assuming insertion order is kept.
                 localInfos.Reverse();
-                // The counter alternates 0,1,0,… so only every other notification repaints. The
-                // data is still copied each time, so a skipped repaint shows the newer list on the
-                // next one.
-                if (itemRefreshCounter == 0)
-                {
-                    RefreshItems();
-                }
-                itemRefreshCounter++;
-                itemRefreshCounter %= 2;
+                RefreshItems();
             });
         }
 
@@ -81,6 +72,7 @@ namespace DRADETO.UI.SmartDiagnosisCenter
                 _listBox = new ucListBox();
                 _listBox.GetData = GetData;
                 _listBox.DrawItem = DrawItem;
+                _listBox.OnItemClicked = ClickItem;
                 _listBox.Location = new Point(5, (60));
                 _listBox.Size = new Size(530, (420));
                 _listBox.Visible = true;

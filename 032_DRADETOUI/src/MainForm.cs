@@ -19,6 +19,8 @@ using DRADETO.UI.Setup;
 using DRADETO.UI.SmartDiagnosisCenter;
 using DRADETO.Windows.Forms;
 using DRADETO.Wlan.WIFI.Lrd;
+using SelreFen.Application.Core;
+using SelreFen.Application.ExceptionV2;
 using SelreFen.OS;
 
 namespace DRADETO.UI
@@ -76,6 +78,7 @@ namespace DRADETO.UI
             wlanIndicator.Visible = DRADETOHost.WLANEnable;
             pnlBar.Controls.Add(wlanIndicator);
             WLAN.Entity.OnWLanConnectionStatusChanged += new OnWLanConnectionStatusChangedEventHandler(WLAN_OnWLanConnectionStatusChanged);
+            ExceptionManager.OnExceptionPrompted = new OnExceptionDiagnosedHandler(ExceptionPrompted);
 
             ctlController = new ucController();
             ctlController.Location = new Point(0, BarHeight);
@@ -107,22 +110,49 @@ namespace DRADETO.UI
         }
 
         /// <summary>
-        /// Once the window is up, the dehumidification reminder checks the operating time.
+        /// Once the window is up, a calibration due date passed is told (when its reminder is on)
+        /// and the dehumidification reminder checks the operating time.
         /// </summary>
         protected override void OnShown(EventArgs e)
         {
             base.OnShown(e);
+            if (DRADETOCalibration.CalDueDateEnable && DRADETOCalibration.CalDueDate < DateTimeEx.Now.Date)
+                BeginInvoke((MethodInvoker)delegate
+                {
+                    IMessageBox.Show(string.Format(StringsManager.GetString("DRADETO_CalDueDate_Passed"), DRADETOCalibration.CalDueDate.ToString("yyyy-MM-dd")),
+                        StringsManager.GetString("DRADETO_CalDueDate"), MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                });
             BeginInvoke((MethodInvoker)delegate { Dehumidification.Entity.StartLogOperationTimeTimer(); });
         }
 
         /// <summary>
-        /// Closing the window stops the WLAN status reaching it (the views let go of their modules
-        /// when they are disposed with it).
+        /// A fault whose option prompts pops up its message over the window (the diagnosis goes
+        /// on meanwhile).
+        /// </summary>
+        private void ExceptionPrompted(List<TException> exceptions)
+        {
+            if (!IsHandleCreated) return;
+            foreach (TException exception in exceptions)
+            {
+                string message = exception.Message;
+                BeginInvoke((MethodInvoker)delegate
+                {
+                    IMessageBox.Show(message, StringsManager.GetString("DRADETO_SmartDiagnosisCenter"), MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                });
+            }
+        }
+
+        /// <summary>
+        /// Closing the window stops the WLAN status and the fault prompts reaching it (the views let
+        /// go of their modules when they are disposed with it).
         /// </summary>
         protected override void Dispose(bool disposing)
         {
             if (disposing)
+            {
                 WLAN.Entity.OnWLanConnectionStatusChanged -= new OnWLanConnectionStatusChangedEventHandler(WLAN_OnWLanConnectionStatusChanged);
+                ExceptionManager.OnExceptionPrompted = null;
+            }
             base.Dispose(disposing);
         }
 

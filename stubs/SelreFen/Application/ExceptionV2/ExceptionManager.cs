@@ -1,6 +1,6 @@
 // Replacement of the maker's framework SelreFen.Application.ExceptionV2: ExceptionManager, the
-// first layer of the fault handling: the list of active faults, logged when added, and told to
-// the diagnosis center on a timer while it runs.
+// first layer of the fault handling: the list of active faults, logged when added (and prompted
+// when their option says so), and told to the diagnosis center on a timer while it runs.
 using System;
 using System.Collections.Generic;
 using System.Threading;
@@ -39,6 +39,25 @@ namespace SelreFen.Application.ExceptionV2
         public static OnExceptionDiagnosedHandler OnExceptionDiagnosed;
 
         /// <summary>
+        /// Told a fault whose option prompts the user, when it comes.
+        /// </summary>
+        public static OnExceptionDiagnosedHandler OnExceptionPrompted;
+
+        /// <summary>
+        /// All active faults, those only logged for the factory included.
+        /// </summary>
+        public static List<TException> ActiveExceptions
+        {
+            get
+            {
+                lock (sync)
+                {
+                    return new List<TException>(exceptions);
+                }
+            }
+        }
+
+        /// <summary>
         /// The active faults that the diagnosis center lists.
         /// </summary>
         public static List<TException> DiagnosableExceptions
@@ -67,7 +86,8 @@ namespace SelreFen.Application.ExceptionV2
         }
 
         /// <summary>
-        /// Adds an active fault (replacing one of the same code) and logs it when it is new.
+        /// Adds an active fault (replacing one of the same code); a new one is logged, and prompted
+        /// when its option says so.
         /// </summary>
         public static void Add(TException exception)
         {
@@ -84,6 +104,9 @@ namespace SelreFen.Application.ExceptionV2
             }
             if (isNew && LogException != null)
                 LogException(new List<TException> { exception }, true);
+            OnExceptionDiagnosedHandler prompt = OnExceptionPrompted;
+            if (isNew && exception.Option.Prompt && prompt != null)
+                prompt(new List<TException> { exception });
         }
 
         /// <summary>
