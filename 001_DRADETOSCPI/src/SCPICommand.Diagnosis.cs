@@ -9,6 +9,7 @@ using SelreFen.Protocols.SCPI;
 using DRADETO.Core;
 using DRADETO.Diagnosis;
 using DRADETO.LiveDataLog;
+using DRADETO.Module.Electric;
 using DRADETO.UI.Base.Application;
 using DRADETO.UI.Setup;
 using DRADETO.UI.Setup.Service.Update;
@@ -52,13 +53,17 @@ namespace DRADETO.SCPI
         }
 
         /// <summary>
-        /// DIAGnostic:EXCeption:SET item,bool : switches a simulated exception item.
+        /// DIAGnostic:EXCeption:SET item,bool : switches a simulated exception item, of the main
+        /// board (101-109) or of the electrical board (301-313).
         /// </summary>
         private static bool SetExceptionTestEnable(CommandInfo commandInfo)
         {
             double item;
             if (!TryGetInRange(commandInfo, 0, 0, ushort.MaxValue, out item)) return false;
-            return Done(ExceptionSimluateTest.Entity.SetExceptiomItemEnable((ushort)item, ParseBool(GetParam(commandInfo, 1))), commandInfo);
+            bool on = ParseBool(GetParam(commandInfo, 1));
+            bool taken = ExceptionSimluateTest.Entity.SetExceptiomItemEnable((ushort)item, on);
+            taken = ElectricityExceptionSimulate.Entity.SetExceptiomItemEnable((ushort)item, on) || taken;
+            return Done(taken, commandInfo);
         }
 
         /// <summary>

@@ -143,8 +143,9 @@ namespace DRADETO.Diagnosis
 
         /// <summary>
         /// Runs on the timer thread every 5 s. The first run creates the snapshot and later runs
-        /// update it in place. Until the first run MainBoardLiveData is null, and every voltage
-        /// check passes. Channel use: 1 system supply, 2 12 V, 3 5 V, 0 3.3 V.
+        /// update it in place; then the simulated faults switched on replace their readings.
+        /// Until the first run MainBoardLiveData is null, and every voltage check passes. Channel
+        /// use: 1 system supply, 2 12 V, 3 5 V, 0 3.3 V.
         /// </summary>
         private static void MainboardTimerCallback(object value)
         {
@@ -157,6 +158,7 @@ namespace DRADETO.Diagnosis
                 _mainboardLiveData.Voltage_5V = PlatformHelper.ADCChannel3Voltage;
                 _mainboardLiveData.Voltage_3_3V = PlatformHelper.ADCChannel0Voltage;
             }
+            ExceptionSimluateTest.Entity.Start();
         }
 
         /// <summary>

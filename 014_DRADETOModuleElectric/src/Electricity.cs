@@ -463,6 +463,7 @@ namespace DRADETO.Module.Electric
                 ADTemperature = adTemperature;
                 Exception = new ElectricityExceptionData(faults);
             }
+            ElectricityExceptionSimulate.Entity.Start();
         }
 
         #endregion

@@ -69,6 +69,28 @@ namespace Tests.Diagnosis
         }
 
         [Fact]
+        public void ExceptionSetRaisesAFaultTheNoticeListsAndClears()
+        {
+            Assert.NotNull(Started);
+            RuntimeHelpers.RunClassConstructor(typeof(MainBoardMapping).TypeHandle);
+            SelfTestManager.StartRunningDiagnosis();
+            try
+            {
+                // The main board's 5 V reading is forced over its limit after each sample.
+                Assert.Null(Tests.Scpi.Remote.Send("DIAG:EXC:SET 104,1"));
+                Assert.True(WaitFor(() => SmartDiagnosisCore.Exceptions.ContainsKey(104), 40));
+
+                Assert.Null(Tests.Scpi.Remote.Send("DIAG:EXC:SET 104,0"));
+                Assert.True(WaitFor(() => !SmartDiagnosisCore.Exceptions.ContainsKey(104), 40));
+            }
+            finally
+            {
+                ExceptionSimluateTest.Entity.SetExceptiomItemEnable(104, false);
+                SelfTestManager.SuspendRunningDiagnosis();
+            }
+        }
+
+        [Fact]
         public void SimulatedFaultAppearsAndClears()
         {
             Assert.NotNull(Started);
