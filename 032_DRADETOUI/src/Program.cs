@@ -21,6 +21,7 @@ using DRADETO.SCPI;
 using DRADETO.UI.Base.Application;
 using DRADETO.UI.Components;
 using DRADETO.UI.Setup;
+using DRADETO.UI.Setup.Service.Update;
 using DRADETO.Wlan.BT.Lrd;
 using SelreFen.Application.Core;
 using SelreFen.Application.ExceptionV2;
@@ -47,6 +48,8 @@ namespace DRADETO.UI
         {
             PlatformHelper.WaitForRestart();
             Application.EnableVisualStyles();
+            Backup.Restore();
+            Backup.Write();
 
             StringsManager.SetCurrentLanguage(Helper.GetCurrentLanguageName());
             ThemeResourceManager.Load(SystemSettings.SelectedThemeName);
