@@ -38,7 +38,7 @@ namespace DRADETO.UI.Setup {
 			deletedProfiles.Add("ScaleMinMaxProfile.config");
 			deletedProfiles.Add("TemControlLoggingProfile.json");
 
-			deletedProfilesConfig.Add("app.Config");
+			deletedProfilesConfig.Add("app.config");
 			deletedProfilesConfig.Add("Controller.config");
 			deletedProfilesConfig.Add("ControlSettings.config");
 			deletedProfilesConfig.Add("Electricity.config");
