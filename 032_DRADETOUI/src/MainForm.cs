@@ -97,7 +97,7 @@ namespace DRADETO.UI
             btnTools.TransParent = true;
             btnTools.Image = ImagesManager.MainScreen_Tools;
             btnTools.Text = "Tools";
-            btnTools.ForeColor = Color.White;
+            btnTools.ForeColor = ThemesManager.Theme.HighlightTextClr;
             btnTools.Tapped += new EventHandler(btnTools_Tapped);
 
             Controls.Add(pnlBar);
@@ -258,7 +258,7 @@ namespace DRADETO.UI
             btn.Location = new Point(index * 90, 2);
             btn.Size = new Size(88, BarHeight - 4);
             btn.Text = text;
-            btn.ForeColor = Color.White;
+            btn.ForeColor = ThemesManager.Theme.HighlightTextClr;
             btn.Tapped += tapped;
             pnlBar.Controls.Add(btn);
             return btn;
