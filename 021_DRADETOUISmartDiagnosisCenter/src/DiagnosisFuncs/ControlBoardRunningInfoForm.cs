@@ -171,8 +171,7 @@ namespace DRADETO.UI.SmartDiagnosisCenter.DiagnosisFuncs
 		private void RefreshDiagnosisDataTimer_Tick(object sender, EventArgs e)
 		{
 			tails.Clear();
-			// The non-HTM branch adds two values. The MicroTemp heads add one extra row, so the
-			// rows and values line up only in that case.
+			// The supply current has its row (total DC current) on the MicroTemp only.
 			if (ControllerType.HTM == Controller.Entity.ControllerType)
 			{
 				tails.Add(TextConverter.Format(LiveData.DiagnosisData.VoltageFor24V, 2));
@@ -183,7 +182,8 @@ namespace DRADETO.UI.SmartDiagnosisCenter.DiagnosisFuncs
 			else
 			{
 				tails.Add(TextConverter.Format(LiveData.ControlRelatedData.SupplyVoltage, 2));
-				tails.Add(TextConverter.Format(LiveData.ControlRelatedData.SupplyCurrent, 2));
+				if (ControllerType.MicroTemp == Controller.Entity.ControllerType)
+					tails.Add(TextConverter.Format(LiveData.ControlRelatedData.SupplyCurrent, 2));
 			}
 			tails.Add(TextConverter.Format(LiveData.DiagnosisData.VoltageFor12V, 2));
 			tails.Add(TextConverter.Format(LiveData.DiagnosisData.VoltageFor5_85V, 2));
