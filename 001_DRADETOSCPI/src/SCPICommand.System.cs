@@ -629,7 +629,7 @@ namespace DRADETO.SCPI
         private static bool SetDisplayControllerDecimal(CommandInfo commandInfo)
         {
             int decimals = int.Parse(GetParam(commandInfo, 0), CultureInfo.InvariantCulture);
-            return OnUI(() => { Controller.Entity.SetControllerDecimals(decimals); return true; });
+            return OnUI(() => { ControlConfigSettings.ControlResolution = decimals; Controller.Entity.SetControllerDecimals(decimals); return true; });
         }
 
         /// <summary>DISPlay:DECimals:REF? : decimals of the external reference.</summary>
@@ -643,7 +643,7 @@ namespace DRADETO.SCPI
         private static bool SetDisplayRefDecimals(CommandInfo commandInfo)
         {
             int decimals = int.Parse(GetParam(commandInfo, 0), CultureInfo.InvariantCulture);
-            return OnUI(() => { ExternalReferenceChannel.Entity.SetExChannelDecimal(decimals); return true; });
+            return OnUI(() => { ControlConfigSettings.ExternalResolution = decimals; ExternalReferenceChannel.Entity.SetExChannelDecimal(decimals); return true; });
         }
 
         /// <summary>DISPlay:DECimals:CHTemp? : decimals of the channels' temperatures.</summary>

@@ -128,7 +128,8 @@ namespace DRADETO.Module.Controller
         /// <summary>
         /// Opens the board's client, reads the range, the board's identity (else the type of the
         /// host setting "ControllerType") and the control status, puts back the user's kept control
-        /// settings and resolution, and starts polling the live data. Called once at the program's start.
+        /// settings and the resolutions of the block and the external reference, and starts polling
+        /// the live data. Called once at the program's start.
         /// </summary>
         public static bool Initialize()
         {
@@ -156,6 +157,7 @@ namespace DRADETO.Module.Controller
             iProfile.Load(ProfileName, options.SetpointLimits);
             c.SetControlParams(options);
             c.SetControllerDecimals(ControlConfigSettings.ControlResolution);
+            ExternalReferenceChannel.Entity.SetExChannelDecimal(ControlConfigSettings.ExternalResolution);
             iProfile profile = new iProfile(ProfileName);
             Guid sensorId;
             if (Guid.TryParse(profile.GetValue(Section, "ExtRefSensorId", null), out sensorId))

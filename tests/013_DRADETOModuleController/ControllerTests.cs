@@ -86,6 +86,7 @@ namespace Tests.Controller
             Assert.NotNull(Started);
             var c = DRADETO.Module.Controller.Controller.Entity;
             int resolution = DRADETO.ControlConfigSettings.ControlResolution;
+            int extResolution = DRADETO.ControlConfigSettings.ExternalResolution;
             ControlOptions kept = new ControlOptions(c.CtrlOptions);
             kept.StabilityTolerance = 0.07;
             kept.StabilizationDwellMinutes = 4;
@@ -96,6 +97,7 @@ namespace Tests.Controller
                 Assert.True(c.SetControlParams(kept));
                 c.TempReference = TemperatureReference.External;
                 DRADETO.ControlConfigSettings.ControlResolution = 1;
+                DRADETO.ControlConfigSettings.ExternalResolution = 2;
                 // A run changes them for itself only.
                 c.CtrlOptions.StabilityTolerance = 0.5;
                 c.CtrlOptions.SetpointLimits.Enabled = false;
@@ -107,6 +109,7 @@ namespace Tests.Controller
                 Assert.True(c.CtrlOptions.SetpointLimits.Enabled);
                 Assert.Equal(120, c.SetpointLimits.Upper);
                 Assert.Equal(1, c.Decimals);
+                Assert.Equal(2, ExternalReferenceChannel.Entity.Decimals);
                 Assert.Equal(TemperatureReference.External, c.TempReference);
             }
             finally
@@ -114,7 +117,9 @@ namespace Tests.Controller
                 c.SetControlParams(new ControlOptions());
                 c.TempReference = TemperatureReference.Internal;
                 DRADETO.ControlConfigSettings.ControlResolution = resolution;
+                DRADETO.ControlConfigSettings.ExternalResolution = extResolution;
                 c.SetControllerDecimals(resolution);
+                ExternalReferenceChannel.Entity.SetExChannelDecimal(extResolution);
             }
         }
 
