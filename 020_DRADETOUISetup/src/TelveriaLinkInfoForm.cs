@@ -105,6 +105,7 @@ namespace DRADETO.UI.Setup
             // 
             this.lbUserRelation.AutoScroll = true;
             this.lbUserRelation.FirstBorder = false;
+            this.lbUserRelation.Font = new Font("Lucida Sans Unicode", 14F);
             this.lbUserRelation.ItemHeight = 55;
             this.lbUserRelation.ItemStyle = ListItemStyle.IconText;
             this.lbUserRelation.Location = new Point(20, 110);

@@ -34,7 +34,8 @@ namespace DRADETO.UI.Components
         }
 
         /// <summary>
-        /// The text shown. Setting it empty keeps the text of LocalizableTitleKeyword.
+        /// The text shown. Setting it empty, or before the bar is placed on its form (the Designer's
+        /// own text, set after the key), keeps the text of LocalizableTitleKeyword.
         /// </summary>
         [DefaultValue("")]
         public string Title
@@ -42,7 +43,7 @@ namespace DRADETO.UI.Components
             get { return title; }
             set
             {
-                if (string.IsNullOrEmpty(value) && !string.IsNullOrEmpty(localizableTitleKeyword))
+                if ((string.IsNullOrEmpty(value) || Parent == null) && !string.IsNullOrEmpty(localizableTitleKeyword))
                     return;
                 title = value ?? string.Empty;
                 Invalidate();

@@ -109,6 +109,9 @@ namespace Tests.Components
                 // The designer's empty title keeps the key's text.
                 bar.Title = "";
                 Assert.Equal("Power quality", bar.Title);
+                // Nor does the Designer's own text, set before the bar is on its form.
+                bar.Title = "Designer";
+                Assert.Equal("Power quality", bar.Title);
             }
             Assert.Equal("Yes", StringsManager.GetString("DRADETO_Yes"));
         }
