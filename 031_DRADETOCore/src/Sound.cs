@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using System.Media;
 
 using DRADETO.Core.Settings;
@@ -10,11 +12,18 @@ namespace DRADETO.Core
     public static class Sound
     {
         /// <summary>
+        /// Whether there is a sound device to beep on: under Mono the system sounds go to ALSA,
+        /// whose player never ends where the machine has no sound card (no /dev/snd), so each
+        /// beep would keep a thread busy for good.
+        /// </summary>
+        private static readonly bool CanBeep = Type.GetType("Mono.Runtime") == null || Directory.Exists("/dev/snd");
+
+        /// <summary>
         /// Beeps for an error or a refused input.
         /// </summary>
         public static void Error()
         {
-            if (SystemSettings.PromptBeepEnable) SystemSounds.Hand.Play();
+            if (SystemSettings.PromptBeepEnable && CanBeep) SystemSounds.Hand.Play();
         }
 
         /// <summary>
@@ -22,7 +31,7 @@ namespace DRADETO.Core
         /// </summary>
         public static void Prompt()
         {
-            if (SystemSettings.PromptBeepEnable) SystemSounds.Asterisk.Play();
+            if (SystemSettings.PromptBeepEnable && CanBeep) SystemSounds.Asterisk.Play();
         }
     }
 }
