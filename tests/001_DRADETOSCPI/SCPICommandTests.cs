@@ -297,6 +297,12 @@ namespace Tests.Scpi
                 Assert.Null(Remote.Send("DIAG:SYST:UPDA \"" + file + "\""));
                 Assert.Equal(0, Remote.NextErrorCode());
                 Assert.True(Remote.WaitFor(() => Remote.Send("DIAG:SYST:UPDA?") == "-1", 10));
+
+                // The screen tells it too, in a box of its own; closed here as the user taps it away.
+                Form box = null;
+                Assert.True(Remote.WaitFor(() => (box = Application.OpenForms.OfType<DRADETO.UI.Components.IMessageBox>().FirstOrDefault()) != null, 10));
+                Assert.Contains(Path.GetFileName(file), box.Controls["lblMessage"].Text);
+                box.BeginInvoke((MethodInvoker)box.Close);
             }
             finally
             {

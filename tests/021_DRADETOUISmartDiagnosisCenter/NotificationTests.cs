@@ -68,6 +68,8 @@ namespace Tests.SmartDiagnosisCenter
                 finally
                 {
                     timer.Stop();
+                    // Closed as the user closes it, so that it no longer listens for notices.
+                    notice.Close();
                     ExceptionManager.Remove(998);
                     SmartDiagnosisCore.Refresh();
                 }

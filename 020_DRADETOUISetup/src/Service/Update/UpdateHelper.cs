@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.IO.Compression;
+using System.Threading;
 using System.Windows.Forms;
 using DRADETO.Core;
 using DRADETO.Core.Platform;
@@ -82,7 +83,7 @@ namespace DRADETO.UI.Setup.Service.Update
 
         /// <summary>
         /// Runs an install step with its message; false when it failed (the error is logged and
-        /// shown over the program's first window).
+        /// shown in a message box).
         /// </summary>
         private static bool Run(string bin, Action install)
         {
@@ -103,16 +104,15 @@ namespace DRADETO.UI.Setup.Service.Update
         }
 
         /// <summary>
-        /// Shows a failed install in a message box over the program's first window.
+        /// Shows a failed install in a message box above the program's windows, on a thread of its
+        /// own, so that the install's caller goes on and no window's thread is held by it.
         /// </summary>
         private static void ShowFailure(string message)
         {
-            Form main = Application.OpenForms.Count > 0 ? Application.OpenForms[0] : null;
-            if (main == null || !main.IsHandleCreated) return;
-            main.BeginInvoke((MethodInvoker)delegate
-            {
-                IMessageBox.Show(message, StringsManager.GetString("DRADETO_Update_Service_Update"), MessageBoxButtons.OK, MessageBoxIcon.Warning);
-            });
+            Thread thread = new Thread(() => IMessageBox.Show(message, StringsManager.GetString("DRADETO_Update_Service_Update"), MessageBoxButtons.OK, MessageBoxIcon.Warning, true));
+            thread.IsBackground = true;
+            thread.SetApartmentState(ApartmentState.STA);
+            thread.Start();
         }
 
         private static void Show(string message)
