@@ -85,13 +85,17 @@ namespace Tests.Setup
         public void ExportLogCopiesTheLiveDataLogsToTheUsbDisk()
         {
             string name = LiveDataLogFileManager.GetDateFileNameWithExtension(DateTime.Now);
-            bool created = !Directory.Exists(DeviceMonitor.UsbDiskName);
+            // What the test makes on the SD card and the USB disk goes again at its end.
+            string folder = DeviceMonitor.UsbDiskName + @"\LiveDataLog", exported = folder + @"\" + name;
+            bool sdMade = !Directory.Exists(MaintenanceForm.SDCardPath), usbMade = !Directory.Exists(DeviceMonitor.UsbDiskName);
+            bool folderMade = !Directory.Exists(folder);
             Directory.CreateDirectory(DeviceMonitor.UsbDiskName);
-            string exported = DeviceMonitor.UsbDiskName + @"\LiveDataLog\" + name;
             LiveDataLogger.Initialize(FilePath.LiveDataLogFilePath);
             try
             {
-                Assert.True(Finger.WaitFor(() => File.Exists(FilePath.LiveDataLogFilePath + @"\" + name), 10));
+                // The logger's first row is there (a new card's log starts empty).
+                string log = FilePath.LiveDataLogFilePath + @"\" + name;
+                Assert.True(Finger.WaitFor(() => File.Exists(log) && new FileInfo(log).Length > 0, 10));
                 using (MaintenanceForm form = new MaintenanceForm(CalibrationRole.Engineer))
                     Finger.Tap(form.Controls["liExportLog"]);
                 Assert.True(new FileInfo(exported).Length > 0);
@@ -100,7 +104,8 @@ namespace Tests.Setup
             {
                 LiveDataLogger.Uninitialize();
                 File.Delete(exported);
-                if (created) Directory.Delete(DeviceMonitor.UsbDiskName, true);
+                if (usbMade || folderMade) Directory.Delete(usbMade ? DeviceMonitor.UsbDiskName : folder, true);
+                if (sdMade) Directory.Delete(MaintenanceForm.SDCardPath, true);
             }
         }
     }
