@@ -505,7 +505,7 @@ namespace DRADETO.Module.Electric
 
         /// <summary>
         /// The unit the transmitter gave with the secondary, tertiary or quaternary variable when
-        /// it was read last (command 3); Unit.Empty before.
+        /// it was read last (command 3, read now when it was not yet); Unit.Empty when none came.
         /// </summary>
         private Unit VariableUnit(HartProcessItem item)
         {
@@ -513,6 +513,8 @@ namespace DRADETO.Module.Electric
             if (device == null) return Unit.Empty;
             HValueStatus<byte> code = item == HartProcessItem.SV ? device.iSV_Unit_Code
                 : item == HartProcessItem.TV ? device.iTV_Unit_Code : device.iFV_Unit_Code;
+            // A variable not read yet has its unit read with it.
+            if (!code.IsGood) device.SendCommand(3);
             if (!code.IsGood) return Unit.Empty;
             return code.Value == PercentCode ? Percent : HUnitMaps.GetSystemUnitId(code.Value);
         }

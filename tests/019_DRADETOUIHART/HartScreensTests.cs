@@ -97,6 +97,34 @@ namespace Tests.HART
         }
 
         [Fact]
+        public void APVUnitWrittenThroughTheSetupScreenHasTheRangeReadInIt()
+        {
+            ElectricalHartChannel channel = Connected();
+            HartDDDevice device = channel.HART.OnlineHartDDDevice;
+            Param unit = device.FindParam("PVUnit"), urv = device.FindParam("URV");
+            Assert.True(device.SendCommand(urv.ReadCommand).IsNoError);
+            MethodInfo write = typeof(ItemList).GetMethod("SetParamValue", BindingFlags.NonPublic | BindingFlags.Instance);
+            using (ItemList list = new ItemList(HartMenu.FindChildMenu("SetupMenu", device.Menu), channel))
+            {
+                try
+                {
+                    // What the unit picker's °F sends, then the screen's refresh of the related rows.
+                    Assert.True((bool)write.Invoke(list, new object[] { unit.Clone(), (uint)33 }));
+                    Assert.False(urv.IsGood);
+                    typeof(ItemList).GetMethod("FreshRelatedItem", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(list, new object[] { unit });
+                    Assert.True(Finger.WaitFor(() => urv.IsGood, 5));
+                    Assert.Equal(392f, float.Parse(urv.ToString()));
+                }
+                finally
+                {
+                    write.Invoke(list, new object[] { unit.Clone(), (uint)32 });
+                    ISplashingBox.CloseBox();
+                    AsyncHartWorker.Entity.ClearList();
+                }
+            }
+        }
+
+        [Fact]
         public void TheLoopTestDrivesTheTransmitterToTheEnteredCurrent()
         {
             ElectricalHartChannel channel = Connected();
@@ -137,6 +165,14 @@ namespace Tests.HART
             }
             Assert.Equal(HartProcessItem.PercentOfRange, channel.ProccessItem);
             Assert.Equal("%", channel.UnitName);
+        }
+
+        [Fact]
+        public void TheSecondaryVariableIsShownInTheUnitTheTransmitterGivesIt()
+        {
+            ElectricalHartChannel channel = Connected();
+            Assert.True(channel.SetProccessItem(HartProcessItem.SV));
+            Assert.Equal("Ω", channel.UnitName);
         }
 
         [Fact]

@@ -42,8 +42,15 @@ namespace DRADETO.FieldBus.HARTDD.Parser.Common
         {
             if (_Param == null)
                 return false;
-            if (_Param.SetValue(bigEndianBytes, startIndex) == 0)
+            int taken = _Param.SetValue(bigEndianBytes, startIndex);
+            if (taken == 0)
                 return false;
+            // A unit that changed leaves the values given in it to be read again.
+            if (taken == 1)
+            {
+                foreach (Param related in _Param.UnitRelatedParams)
+                    related.Status = HValueStatus.Invalid;
+            }
             _Param.Status = HValueStatus.Good;
             return true;
         }

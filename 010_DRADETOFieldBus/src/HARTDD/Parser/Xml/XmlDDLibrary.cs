@@ -10,8 +10,9 @@ namespace DRADETO.FieldBus.HARTDD.Parser.Xml
     /// <summary>
     /// The XML device descriptions in the DD folder beside the program, one file per device:
     /// MMMM_TTTT_RR.xml (manufacturer, device type, revision in hex) or MMMM_TTTT.xml for all
-    /// revisions. A file holds PARAMS (PARAM elements), COMMANDS (COMMAND elements) and MENUS
-    /// (one root MENU of nested MENU and VARIABLE elements).
+    /// revisions. A file holds PARAMS (PARAM elements), RELATIONS (UNITRELATION and
+    /// REFRESHRELATION elements), COMMANDS (COMMAND elements) and MENUS (one root MENU of nested
+    /// MENU and VARIABLE elements).
     /// </summary>
     internal static class XmlDDLibrary
     {
@@ -49,6 +50,27 @@ namespace DRADETO.FieldBus.HARTDD.Parser.Xml
                 Param param = xmlParam != null ? xmlParam.Parse() : null;
                 if (param != null)
                     paramList.Add(param);
+            }
+
+            // A unit relation ("UNIT:A,B") gives the unit parameter those given in its unit.
+            foreach (XmlNode node in doc.SelectNodes("/DD/RELATIONS/UNITRELATION"))
+            {
+                XmlUnitRelation relation = new XmlUnitRelation(node);
+                Param unit = relation.ParserUnitParam(paramList);
+                List<Param> related = relation.ParseRelatedParams(paramList);
+                if (unit != null && related != null)
+                    unit.UnitRelatedParams = related;
+            }
+            // A refresh relation ("A,B:C,D") gives A and B those to read again after they are set.
+            foreach (XmlNode node in doc.SelectNodes("/DD/RELATIONS/REFRESHRELATION"))
+            {
+                XmlRefreshRelation relation = new XmlRefreshRelation(node);
+                List<Param> relations = relation.ParserRelationParams(paramList);
+                List<Param> related = relation.ParseRelatedParams(paramList);
+                if (relations == null || related == null)
+                    continue;
+                foreach (Param param in relations)
+                    param.RefreshRelatedParams = related;
             }
 
             XmlNode commandsNode = doc.SelectSingleNode("/DD/COMMANDS");
