@@ -260,8 +260,11 @@ namespace Tests.Scpi
             string record = Path.Combine(FilePath.Profiles_Config, "Authorization.config");
             string kept = File.Exists(record) ? File.ReadAllText(record) : null;
             string password = AuthorityManager.SuperManagePassword;
+            string link = Path.Combine(Path.GetTempPath(), "cfg-" + Guid.NewGuid().ToString("N"));
+            Process.Start("ln", "-s \"" + FilePath.Profiles_Config + "\" \"" + link + "\"").WaitForExit();
             string[] refused =
             {
+                "MMEM:VAL \"" + link + "/Authorization.config\",\"Authorization/ExpirationEnable=False\"",
                 "DIAG:HOST SuperManagePassword,1234",
                 "DIAG:HOST? engineerpassword",
                 "DIAG:PROF \"Config\\Authorization.config\",Authorization,ExpirationEnable,\"False\"",
@@ -276,6 +279,7 @@ namespace Tests.Scpi
                 Assert.Null(Remote.Send(line));
                 Assert.Equal((int)ExecutionError.ExecutionFailed, Remote.NextErrorCode());
             }
+            File.Delete(link);
             Assert.Equal(kept, File.Exists(record) ? File.ReadAllText(record) : null);
             Assert.Equal(password, AuthorityManager.SuperManagePassword);
 
