@@ -41,22 +41,30 @@ namespace Tests.UIBase
         {
             RuntimeHelpers.RunClassConstructor(typeof(Tests.Controller.ControllerTests).TypeHandle);
             DRADETO.Module.Controller.Controller c = DRADETO.Module.Controller.Controller.Entity;
+            ControlOptions kept = new ControlOptions(c.CtrlOptions);
             ControlOptions changed = new ControlOptions(c.CtrlOptions);
             changed.StabilityTolerance = 0.5;
             changed.StabilizationDwellMinutes = 9;
             Assert.True(c.SetControlParams(changed));
-
-            using (ControllerSettingForm form = new ControllerSettingForm())
+            try
             {
-                Answer(DialogResult.OK);
-                Finger.Tap(form.Controls.Find("btnRestorePara", true)[0]);
-                Finger.Tap(Finger.FindAll<ucToolBar>(form)[0].BottomButton);
-                Assert.Equal(DialogResult.OK, form.DialogResult);
-            }
+                using (ControllerSettingForm form = new ControllerSettingForm())
+                {
+                    Answer(DialogResult.OK);
+                    Finger.Tap(form.Controls.Find("btnRestorePara", true)[0]);
+                    Finger.Tap(Finger.FindAll<ucToolBar>(form)[0].BottomButton);
+                    Assert.Equal(DialogResult.OK, form.DialogResult);
+                }
 
-            double stable = c.IsHighTemperatureDryBlock ? DefaultConfig.H_DefaultStable : DefaultConfig.L_DefaultStable;
-            Assert.Equal(stable, c.CtrlOptions.StabilityTolerance, 6);
-            Assert.Equal(DefaultConfig.DwellTime, c.CtrlOptions.StabilizationDwellMinutes, 6);
+                double stable = c.IsHighTemperatureDryBlock ? DefaultConfig.H_DefaultStable : DefaultConfig.L_DefaultStable;
+                Assert.Equal(stable, c.CtrlOptions.StabilityTolerance, 6);
+                Assert.Equal(DefaultConfig.DwellTime, c.CtrlOptions.StabilizationDwellMinutes, 6);
+            }
+            finally
+            {
+                // The restored defaults limit the block's rate; the later tests take it as they found it.
+                c.SetControlParams(kept);
+            }
         }
     }
 }
