@@ -76,6 +76,8 @@ namespace DRADETO.Module.Controller
         private TemperatureReference _userReference = TemperatureReference.Internal;
         private double _targetValueCelsius = double.NaN;
         private DateTime _stableSince = DateTime.MaxValue;
+        // True while a set point is sent and taken: a reading polled then is not judged against the old one.
+        private volatile bool _targetChanging;
 
         private Controller()
             : base(Guid.Empty, "Controller", ChannelType.Normal, TemperatureUnit.C, -30f, 155f, 6, 5, 7, 3)
@@ -479,10 +481,18 @@ namespace DRADETO.Module.Controller
             double celsius = TemperatureUnit.ConvertToCelsius(value, unit);
             double diffCelsius = TemperatureUnit.ConvertDiffToCelsius(diff, unit);
             AutoControlParams p = new AutoControlParams(status, (float)celsius, (float)diffCelsius, (float)slewRateCelsiusPerSeconds);
-            if (!Commands.SetControlParams(p)) return false;
-            SetTarget(celsius);
-            ChangeStatus(status);
-            return true;
+            _targetChanging = true;
+            try
+            {
+                if (!Commands.SetControlParams(p)) return false;
+                SetTarget(celsius);
+                ChangeStatus(status);
+                return true;
+            }
+            finally
+            {
+                _targetChanging = false;
+            }
         }
 
         /// <summary>
@@ -676,6 +686,7 @@ namespace DRADETO.Module.Controller
         /// </summary>
         private void UpdateArrival(double pvCelsius)
         {
+            if (_targetChanging) return;
             if (!IsControlling || double.IsNaN(_targetValueCelsius))
             {
                 _stableSince = DateTime.MaxValue;
