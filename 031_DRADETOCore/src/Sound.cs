@@ -1,7 +1,7 @@
-using System;
 using System.IO;
 using System.Media;
 
+using DRADETO.Core.Platform;
 using DRADETO.Core.Settings;
 
 namespace DRADETO.Core
@@ -16,7 +16,7 @@ namespace DRADETO.Core
         /// whose player never ends where the machine has no sound card (no /dev/snd), so each
         /// beep would keep a thread busy for good.
         /// </summary>
-        private static readonly bool CanBeep = Type.GetType("Mono.Runtime") == null || Directory.Exists("/dev/snd");
+        private static readonly bool CanBeep = !PlatformHelper.IsMono || Directory.Exists("/dev/snd");
 
         /// <summary>
         /// Beeps for an error or a refused input.

@@ -20,6 +20,11 @@ namespace DRADETO.Core.Platform
         private const string RestartedFrom = "DRADETO_RESTARTED_FROM";
 
         /// <summary>
+        /// True when the program runs under Mono (not on the instrument).
+        /// </summary>
+        internal static readonly bool IsMono = Type.GetType("Mono.Runtime") != null;
+
+        /// <summary>
         /// Restarts the program (the instrument restarts its system): starts it again and ends
         /// this process; the new one waits for this one to end (<see cref="WaitForRestart"/>).
         /// </summary>
@@ -27,7 +32,7 @@ namespace DRADETO.Core.Platform
         {
             Process current = Process.GetCurrentProcess();
             string exe = Assembly.GetEntryAssembly().Location;
-            ProcessStartInfo info = Type.GetType("Mono.Runtime") != null
+            ProcessStartInfo info = IsMono
                 ? new ProcessStartInfo(current.MainModule.FileName, "\"" + exe + "\"")
                 : new ProcessStartInfo(exe);
             info.UseShellExecute = false;
