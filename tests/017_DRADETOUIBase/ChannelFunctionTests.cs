@@ -41,20 +41,7 @@ namespace Tests.UIBase
                     ucElectricity view = new ucElectricity();
                     host.Controls.Add(view);
                     host.Show();
-                    System.Windows.Forms.Timer ok = new System.Windows.Forms.Timer { Interval = 200 };
-                    ok.Tick += delegate
-                    {
-                        foreach (Form f in Application.OpenForms)
-                        {
-                            if (f is SetCombinationFuncForm)
-                            {
-                                ok.Stop();
-                                Finger.Tap(Finger.FindAll<ucToolBar>(f)[0].BottomButton);
-                                return;
-                            }
-                        }
-                    };
-                    ok.Start();
+                    Finger.WhenOpens<SetCombinationFuncForm>(f => Finger.Tap(Finger.FindAll<ucToolBar>(f)[0].BottomButton));
                     Finger.Tap(view.CHAMenu.menuCombinationFunc);
 
                     double shown = double.NaN;

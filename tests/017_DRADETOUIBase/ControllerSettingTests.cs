@@ -20,20 +20,7 @@ namespace Tests.UIBase
         /// </summary>
         internal static void Answer(DialogResult answer)
         {
-            Timer timer = new Timer { Interval = 200 };
-            timer.Tick += delegate
-            {
-                foreach (Form f in Application.OpenForms)
-                {
-                    if (f is IMessageBox)
-                    {
-                        timer.Stop();
-                        Finger.Tap(f.Controls["btn" + answer]);
-                        return;
-                    }
-                }
-            };
-            timer.Start();
+            Finger.WhenOpens<IMessageBox>(f => Finger.Tap(f.Controls["btn" + answer]));
         }
 
         [Fact]

@@ -17,20 +17,7 @@ namespace Tests.UIBase
         /// </summary>
         private static void PickOnUnitList(int index)
         {
-            Timer timer = new Timer { Interval = 200 };
-            timer.Tick += delegate
-            {
-                foreach (Form f in Application.OpenForms)
-                {
-                    if (f is RadioListForm)
-                    {
-                        timer.Stop();
-                        Finger.Tap(Finger.FindAll<ucRadioButton>(f)[index]);
-                        return;
-                    }
-                }
-            };
-            timer.Start();
+            Finger.WhenOpens<RadioListForm>(f => Finger.Tap(Finger.FindAll<ucRadioButton>(f)[index]));
         }
 
         [Fact]

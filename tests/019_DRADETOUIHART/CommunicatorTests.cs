@@ -18,27 +18,17 @@ namespace Tests.HART
             ElectricalHartChannel channel = (ElectricalHartChannel)typeof(HartScreensTests)
                 .GetMethod("Connected", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
             string rows = null;
-            Timer timer = new Timer { Interval = 200 };
-            timer.Tick += delegate
+            Timer timer = Finger.WhenOpens<SDCDrawItemListForm>(f =>
             {
-                foreach (Form f in Application.OpenForms)
-                {
-                    if (f is SDCDrawItemListForm)
-                    {
-                        timer.Stop();
-                        rows = string.Join(",", Finger.FindAll<SDCDrawBaseListItem>(f).OrderBy(r => r.Top).Select(r => r.HeadText));
-                        f.Close();
-                        return;
-                    }
-                }
-            };
+                rows = string.Join(",", Finger.FindAll<SDCDrawBaseListItem>(f).OrderBy(r => r.Top).Select(r => r.HeadText));
+                f.Close();
+            });
             try
             {
                 // What the CH1 menu's "HART Communicator" does.
                 channel.PauseToReadHart();
                 channel.ConnectToSDC();
                 Assert.True(channel.IsSDCReady);
-                timer.Start();
                 channel.ShowSDCForm();
             }
             finally

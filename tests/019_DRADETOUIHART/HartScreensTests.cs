@@ -253,22 +253,9 @@ namespace Tests.HART
             float before = device.SensorValue01;
             device.SensorTrimSinglePoint01 = before + 2;
             Assert.InRange(device.SensorValue01, before + 1.8f, before + 2.2f);
-            Timer timer = new Timer { Interval = 200 };
-            timer.Tick += delegate
-            {
-                foreach (Form f in Application.OpenForms)
-                {
-                    if (f is SensorTrimReset)
-                    {
-                        timer.Stop();
-                        Finger.Tap(Finger.FindAll<ucToolBar>(f)[0].BottomButton);
-                        return;
-                    }
-                }
-            };
             using (SensorTrim form = new SensorTrim(HartMenu.FindChildMenu("SensorTrim", device.Menu), channel))
             {
-                timer.Start();
+                Timer timer = Finger.WhenOpens<SensorTrimReset>(f => Finger.Tap(Finger.FindAll<ucToolBar>(f)[0].BottomButton));
                 try
                 {
                     // The second row: Factory Reset, confirmed with OK.

@@ -70,12 +70,11 @@ namespace Tests.Windows
         }
 
         /// <summary>
-        /// Does the tap and catches the dialog of the type that it opens: paints each control of
-        /// it, closes it and gives it back (null when none opened).
+        /// Does the action on the first window of the type that opens from now on (it may be
+        /// modal: a timer of this thread looks for it); the timer is given back, started.
         /// </summary>
-        public static T Opens<T>(Action tap) where T : Form
+        public static System.Windows.Forms.Timer WhenOpens<T>(Action<T> action) where T : Form
         {
-            T shown = null;
             System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 200 };
             timer.Tick += delegate
             {
@@ -83,13 +82,27 @@ namespace Tests.Windows
                 {
                     if (!(f is T)) continue;
                     timer.Stop();
-                    shown = (T)f;
-                    foreach (Control c in FindAll<Control>(f)) c.Refresh();
-                    f.Close();
+                    action((T)f);
                     return;
                 }
             };
             timer.Start();
+            return timer;
+        }
+
+        /// <summary>
+        /// Does the tap and catches the dialog of the type that it opens: paints each control of
+        /// it, closes it and gives it back (null when none opened).
+        /// </summary>
+        public static T Opens<T>(Action tap) where T : Form
+        {
+            T shown = null;
+            System.Windows.Forms.Timer timer = WhenOpens<T>(f =>
+            {
+                shown = f;
+                foreach (Control c in FindAll<Control>(f)) c.Refresh();
+                f.Close();
+            });
             try
             {
                 tap();

@@ -43,20 +43,7 @@ namespace Tests.Components
         [Fact]
         public void MessageBoxAnswersTheButtonTapped()
         {
-            Timer timer = new Timer { Interval = 200 };
-            timer.Tick += delegate
-            {
-                foreach (Form f in Application.OpenForms)
-                {
-                    if (f is IMessageBox)
-                    {
-                        timer.Stop();
-                        Finger.Tap(f.Controls["btnNo"]);
-                        return;
-                    }
-                }
-            };
-            timer.Start();
+            Timer timer = Finger.WhenOpens<IMessageBox>(f => Finger.Tap(f.Controls["btnNo"]));
             DialogResult answer = IMessageBox.Show("Delete?", "Test", MessageBoxButtons.YesNo, MessageBoxIcon.Question);
             timer.Dispose();
             Assert.Equal(DialogResult.No, answer);
