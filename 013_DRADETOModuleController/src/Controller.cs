@@ -676,8 +676,9 @@ namespace DRADETO.Module.Controller
             ChangeStatus(live.Status);
             ExternalReferenceChannel.Entity.Update(!live.ExceptionData.IsExtRefTemError && !float.IsNaN(live.ExtRefTemperature), live.ExtRefTemperature);
             double pvCelsius = live.Temperature;
-            UpdateArrival(pvCelsius);
+            // The reading is published before arrival is judged: a run reads PV on "arrived".
             SetProcessValues(TemperatureUnit.ConvertFromCelsius(pvCelsius, TemperatureUnit));
+            UpdateArrival(pvCelsius);
         }
 
         /// <summary>

@@ -50,6 +50,10 @@ namespace Tests.Controller
             options.TargetTolerance = 0.1;
             options.StabilityTolerance = 0.05;
             Assert.True(c.SetControlParams(options));
+            // A run reads PV when arrival is reported: the reading must be the one that arrived.
+            double pvOnArrival = double.NaN;
+            OnTargetArrivalChangedEventHandler arrival = (ch, arrived) => { if (arrived) pvOnArrival = ch.PV; };
+            c.OnTargetArrivalChanged += arrival;
 
             Assert.True(c.SetTargetValue(60));
 
@@ -58,8 +62,10 @@ namespace Tests.Controller
             Assert.True(DRADETO.Module.Controller.Controller.Commands.GetControlParams(out sent));
             Assert.Equal(60f, ((AutoControlParams)sent).SetpointCelsius);
             Assert.True(WaitFor(() => c.IsStabled, 30));
+            c.OnTargetArrivalChanged -= arrival;
             Assert.True(c.TargetArrived);
             Assert.InRange(c.PV, 59.9, 60.1);
+            Assert.InRange(pvOnArrival, 59.9, 60.1);
 
             Assert.False(c.SetTargetValue(c.SetpointUpper + 1));
             Assert.True(c.SetMeasure());
