@@ -110,9 +110,16 @@ namespace Tests.DocumentingScreens
                 Assert.False(results[(TProcessRunningPoint)points[1]].ErrorResult.IsPassed);
                 Assert.Equal(1.5, results[(TProcessRunningPoint)points[1]].ErrorResult.Error.Value, 2);
                 Assert.True(Key(form, "btnF6").Visible);
+                // The block's polling shows each reading on the screen's thread, which is not
+                // taking calls now; the screen closing must not leave the polling waiting.
+                Thread.Sleep(600);
                 form.Close();
             }
             ClearResultCache();
+            Assert.True(Block.Entity.SetTargetValue(50));
+            Stopwatch watch = Stopwatch.StartNew();
+            while (Block.Entity.PV > 55 && watch.Elapsed.TotalSeconds < 10) Thread.Sleep(100);
+            Assert.InRange(Block.Entity.PV, 45, 55);
         }
 
         [Fact]

@@ -22,9 +22,25 @@ namespace SelreFen.OS
         public static void UIThread(Control control, UIThreadDelegate code)
         {
             if (control != null && control.InvokeRequired)
-                control.Invoke(code);
+                Invoke(control, code);
             else
                 code();
+        }
+
+        /// <summary>
+        /// Runs the code on the control's thread and waits for it while the control lives: a call
+        /// still queued when its window is destroyed (a screen closed) is not run then, and the
+        /// waiting thread (a board's polling) would stop.
+        /// </summary>
+        private static void Invoke(Control control, UIThreadDelegate code)
+        {
+            IAsyncResult result = control.BeginInvoke(code);
+            while (!result.AsyncWaitHandle.WaitOne(100))
+            {
+                if (control.IsDisposed || !control.IsHandleCreated)
+                    return;
+            }
+            control.EndInvoke(result);
         }
 
         /// <summary>
@@ -64,7 +80,7 @@ namespace SelreFen.OS
                 {
                     if (!control.IsHandleCreated)
                         return;
-                    control.Invoke(code);
+                    Invoke(control, code);
                 }
                 else
                     code();
