@@ -32,7 +32,10 @@ namespace Tests.Controller
             return new ControlCommands(client, 0);
         }
 
-        private static bool WaitFor(Func<bool> condition, int seconds)
+        /// <summary>
+        /// Waits for the condition without taking this thread's window messages.
+        /// </summary>
+        internal static bool WaitFor(Func<bool> condition, int seconds)
         {
             Stopwatch watch = Stopwatch.StartNew();
             while (!condition() && watch.Elapsed.TotalSeconds < seconds) Thread.Sleep(100);

@@ -117,8 +117,7 @@ namespace Tests.DocumentingScreens
             }
             ClearResultCache();
             Assert.True(Block.Entity.SetTargetValue(50));
-            Stopwatch watch = Stopwatch.StartNew();
-            while (Block.Entity.PV > 55 && watch.Elapsed.TotalSeconds < 10) Thread.Sleep(100);
+            Tests.Controller.ControllerTests.WaitFor(() => Block.Entity.PV <= 55, 10);
             Assert.InRange(Block.Entity.PV, 45, 55);
         }
 
