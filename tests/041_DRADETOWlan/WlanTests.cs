@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Threading;
 using DRADETO.Wlan.WIFI.Lrd;
@@ -40,6 +41,29 @@ namespace Tests.Wlan
             wlan.DeleteAccessPoint(lab.SSID);
             Assert.False(wlan.IsExistConfig(lab.SSID));
             Assert.Equal(WLANConnectionStatus.Opened, wlan.ConnectionStatus);
+        }
+
+        [Fact]
+        public void WlanOnItsNetworkAndStaticAddressAreKeptOverARestart()
+        {
+            ManualResetEvent done = new ManualResetEvent(false);
+            WLAN.AsyncOpen(ok => done.Set());
+            Assert.True(done.WaitOne(5000));
+            WLAN.Entity.CreateConfig("Workshop", WEPTYPE.WPA_PSK, "workshop1");
+            Assert.True(WLAN.Entity.Connect("Workshop", 1));
+            WIFIAdapter.Entity.SetDHCPEnabled(false);
+            WIFIAdapter.Entity.SetIpAddress("192.0.2.10");
+            WIFIAdapter.Entity.Apply();
+
+            // A restart: the program's classes loaded anew, with what the radio and the profiles kept.
+            AppDomain restarted = AppDomain.CreateDomain("restart", null, AppDomain.CurrentDomain.SetupInformation);
+            restarted.DoCallBack(() => AppDomain.CurrentDomain.SetData("wlan", string.Join(",", WLAN.Entity.ConnectionStatus, WLAN.Entity.SSID, WIFIAdapter.Entity.IpAddress, WLAN.Entity.Connect("Workshop", 1))));
+            Assert.Equal("Connected,Workshop,192.0.2.10,True", restarted.GetData("wlan"));
+            AppDomain.Unload(restarted);
+
+            WLAN.Entity.DeleteAccessPoint("Workshop");
+            WIFIAdapter.Entity.SetDHCPEnabled(true);
+            WIFIAdapter.Entity.Apply();
         }
     }
 }

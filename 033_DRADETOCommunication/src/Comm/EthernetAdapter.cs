@@ -19,11 +19,12 @@ namespace DRADETO.Communication.Comm
 
         private static EthernetAdapter entity;
 
-        private readonly iProfile profile = new iProfile(Path.Combine(FilePath.Profiles_Config, "Ethernet.config"));
+        private readonly iProfile profile;
 
-        private EthernetAdapter(string adapterName)
+        protected EthernetAdapter(string adapterName, string profileName)
             : base(adapterName)
         {
+            profile = new iProfile(Path.Combine(FilePath.Profiles_Config, profileName));
             bool dhcp;
             SetDHCPEnabled(!bool.TryParse(profile.GetValue(Section, "DHCP", null), out dhcp) || dhcp);
             if (!DhcpEnabled)
@@ -54,7 +55,7 @@ namespace DRADETO.Communication.Comm
             get
             {
                 if (entity == null)
-                    entity = new EthernetAdapter(LoopbackName);
+                    entity = new EthernetAdapter(LoopbackName, "Ethernet.config");
                 return entity;
             }
         }

@@ -5,22 +5,22 @@ using DRADETO.Communication.Comm;
 namespace DRADETO.Wlan.WIFI.Lrd
 {
     /// <summary>
-    /// The network adapter of the WLAN radio: its addresses and DHCP setting; the MAC is the
-    /// radio's own.
+    /// The network adapter of the WLAN radio: its addresses and DHCP setting, kept as the wired
+    /// adapter's are, in the profile file WIFIAdapter.config; the MAC is the radio's own.
     /// </summary>
-    public class WIFIAdapter : EthernetClass
+    public class WIFIAdapter : EthernetAdapter
     {
         private static WIFIAdapter entity;
 
         private WIFIAdapter(string adapterName)
-            : base(adapterName)
+            : base(adapterName, "WIFIAdapter.config")
         {
         }
 
         /// <summary>
         /// The one WLAN adapter.
         /// </summary>
-        public static WIFIAdapter Entity
+        public static new WIFIAdapter Entity
         {
             get
             {

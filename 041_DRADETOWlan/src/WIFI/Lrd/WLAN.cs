@@ -35,6 +35,8 @@ namespace DRADETO.Wlan.WIFI.Lrd
         private WLAN()
         {
             DefaultRadioMode = RADIOMODE.RADIOMODE_BGN;
+            lastSSID = Radio.CurrentSSID;
+            connectionStatus = lastSSID.Length > 0 ? WLANConnectionStatus.Connected : Radio.IsEnabled ? WLANConnectionStatus.Opened : WLANConnectionStatus.Closed;
         }
 
         /// <summary>

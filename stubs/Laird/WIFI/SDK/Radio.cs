@@ -1,8 +1,13 @@
 // Replacement of the vendor SDK Laird.WIFI.SDK (WLAN radio module): a stand-in radio. It hears a
 // few fixed access points, keeps the network profiles it is given, joins a heard network when the
-// stored key matches the network's key, and reports the signal of the network it is on.
+// stored key matches the network's key, and reports the signal of the network it is on. As a real
+// radio keeps them over a power cycle, it keeps its on/off state, its profiles and the network it
+// is on in the file WlanRadio.config beside the program.
 using System;
 using System.Collections.Generic;
+using System.IO;
+
+using SelreFen.IO.Profile;
 
 namespace Laird.WIFI.SDK
 {
@@ -29,10 +34,18 @@ namespace Laird.WIFI.SDK
             new AccessPoint { Info = new BSSIDInfo { SSID = "Guest", WepType = WEPTYPE.WEP_OFF, Rssi = -81, MacAddress = "00-16-3E-10-00-03" }, Key = string.Empty },
         };
 
+        private static readonly iProfile profile = new iProfile(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "WlanRadio.config"));
+
         private static readonly List<SDCConfig> configs = new List<SDCConfig>();
 
-        private static bool enabled;
-        private static string currentSSID = string.Empty;
+        private static bool enabled = profile.GetValue("Radio", "Enabled") == bool.TrueString;
+        private static string currentSSID = profile.GetValue("Radio", "SSID");
+
+        static Radio()
+        {
+            for (int i = 0; i < int.Parse(profile.GetValue("Radio", "Profiles", "0")); i++)
+                configs.Add(new SDCConfig { SSID = profile.GetValue("Profile" + i, "SSID"), WepType = (WEPTYPE)Enum.Parse(typeof(WEPTYPE), profile.GetValue("Profile" + i, "WepType")), Key = profile.GetValue("Profile" + i, "Key") });
+        }
 
         /// <summary>The radio's own MAC address.</summary>
         public const string MacAddress = "00-17-23-A0-51-7C";
@@ -56,6 +69,7 @@ namespace Laird.WIFI.SDK
         public static bool RadioEnable()
         {
             enabled = true;
+            Save();
             return true;
         }
 
@@ -66,6 +80,7 @@ namespace Laird.WIFI.SDK
         {
             Disconnect();
             enabled = false;
+            Save();
         }
 
         /// <summary>
@@ -99,6 +114,7 @@ namespace Laird.WIFI.SDK
                 configs.RemoveAll(c => c.SSID == config.SSID);
                 configs.Add(config);
             }
+            Save();
         }
 
         /// <summary>
@@ -110,6 +126,7 @@ namespace Laird.WIFI.SDK
             {
                 configs.RemoveAll(c => c.SSID == ssid);
             }
+            Save();
             if (currentSSID == ssid)
                 Disconnect();
         }
@@ -133,6 +150,7 @@ namespace Laird.WIFI.SDK
             if (!keyOk)
                 return false;
             currentSSID = ssid;
+            Save();
             return true;
         }
 
@@ -142,6 +160,23 @@ namespace Laird.WIFI.SDK
         public static void Disconnect()
         {
             currentSSID = string.Empty;
+            Save();
+        }
+
+        private static void Save()
+        {
+            lock (sync)
+            {
+                profile.SetValue("Radio", "Enabled", enabled);
+                profile.SetValue("Radio", "SSID", currentSSID);
+                profile.SetValue("Radio", "Profiles", configs.Count);
+                for (int i = 0; i < configs.Count; i++)
+                {
+                    profile.SetValue("Profile" + i, "SSID", configs[i].SSID);
+                    profile.SetValue("Profile" + i, "WepType", configs[i].WepType);
+                    profile.SetValue("Profile" + i, "Key", configs[i].Key);
+                }
+            }
         }
 
         /// <summary>
