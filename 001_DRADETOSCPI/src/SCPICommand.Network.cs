@@ -7,6 +7,7 @@ using System.Threading;
 using System.Windows.Forms;
 
 using Laird.WIFI.SDK;
+using Microsoft.Win32;
 
 using SelreFen.Application.Core;
 using SelreFen.IO.Profile;
@@ -316,12 +317,15 @@ namespace DRADETO.SCPI
             return true;
         }
 
-        /// <summary>SYSTem:COMMunicate:BLUEtooth:NAMe? : the name the instrument shows over Bluetooth.</summary>
+        /// <summary>
+        /// SYSTem:COMMunicate:BLUEtooth:NAMe? : the name the instrument shows over Bluetooth, kept
+        /// where the Bluetooth screen keeps it ("Compact" while none is kept).
+        /// </summary>
         private static bool QueryBlueToothName(CommandInfo commandInfo)
         {
             if (!CheckBT(commandInfo)) return false;
-            string name = ReadHostField("BluetoothName");
-            Entity.WriteToOutBuffer(string.IsNullOrEmpty(name) ? DRADETOHost.SerialNumber : name);
+            object name = BluetoothNameKey.GetValue("DeviceName");
+            Entity.WriteToOutBuffer(name == null ? "Compact" : name.ToString());
             return true;
         }
 
@@ -329,8 +333,17 @@ namespace DRADETO.SCPI
         private static bool SetBlueToothName(CommandInfo commandInfo)
         {
             if (!CheckBT(commandInfo)) return false;
-            WriteHostField("BluetoothName", GetParam(commandInfo, 0));
+            BluetoothNameKey.SetValue("DeviceName", GetParam(commandInfo, 0));
             return true;
+        }
+
+        /// <summary>
+        /// The Bluetooth screen's key, opened anew for each use and left open: under Mono closing
+        /// one key of a path ends the others open on it (the screen keeps its own open).
+        /// </summary>
+        private static RegistryKey BluetoothNameKey
+        {
+            get { return Registry.LocalMachine.CreateSubKey(@"SOFTWARE\Microsoft\Bluetooth\sys"); }
         }
 
         /// <summary>

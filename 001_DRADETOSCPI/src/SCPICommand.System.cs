@@ -20,6 +20,7 @@ using DRADETO.Core.Settings;
 using DRADETO.Module.Controller;
 using DRADETO.Module.Electric;
 using DRADETO.Resources.Themes;
+using DRADETO.UI.Setup.Personalization;
 
 namespace DRADETO.SCPI
 {
@@ -286,12 +287,11 @@ namespace DRADETO.SCPI
         }
 
         /// <summary>
-        /// SYSTem:VOLume? : the sound volume in percent (host field "Volume").
+        /// SYSTem:VOLume? : the sound volume in percent, as the volume screen keeps it.
         /// </summary>
         private static bool GetSoundVolume(CommandInfo commandInfo)
         {
-            string volume = ReadHostField("Volume");
-            Entity.WriteToOutBuffer(string.IsNullOrEmpty(volume) ? "100" : volume);
+            Entity.WriteToOutBuffer(VolumeForm.Volume.ToString(CultureInfo.InvariantCulture));
             return true;
         }
 
@@ -302,7 +302,7 @@ namespace DRADETO.SCPI
         {
             double volume;
             if (!TryGetInRange(commandInfo, 0, 0, 100, out volume)) return false;
-            WriteHostField("Volume", ((int)volume).ToString(CultureInfo.InvariantCulture));
+            VolumeForm.Volume = (uint)volume;
             return true;
         }
 

@@ -11,6 +11,8 @@ using DRADETO.Core;
 using DRADETO.Core.Settings;
 using DRADETO.Module.Electric;
 using DRADETO.SCPI;
+using DRADETO.UI.Setup.Personalization;
+using Microsoft.Win32;
 using SelreFen.Protocols.Cppi;
 using SelreFen.Protocols.SCPI;
 using Xunit;
@@ -311,6 +313,35 @@ namespace Tests.Scpi
             finally
             {
                 System.IO.File.Delete(file);
+            }
+        }
+
+        [Fact]
+        public void VolumeAndBluetoothNameAreTheScreensOnes()
+        {
+            uint volume = VolumeForm.Volume;
+            using (RegistryKey key = Registry.LocalMachine.CreateSubKey(@"SOFTWARE\Microsoft\Bluetooth\sys"))
+            {
+                object name = key.GetValue("DeviceName");
+                try
+                {
+                    VolumeForm.Volume = 30;
+                    Assert.Equal("30", Remote.Send("SYST:VOL?"));
+                    Assert.Null(Remote.Send("SYST:VOL 70"));
+                    Assert.Equal(70u, VolumeForm.Volume);
+
+                    key.SetValue("DeviceName", "setupbt");
+                    Assert.Equal("setupbt", Remote.Send("SYST:COMM:BLUE:NAM?"));
+                    Assert.Null(Remote.Send("SYST:COMM:BLUE:NAM lab2"));
+                    Assert.Equal("lab2", key.GetValue("DeviceName"));
+                    Assert.Equal(0, Remote.NextErrorCode());
+                }
+                finally
+                {
+                    VolumeForm.Volume = volume;
+                    if (name == null) key.DeleteValue("DeviceName", false);
+                    else key.SetValue("DeviceName", name);
+                }
             }
         }
 
