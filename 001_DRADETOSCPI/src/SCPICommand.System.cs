@@ -241,13 +241,13 @@ namespace DRADETO.SCPI
         }
 
         /// <summary>
-        /// SYSTem:POWGrid:Specification bool,password : the high supply mode (12 V) on or off (8 V),
-        /// sent to the board (telegram 519); needs the data password.
+        /// SYSTem:POWGrid:Specification bool,password : the 110 V grid on (mode 1) or off (mode 0,
+        /// 220 V), the power-grid screen's modes, sent to the board (telegram 519); needs the data password.
         /// </summary>
         private static bool SetPowerGridSpecification(CommandInfo commandInfo)
         {
             if (!CheckDataPassword(commandInfo, GetParam(commandInfo, 1))) return false;
-            int mode = ParseBool(GetParam(commandInfo, 0)) ? 2 : 0;
+            int mode = ParseBool(GetParam(commandInfo, 0)) ? 1 : 0;
             if (!Controller.Commands.SetPowerVoltage((byte)mode))
             {
                 AddMessageToErrorQueue(ExecutionError.ExecutionFailed, commandInfo);
