@@ -83,7 +83,7 @@ namespace DRADETO.Core.Settings
             _touchBeepEnable = ReadBool("TouchBeepEnable", true);
             _promptBeepEnable = ReadBool("PromptBeepEnable", true);
             _overRangeBeepEnable = ReadBool("OverRangeBeepEnable", true);
-            _selectedThemeName = Read("SelectedThemeName", string.Empty);
+            _selectedThemeName = Read("SelectedThemeName", "Dark");
             _slewRateLimit = double.Parse(Read("SlewRateLimit", "0"), CultureInfo.InvariantCulture);
             _cjcaCalDate = Read("CJCA_CalDate", string.Empty);
             _cjcbCalDate = Read("CJCB_CalDate", string.Empty);
@@ -271,7 +271,8 @@ namespace DRADETO.Core.Settings
         }
 
         /// <summary>
-        /// The name of the selected colour theme (applies after a restart).
+        /// The name of the selected colour theme (applies after a restart); Dark, the theme the
+        /// program starts with, until one is chosen.
         /// </summary>
         public static string SelectedThemeName
         {
