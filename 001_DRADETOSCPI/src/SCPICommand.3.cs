@@ -1137,9 +1137,9 @@ namespace DRADETO.SCPI
                 return false;
             }
 
-            // The Bluetooth LE side decides whether the change took. A false result is reported as
-            // DataOutOfRange.
-            if (DRADETO.BTLE.BLE.Entity.DataLiveUpLoadStatusChanged(Upload, Interval))
+            // A host without the Bluetooth LE module refuses it; on one with it, the module decides
+            // whether the change took. A false result is reported as DataOutOfRange.
+            if (DRADETO.Communication.Comm.CommClients.BLEAvaliable && DRADETO.BTLE.BLE.Entity.DataLiveUpLoadStatusChanged(Upload, Interval))
             {
                 return true;
             }

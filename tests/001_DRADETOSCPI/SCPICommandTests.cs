@@ -7,6 +7,8 @@ using System.Runtime.CompilerServices;
 using System.Threading;
 using System.Windows.Forms;
 using DRADETO.Apps.AppBase;
+using DRADETO.BTLE;
+using DRADETO.Communication.Comm;
 using DRADETO.Core;
 using DRADETO.Core.Settings;
 using DRADETO.Module.Electric;
@@ -343,6 +345,18 @@ namespace Tests.Scpi
                     else key.SetValue("DeviceName", name);
                 }
             }
+        }
+
+        [Fact]
+        public void LiveDataUploadIsRefusedEachTimeWithoutTheBleModule()
+        {
+            // The shipped host has classic Bluetooth only.
+            Assert.False(CommClients.BLEAvaliable);
+            Assert.Null(Remote.Send("DATA:LIV:UPL 1,2000"));
+            Assert.Equal((int)ExecutionError.DataOutOfRange, Remote.NextErrorCode());
+            Assert.True(Remote.WaitFor(() => BLE.Entity.IsInitialize, 10));
+            Assert.Null(Remote.Send("DATA:LIV:UPL 1,2000"));
+            Assert.Equal((int)ExecutionError.DataOutOfRange, Remote.NextErrorCode());
         }
 
         [Fact]
