@@ -271,8 +271,9 @@ namespace DRADETO.Module.Electric
                 ElectricalChannel newB = chB ?? ElectricalChannel.CHB_None;
                 if (paramsA != null) newA.Load(paramsA, isWhetherConfigurationToSave, true);
                 if (paramsB != null) newB.Load(paramsB, isWhetherConfigurationToSave, true);
-                bool changedA = newA != CHA;
-                bool changedB = newB != CHB;
+                // A channel closed from its menu is shown again: the views lay themselves out anew.
+                bool changedA = newA != CHA || !ElectricitySettings.CHAVisible;
+                bool changedB = newB != CHB || !ElectricitySettings.CHBVisible;
                 CHA = newA;
                 CHB = newB;
                 ElectricitySettings.CHAVisible = ElectricitySettings.CHBVisible = true;

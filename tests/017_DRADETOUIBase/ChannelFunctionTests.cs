@@ -57,5 +57,34 @@ namespace Tests.UIBase
                 CombinationFuncProfile.SelectIndex = beforeIndex;
             }
         }
+
+        [Fact]
+        public void ClosedChannelShowsAgainWhenItsSettingsAreConfirmed()
+        {
+            RuntimeHelpers.RunClassConstructor(typeof(Tests.Electric.ElectricityTests).TypeHandle);
+            Electricity e = Electricity.Entity;
+            ElectricalChannel beforeA = e.CHA, beforeB = e.CHB;
+            try
+            {
+                Assert.True(e.LoadChannels(ElectricalChannel.CHA_mA, null, ElectricalChannel.CHB_RTD, new RTDParams(ChannelGroup.CHB, Wires.Four, RTD.Pt100_385)));
+                using (Form host = new Form())
+                {
+                    ucElectricity view = new ucElectricity();
+                    host.Controls.Add(view);
+                    host.Show();
+                    Assert.True(Finger.WaitFor(() => view.SubWndCount == 2, 10));
+                    Finger.Tap(view.CHBMenu.menuDisplay);
+                    Assert.True(Finger.WaitFor(() => view.SubWndCount == 1, 10));
+
+                    // CH2's settings confirmed unchanged: the same channel with a copy of its parameters.
+                    Assert.True(e.LoadChannels(e.CHA, null, e.CHB, e.CHB.ChannelParams.Clone()));
+                    Assert.True(Finger.WaitFor(() => view.SubWndCount == 2, 10));
+                }
+            }
+            finally
+            {
+                e.LoadChannels(beforeA, null, beforeB, null);
+            }
+        }
     }
 }
