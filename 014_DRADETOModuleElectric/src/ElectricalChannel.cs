@@ -301,6 +301,19 @@ namespace DRADETO.Module.Electric
         private ScaleProfile _scale;
 
         /// <summary>
+        /// The unit of the reading; while scaled, the scale's measuring range follows it.
+        /// </summary>
+        public override Unit Unit
+        {
+            get { return base.Unit; }
+            set
+            {
+                if (IsScale && _scale != null) _scale.ConvertChannelRange(base.Unit, value);
+                base.Unit = value;
+            }
+        }
+
+        /// <summary>
         /// True while the reading is shown scaled.
         /// </summary>
         public bool IsScale { get; private set; }

@@ -1,6 +1,7 @@
 using System;
 using System.Globalization;
 using DRADETO.Core;
+using SelreFen.Application.Core;
 using SelreFen.IO.Profile;
 
 namespace DRADETO.Module.Electric
@@ -78,6 +79,19 @@ namespace DRADETO.Module.Electric
             double ratio = (value - ChannelLrv) / (ChannelUrv - ChannelLrv);
             if (TransferFunc == 1) ratio = ratio > 0 ? Math.Sqrt(ratio) : 0;
             return ScaleLrv + ratio * (ScaleUrv - ScaleLrv);
+        }
+
+        /// <summary>
+        /// Puts the measuring range from one temperature unit into another (its channel's unit
+        /// changed while scaled), so the scaled value stays, and saves it.
+        /// </summary>
+        public void ConvertChannelRange(Unit from, Unit to)
+        {
+            TemperatureUnit f = from as TemperatureUnit, t = to as TemperatureUnit;
+            if (f == null || t == null || f == t) return;
+            ChannelLrv = TemperatureUnit.ConvertFromCelsius(TemperatureUnit.ConvertToCelsius(ChannelLrv, f), t);
+            ChannelUrv = TemperatureUnit.ConvertFromCelsius(TemperatureUnit.ConvertToCelsius(ChannelUrv, f), t);
+            SaveScale();
         }
 
         /// <summary>

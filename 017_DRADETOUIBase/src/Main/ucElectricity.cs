@@ -1214,7 +1214,9 @@ namespace DRADETO.UI.Base.Main
                 this,
                 () =>
                 {
-                    lblCHAUnit.Text = electricity.CHA.UnitName;
+                    // A scaled channel keeps its scale unit.
+                    if (!this.isCHAScaled)
+                        lblCHAUnit.Text = electricity.CHA.UnitName;
                 });
         }
 
@@ -1245,7 +1247,9 @@ namespace DRADETO.UI.Base.Main
                 this,
                 () =>
                 {
-                    lblCHBUnit.Text = electricity.CHB.UnitName;
+                    // A scaled channel keeps its scale unit.
+                    if (!this.isCHBScaled)
+                        lblCHBUnit.Text = electricity.CHB.UnitName;
                 });
         }
 
