@@ -76,8 +76,15 @@ namespace Tests.UIBase
                     Finger.Tap(view.CHBMenu.menuDisplay);
                     Assert.True(Finger.WaitFor(() => view.SubWndCount == 1, 10));
 
-                    // CH2's settings confirmed unchanged: the same channel with a copy of its parameters.
-                    Assert.True(e.LoadChannels(e.CHA, null, e.CHB, e.CHB.ChannelParams.Clone()));
+                    // The settings confirmed unchanged show CH2 again.
+                    Finger.WhenOpens<ElectricitySettingsForm>(f => Finger.Tap(Finger.FindAll<ucToolBar>(f)[0].BottomButton));
+                    Finger.Tap(view.Controls.Find("btnItem", true)[0]);
+                    Assert.True(Finger.WaitFor(() => view.SubWndCount == 2, 10));
+
+                    // So does a change of its parameters (here the wires) once closed again.
+                    Finger.Tap(view.CHBMenu.menuDisplay);
+                    Assert.True(Finger.WaitFor(() => view.SubWndCount == 1, 10));
+                    Assert.True(e.LoadChannels(e.CHA, null, e.CHB, new RTDParams(ChannelGroup.CHB, Wires.Three, RTD.Pt100_385)));
                     Assert.True(Finger.WaitFor(() => view.SubWndCount == 2, 10));
                 }
             }

@@ -452,6 +452,9 @@ namespace DRADETO.UI.Base.Main
                 && (object)this._CH2 == (object)this._Electricity.CHB
                 && this._CH2Params == this._Electricity.CHB.ChannelParams))
                 loadSuccess = this._Electricity.LoadChannels(this._CH1, this._CH1Params, this._CH2, this._CH2Params, true);
+            else if (!ElectricitySettings.CHAVisible || !ElectricitySettings.CHBVisible)
+                // Confirmed unchanged, a channel closed from its menu is shown again.
+                loadSuccess = this._Electricity.SetChannelsEnable(true, true);
 
             // Loop power is switched on only after a successful load, and only if it is not
             // already enabled.
