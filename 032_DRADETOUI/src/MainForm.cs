@@ -91,8 +91,8 @@ namespace DRADETO.UI
             ctlElectricity.Name = "ctlElectricity";
 
             btnTools = new ucButton();
-            btnTools.Location = new Point(575, BarHeight + 2);
-            btnTools.Size = new Size(55, 55);
+            btnTools.Location = new Point(540, 2);
+            btnTools.Size = new Size(55, BarHeight - 4);
             btnTools.Name = "btnTools";
             btnTools.TransParent = true;
             btnTools.Image = ImagesManager.MainScreen_Tools;
@@ -100,11 +100,10 @@ namespace DRADETO.UI
             btnTools.ForeColor = ThemesManager.Theme.HighlightTextClr;
             btnTools.Tapped += new EventHandler(btnTools_Tapped);
 
+            pnlBar.Controls.Add(btnTools);
             Controls.Add(pnlBar);
-            Controls.Add(btnTools);
             Controls.Add(ctlController);
             Controls.Add(ctlElectricity);
-            btnTools.BringToFront();
             ResumeLayout(false);
             LayoutViews();
         }
@@ -193,12 +192,6 @@ namespace DRADETO.UI
                 ctlElectricity.SuspendLayout();
                 ctlElectricity.Bounds = new Rectangle(0, BarHeight + controllerHeight, 640, Math.Max(ViewsHeight - controllerHeight, 1));
                 ctlElectricity.ResumeLayout(true);
-                // The tools button sits at the top right of the controller view, or below the
-                // start/stop circle where the view puts the circle there (two UUT channels shown).
-                Rectangle circle = ctlController.btnStandby.Bounds;
-                circle.Offset(ctlController.Location);
-                btnTools.Top = BarHeight + 2;
-                if (btnTools.Bounds.IntersectsWith(circle)) btnTools.Top = circle.Bottom + 2;
                 btnTools.Visible = ctlController.SubWndCount > 0 && ctlController.Menu.DisplayedMenuItemCount > 0;
             }
             finally
