@@ -54,6 +54,29 @@ namespace Tests.Setup
         }
 
         [Fact]
+        public void ProfileSavedUnchangedInTheEditorKeepsItsFirstSection()
+        {
+            string name = "Edit" + Guid.NewGuid().ToString("N").Substring(0, 8) + ".config";
+            string file = Path.Combine(FilePath.Profiles_Config, name);
+            new SelreFen.IO.Profile.iProfile(file).SetValue("Authorization", "ExpirationEnable", true);
+            try
+            {
+                using (EditConfigFileForm form = new EditConfigFileForm(0, "Edit"))
+                using (Finger.WhenOpens<IMessageBox>(box => Finger.Tap(box.Controls["btnOK"])))
+                {
+                    TapRow(form, "Config");
+                    TapRow(form, name);
+                    Finger.Tap(Finger.FindAll<ucToolBar>(form)[0].BottomButton);
+                }
+                Assert.Equal("True", new SelreFen.IO.Profile.iProfile(file).GetValue("Authorization", "ExpirationEnable"));
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+        }
+
+        [Fact]
         public void UpdateLogoShowsTheLogoPictures()
         {
             string folder = Utility.StartupPath + @"\Logo";
