@@ -300,17 +300,21 @@ namespace Tests.Scpi
         {
             string file = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "broken-" + Guid.NewGuid().ToString("N") + ".DRADETOUpdate");
             System.IO.File.WriteAllText(file, "not a zip");
+            // The screen tells it too, in a box over the program's window on that window's thread
+            // (here this one); closed as the user taps it away.
+            string shown = null;
             try
             {
-                Assert.Null(Remote.Send("DIAG:SYST:UPDA \"" + file + "\""));
-                Assert.Equal(0, Remote.NextErrorCode());
+                using (Form screen = new Form())
+                using (Tests.Windows.Finger.WhenOpens<DRADETO.UI.Components.IMessageBox>(box => { shown = box.Controls["lblMessage"].Text; box.Close(); }))
+                {
+                    screen.Show();
+                    Assert.Null(Remote.Send("DIAG:SYST:UPDA \"" + file + "\""));
+                    Assert.Equal(0, Remote.NextErrorCode());
+                    Assert.True(Tests.Windows.Finger.WaitFor(() => shown != null, 10));
+                }
                 Assert.True(Remote.WaitFor(() => Remote.Send("DIAG:SYST:UPDA?") == "-1", 10));
-
-                // The screen tells it too, in a box of its own; closed here as the user taps it away.
-                Form box = null;
-                Assert.True(Remote.WaitFor(() => (box = Application.OpenForms.OfType<DRADETO.UI.Components.IMessageBox>().FirstOrDefault()) != null, 10));
-                Assert.Contains(Path.GetFileName(file), box.Controls["lblMessage"].Text);
-                box.BeginInvoke((MethodInvoker)box.Close);
+                Assert.Contains(Path.GetFileName(file), shown);
             }
             finally
             {

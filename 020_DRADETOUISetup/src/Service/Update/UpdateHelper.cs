@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.IO.Compression;
-using System.Threading;
 using System.Windows.Forms;
 using DRADETO.Core;
 using DRADETO.Core.Platform;
@@ -104,15 +103,15 @@ namespace DRADETO.UI.Setup.Service.Update
         }
 
         /// <summary>
-        /// Shows a failed install in a message box above the program's windows, on a thread of its
-        /// own, so that the install's caller goes on and no window's thread is held by it.
+        /// Shows a failed install in a message box over the program's top window, on that window's
+        /// thread (the program's UI thread, where the install's message has closed before), so that
+        /// the install's caller goes on and no other thread uses the windows.
         /// </summary>
         private static void ShowFailure(string message)
         {
-            Thread thread = new Thread(() => IMessageBox.Show(message, StringsManager.GetString("DRADETO_Update_Service_Update"), MessageBoxButtons.OK, MessageBoxIcon.Warning, true));
-            thread.IsBackground = true;
-            thread.SetApartmentState(ApartmentState.STA);
-            thread.Start();
+            Form top = Application.OpenForms.Count > 0 ? Application.OpenForms[Application.OpenForms.Count - 1] : null;
+            if (top != null)
+                top.BeginInvoke((MethodInvoker)(() => IMessageBox.Show(message, StringsManager.GetString("DRADETO_Update_Service_Update"), MessageBoxButtons.OK, MessageBoxIcon.Warning, true)));
         }
 
         private static void Show(string message)
