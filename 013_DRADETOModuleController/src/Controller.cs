@@ -6,6 +6,7 @@ using DRADETO.Communication.Comm;
 using DRADETO.Core;
 using DRADETO.Core.Module;
 using DRADETO.Core.Settings;
+using DRADETO.Module.Electric;
 using SelreFen.Application.Core;
 using SelreFen.Comm.Core;
 using SelreFen.IO.Profile;
@@ -656,15 +657,19 @@ namespace DRADETO.Module.Controller
         }
 
         /// <summary>
-        /// Reads the live data once and hands it on.
+        /// Reads the live data once, handing the board the external reference's temperature
+        /// (from the electrical board's reference input), and hands it on.
         /// </summary>
         private void Poll()
         {
             LiveData live;
             bool ok;
+            ExternalReferenceChannel ext = ExternalReferenceChannel.Entity;
+            double ohm = Electricity.Entity.PRT.SV;
+            ext.Update(Electricity.Enabled && !double.IsNaN(ohm), ohm);
             lock (_sync)
             {
-                ok = Commands.GetLiveData(0, float.NaN, float.NaN, out live);
+                ok = Commands.GetLiveData(0, ext.IsOnline ? (float)ext.PVRawCelsuis : float.NaN, float.NaN, out live);
             }
             IsOnline = ok;
             if (!ok) return;
@@ -674,7 +679,6 @@ namespace DRADETO.Module.Controller
                 _tempReference = live.MeasureConfig;
             }
             ChangeStatus(live.Status);
-            ExternalReferenceChannel.Entity.Update(!live.ExceptionData.IsExtRefTemError && !float.IsNaN(live.ExtRefTemperature), live.ExtRefTemperature);
             double pvCelsius = live.Temperature;
             // The reading is published before arrival is judged: a run reads PV on "arrived".
             SetProcessValues(TemperatureUnit.ConvertFromCelsius(pvCelsius, TemperatureUnit));

@@ -8,7 +8,7 @@ namespace DRADETO.Module.Controller
     /// <summary>
     /// 外部参考的参数: the sensor on the external reference input (4-wire).
     /// </summary>
-    public class ExternalRefTemperatureParams : TemperatureParams
+    public class ExternalRefTemperatureParams : RTDParams
     {
         public ExternalRefTemperatureParams(TemperatureSensor sensor)
             : base(ChannelGroup.CHRef, Wires.Four, sensor)

@@ -9,15 +9,17 @@ using SelreFen.SensorLib;
 namespace DRADETO.Module.Controller
 {
     /// <summary>
-    /// 外部参考通道: the reference sensor plugged into the controller's external reference input.
-    /// The controller hands on the temperature the board measures on it; when a sensor comes
-    /// online with none chosen, the user is asked which one it is.
+    /// 外部参考通道: the reference sensor on the electrical board's four-wire reference input, an
+    /// RTD channel whose resistance is converted with the sensor chosen; the controller hands the
+    /// temperature to the controller board. When a sensor comes online with none chosen, the user
+    /// is asked which one it is.
     /// </summary>
-    public class ExternalReferenceChannel : TemperatureSensorChannel
+    public class ExternalReferenceChannel : RTDChannel
     {
         private static readonly ExternalReferenceChannel _entity = new ExternalReferenceChannel();
 
         private ExternalRefTemperatureParams _params;
+        private int _decimals = 3;
 
         public event OnlineStatusChangedHandler OnlineStatusChanged;
         public event OnExtChannelParamsChangedHandler OnExtChannelParamsChanged;
@@ -25,7 +27,7 @@ namespace DRADETO.Module.Controller
         public event OnSmartSensorInfoAbnormalUINotifyHandler OnSmartSensorInfoAbnormalUINotify;
 
         private ExternalReferenceChannel()
-            : base(ElectricalChannelItem.Ref, ChannelGroup.CHRef, "Ext", 1001, -200, 660, -200, 660, 7, 5, 7, 3, string.Empty, null, null)
+            : base(ElectricalChannelItem.Ref, ChannelGroup.CHRef, "Ext", -200, 660, -200, 660, 7, 5, 7, 3, string.Empty)
         {
         }
 
@@ -86,7 +88,10 @@ namespace DRADETO.Module.Controller
         /// <summary>
         /// The reading in °C.
         /// </summary>
-        public double PVRawCelsuis { get; private set; } = double.NaN;
+        public double PVRawCelsuis
+        {
+            get { return PVRaw; }
+        }
 
         /// <summary>
         /// True when the library sensor with this id is the one in use.
@@ -94,6 +99,15 @@ namespace DRADETO.Module.Controller
         public bool IsSensorUnderUse(Guid sensorId)
         {
             return _params != null && _params.Sensor != null && _params.Sensor.Id == sensorId.ToString();
+        }
+
+        /// <summary>
+        /// Decimals of the reading: the ones set (the external resolution), whatever the sensor.
+        /// </summary>
+        public override int Decimals
+        {
+            get { return _decimals; }
+            set { _decimals = value; }
         }
 
         /// <summary>
@@ -105,9 +119,9 @@ namespace DRADETO.Module.Controller
         }
 
         /// <summary>
-        /// Takes the board's reading of the input (°C) and whether a sensor is on it.
+        /// Takes the electrical board's reading of the input (Ω) and whether a sensor is on it.
         /// </summary>
-        internal void Update(bool online, double celsius)
+        internal void Update(bool online, double ohm)
         {
             if (online != IsOnline)
             {
@@ -118,9 +132,7 @@ namespace DRADETO.Module.Controller
                 if (online && _params == null) AskSensor();
             }
             if (!online) return;
-            PVRawCelsuis = celsius;
-            double value = TemperatureUnit.ConvertFromCelsius(celsius, TemperatureUnit);
-            SetProcessValues(value, value);
+            SetProcessValues(ohm, ohm, 0);
         }
 
         /// <summary>

@@ -5,6 +5,9 @@
 // the range and, from byte 1800, its identity: the type (the low-temperature dry block unless set),
 // serial number and versions. The block temperature moves toward the set point at a fixed rate while
 // control is on, settles there and is reported stable; with control off it drifts to the ambient.
+// The program sends the external reference's temperature with each live data request: the board
+// reports it back and, while the control reference is external, controls the block so that it
+// reads the set point.
 // Numbers in data blocks are in the byte order the program's commands send them.
 using System;
 using System.Collections.Generic;
@@ -43,6 +46,8 @@ namespace Devices
         private double ambient = 23.0;
         private double output;
         private byte reference;
+        private float external = float.NaN;
+        private double extOffset;
         private byte options;
         private byte powerMode;
         private byte[] faults = new byte[4];
@@ -159,6 +164,8 @@ namespace Devices
                     return true;
                 case 503:
                 case 603:
+                    // The request carries the type, then the external reference's temperature.
+                    if (data.Length >= 5) External(Single(data, 1));
                     block = LiveData();
                     return true;
                 case 516:
@@ -254,7 +261,7 @@ namespace Devices
         private byte[] LiveData()
         {
             bool controlling = status == Control || status == SemiAuto || status == GlobalDiff;
-            bool reached = controlling && Math.Abs(temperature - setpoint) < 0.05;
+            bool reached = controlling && Math.Abs(temperature - Target) < 0.05;
             byte flags = (byte)((reached && stableSeconds >= 10 ? 1 : 0) | (reached ? 2 : 0));
             double noise = Math.Sin(clock.Elapsed.TotalSeconds * 0.7) * 0.002;
             double t = temperature + noise;
@@ -270,7 +277,7 @@ namespace Devices
                 (float)t,                       // internal reference (block) temperature
                 (float)(t + 0.01),              // internal reference, user raw
                 (float)(noise * 5),             // difference temperature
-                (float)t,                       // external reference
+                external,                       // external reference, as the program sent it
                 (float)ambient,                 // environment
                 1013.25f,                       // barometric pressure
                 (float)Math.Max(0, heat),       // low output
@@ -303,9 +310,10 @@ namespace Devices
             {
                 double step = ratePerMinute / 60.0 * dt;
                 if (slewPerSecond > 0) step = Math.Min(step, slewPerSecond * dt);
-                double diff = setpoint - temperature;
-                temperature = Math.Abs(diff) <= step ? setpoint : temperature + Math.Sign(diff) * step;
-                stableSeconds = Math.Abs(setpoint - temperature) < 0.05 ? stableSeconds + dt : 0;
+                double target = Target;
+                double diff = target - temperature;
+                temperature = Math.Abs(diff) <= step ? target : temperature + Math.Sign(diff) * step;
+                stableSeconds = Math.Abs(target - temperature) < 0.05 ? stableSeconds + dt : 0;
             }
             else
             {
@@ -313,6 +321,25 @@ namespace Devices
                 temperature += (toward - temperature) * (1 - Math.Exp(-dt / 600.0));
                 stableSeconds = 0;
             }
+        }
+
+        /// <summary>
+        /// Takes the external reference's temperature (NaN without one) and follows, smoothed, how
+        /// far it reads from the block.
+        /// </summary>
+        private void External(float value)
+        {
+            external = value;
+            if (!float.IsNaN(value)) extOffset += (value - temperature - extOffset) * 0.5;
+        }
+
+        /// <summary>
+        /// The block temperature controlled to: the set point, less how far the external
+        /// reference reads from the block while the control reference is external.
+        /// </summary>
+        private double Target
+        {
+            get { return reference == 1 && !float.IsNaN(external) ? setpoint - extOffset : setpoint; }
         }
 
         private bool Kept(int key, byte[] fallback, out byte[] block)

@@ -4,7 +4,10 @@ using System.Threading;
 using Devices;
 using DRADETO.Core.Module;
 using DRADETO.Module.Controller;
+using DRADETO.Module.Electric;
+using DRADETO.Module.Electric.Parameters;
 using SelreFen.Comm.Core;
+using SelreFen.Formulae.Temperature.RTDS;
 using Xunit;
 
 namespace Tests.Controller
@@ -238,13 +241,44 @@ namespace Tests.Controller
         }
 
         [Fact]
-        public void ExternalReadingWithoutSensorIsNotOverRange()
+        public void ExternalReferenceReadsWithTheChosenSensorAndIsControlledTo()
         {
             Assert.NotNull(Started);
+            var c = DRADETO.Module.Controller.Controller.Entity;
             ExternalReferenceChannel ext = ExternalReferenceChannel.Entity;
-            Assert.True(WaitFor(() => ext.IsOnline && !double.IsNaN(ext.PV), 5));
-            Assert.Null(ext.Sensor);
-            Assert.False(ext.IsPVOverRange);
+            ExternalRefTemperatureParams chosen = ext.TemperatureParams;
+            ElectricChannelParams kept = ext.ChannelParams;
+            // The reference input is the electrical board's, its probe in this block.
+            string port = Electricity.CommClient.PortName ?? string.Empty;
+            iVirtualDevice before;
+            VirtualPorts.TryGet(port, out before);
+            lock (Electricity.CommClient) Electricity.CommClient.Close();
+            VirtualPorts.Register(port, new ElectricalBoard(Board));
+            try
+            {
+                Assert.True(Electricity.Initialize());
+                Assert.True(WaitFor(() => ext.IsOnline && !double.IsNaN(ext.PV), 5));
+                Assert.False(ext.IsPVOverRange);
+                ext.TemperatureParams = new ExternalRefTemperatureParams(new CVDEquation(string.Empty, "mprt1", "1", 100, 3.9083e-3, 0, 0));
+                c.TempReference = TemperatureReference.External;
+                Assert.True(c.SetTargetValue(40));
+                // The probe, a Pt100, reads 40 °C by this sensor's equation at 40.24 °C.
+                Assert.True(WaitFor(() => Math.Abs(ext.PVRawCelsuis - 40) < 0.01 && Math.Abs(c.PV - 40) < 0.01, 30));
+                Assert.InRange(Board.BlockTemperature, 40.2, 40.3);
+            }
+            finally
+            {
+                c.SetMeasure();
+                c.TempReference = TemperatureReference.Internal;
+                ext.ChannelParams = kept;
+                ext.TemperatureParams = chosen;
+                lock (Electricity.CommClient) Electricity.CommClient.Close();
+                if (before != null)
+                {
+                    VirtualPorts.Register(port, before);
+                    Electricity.Initialize();
+                }
+            }
         }
 
         private class SilentDevice : iVirtualDevice
