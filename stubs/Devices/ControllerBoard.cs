@@ -363,6 +363,9 @@ namespace Devices
         /// temperature field for 545) with the increments added: at each point of the increments
         /// the correction the kept data gives there (straight between its points, its end values
         /// beyond them) plus the increment; unit, ambient temperature and date are the increments'.
+        /// The self calibration keeps the block's reading at each point (no correction: the point
+        /// itself), and 541 carries the reference's and the block's readings: the new reading at a
+        /// point is the kept correction there plus the block's reading.
         /// </summary>
         private byte[] AddIncrements(int command, byte[] increments)
         {
@@ -384,7 +387,7 @@ namespace Devices
                 for (int i = 0; i < count; i++)
                 {
                     float point = Single(increments, at + i * 4);
-                    float value = Between(old, oldAt, oldCount, column, point);
+                    float value = Between(old, oldAt, oldCount, column, point, !field);
                     if (column == 1) value += Single(increments, at + (count + i) * 4);
                     b.AddRange(Floats(value));
                 }
@@ -394,10 +397,11 @@ namespace Devices
         }
 
         /// <summary>
-        /// A column of kept calibration data (1 corrections, 2 and 3 the field's coefficients) at a
-        /// point: straight between the two kept points around it, the end value beyond them.
+        /// A column of kept calibration data (1 corrections, or readings less their points when
+        /// readings is set; 2 and 3 the field's coefficients) at a point: straight between the two
+        /// kept points around it, the end value beyond them.
         /// </summary>
-        private static float Between(byte[] data, int at, int count, int column, float point)
+        private static float Between(byte[] data, int at, int count, int column, float point, bool readings)
         {
             int below = -1, above = -1;
             for (int i = 0; i < count; i++)
@@ -411,6 +415,11 @@ namespace Devices
             if (below < 0) return column == 1 ? 0f : 1f;
             float p0 = Single(data, at + below * 4), p1 = Single(data, at + above * 4);
             float v0 = Single(data, at + (column * count + below) * 4), v1 = Single(data, at + (column * count + above) * 4);
+            if (readings)
+            {
+                v0 -= p0;
+                v1 -= p1;
+            }
             return p1 == p0 ? v0 : v0 + (v1 - v0) * (point - p0) / (p1 - p0);
         }
 

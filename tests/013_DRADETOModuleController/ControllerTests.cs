@@ -194,6 +194,20 @@ namespace Tests.Controller
         }
 
         [Fact]
+        public void IndicationIncrementsOfTheReadingsReadBackAsTyped()
+        {
+            ControlCommands commands = NewCommands("TEST-CB-INDICATION", new ControllerBoard());
+            // The reference's and the block's readings at two points, as the calibration screens send them.
+            ControllerCalibrationData typed = new ControllerCalibrationData(1001, new[] { 20.01f, 100.02f }, new[] { 20.05f, 100.06f }, new DateTime(2026, 5, 6));
+
+            Assert.True(commands.SetSelfCalibrationIncrement(typed));
+            ControllerCalibrationData back;
+            Assert.True(commands.GetSelfCalibrationFinally(out back, SelreFen.Application.Core.CalibrationRole.User));
+            Assert.Equal(typed.CalPoints, back.CalPoints);
+            Assert.Equal(typed.Actuals, back.Actuals);
+        }
+
+        [Fact]
         public void FieldIncrementsAddUpToTheFieldDataReadBack()
         {
             ControlCommands commands = NewCommands("TEST-CB-FIELD", new ControllerBoard());
