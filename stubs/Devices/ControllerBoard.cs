@@ -292,7 +292,8 @@ namespace Devices
                 (float)(t * 0.04),              // millivolt
                 (float)r,                       // resistance
                 1.0f,                           // current (mA)
-                12.0f, 5.85f, 5.0f, 24.0f,      // rails
+                12.0f, 5.85f, 5.0f,             // rails
+                fram[1800] == 1 ? 30.0f : 24.0f, // the 24 V rail, 30 V on the low-temperature block
                 50.0f,                          // AC frequency
                 230.0f));                       // AC voltage
             return b.ToArray();

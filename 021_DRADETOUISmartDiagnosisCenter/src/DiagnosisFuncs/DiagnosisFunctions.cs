@@ -95,7 +95,7 @@ namespace DRADETO.UI.SmartDiagnosisCenter.DiagnosisFuncs
         [ControllerType(ControllerType.LT)]
         public static ComplexType ControlBoard30V(StatesOfSystem system)
         {
-            return LT(system).StateOf30V = Range(LiveData.ControlRelatedData.SupplyVoltage, DiagnosisParams.CB30VLowLimit, DiagnosisParams.CB30VHighLimit, "V");
+            return LT(system).StateOf30V = Range(LiveData.DiagnosisData.VoltageFor24V, DiagnosisParams.CB30VLowLimit, DiagnosisParams.CB30VHighLimit, "V");
         }
 
         [ControllerType(ControllerType.LT)]
