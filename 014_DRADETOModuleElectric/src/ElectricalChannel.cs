@@ -405,6 +405,16 @@ namespace DRADETO.Module.Electric
             return true;
         }
 
+        /// <summary>
+        /// Loads the channel on its group of the board with its parameters (the other channel stays).
+        /// </summary>
+        public override void Load()
+        {
+            Electricity e = Electricity.Entity;
+            if (IsInCHAGroup) e.LoadChannels(this, ChannelParams, e.CHB, e.CHB.ChannelParams);
+            else e.LoadChannels(e.CHA, e.CHA.ChannelParams, this, ChannelParams);
+        }
+
         #endregion
     }
 

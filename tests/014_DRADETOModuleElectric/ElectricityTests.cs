@@ -115,6 +115,27 @@ namespace Tests.Electric
         }
 
         [Fact]
+        public void ChannelLoadedAsTheTemperatureFieldProbeReads()
+        {
+            Assert.NotNull(Started);
+            Electricity e = Electricity.Entity;
+            try
+            {
+                Assert.True(e.LoadChannels(ElectricalChannel.CHA_mA, null, ElectricalChannel.CHB_TC, null));
+                // The temperature-field calibration loads its moving probe so (CH1 RTD).
+                IChannel probe = ElectricalChannel.CHA_RTD;
+                probe.Load();
+                Assert.Same(probe, e.CHA);
+                Assert.Same(ElectricalChannel.CHB_TC, e.CHB);
+                Assert.True(WaitFor(() => Math.Abs(probe.PV - 150.0) < 0.05, 5));
+            }
+            finally
+            {
+                e.LoadChannels(ElectricalChannel.CHA_None, null, ElectricalChannel.CHB_None, null);
+            }
+        }
+
+        [Fact]
         public void SwitchOpeningAboveItsPointIsReported()
         {
             Assert.NotNull(Started);
