@@ -364,6 +364,8 @@ namespace DRADETO.Module.Electric
             {
                 _itemValue = value;
                 _failures = 0;
+                // The reply gave the PV's unit with the value (commands 1 and 3).
+                PVUnit = HUnitMaps.GetSystemUnitId(Device.iPV_Unit_Code.Value);
                 UpdateUnit();
             }
             else Failed();
