@@ -1,8 +1,10 @@
 using System.Runtime.CompilerServices;
+using System.Threading;
 using System.Windows.Forms;
 using DRADETO.Module.Controller;
 using DRADETO.UI.Base.Main;
 using DRADETO.UI.Components;
+using DRADETO.Windows.Forms;
 using Tests.Windows;
 using Xunit;
 
@@ -51,6 +53,22 @@ namespace Tests.UIBase
             {
                 // The restored defaults limit the block's rate; the later tests take it as they found it.
                 c.SetControlParams(kept);
+            }
+        }
+
+        [Fact]
+        public void ReadingsReachTheScreenOnlyOnItsOwnThread()
+        {
+            RuntimeHelpers.RunClassConstructor(typeof(Tests.Controller.ControllerTests).TypeHandle);
+            using (ControllerSettingForm form = new ControllerSettingForm())
+            {
+                // Built, not shown yet: the block's polling must not write into it from its thread.
+                ucListItem signal = (ucListItem)form.Controls.Find("liSensorSignal", true)[0];
+                signal.TailText = null;
+                Thread.Sleep(1500);
+                Assert.Null(signal.TailText);
+                form.Show();
+                Assert.True(Finger.WaitFor(() => signal.TailText != null, 5));
             }
         }
     }

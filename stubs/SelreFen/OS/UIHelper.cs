@@ -17,11 +17,12 @@ namespace SelreFen.OS
     {
         /// <summary>
         /// Runs the code on the control's thread and waits for it; runs it directly when already
-        /// there or when the control has no window yet.
+        /// there. A control without a window yet takes the call on the UI thread through the window
+        /// it is placed on (a board's polling thread would make its window).
         /// </summary>
         public static void UIThread(Control control, UIThreadDelegate code)
         {
-            if (control != null && control.InvokeRequired)
+            if (control != null && (control.InvokeRequired || !control.IsHandleCreated && !OnUIThread))
                 Invoke(control, code);
             else
                 code();
@@ -34,13 +35,30 @@ namespace SelreFen.OS
         /// </summary>
         private static void Invoke(Control control, UIThreadDelegate code)
         {
-            IAsyncResult result = control.BeginInvoke(code);
+            IAsyncResult result;
+            try
+            {
+                result = control.BeginInvoke(code);
+            }
+            catch (InvalidOperationException e) when (!(e is ObjectDisposedException))
+            {
+                // Neither the control nor a parent has a window yet (a screen built but not shown).
+                return;
+            }
             while (!result.AsyncWaitHandle.WaitOne(100))
             {
                 if (control.IsDisposed || !control.IsHandleCreated)
                     return;
             }
             control.EndInvoke(result);
+        }
+
+        /// <summary>
+        /// True on the thread that makes the windows (its controls set the Windows Forms context).
+        /// </summary>
+        private static bool OnUIThread
+        {
+            get { return System.Threading.SynchronizationContext.Current is WindowsFormsSynchronizationContext; }
         }
 
         /// <summary>
@@ -76,7 +94,7 @@ namespace SelreFen.OS
                 return;
             try
             {
-                if (control.InvokeRequired)
+                if (control.InvokeRequired || !control.IsHandleCreated && !OnUIThread)
                 {
                     if (!control.IsHandleCreated)
                         return;
