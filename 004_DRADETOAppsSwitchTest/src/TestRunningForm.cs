@@ -169,7 +169,7 @@ namespace DRADETO.Apps.SwitchTest
                 double target = this.approaching ? this.config.TempStart : this.process.LegTarget;
                 this.liState.TailText = string.Format("{0}/{1}  → {2}", this.approaching ? 0 : this.process.LegIndex + 1, this.process.LegCount, TextConverter.Format(target, decimals));
             }
-            this.liState.TailAdditionalText = this.config.UnitName;
+            this.liState.TailAdditionalText = this.process.IsFinished ? string.Empty : this.config.UnitName;
             this.liPV.TailText = Controller.Entity.PVText;
             this.liPV.TailAdditionalText = this.config.UnitName;
             this.liCHA.TailText = PointsText(this.process.Data.ChaSwitchData, decimals);
