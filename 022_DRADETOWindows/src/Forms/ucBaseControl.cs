@@ -108,12 +108,12 @@ namespace DRADETO.Windows.Forms
         }
 
         /// <summary>
-        /// Runs the action on the control's UI thread (waits for it when called from another thread).
+        /// Runs the action on the control's UI thread (waits for it when called from another thread;
+        /// a polling thread never runs it while the control has no window yet), as UIHelper does.
         /// </summary>
         public void UIThread(Action action)
         {
-            if (InvokeRequired) Invoke(action);
-            else action();
+            SelreFen.OS.UIHelper.UIThread(this, new SelreFen.OS.UIThreadDelegate(action));
         }
 
         /// <summary>
@@ -121,15 +121,7 @@ namespace DRADETO.Windows.Forms
         /// </summary>
         public void UIThreadSafe(Action action)
         {
-            if (IsDisposed || Disposing) return;
-            if (InvokeRequired)
-            {
-                if (!IsHandleCreated) return;
-                try { Invoke(action); }
-                catch (ObjectDisposedException) { }
-                catch (InvalidOperationException) { }
-            }
-            else action();
+            SelreFen.OS.UIHelper.UIThreadSafe(this, new SelreFen.OS.UIThreadDelegate(action));
         }
 
         /// <summary>
