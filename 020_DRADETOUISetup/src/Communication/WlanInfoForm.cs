@@ -217,6 +217,8 @@ namespace DRADETO.UI.Setup.Communication
 
         private void liWLANAdvanced_Click(object sender, EventArgs e)
         {
+            // The settings' OK leaves the network to apply, so whether it was joined is taken before.
+            bool connected = WLAN.Entity.IsConnected;
             using (WlanSettingsForm frm = new WlanSettingsForm())
             {
                 if (DialogResult.OK == frm.ShowDialog())
@@ -224,8 +226,8 @@ namespace DRADETO.UI.Setup.Communication
                     liWLANAdvanced.TailText = adapter.DhcpEnabled ? "DHCP" : "Static";
                 }
                 // Reconnects with the possibly changed settings whatever the dialog result, but
-                // only while open and connected.
-                if (WLAN.Entity.IsOpen && WLAN.Entity.IsConnected)
+                // only while open and connected before the dialog.
+                if (WLAN.Entity.IsOpen && connected)
                 {
                     WLAN.AsyncConnect();
                 }
