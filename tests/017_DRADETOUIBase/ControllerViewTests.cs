@@ -1,10 +1,12 @@
 using System;
 using System.Runtime.CompilerServices;
 using System.Windows.Forms;
+using DRADETO.Core.ControllerCalibration;
 using DRADETO.Module.Controller;
 using DRADETO.UI.Base;
 using DRADETO.UI.Base.Main;
 using DRADETO.UI.Components;
+using SelreFen.Application.Core;
 using Tests.Windows;
 using Xunit;
 
@@ -58,6 +60,21 @@ namespace Tests.UIBase
             ControlParams sent;
             Assert.True(DRADETO.Module.Controller.Controller.Commands.GetControlParams(out sent));
             Assert.Equal(80.5, ((AutoControlParams)sent).SetpointCelsius, 3);
+        }
+
+        [Fact]
+        public void DifferenceCalibrationDataAnsweredYesStoresTheBoardsFactoryFieldData()
+        {
+            RuntimeHelpers.RunClassConstructor(typeof(Tests.Controller.ControllerTests).TypeHandle);
+            using (ucController view = Finger.BuildAnsweringNo(() => new ucController()))
+            using (Timer timer = Finger.WhenOpens<IMessageBox>(f => Finger.Tap(f.Controls["btnYes"])))
+            {
+                view.CheckAndSyncTemperatureFieldCalibration();
+            }
+
+            TemperatureFieldCalibrationData factory;
+            Assert.True(DRADETO.Module.Controller.Controller.Commands.GetAxialTempCorrection(out factory, CalibrationRole.Measure));
+            Assert.Equal(factory.Datagram, TempCalibrationDataMgr.GetOtherCalDataInfo(CalibrationDataInfo.FactoryGuid).TempFieldData);
         }
     }
 }

@@ -27,11 +27,12 @@ namespace SelreFen.Application.Core
         Manufactor = Measure,
         Manufactory = Measure,
         Manufacturing = Measure,
+        /// <summary>The factory set as the main screen's start check reads and restores it.</summary>
+        Service = Measure,
 
         /// <summary>Calibration by the service.</summary>
-        Service = 2,
-        service = Service,
-        CalService = Service,
+        CalService = 2,
+        service = CalService,
 
         MT = 3,
         MTE = 4,
