@@ -128,6 +128,7 @@ namespace DRADETO.UI.HART
             InitializeComponent();
 
             this.SuspendLayout();
+            toolBar.BottomButton.Visible = false;
 
             // Grid order follows the dictionary's enumeration order, and selectIndex indexes into
             // this list.

@@ -8,6 +8,7 @@ using DRADETO.Module.Electric;
 using DRADETO.Module.Electric.Enums;
 using DRADETO.Module.Electric.Parameters;
 using DRADETO.UI.Base.Main;
+using DRADETO.UI.Base.Main.ElectricChannels;
 using DRADETO.UI.Base.Main.ElectricSettings;
 using DRADETO.UI.Components;
 using SelreFen.Formulae.Temperature.RTDS;
@@ -91,6 +92,24 @@ namespace Tests.UIBase
             finally
             {
                 e.LoadChannels(beforeA, null, beforeB, null);
+            }
+        }
+
+        [Fact]
+        public void QuantityListOkWithNothingPickedLeavesTheSettingsOpen()
+        {
+            using (ElectricChannelSettingForm form = new ElectricChannelSettingForm(false, ElectricalChannel.CHA_mA))
+            {
+                form.Show();
+                // A finger taps the list's OK where the list shows one, else its back button.
+                Finger.WhenOpens<ChannelSelectForm>(f =>
+                {
+                    ucToolBar bar = Finger.FindAll<ucToolBar>(f)[0];
+                    Finger.Tap(bar.BottomButton.Visible ? bar.BottomButton : bar.TopButton);
+                });
+                Finger.Tap(form.Controls.Find("liItem", true)[0]);
+                Assert.True(form.Visible);
+                Assert.Same(ElectricalChannel.CHA_mA, form.CH);
             }
         }
     }

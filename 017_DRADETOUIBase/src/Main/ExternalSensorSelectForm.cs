@@ -70,6 +70,7 @@ namespace DRADETO.UI.Base.Main
 
             this.SuspendLayout();
 
+            toolBar.BottomButton.Visible = false;
             btnEdit.Image = ImagesManager.Edit;
 
             lbCurrentSensors.Location = new System.Drawing.Point(5, 5);

@@ -56,6 +56,7 @@ namespace DRADETO.UI.Base.Sensors
 			InitializeComponent();
 			SuspendLayout();
 			titleBar.Title = title;
+			toolBar.BottomButton.Visible = false;
 			names = showStringList.ToList();
 			this.sensorsList = sensorsList.ToList();
 			HeadText = headText;

@@ -48,6 +48,7 @@ namespace DRADETO.UI.Documenting.Tasks
             // TopButton_Click sets Cancel and clears the search state first.
             toolBar.TopButton.DialogResult = DialogResult.None;
             toolBar.TopButton.Tapped += new EventHandler(TopButton_Click);
+            toolBar.BottomButton.Visible = false;
             titleBar.Title = StringsManager.GetString(EnumDescription.GetEnumDescription(_category));
             _searchCondition = new InstrumentSearchCondition();
             _removeID = removeID;

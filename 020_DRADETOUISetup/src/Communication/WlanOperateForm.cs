@@ -30,6 +30,7 @@ namespace DRADETO.UI.Setup.Communication
         public WlanOperateForm()
         {
             InitializeComponent();       
+            toolBar.BottomButton.Visible = false;
         }
 
         private void btnConnect_Click(object sender, EventArgs e)

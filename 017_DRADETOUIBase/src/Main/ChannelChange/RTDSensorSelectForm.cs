@@ -32,6 +32,7 @@ namespace DRADETO.UI.Base.Main.ChannelChange
             this.SuspendLayout();
 
             toolBar.TitleButtons = TitleButtons.None;
+            toolBar.BottomButton.Visible = false;
             btnEdit.Image = ImagesManager.Edit;
 
             IsTemperatureConvertible = isOnlyTemperatureConvertible;
@@ -117,6 +118,7 @@ namespace DRADETO.UI.Base.Main.ChannelChange
             this.SuspendLayout();
 
             toolBar.TitleButtons = TitleButtons.None;
+            toolBar.BottomButton.Visible = false;
             btnEdit.Image = ImagesManager.Edit;
             btnEdit.Visible = sensorEditable;
 

@@ -15,6 +15,7 @@ namespace DRADETO.UI.Base.Main.ElectricChannels
             this.SuspendLayout();
 
             titleBar.Title = title;
+            toolBar.BottomButton.Visible = false;
             _isDataLoggingApp = isDataLoggingApp;
 
             ElectricalChannel vRTD, vTC, vmA, vV, vSwitch, vHART, vNone;

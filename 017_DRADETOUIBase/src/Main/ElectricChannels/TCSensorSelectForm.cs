@@ -16,6 +16,7 @@ namespace DRADETO.UI.Base.Main.ElectricChannels
         {
             InitializeComponent();
             this.SuspendLayout();
+            toolBar.BottomButton.Visible = false;
             var sensorInfos = SelreFen.SensorLib.DataAccess.TableUUTSensor.GetSensorInfo(new SearchCondition{ SearchAll = false , Types = new System.Collections.Generic.List<SensorType>{ SensorType.T_TC, SensorType.T_TCCJT} });
             var sensorInfosNames = new System.Collections.Generic.List<string>();
             // The sensors and sensorInfosNames lists are filled in step, so grid item i shows name

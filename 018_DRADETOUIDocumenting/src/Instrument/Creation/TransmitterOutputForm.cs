@@ -62,6 +62,7 @@ namespace DRADETO.UI.Documenting.Instrument.Creation
 
             this.tabBtnAnalog.TabButtonType = TabButtonType.Left;
             this.tabBtnHART.TabButtonType = TabButtonType.Right;
+            this.toolBar.BottomButton.Visible = false;
             this.SuspendLayout();
 
             // Copies the incoming range so that the custom editor, which changes Output in place,
