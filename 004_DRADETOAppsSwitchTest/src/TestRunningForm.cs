@@ -111,12 +111,12 @@ namespace DRADETO.Apps.SwitchTest
 
         /// <summary>
         /// Ends a leg when the block reaches its target and starts the next one; the up stroke's
-        /// returns run at the highest rate.
+        /// returns run at the highest rate. After the last leg it goes on showing the block's reading.
         /// </summary>
         private void timer_Tick(object sender, EventArgs e)
         {
             double target = this.approaching ? this.config.TempStart : this.process.LegTarget;
-            if (Math.Abs(Controller.Entity.PV - target) <= ArrivalBand)
+            if (!this.process.IsFinished && Math.Abs(Controller.Entity.PV - target) <= ArrivalBand)
             {
                 if (this.approaching)
                 {
@@ -137,7 +137,6 @@ namespace DRADETO.Apps.SwitchTest
 
         private void Finish()
         {
-            this.timer.Stop();
             Detach();
             Controller.Entity.SetMeasure();
             this.toolBar.BottomButton.Visible = true;
