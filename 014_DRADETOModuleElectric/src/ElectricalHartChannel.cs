@@ -180,7 +180,17 @@ namespace DRADETO.Module.Electric
             if (processValues == null || processValues.Length == 0) return false;
             _loopCurrent = processValues[0];
             if (_reader == null) StartToReadHart();
-            return base.SetProcessValues(ItemValue(), _loopCurrent);
+            double value;
+            Unit unit;
+            lock (_sync)
+            {
+                value = ItemValue();
+                unit = PVUnit;
+            }
+            bool set = base.SetProcessValues(value, _loopCurrent);
+            // The PV's unit is taken with the value that came with it in one reply (not before it).
+            if (ProccessItem == HartProcessItem.PV) Unit = unit;
+            return set;
         }
 
         /// <summary>
@@ -362,10 +372,14 @@ namespace DRADETO.Module.Electric
             }
             if (Ok(err))
             {
-                _itemValue = value;
+                Unit unit = HUnitMaps.GetSystemUnitId(Device.iPV_Unit_Code.Value);
+                lock (_sync)
+                {
+                    _itemValue = value;
+                    // The reply gave the PV's unit with the value (commands 1 and 3).
+                    PVUnit = unit;
+                }
                 _failures = 0;
-                // The reply gave the PV's unit with the value (commands 1 and 3).
-                PVUnit = HUnitMaps.GetSystemUnitId(Device.iPV_Unit_Code.Value);
                 UpdateUnit();
             }
             else Failed();
@@ -395,7 +409,12 @@ namespace DRADETO.Module.Electric
             HartDDDevice device = Device;
             float pv;
             if (!Ok(device.ReadPV(true, out pv))) return false;
-            PVUnit = HUnitMaps.GetSystemUnitId(device.iPV_Unit_Code.Value);
+            Unit unit = HUnitMaps.GetSystemUnitId(device.iPV_Unit_Code.Value);
+            lock (_sync)
+            {
+                if (ProccessItem == HartProcessItem.PV) _itemValue = pv;
+                PVUnit = unit;
+            }
             HartFrame reply;
             HartError err = HART.SendCommand(device.IdentifierInfo.LongAddress, 15, null, out reply);
             if (!Ok(err) || reply == null || reply.Data == null || reply.DataCount < 15) return false;
@@ -478,7 +497,8 @@ namespace DRADETO.Module.Electric
 
         /// <summary>
         /// The unit of the PV follows the process item: a device variable takes the unit the
-        /// transmitter gave with it.
+        /// transmitter gave with it (the PV's own unit is taken with its value, at the board's
+        /// reading).
         /// </summary>
         private void UpdateUnit()
         {
@@ -498,9 +518,6 @@ namespace DRADETO.Module.Electric
                     break;
                 case HartProcessItem.None:
                     Unit = Unit.Empty;
-                    break;
-                default:
-                    Unit = PVUnit;
                     break;
             }
         }

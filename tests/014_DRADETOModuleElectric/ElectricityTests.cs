@@ -190,6 +190,36 @@ namespace Tests.Electric
         }
 
         [Fact]
+        public void HartValueAndUnitChangeTogether()
+        {
+            Assert.NotNull(Started);
+            Electricity e = Electricity.Entity;
+            ElectricalHartChannel hart = ElectricalChannel.CHA_HART;
+            ElectricalChannel before = e.CHA;
+            try
+            {
+                Assert.True(e.LoadChannels(hart, null, e.CHB, null));
+                Assert.True(WaitFor(() => Math.Abs(hart.PV - 150.0) < 0.5 && hart.Unit == TemperatureUnit.C, 30));
+                foreach (TemperatureUnit unit in new[] { TemperatureUnit.F, TemperatureUnit.K, TemperatureUnit.C })
+                {
+                    Assert.True(hart.SetPVUnit(unit));
+                    // Each reading while the unit changes is the block's 150 °C in the unit shown with it.
+                    Assert.True(WaitFor(() =>
+                    {
+                        double pv = hart.PV;
+                        TemperatureUnit shown = (TemperatureUnit)hart.Unit;
+                        Assert.InRange(TemperatureUnit.ConvertToCelsius(pv, shown), 149.5, 150.5);
+                        return shown == unit;
+                    }, 5));
+                }
+            }
+            finally
+            {
+                e.LoadChannels(before, null, e.CHB, null);
+            }
+        }
+
+        [Fact]
         public void ScaledReadingMapsTheMeasuringRangeOntoTheScale()
         {
             ElectricalChannel ch = ElectricalChannel.CHB_mA;
