@@ -2,11 +2,16 @@ using System;
 using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 using DRADETO.Core.ControllerCalibration;
+using Devices;
 using DRADETO.Module.Controller;
+using DRADETO.Module.Electric;
+using DRADETO.Module.Electric.Parameters;
 using DRADETO.UI.Base;
 using DRADETO.UI.Base.Main;
 using DRADETO.UI.Components;
 using SelreFen.Application.Core;
+using SelreFen.Comm.Core;
+using SelreFen.Formulae.Temperature.RTDS;
 using Tests.Windows;
 using Xunit;
 
@@ -75,6 +80,47 @@ namespace Tests.UIBase
             TemperatureFieldCalibrationData factory;
             Assert.True(DRADETO.Module.Controller.Controller.Commands.GetAxialTempCorrection(out factory, CalibrationRole.Measure));
             Assert.Equal(factory.Datagram, TempCalibrationDataMgr.GetOtherCalDataInfo(CalibrationDataInfo.FactoryGuid).TempFieldData);
+        }
+
+        [Fact]
+        public void ExtReadoutShowsWhenTheProbeCameOnlineBeforeTheWindow()
+        {
+            RuntimeHelpers.RunClassConstructor(typeof(Tests.Controller.ControllerTests).TypeHandle);
+            ExternalReferenceChannel ext = ExternalReferenceChannel.Entity;
+            ExternalRefTemperatureParams chosen = ext.TemperatureParams;
+            ElectricChannelParams kept = ext.ChannelParams;
+            string port = Electricity.CommClient.PortName ?? string.Empty;
+            iVirtualDevice before;
+            VirtualPorts.TryGet(port, out before);
+            lock (Electricity.CommClient) Electricity.CommClient.Close();
+            try
+            {
+                ext.TemperatureParams = new ExternalRefTemperatureParams(new CVDEquation(string.Empty, "mprt1", "1", 100, 3.9083e-3, 0, 0));
+                Assert.True(Tests.Controller.ControllerTests.WaitFor(() => !ext.IsOnline, 5));
+                using (Form form = new Form())
+                using (ucController view = Finger.BuildAnsweringNo(() => new ucController()))
+                {
+                    Assert.Equal(1, view.SubWndCount);
+                    // The probe comes online from the boards' polling after the view is made, before its window.
+                    VirtualPorts.Register(port, new ElectricalBoard(null));
+                    Assert.True(Electricity.Initialize());
+                    Assert.True(Tests.Controller.ControllerTests.WaitFor(() => ext.IsOnline, 5));
+                    form.Controls.Add(view);
+                    form.Show();
+                    Assert.True(Finger.WaitFor(() => view.SubWndCount == 2, 5));
+                }
+            }
+            finally
+            {
+                ext.ChannelParams = kept;
+                ext.TemperatureParams = chosen;
+                lock (Electricity.CommClient) Electricity.CommClient.Close();
+                if (before != null)
+                {
+                    VirtualPorts.Register(port, before);
+                    Electricity.Initialize();
+                }
+            }
         }
     }
 }

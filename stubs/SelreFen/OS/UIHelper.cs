@@ -18,7 +18,8 @@ namespace SelreFen.OS
         /// <summary>
         /// Runs the code on the control's thread and waits for it; runs it directly when already
         /// there. A control without a window yet takes the call on the UI thread through the window
-        /// it is placed on (a board's polling thread would make its window).
+        /// it is placed on (a board's polling thread would make its window), or, while nothing of it
+        /// is shown, once its window is made.
         /// </summary>
         public static void UIThread(Control control, UIThreadDelegate code)
         {
@@ -42,7 +43,9 @@ namespace SelreFen.OS
             }
             catch (InvalidOperationException e) when (!(e is ObjectDisposedException))
             {
-                // Neither the control nor a parent has a window yet (a screen built but not shown).
+                // Neither the control nor a parent has a window yet (a screen built but not shown):
+                // the call runs on the UI thread once the control's window is made.
+                RunWhenCreated(control, code);
                 return;
             }
             while (!result.AsyncWaitHandle.WaitOne(100))
@@ -51,6 +54,32 @@ namespace SelreFen.OS
                     return;
             }
             control.EndInvoke(result);
+        }
+
+        /// <summary>
+        /// Guards the calls left to run when a window is made (boards poll on threads of their own).
+        /// </summary>
+        private static readonly object Pending = new object();
+
+        /// <summary>
+        /// Runs the code on the control's thread when its window is made (at once when it is made
+        /// meanwhile), so that an update made before a screen is shown is not lost.
+        /// </summary>
+        private static void RunWhenCreated(Control control, UIThreadDelegate code)
+        {
+            int posted = 0;
+            EventHandler created = null;
+            created = delegate
+            {
+                lock (Pending)
+                    control.HandleCreated -= created;
+                if (System.Threading.Interlocked.Exchange(ref posted, 1) == 0)
+                    control.BeginInvoke(code);
+            };
+            lock (Pending)
+                control.HandleCreated += created;
+            if (control.IsHandleCreated)
+                created(control, EventArgs.Empty);
         }
 
         /// <summary>
