@@ -258,14 +258,14 @@ namespace DRADETO.SCPI
         }
 
         /// <summary>
-        /// SYSTem:ERSource:Auto bool : on, the block controls on the external reference while one
-        /// is plugged; off, on the internal one.
+        /// SYSTem:ERSource:Auto bool : the controller settings' option "Select Ext as reference
+        /// automatically": on, a sensor picked for the external reference switches the block's
+        /// control to it; off, to the internal one. The reference is left as it is, as the screen does.
         /// </summary>
         private static bool SetAutoExtRefSourceStatus(CommandInfo commandInfo)
         {
-            bool auto = ParseBool(GetParam(commandInfo, 0));
-            TemperatureReference reference = auto && ExternalReferenceChannel.Entity.IsOnline ? TemperatureReference.External : TemperatureReference.Internal;
-            return Done(OnUI(() => Controller.Entity.SetControlTemperatureReference(reference)), commandInfo);
+            ControlConfigSettings.IsAutoExtRefSource = ParseBool(GetParam(commandInfo, 0));
+            return true;
         }
 
         /// <summary>
