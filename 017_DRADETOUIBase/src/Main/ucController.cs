@@ -1038,6 +1038,15 @@ namespace DRADETO.UI.Base.Main
             }
         }
 
+        /// <summary>
+        /// The window the dialogs asked from a board's polling go through to the UI thread: this
+        /// view's, or while it has none yet (made behind the start's questions) the top open one.
+        /// </summary>
+        private Control UIOwner
+        {
+            get { return this.IsHandleCreated ? this : (Control)System.Windows.Forms.Application.OpenForms.Cast<Form>().LastOrDefault(f => f.IsHandleCreated) ?? this; }
+        }
+
         //选择传感器
         TemperatureSensorInfo OnExUserSensorOnline(ExternalReferenceChannel sender)
         {
@@ -1045,9 +1054,9 @@ namespace DRADETO.UI.Base.Main
 
             // When called from a worker thread, the call is marshalled to the UI thread and blocks
             // until the dialog closes; null means the selection was cancelled.
-            if (this.InvokeRequired)
+            if (this.UIOwner.InvokeRequired)
             {
-                info = base.Invoke(new OnSensorSelectionUINotifyHandler(OnExUserSensorOnline), new object[] { sender }) as TemperatureSensorInfo;
+                info = this.UIOwner.Invoke(new OnSensorSelectionUINotifyHandler(OnExUserSensorOnline), new object[] { sender }) as TemperatureSensorInfo;
             }
             else
             {
@@ -1070,9 +1079,9 @@ namespace DRADETO.UI.Base.Main
 
             // As above, this runs the dialogs on the UI thread and returns the chosen sensor, or
             // null when nothing was chosen or exSensor is null.
-            if (this.InvokeRequired)
+            if (this.UIOwner.InvokeRequired)
             {
-                info = base.Invoke(new OnSmartSensorInfoAbnormalUINotifyHandler(OnSmartAbnormal), new object[] { sender, exSensor }) as TemperatureSensorInfo;
+                info = this.UIOwner.Invoke(new OnSmartSensorInfoAbnormalUINotifyHandler(OnSmartAbnormal), new object[] { sender, exSensor }) as TemperatureSensorInfo;
             }
             else
             {
