@@ -10,13 +10,14 @@ namespace DRADETO.UI.Components
     /// <summary>
     /// The touch message box: a caption, an icon, the message and one button per answer. Show
     /// returns the answer tapped; a box given a time limit closes itself when it runs out and then
-    /// answers Cancel.
+    /// answers its last button (Cancel where it has one, OK on a box with OK alone).
     /// </summary>
     public class IMessageBox : ucForm
     {
         private readonly ucLabel lblCaption;
         private readonly ucLabel lblMessage;
         private readonly Timer timer;
+        private readonly DialogResult timeoutResult;
 
         private IMessageBox(string text, string caption, MessageBoxButtons buttons, MessageBoxIcon icon, int timeout)
         {
@@ -60,6 +61,7 @@ namespace DRADETO.UI.Components
             foreach (DialogResult result in Answers(buttons))
             {
                 answers.Add(CreateButton(result));
+                timeoutResult = result;
             }
             const int buttonWidth = 120, gap = 15;
             int left = (ClientSize.Width - answers.Count * buttonWidth - (answers.Count - 1) * gap) / 2;
@@ -89,7 +91,7 @@ namespace DRADETO.UI.Components
 
         /// <summary>
         /// As Show, but the box closes itself after timeout milliseconds (0: never) and then
-        /// answers Cancel.
+        /// answers its last button.
         /// </summary>
         public static DialogResult Show(string text, string caption, MessageBoxButtons buttons, MessageBoxIcon icon, int timeout)
         {
@@ -123,7 +125,7 @@ namespace DRADETO.UI.Components
         private void timer_Tick(object sender, EventArgs e)
         {
             timer.Stop();
-            DialogResult = DialogResult.Cancel;
+            DialogResult = timeoutResult;
         }
 
         protected override void Dispose(bool disposing)
