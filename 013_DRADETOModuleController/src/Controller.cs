@@ -815,11 +815,12 @@ namespace DRADETO.Module.Controller
         }
 
         /// <summary>
-        /// Offset (°C) added to the target differences of the temperature field calibration.
+        /// Offset (°C) added to the target differences of the temperature field calibration at its
+        /// lowest and highest points (their second rows), whose change gives Kh and Kl.
         /// </summary>
         public float GetTempFieldDDTR
         {
-            get { return 0f; }
+            get { return 0.5f; }
         }
 
         /// <summary>

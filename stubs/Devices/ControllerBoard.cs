@@ -7,7 +7,8 @@
 // control is on, settles there and is reported stable; with control off it drifts to the ambient.
 // The program sends the external reference's temperature with each live data request: the board
 // reports it back and, while the control reference is external, controls the block so that it
-// reads the set point.
+// reads the set point. On GlobalDiff it holds the difference temperature at the difference it is
+// sent and reports it; the unit under test's probes read the block plus that difference.
 // Numbers in data blocks are in the byte order the program's commands send them.
 using System;
 using System.Collections.Generic;
@@ -48,6 +49,7 @@ namespace Devices
         private byte reference;
         private float external = float.NaN;
         private double extOffset;
+        private double difference;
         private byte options;
         private byte powerMode;
         private byte[] faults = new byte[4];
@@ -91,6 +93,14 @@ namespace Devices
                     return temperature;
                 }
             }
+        }
+
+        /// <summary>
+        /// The difference temperature (°C) the board holds: the one sent on GlobalDiff, else 0.
+        /// </summary>
+        public double DifferenceTemperature
+        {
+            get { lock (sync) return difference; }
         }
 
         /// <summary>
@@ -145,6 +155,7 @@ namespace Devices
                     controlParams = (byte[])data.Clone();
                     status = data[0];
                     if (status == Control || status == SemiAuto || status == GlobalDiff) setpoint = Single(data, 1);
+                    difference = status == GlobalDiff && data.Length >= 9 ? Single(data, 5) : 0;
                     slewPerSecond = status != Manual && data.Length >= 13 ? Single(data, 9) : 0;
                     if (status == Manual) output = data.Length >= 9 ? Single(data, 5) : 0;
                     stableSeconds = 0;
@@ -276,7 +287,7 @@ namespace Devices
             b.AddRange(Floats(
                 (float)t,                       // internal reference (block) temperature
                 (float)(t + 0.01),              // internal reference, user raw
-                (float)(noise * 5),             // difference temperature
+                (float)(difference + noise * 5), // difference temperature
                 external,                       // external reference, as the program sent it
                 (float)ambient,                 // environment
                 1013.25f,                       // barometric pressure

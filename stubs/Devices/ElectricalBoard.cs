@@ -1,7 +1,8 @@
 // Device stand-in for the electrical measurement board (EB): not the real board, a plain
 // simulated board reached through a virtual port. It answers the CPPI telegrams of the program's
 // electric command set with readings of a simple simulated unit under test placed in the block of
-// the controller board stand-in: the HART transmitter's 4-20 mA loop (read on the mA and HART
+// the controller board stand-in (its probes at the block's temperature plus the difference
+// temperature the board holds): the HART transmitter's 4-20 mA loop (read on the mA and HART
 // codes), a 1-5 V transmitter for 0..200 °C, a type K
 // thermocouple, a Pt100 (Pt1000 on the 4 kΩ range) and the PRT reference, and a switch that opens
 // above 100 °C (reading 0 closed, 1 open); the cold junction sensors read a Pt100 at 23 °C. It keeps the calibration data,
@@ -71,7 +72,8 @@ namespace Devices
                     return true;
                 case 0x0101:
                     double t = block != null ? block.BlockTemperature : Terminals;
-                    reply = Floats((float)Reading(codeA, t), (float)Reading(codeB, t),
+                    double probe = block != null ? t + block.DifferenceTemperature : t;
+                    reply = Floats((float)Reading(codeA, probe), (float)Reading(codeB, probe),
                         (float)Pt(Terminals, cjcR0[0]), (float)Pt(Terminals, cjcR0[1]), (float)Pt(t, 100));
                     return true;
                 case 0x0102:

@@ -80,6 +80,31 @@ namespace Tests.Controller
         }
 
         [Fact]
+        public void FieldCalibrationDdtrRowsDifferByTheDdtrOffset()
+        {
+            Assert.NotNull(Started);
+            var c = DRADETO.Module.Controller.Controller.Entity;
+            // A DDTR point's two rows ask for a difference and that plus the DDTR offset: Kh and Kl
+            // are divided by the change of the difference the board reports between them.
+            float[] reported = new float[2];
+            try
+            {
+                for (int row = 0; row < 2; row++)
+                {
+                    float diff = 0.2f + row * c.GetTempFieldDDTR;
+                    Assert.True(c.SetAutoControlParam(ControlStatus.GlobalDiff, 30, diff, SelreFen.Application.Core.TemperatureUnit.C, 0));
+                    Assert.True(WaitFor(() => Math.Abs(LiveData.ControlRelatedData.InternalDiffTempRaw - diff) < 0.02, 5));
+                    reported[row] = LiveData.ControlRelatedData.InternalDiffTempRaw;
+                }
+            }
+            finally
+            {
+                c.SetMeasure();
+            }
+            Assert.InRange(reported[1] - reported[0], 0.1, 5);
+        }
+
+        [Fact]
         public void ControllingShowsItsOutputOnTheCircle()
         {
             Assert.NotNull(Started);
