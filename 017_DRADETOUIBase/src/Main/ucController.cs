@@ -1054,9 +1054,10 @@ namespace DRADETO.UI.Base.Main
 
             // When called from a worker thread, the call is marshalled to the UI thread and blocks
             // until the dialog closes; null means the selection was cancelled.
-            if (this.UIOwner.InvokeRequired)
+            Control owner = this.UIOwner;
+            if (owner.InvokeRequired)
             {
-                info = this.UIOwner.Invoke(new OnSensorSelectionUINotifyHandler(OnExUserSensorOnline), new object[] { sender }) as TemperatureSensorInfo;
+                info = owner.Invoke(new OnSensorSelectionUINotifyHandler(OnExUserSensorOnline), new object[] { sender }) as TemperatureSensorInfo;
             }
             else
             {
@@ -1079,9 +1080,10 @@ namespace DRADETO.UI.Base.Main
 
             // As above, this runs the dialogs on the UI thread and returns the chosen sensor, or
             // null when nothing was chosen or exSensor is null.
-            if (this.UIOwner.InvokeRequired)
+            Control owner = this.UIOwner;
+            if (owner.InvokeRequired)
             {
-                info = this.UIOwner.Invoke(new OnSmartSensorInfoAbnormalUINotifyHandler(OnSmartAbnormal), new object[] { sender, exSensor }) as TemperatureSensorInfo;
+                info = owner.Invoke(new OnSmartSensorInfoAbnormalUINotifyHandler(OnSmartAbnormal), new object[] { sender, exSensor }) as TemperatureSensorInfo;
             }
             else
             {
