@@ -279,36 +279,26 @@ namespace Tests.Controller
             Assert.InRange(watch.ElapsedMilliseconds, 900, 5000);
         }
 
-        [Fact]
-        public void ExternalReferenceReadsWithTheChosenSensorAndIsControlledTo()
+        /// <summary>
+        /// Runs the code with the electrical board's port free (its client closed; the code puts a
+        /// board on the port it is given), then puts back the board and the external reference's
+        /// sensor and parameters as they were.
+        /// </summary>
+        internal static void WithOwnElectricalBoard(Action<string> run)
         {
-            Assert.NotNull(Started);
-            var c = DRADETO.Module.Controller.Controller.Entity;
             ExternalReferenceChannel ext = ExternalReferenceChannel.Entity;
             ExternalRefTemperatureParams chosen = ext.TemperatureParams;
             ElectricChannelParams kept = ext.ChannelParams;
-            // The reference input is the electrical board's, its probe in this block.
             string port = Electricity.CommClient.PortName ?? string.Empty;
             iVirtualDevice before;
             VirtualPorts.TryGet(port, out before);
             lock (Electricity.CommClient) Electricity.CommClient.Close();
-            VirtualPorts.Register(port, new ElectricalBoard(Board));
             try
             {
-                Assert.True(Electricity.Initialize());
-                Assert.True(WaitFor(() => ext.IsOnline && !double.IsNaN(ext.PV), 5));
-                Assert.False(ext.IsPVOverRange);
-                ext.TemperatureParams = new ExternalRefTemperatureParams(new CVDEquation(string.Empty, "mprt1", "1", 100, 3.9083e-3, 0, 0));
-                c.TempReference = TemperatureReference.External;
-                Assert.True(c.SetTargetValue(40));
-                // The probe, a Pt100, reads 40 °C by this sensor's equation at 40.24 °C.
-                Assert.True(WaitFor(() => Math.Abs(ext.PVRawCelsuis - 40) < 0.01 && Math.Abs(c.PV - 40) < 0.01, 30));
-                Assert.InRange(Board.BlockTemperature, 40.2, 40.3);
+                run(port);
             }
             finally
             {
-                c.SetMeasure();
-                c.TempReference = TemperatureReference.Internal;
                 ext.ChannelParams = kept;
                 ext.TemperatureParams = chosen;
                 lock (Electricity.CommClient) Electricity.CommClient.Close();
@@ -318,6 +308,36 @@ namespace Tests.Controller
                     Electricity.Initialize();
                 }
             }
+        }
+
+        [Fact]
+        public void ExternalReferenceReadsWithTheChosenSensorAndIsControlledTo()
+        {
+            Assert.NotNull(Started);
+            var c = DRADETO.Module.Controller.Controller.Entity;
+            ExternalReferenceChannel ext = ExternalReferenceChannel.Entity;
+            // The reference input is the electrical board's, its probe in this block.
+            WithOwnElectricalBoard(port =>
+            {
+                VirtualPorts.Register(port, new ElectricalBoard(Board));
+                try
+                {
+                    Assert.True(Electricity.Initialize());
+                    Assert.True(WaitFor(() => ext.IsOnline && !double.IsNaN(ext.PV), 5));
+                    Assert.False(ext.IsPVOverRange);
+                    ext.TemperatureParams = new ExternalRefTemperatureParams(new CVDEquation(string.Empty, "mprt1", "1", 100, 3.9083e-3, 0, 0));
+                    c.TempReference = TemperatureReference.External;
+                    Assert.True(c.SetTargetValue(40));
+                    // The probe, a Pt100, reads 40 °C by this sensor's equation at 40.24 °C.
+                    Assert.True(WaitFor(() => Math.Abs(ext.PVRawCelsuis - 40) < 0.01 && Math.Abs(c.PV - 40) < 0.01, 30));
+                    Assert.InRange(Board.BlockTemperature, 40.2, 40.3);
+                }
+                finally
+                {
+                    c.SetMeasure();
+                    c.TempReference = TemperatureReference.Internal;
+                }
+            });
         }
 
         private class SilentDevice : iVirtualDevice

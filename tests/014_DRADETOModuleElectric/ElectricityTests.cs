@@ -177,29 +177,6 @@ namespace Tests.Electric
                 Assert.Equal(TemperatureUnit.C.Id, hart.Unit.Id);
                 Assert.InRange(hart.LoopCurrent, 15.9, 16.1);
 
-                // The loop current item shows what the board measures on the loop.
-                Assert.True(hart.SetProccessItem(HartProcessItem.LoopCurrent, false));
-                Assert.True(WaitFor(() => Math.Abs(hart.PV - 16.0) < 0.1, 5));
-                Assert.Equal("mA", hart.UnitName);
-            }
-            finally
-            {
-                hart.SetProccessItem(HartProcessItem.PV, false);
-                e.LoadChannels(before, null, e.CHB, null);
-            }
-        }
-
-        [Fact]
-        public void HartValueAndUnitChangeTogether()
-        {
-            Assert.NotNull(Started);
-            Electricity e = Electricity.Entity;
-            ElectricalHartChannel hart = ElectricalChannel.CHA_HART;
-            ElectricalChannel before = e.CHA;
-            try
-            {
-                Assert.True(e.LoadChannels(hart, null, e.CHB, null));
-                Assert.True(WaitFor(() => Math.Abs(hart.PV - 150.0) < 0.5 && hart.Unit == TemperatureUnit.C, 30));
                 foreach (TemperatureUnit unit in new[] { TemperatureUnit.F, TemperatureUnit.K, TemperatureUnit.C })
                 {
                     Assert.True(hart.SetPVUnit(unit));
@@ -212,9 +189,15 @@ namespace Tests.Electric
                         return shown == unit;
                     }, 5));
                 }
+
+                // The loop current item shows what the board measures on the loop.
+                Assert.True(hart.SetProccessItem(HartProcessItem.LoopCurrent, false));
+                Assert.True(WaitFor(() => Math.Abs(hart.PV - 16.0) < 0.1, 5));
+                Assert.Equal("mA", hart.UnitName);
             }
             finally
             {
+                hart.SetProccessItem(HartProcessItem.PV, false);
                 e.LoadChannels(before, null, e.CHB, null);
             }
         }

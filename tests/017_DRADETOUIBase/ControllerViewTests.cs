@@ -5,7 +5,6 @@ using DRADETO.Core.ControllerCalibration;
 using Devices;
 using DRADETO.Module.Controller;
 using DRADETO.Module.Electric;
-using DRADETO.Module.Electric.Parameters;
 using DRADETO.UI.Base;
 using DRADETO.UI.Base.Main;
 using DRADETO.UI.Components;
@@ -87,13 +86,7 @@ namespace Tests.UIBase
         {
             RuntimeHelpers.RunClassConstructor(typeof(Tests.Controller.ControllerTests).TypeHandle);
             ExternalReferenceChannel ext = ExternalReferenceChannel.Entity;
-            ExternalRefTemperatureParams chosen = ext.TemperatureParams;
-            ElectricChannelParams kept = ext.ChannelParams;
-            string port = Electricity.CommClient.PortName ?? string.Empty;
-            iVirtualDevice before;
-            VirtualPorts.TryGet(port, out before);
-            lock (Electricity.CommClient) Electricity.CommClient.Close();
-            try
+            Tests.Controller.ControllerTests.WithOwnElectricalBoard(port =>
             {
                 ext.TemperatureParams = new ExternalRefTemperatureParams(new CVDEquation(string.Empty, "mprt1", "1", 100, 3.9083e-3, 0, 0));
                 Assert.True(Tests.Controller.ControllerTests.WaitFor(() => !ext.IsOnline, 5));
@@ -109,18 +102,7 @@ namespace Tests.UIBase
                     form.Show();
                     Assert.True(Finger.WaitFor(() => view.SubWndCount == 2, 5));
                 }
-            }
-            finally
-            {
-                ext.ChannelParams = kept;
-                ext.TemperatureParams = chosen;
-                lock (Electricity.CommClient) Electricity.CommClient.Close();
-                if (before != null)
-                {
-                    VirtualPorts.Register(port, before);
-                    Electricity.Initialize();
-                }
-            }
+            });
         }
     }
 }
