@@ -33,6 +33,8 @@ namespace Tests.Electric
             blockCommands = new ControlCommands(client, 0);
             Assert.True(blockCommands.SetControlParams(new AutoControlParams(ControlStatus.Control, 150f, 0f, 0f)));
             VirtualPorts.Register(Electricity.CommClient.PortName ?? string.Empty, new ElectricalBoard(block));
+            // A client left open by an earlier test stays on the board it had: it connects anew.
+            lock (Electricity.CommClient) Electricity.CommClient.Close();
             Electricity.Initialize();
             Thread.Sleep(2000);
             return new object();

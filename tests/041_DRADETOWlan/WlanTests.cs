@@ -59,7 +59,7 @@ namespace Tests.Wlan
             AppDomain restarted = AppDomain.CreateDomain("restart", null, AppDomain.CurrentDomain.SetupInformation);
             restarted.DoCallBack(() => AppDomain.CurrentDomain.SetData("wlan", string.Join(",", WLAN.Entity.ConnectionStatus, WLAN.Entity.SSID, WIFIAdapter.Entity.IpAddress, WLAN.Entity.Connect("Workshop", 1))));
             Assert.Equal("Connected,Workshop,192.0.2.10,True", restarted.GetData("wlan"));
-            AppDomain.Unload(restarted);
+            // Not unloaded: Mono may abort the test host when a pool thread still runs in a domain it unloads.
 
             WLAN.Entity.DeleteAccessPoint("Workshop");
             WIFIAdapter.Entity.SetDHCPEnabled(true);
