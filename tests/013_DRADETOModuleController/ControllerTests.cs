@@ -329,8 +329,9 @@ namespace Tests.Controller
                     c.TempReference = TemperatureReference.External;
                     Assert.True(c.SetTargetValue(40));
                     // The probe, a Pt100, reads 40 °C by this sensor's equation at 40.24 °C.
-                    Assert.True(WaitFor(() => Math.Abs(ext.PVRawCelsuis - 40) < 0.01 && Math.Abs(c.PV - 40) < 0.01, 30));
-                    Assert.InRange(Board.BlockTemperature, 40.2, 40.3);
+                    // The block settles there (the probe's reading comes with each poll, later on a busy machine).
+                    Assert.True(WaitFor(() => Math.Abs(ext.PVRawCelsuis - 40) < 0.01 && Math.Abs(c.PV - 40) < 0.01
+                        && Math.Abs(Board.BlockTemperature - 40.25) < 0.05, 30));
                 }
                 finally
                 {
