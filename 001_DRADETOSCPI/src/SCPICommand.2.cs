@@ -103,7 +103,7 @@ namespace DRADETO.SCPI
             try { date1 = DateTime.Parse(timestr); }
             catch { AddMessageToErrorQueue(ExecutionError.DataOutOfRange, commandInfo); return false; }
 
-            TemperatureFieldCalibrationData newCalibrationData = new TemperatureFieldCalibrationData(unitID, env, opt, calPoints, khs, kls, actuals, date1);
+            TemperatureFieldCalibrationData newCalibrationData = new TemperatureFieldCalibrationData(unitID, opt, env, calPoints, actuals, khs, kls, date1);
             #endregion			
 
             CalibrationRole role;

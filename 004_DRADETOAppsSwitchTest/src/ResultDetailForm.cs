@@ -418,16 +418,16 @@ namespace DRADETO.Apps.SwitchTest
                 DRADETO.Core.Module.SwitchStatus startStatus = DRADETO.Core.Module.SwitchStatus.Close;
                 if (switchInfo.TestConfig.ChaSwitchEnable)
                 {
-                    if (switchInfo.TestData.ChaSwitchData != null && switchInfo.TestData.ChaSwitchData.Count > 0)
+                    if (switchInfo.TestData.ChaSwitchData != null && switchInfo.TestData.ChaSwitchData.Exists(p => p != null))
                     {
-                        startStatus = switchInfo.TestData.ChaSwitchData[0].Status;
+                        startStatus = switchInfo.TestData.ChaSwitchData.Find(p => p != null).Status;
                     }
                 }
                 else
                 {
-                    if (switchInfo.TestData.ChbSwitchData != null && switchInfo.TestData.ChbSwitchData.Count > 0)
+                    if (switchInfo.TestData.ChbSwitchData != null && switchInfo.TestData.ChbSwitchData.Exists(p => p != null))
                     {
-                        startStatus = switchInfo.TestData.ChbSwitchData[0].Status;
+                        startStatus = switchInfo.TestData.ChbSwitchData.Find(p => p != null).Status;
                     }
                 }
                 headStr = startStatus == DRADETO.Core.Module.SwitchStatus.Close ? closeStr : openStr;

@@ -386,7 +386,10 @@ namespace DRADETO.Module.Electric
             }
             set
             {
+                // A value and its unit change together: the value held in the old unit is converted.
+                TemperatureUnit old = TemperatureUnit;
                 Unit = value;
+                if (old != TemperatureUnit) SetProcessValues(TemperatureUnit.ConvertFromCelsius(TemperatureUnit.ConvertToCelsius(PV, old), TemperatureUnit));
             }
         }
         

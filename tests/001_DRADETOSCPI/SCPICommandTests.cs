@@ -122,6 +122,26 @@ namespace Tests.Scpi
         }
 
         [Fact]
+        public void FieldDataWrittenAbsoluteIsReadBackInItsOwnPlaces()
+        {
+            SelreFen.IO.Profile.iProfile host = new SelreFen.IO.Profile.iProfile(DRADETOHost.ProfileName);
+            string password = host.GetValue("Host", "FacturerAdminPassword", string.Empty);
+            try
+            {
+                host.SetValue("Host", "FacturerAdminPassword", "fa-4711");
+                // Ambient 25 °C, height 0.4; Kh, Kl and the actuals each their own numbers.
+                Assert.Null(Remote.Send("CAL:CONT:DATA:FIEL:ABS Manufactor,fa-4711,7500,25,0.4,3,\"-15,5,65\",\"1.1,1.2,1.3\",\"2.1,2.2,2.3\",\"-15.2,4.8,64.8\",2026,1,2"));
+                Assert.Equal(0, Remote.NextErrorCode());
+                // The reply gives the height before the ambient temperature, the actuals before Kh and Kl.
+                Assert.Equal("7500,0.4,25,3,-15,5,65,-15.2,4.8,64.8,1.1,1.2,1.3,2.1,2.2,2.3,2026,1,2", Remote.Send("CAL:CONT:DATA:FIEL? Manufactor,fa-4711"));
+            }
+            finally
+            {
+                host.SetValue("Host", "FacturerAdminPassword", password);
+            }
+        }
+
+        [Fact]
         public void ForwardModePassesTelegramsToTheBoard()
         {
             Assert.Null(Remote.Send("DIAG:FORW 1,\"CONTroller\""));

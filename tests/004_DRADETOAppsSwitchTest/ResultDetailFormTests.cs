@@ -30,5 +30,24 @@ namespace Tests.SwitchTest
                 Assert.NotNull(Finger.Opens<NumericBox>(() => Finger.Tap(table, new Point(116 + 210 + 105, 5 * 40 + 27))));
             }
         }
+
+        [Fact]
+        public void RecordWhoseFirstLegDidNotActOpensWithTheLegThatDid()
+        {
+            SwitchTestConfig config = new SwitchTestConfig(20f, 150f, 0.2f, 0, 2, true, false, "°C");
+            SwitchTestProcess process = new SwitchTestProcess(config);
+            process.NextLeg();
+            process.NextLeg();
+            process.AddAction(true, SwitchStatus.Open, 98.5);
+            Assert.False(process.NextLeg());
+            SwitchInfo info = new SwitchInfo { Guid = Guid.NewGuid().ToString("N"), TestConfig = config, TestData = process.Data };
+            using (ResultDetailForm form = new ResultDetailForm(info))
+            {
+                ucTable table = Finger.FindAll<ucTable>(form)[0];
+                Assert.StartsWith(DRADETO.Resources.StringsManager.GetString("DRADETO_Applications_SwitchTest_OpenValue"), table[1, 1].Text);
+                Assert.Equal(string.Empty, table[2, 1].Text ?? string.Empty);
+                Assert.StartsWith("98.5", table[3, 1].Text);
+            }
+        }
     }
 }

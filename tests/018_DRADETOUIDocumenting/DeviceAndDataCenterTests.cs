@@ -17,6 +17,7 @@ using DRADETO.UI.Documenting.Instrument.Creation;
 using DRADETO.UI.Documenting.Results;
 using DRADETO.UI.Documenting.Tasks;
 using DRADETO.UI.Documenting.Tasks.TaskDetail;
+using DRADETO.Windows.Forms;
 using SelreFen.Application.Core;
 using Tests.Windows;
 using Xunit;
@@ -46,6 +47,32 @@ namespace Tests.DocumentingScreens
             RTDInstrument rtd = Assert.IsType<RTDInstrument>(InstrumentManager.Load(found[0].Id));
             Assert.Equal(0, (double)rtd.InputInfo.Lrv, 6);
             Assert.Equal(100, (double)rtd.InputInfo.Urv, 6);
+        }
+
+        [Fact]
+        public void HartOutputIsPickedByNameSavedAndOpenedAgain()
+        {
+            using (TransmitterForm form = new TransmitterForm("Transmitter", null, CreationMode.New, string.Empty))
+            {
+                form.Show();
+                ucListItem output = Finger.FindAll<ucListItem>(form).Find(i => i.Name == "liOutput");
+                using (Finger.WhenOpens<TransmitterOutputForm>(f =>
+                {
+                    Finger.Tap(Finger.FindAll<ucTabButton>(f).Find(b => b.Text == "HART"));
+                    Finger.Tap(Finger.FindAll<ucRadioButton>(f).Find(b => b.Text == DRADETO.Resources.StringsManager.GetString("PERCENT")));
+                }))
+                {
+                    Finger.Tap(output);
+                }
+                Assert.Equal(DRADETO.Resources.StringsManager.GetString("PERCENT"), output.TailText);
+                Assert.NotNull(Finger.Opens<TransmitterOutputForm>(() => Finger.Tap(output)));
+                Finger.Tap(Finger.FindAll<ucToolBar>(form)[0].BottomButton);
+            }
+
+            InstrumentSearchCondition condition = new InstrumentSearchCondition { SearchAll = false, Category = (int)InstrumentCategory.Transmitter };
+            TransmitterInstrument saved = Assert.IsType<TransmitterInstrument>(InstrumentManager.Load(InstrumentManager.LoadSearchInstrumentHeaders(0, 10, condition)[0].Id));
+            Assert.Equal(TransmitterType.HART, saved.TransmitterType);
+            Assert.Equal(HartProcessType.PERCENT, saved.HartProcessType);
         }
 
         [Fact]

@@ -28,10 +28,11 @@ namespace Tests.UIBase
             try
             {
                 Assert.True(e.LoadChannels(ElectricalChannel.CHA_TC, new TCParams(ChannelGroup.CHA), ElectricalChannel.CHB_None, null));
+                Assert.True(Finger.WaitFor(() => Math.Abs(e.CHA.PV - 150.0) < 0.1, 5), e.CHA.PV.ToString());
                 follow.Invoke(null, new object[] { TemperatureUnit.F });
 
-                // 150 °C is 302 °F.
-                Assert.True(Finger.WaitFor(() => Math.Abs(e.CHA.PV - 302.0) < 0.1, 5), e.CHA.PV.ToString());
+                // The value changes with its unit, before the next reading: 150 °C is 302 °F.
+                Assert.InRange(e.CHA.PV, 301.9, 302.1);
                 Assert.Equal("°F", e.CHA.UnitName);
             }
             finally

@@ -7,8 +7,8 @@ namespace DRADETO.Documenting.Types
     public enum HartProcessType
     {
         PV = 0,
-        PERCENT = 1,
-        AO = 2,
-        CA = 3
+        PERCENT = 10,
+        AO = 20,
+        CA = 30
     }
 }

@@ -42,7 +42,13 @@ namespace DRADETO.Core.Module
                 TemperatureUnit unit = Unit as TemperatureUnit;
                 return unit != null ? unit : TemperatureUnit.C;
             }
-            set { Unit = value; }
+            set
+            {
+                // A value and its unit change together: the value held in the old unit is converted.
+                TemperatureUnit old = TemperatureUnit;
+                Unit = value;
+                if (old != TemperatureUnit) SetProcessValues(TemperatureUnit.ConvertFromCelsius(TemperatureUnit.ConvertToCelsius(PV, old), TemperatureUnit));
+            }
         }
 
         /// <summary>
