@@ -5,6 +5,7 @@ using System.IO;
 using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Threading;
+using System.Threading.Tasks;
 using System.Windows.Forms;
 using DRADETO.Apps.AppBase;
 using DRADETO.BTLE;
@@ -26,31 +27,81 @@ namespace Tests.Scpi
     /// </summary>
     internal static class Remote
     {
-        private static readonly object Registered = Register();
+        private static readonly object Sync = new object();
+        private static int sending;
+        private static bool pumping;
+        private static Control marshal;
+        // Started by the first line, not by the class constructor: that thread uses the fields here.
+        private static readonly Lazy<bool> Registered = new Lazy<bool>(Register);
 
         /// <summary>
         /// Registers the commands as the program does: on the thread that then runs the windows.
+        /// That thread handles its window messages while lines are processed (and while a window
+        /// that a line opened is shown modally), not in between: the tests make their windows on
+        /// their own thread, and two threads using the display at once can crash the test host
+        /// in Xlib.
         /// </summary>
-        private static object Register()
+        private static bool Register()
         {
             ManualResetEvent registered = new ManualResetEvent(false);
             Thread ui = new Thread(() =>
             {
                 SCPICommand.InitialApplicationCommands();
+                marshal = new Control();
+                marshal.CreateControl();
                 registered.Set();
-                Application.Run();
+                while (true)
+                {
+                    lock (Sync)
+                    {
+                        while (sending == 0) Monitor.Wait(Sync);
+                        pumping = true;
+                    }
+                    while (pumping)
+                    {
+                        Application.DoEvents();
+                        lock (Sync)
+                        {
+                            if (sending == 0)
+                            {
+                                pumping = false;
+                                Monitor.PulseAll(Sync);
+                            }
+                        }
+                        Thread.Sleep(5);
+                    }
+                }
             }) { IsBackground = true };
             ui.SetApartmentState(ApartmentState.STA);
             ui.Start();
-            registered.WaitOne();
-            return new object();
+            return registered.WaitOne();
         }
 
-        /// <summary>The reply to a line.</summary>
+        /// <summary>The reply to a line, processed on a thread of its own as the listener does.</summary>
         public static string Send(string line)
         {
-            Assert.NotNull(Registered);
-            return ScpiListener.Entity.ProcessLine(line);
+            Assert.True(Registered.Value);
+            lock (Sync)
+            {
+                sending++;
+                Monitor.PulseAll(Sync);
+            }
+            bool modal = false;
+            try
+            {
+                return Task.Run(() => ScpiListener.Entity.ProcessLine(line)).GetAwaiter().GetResult();
+            }
+            finally
+            {
+                // Asked after what the line posted to the screen: a window it opened modally
+                // keeps the thread handling messages until a later line closes it.
+                modal = (bool)marshal.Invoke(new Func<bool>(() => Application.OpenForms.Cast<Form>().Any(f => f.Modal)));
+                lock (Sync)
+                {
+                    sending--;
+                    while (pumping && !modal) Monitor.Wait(Sync);
+                }
+            }
         }
 
         /// <summary>The code of the oldest queued error (0 when none).</summary>

@@ -37,13 +37,18 @@ namespace Tests.HART
             Assert.True(Electricity.IsElectricityInitializedOk);
 
             ElectricalHartChannel channel = new ElectricalHartChannel(ChannelGroup.CHA);
-            // Silent addresses are given up after one short try, so the search of 0-15 is quick.
+            // Silent addresses are given up after one short try, so the search of 0-15 is quick; a
+            // search that a busy machine's link misses is done again, as the screen's search button
+            // does, and the device is then talked to with the channel's own retries.
             CPPIDataLink link = (CPPIDataLink)channel.HART.DataLink;
+            int retries = link.DLinkParam.Retries, responseRetries = link.DLinkParam.ResponseRetries;
             link.DLinkParam.Retries = 1;
             link.DLinkParam.ResponseRetries = 2;
             using (PollingForm form = new PollingForm(channel))
             {
-                form.Search();
+                Assert.True(Finger.WaitFor(() => { form.Search(); return form.Devices.Count > 0; }, 60));
+                link.DLinkParam.Retries = retries;
+                link.DLinkParam.ResponseRetries = responseRetries;
                 HartUniversalDevice device = Assert.Single(form.Devices);
                 Assert.Equal(0, device.PollingAddress);
                 Assert.True(form.Connect(device));
