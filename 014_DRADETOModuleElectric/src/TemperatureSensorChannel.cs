@@ -389,7 +389,7 @@ namespace DRADETO.Module.Electric
                 // A value and its unit change together: the value held in the old unit is converted.
                 TemperatureUnit old = TemperatureUnit;
                 Unit = value;
-                if (old != TemperatureUnit) SetProcessValues(TemperatureUnit.ConvertFromCelsius(TemperatureUnit.ConvertToCelsius(PV, old), TemperatureUnit));
+                if (old != TemperatureUnit) SetProcessValues(Unit.Convert(PV, old, TemperatureUnit));
             }
         }
         

@@ -86,7 +86,6 @@ namespace Tests.Scpi
                 sending++;
                 Monitor.PulseAll(Sync);
             }
-            bool modal = false;
             try
             {
                 return Task.Run(() => ScpiListener.Entity.ProcessLine(line)).GetAwaiter().GetResult();
@@ -95,7 +94,7 @@ namespace Tests.Scpi
             {
                 // Asked after what the line posted to the screen: a window it opened modally
                 // keeps the thread handling messages until a later line closes it.
-                modal = (bool)marshal.Invoke(new Func<bool>(() => Application.OpenForms.Cast<Form>().Any(f => f.Modal)));
+                bool modal = (bool)marshal.Invoke(new Func<bool>(() => Application.OpenForms.Cast<Form>().Any(f => f.Modal)));
                 lock (Sync)
                 {
                     sending--;
