@@ -163,6 +163,20 @@ namespace DRADETO.Module.Electric
             get { return ProccessItem != HartProcessItem.PVAO && ProccessItem != HartProcessItem.LoopCurrent && ProccessItem != HartProcessItem.None; }
         }
 
+        /// <summary>
+        /// The range of the quantity shown: the loop's 4 ~ 20 mA for the analog output and the loop
+        /// current, 0 ~ 100 % for percent of range, otherwise the range of the PV.
+        /// </summary>
+        public override string RangeText
+        {
+            get
+            {
+                bool loop = ProccessItem == HartProcessItem.PVAO || ProccessItem == HartProcessItem.LoopCurrent;
+                if (!loop && ProccessItem != HartProcessItem.PercentOfRange) return base.RangeText;
+                return string.Format("({0} ~ {1}) {2}", TrimF(loop ? 4 : 0, Decimals), TrimF(loop ? 20 : 100, Decimals), UnitName);
+            }
+        }
+
         private HartDDDevice Device
         {
             get { return HART.OnlineHartDDDevice; }
@@ -490,6 +504,9 @@ namespace DRADETO.Module.Electric
             ProccessItem = item;
             _itemValue = double.NaN;
             UpdateUnit();
+            // The PV's unit is otherwise taken with its value at the board's reading; a switch
+            // back to the PV shows it at once.
+            if (changed && item == HartProcessItem.PV && IsHartProcessInfoInitialled) Unit = PVUnit;
             OnHartProcessItemChangedEventHandler handler = OnHartProcessItemChanged;
             if (changed && notify && handler != null) handler(Device, item);
             return true;

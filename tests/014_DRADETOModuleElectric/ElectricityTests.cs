@@ -177,6 +177,7 @@ namespace Tests.Electric
                 Assert.True(e.LoadChannels(hart, null, e.CHB, null));
                 Assert.True(WaitFor(() => hart.IsHartConnected && hart.IsHartProcessInfoInitialled && Math.Abs(hart.PV - 150.0) < 0.5, 30));
                 Assert.Equal(TemperatureUnit.C.Id, hart.Unit.Id);
+                Assert.Equal("(0.0000 ~ 200.0000) °C", hart.RangeText);
                 Assert.InRange(hart.LoopCurrent, 15.9, 16.1);
 
                 foreach (TemperatureUnit unit in new[] { TemperatureUnit.F, TemperatureUnit.K, TemperatureUnit.C })
@@ -192,10 +193,17 @@ namespace Tests.Electric
                     }, 5));
                 }
 
-                // The loop current item shows what the board measures on the loop.
+                // The loop current item shows what the board measures on the loop, in the loop's
+                // range; percent of range is shown over 0 ~ 100 %, whatever the transmitter's range.
                 Assert.True(hart.SetProccessItem(HartProcessItem.LoopCurrent, false));
                 Assert.True(WaitFor(() => Math.Abs(hart.PV - 16.0) < 0.1, 5));
-                Assert.Equal("mA", hart.UnitName);
+                Assert.Equal("(4.0000 ~ 20.0000) mA", hart.RangeText);
+                Assert.True(hart.SetProccessItem(HartProcessItem.PercentOfRange, false));
+                Assert.True(WaitFor(() => Math.Abs(hart.PV - 75.0) < 0.5, 5));
+                Assert.Equal("(0.0000 ~ 100.0000) %", hart.RangeText);
+                // Back on the PV its range and unit are shown at once, before the next reading.
+                Assert.True(hart.SetProccessItem(HartProcessItem.PV, false));
+                Assert.Equal("(0.0000 ~ 200.0000) °C", hart.RangeText);
             }
             finally
             {
