@@ -66,10 +66,20 @@ namespace DRADETO.SCPI
                 return false;
             }
 
-            var rError = hartChannel.HART.OnlineHartDDDevice.SendCommand(
-                    newParam.WriteCommand,
-                    newParam.WriteCommand.GetRequestData()
-                    );
+            FieldBus.HART.HartError rError = null;
+            try
+            {
+                rError = hartChannel.HART.OnlineHartDDDevice.SendCommand(
+                        newParam.WriteCommand,
+                        newParam.WriteCommand.GetRequestData()
+                        );
+            }
+            catch (FieldBus.HART.HartException e)
+            {
+                AddMessageToErrorQueue(CustomError.HART_Communication_error,
+                    commandInfo, e.Error.Message);
+                return false;
+            }
 
             // A device-side write error is also reported as DataOutOfRange, the same code as a
             // rejected value.
@@ -200,6 +210,8 @@ namespace DRADETO.SCPI
                 {
                     // The enum member name is used as the parameter name, so PVAO looks up "PVAO".
                     // Enum names and device description names must stay identical.
+                    try
+                    {
                     var param = hartChannel.HART.OnlineHartDDDevice.FindParam(item.ToString());
                     var rError = hartChannel.HART.OnlineHartDDDevice.SendCommand(
                                 param.ReadCommand,
@@ -214,6 +226,18 @@ namespace DRADETO.SCPI
                         // "12.5,kPa".
                         Entity.WriteToOutBuffer(string.Format("{0},{1}", pv, hartChannel.UnitName));
                         return true;
+                    }
+                    }
+                    catch (FieldBus.HART.HartException e)
+                    {
+                        AddMessageToErrorQueue(CustomError.HART_Communication_error,
+                            commandInfo, e.Error.Message);
+                        return false;
+                    }
+                    catch (Exception)
+                    {
+                        AddMessageToErrorQueue(ExecutionError.DataOutOfRange, commandInfo);
+                        return false;
                     }
 
                 }
