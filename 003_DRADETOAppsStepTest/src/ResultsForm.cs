@@ -174,9 +174,9 @@ namespace DRADETO.Apps.StepTest
             {
                 StepTestResult info = StepTestDataManager.LoadInfo((item.BindingContext as StepTestResult).Guid);
                 // Opening the result view requires loaded test data whose series at index 1 has at
-                // least one point; otherwise only an error box is shown. Points must hold at least
-                // two series, or the indexer throws.
-                if ((info.TestData != null) && (info.TestData.Points[1].Count != 0))
+                // least one point; otherwise only an error box is shown. A missing series is
+                // treated as no data.
+                if ((info.TestData != null) && info.TestData.Points.ContainsKey(1) && (info.TestData.Points[1].Count != 0))
                 {
                     using (ResultForm form = new ResultForm(info))
                     {
