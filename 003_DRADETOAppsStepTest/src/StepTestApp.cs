@@ -88,7 +88,7 @@ namespace DRADETO.Apps.StepTest
                 "Data Source=" + StepTestDataManager.DBSource + ";Pooling=true;FailIfMissing=false");
             dbConnection.Open();
 
-            var items = StepTestDataManager.LoadHeadPage(index,1);
+            var items = StepTestDataManager.LoadHeadPage(dbConnection, index, 1);
 
             string result = string.Empty;
 
