@@ -342,6 +342,10 @@ namespace DRADETO.Apps.StepTest
             catch { }
             finally
             {
+                if (ReferenceEquals(conn, _SqlConn))
+                {
+                    _SqlConn = null;
+                }
                 conn = null;
             }
         }
@@ -357,6 +361,8 @@ namespace DRADETO.Apps.StepTest
             {
                 SQLiteHelper.DropTable(SqlConn, "StepTestResult");
                 SQLiteHelper.Execute(SqlConn, "VACUUM");
+                ConnectionClose();
+                InitializeDatabase();
             }
         }
         #endregion DB

@@ -29,6 +29,9 @@ namespace Tests.StepTest
             Assert.Equal("mA", loaded.ConfigInfo.CHAUnitName);
             Assert.Equal(before + 1, StepTestDataManager.GetCount());
             StepTestDataManager.ConnectionClose();
+            // A closed shared connection opens again on the next use.
+            Assert.Equal("changed", StepTestDataManager.LoadInfo(guid).RecordNote);
+            StepTestDataManager.ConnectionClose();
         }
     }
 }
