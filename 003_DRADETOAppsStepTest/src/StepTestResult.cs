@@ -167,7 +167,7 @@ namespace DRADETO.Apps.StepTest
         {
             get
             {
-                if (repeatIndex < Count)
+                if (_innerList.ContainsKey(repeatIndex))
                     return (List<double[]>)_innerList[repeatIndex];
                 else
                     return null;
