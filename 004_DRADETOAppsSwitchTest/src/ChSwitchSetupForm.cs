@@ -179,8 +179,9 @@ namespace DRADETO.Apps.SwitchTest
             liSwitchType.Visible = isEnable;
             // Option index 0 is "ON" and index 1 is "OFF", matching the order of OptionsTexts.
             liChannelOpen.SelectedIndex = this.isEnable ? 0 : 1;
-            // Only the displayed text comes from sParams.SwitchType. ChSwitchType is not set here,
-            // so it keeps its default until the user picks a type.
+            // ChSwitchType and the displayed text both start from sParams.SwitchType until the
+            // user picks a type.
+            ChSwitchType = sParams.SwitchType;
             liSwitchType.TailText = SwitchParams.GetSwitchTypeName(sParams.SwitchType);
         }
         #endregion
