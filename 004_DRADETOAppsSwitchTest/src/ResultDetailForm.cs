@@ -510,7 +510,7 @@ namespace DRADETO.Apps.SwitchTest
                         cnt = switchInfo.TestConfig.Repeats;
                         for (index = 0; index < cnt; index++)
                         {
-                            if (switchInfo.TestData.ChaSwitchData[index * 2] != null && index < chaCloseValue.Length)
+                            if (index * 2 < switchInfo.TestData.ChaSwitchData.Count && switchInfo.TestData.ChaSwitchData[index * 2] != null && index < chaCloseValue.Length)
                             {
                                 if (switchInfo.TestData.ChaSwitchData[index * 2].Status == DRADETO.Core.Module.SwitchStatus.Close)
                                     table.SetCellText(chaCloseValue[index], switchInfo.TestData.ChaSwitchData[index * 2].SwitchValue.Format(Controller.Entity.Decimals), clrInfoText);
@@ -518,7 +518,7 @@ namespace DRADETO.Apps.SwitchTest
                                     table.SetCellText(chaOpenValue[index], switchInfo.TestData.ChaSwitchData[index * 2].SwitchValue.Format(Controller.Entity.Decimals), clrInfoText);
                             }
 
-                            if (switchInfo.TestData.ChaSwitchData[index * 2 + 1] != null && index < chaOpenValue.Length)
+                            if (index * 2 + 1 < switchInfo.TestData.ChaSwitchData.Count && switchInfo.TestData.ChaSwitchData[index * 2 + 1] != null && index < chaOpenValue.Length)
                             {
                                 if (switchInfo.TestData.ChaSwitchData[index * 2 + 1].Status == DRADETO.Core.Module.SwitchStatus.Close)
                                     table.SetCellText(chaCloseValue[index], switchInfo.TestData.ChaSwitchData[index * 2 + 1].SwitchValue.Format(Controller.Entity.Decimals), clrInfoText);
@@ -568,7 +568,7 @@ namespace DRADETO.Apps.SwitchTest
                         cnt = switchInfo.TestConfig.Repeats;
                         for (index = 0; index < cnt; index++)
                         {
-                            if (switchInfo.TestData.ChbSwitchData[index * 2] != null && index < chbCloseValue.Length)
+                            if (index * 2 < switchInfo.TestData.ChbSwitchData.Count && switchInfo.TestData.ChbSwitchData[index * 2] != null && index < chbCloseValue.Length)
                             {
                                 if (switchInfo.TestData.ChbSwitchData[index * 2].Status == DRADETO.Core.Module.SwitchStatus.Close)
                                     table.SetCellText(chbCloseValue[index], switchInfo.TestData.ChbSwitchData[index * 2].SwitchValue.Format(Controller.Entity.Decimals), clrInfoText);
@@ -576,7 +576,7 @@ namespace DRADETO.Apps.SwitchTest
                                     table.SetCellText(chbOpenValue[index], switchInfo.TestData.ChbSwitchData[index * 2].SwitchValue.Format(Controller.Entity.Decimals), clrInfoText);
                             }
 
-                            if (switchInfo.TestData.ChbSwitchData[index * 2 + 1] != null && index < chbOpenValue.Length)
+                            if (index * 2 + 1 < switchInfo.TestData.ChbSwitchData.Count && switchInfo.TestData.ChbSwitchData[index * 2 + 1] != null && index < chbOpenValue.Length)
                             {
                                 if (switchInfo.TestData.ChbSwitchData[index * 2 + 1].Status == DRADETO.Core.Module.SwitchStatus.Close)
                                     table.SetCellText(chbCloseValue[index], switchInfo.TestData.ChbSwitchData[index * 2 + 1].SwitchValue.Format(Controller.Entity.Decimals), clrInfoText);

@@ -32,6 +32,18 @@ namespace Tests.SwitchTest
         }
 
         [Fact]
+        public void UpAndDownRecordStoppedAfterOneActionOpens()
+        {
+            SwitchInfo info = new SwitchInfo { Guid = Guid.NewGuid().ToString("N") };
+            info.TestConfig = new SwitchTestConfig(90f, 110f, 10f, 1, 2, true, false, "°C");
+            info.TestData.ChaSwitchData.Add(new SwitchPoint(SwitchStatus.Close, 100.2f));
+            using (ResultDetailForm form = new ResultDetailForm(info))
+            {
+                Assert.StartsWith("100.2", Finger.FindAll<ucTable>(form)[0][2, 1].Text);
+            }
+        }
+
+        [Fact]
         public void RecordWhoseFirstLegDidNotActOpensWithTheLegThatDid()
         {
             SwitchTestConfig config = new SwitchTestConfig(20f, 150f, 0.2f, 0, 2, true, false, "°C");
