@@ -187,10 +187,13 @@ namespace DRADETO.Apps.SwitchTest
             try
             {
                 // There is no fallback for TempStart or TempEnd. If that lookup yields a value
-                // that float.Parse cannot accept, loading stops here and every field keeps its
-                // initializer. Parsing also depends on the current culture.
-                _tempStart = float.Parse(Profile.GetValue(SectionName, "TempStart"));
-                _tempEnd = float.Parse(Profile.GetValue(SectionName, "TempEnd"));
+                // that cannot be parsed, the field stays NaN and loading continues.
+                // Parsing also depends on the current culture.
+                float temp;
+                if (float.TryParse(Profile.GetValue(SectionName, "TempStart"), out temp))
+                    _tempStart = temp;
+                if (float.TryParse(Profile.GetValue(SectionName, "TempEnd"), out temp))
+                    _tempEnd = temp;
                 _controlSpeed = float.Parse(Profile.GetValue(SectionName, "ControlSpeed", "60"));
                 _stroke = int.Parse(Profile.GetValue(SectionName, "Stroke", "0"));
                 _repeats = int.Parse(Profile.GetValue(SectionName, "Repeats", "1"));
