@@ -112,7 +112,7 @@ namespace DRADETO.Apps.TemperatureControlDataLogging
             {
                 lock (syncObj)
                 {
-                    if (Buffer.Count > 0)
+                    if (Writer != null && Buffer.Count > 0)
                     {
                         // The timer is stopped while writing so ticks do not queue up behind the
                         // lock.
@@ -164,6 +164,8 @@ namespace DRADETO.Apps.TemperatureControlDataLogging
             {
                 if (disposing)
                 {
+                    lock (syncObj)
+                    {
                     if (WriteTimer != null)
                     {
                         WriteTimer.Change(Timeout.Infinite, Timeout.Infinite);
@@ -177,6 +179,7 @@ namespace DRADETO.Apps.TemperatureControlDataLogging
                         // to keep them.
                         Writer.Close();
                         Writer = null;
+                    }
                     }
                 }
             }
