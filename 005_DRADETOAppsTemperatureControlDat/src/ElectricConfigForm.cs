@@ -208,8 +208,10 @@ namespace DRADETO.Apps.TemperatureControlDataLogging
             }
 
             // The scroll range is set from the laid-out height. The page size is the panel height
-            // and the maximum is where the last visible row ended.
-            pnlList.SetScrollInfo(new SelreFen.OS.SCROLLINFO(pnlList.Height, 0, nextTop));
+            // and the maximum is the full height of the rows, measured from the top of the list.
+            // The position is kept, as the rows were placed at -position.
+            int pos = pnlList.GetScrollInfo().nPos;
+            pnlList.SetScrollInfo(new SelreFen.OS.SCROLLINFO(pos, pnlList.Height, 0, nextTop + pos));
 
             ResumeLayout(performLayout);
         }
