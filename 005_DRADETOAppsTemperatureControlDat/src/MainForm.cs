@@ -269,8 +269,8 @@ namespace DRADETO.Apps.TemperatureControlDataLogging
             // Values from the screen go back into the profile before it is written. Temperatures
             // are converted back to Celsius.
             _SettingProfile.IsStartTemUseCurrentValue = _isStartTemUseCurrent;
-            _SettingProfile.StartTem = TemperatureUnit.ConvertToCelsius(_startTem, Controller.Entity.TemperatureUnit);
-            _SettingProfile.EndTem = TemperatureUnit.ConvertToCelsius(_endTem, Controller.Entity.TemperatureUnit);
+            _SettingProfile.StartTem = TemperatureUnit.ConvertToCelsius(_startTem, SystemSettings.SystemTemperatureUnit);
+            _SettingProfile.EndTem = TemperatureUnit.ConvertToCelsius(_endTem, SystemSettings.SystemTemperatureUnit);
             _SettingProfile.Interval = _interval;
             _SettingProfile.DwellTime = _dwellTime;
             _SettingProfile.IsFluctuationEnable = _isFluctuationEnable;
