@@ -33,7 +33,8 @@ namespace DRADETO.Apps.TemperatureControlDataLogging
             Bitmap bitmap = null;
             // A missing image leaves the picture empty instead of throwing.
             if (File.Exists(dataInfo.DataImagePath))
-                bitmap = new Bitmap(dataInfo.DataImagePath);
+                using (Bitmap source = new Bitmap(dataInfo.DataImagePath))
+                    bitmap = new Bitmap(source);
             _ConnectionDiagramPicture = new ucPictureBox();
             _ConnectionDiagramPicture.Location = new Point(0, 0);
             _ConnectionDiagramPicture.Size = new Size(540, 480);
@@ -64,6 +65,10 @@ namespace DRADETO.Apps.TemperatureControlDataLogging
             if (disposing && (components != null))
             {
                 components.Dispose();
+            }
+            if (disposing && _ConnectionDiagramPicture != null && _ConnectionDiagramPicture.Image != null)
+            {
+                _ConnectionDiagramPicture.Image.Dispose();
             }
             base.Dispose(disposing);
         }
