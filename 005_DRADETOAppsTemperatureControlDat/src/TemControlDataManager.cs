@@ -216,6 +216,7 @@ namespace DRADETO.Apps.TemperatureControlDataLogging
             catch { }
             finally
             {
+                if (ReferenceEquals(conn, _SqlConn)) _SqlConn = null;
                 conn = null;
             }
         }
