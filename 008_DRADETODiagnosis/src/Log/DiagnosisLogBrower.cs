@@ -169,8 +169,11 @@ namespace DRADETO.Diagnosis.Log
                     count++;
 
                 _OffsetFromEnd -= 1;
-                if (-_OffsetFromEnd >= _Reader.BaseStream.Length)
+                if (-_OffsetFromEnd > _Reader.BaseStream.Length)
+                {
+                    _Reader.BaseStream.Seek(0, SeekOrigin.Begin);
                     break;
+                }
                 _Reader.BaseStream.Seek(_OffsetFromEnd, SeekOrigin.End);
             }
 
