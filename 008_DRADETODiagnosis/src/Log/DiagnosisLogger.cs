@@ -221,10 +221,18 @@ namespace DRADETO.Diagnosis.Log
                         File.Delete(name);
                     // The writer must be closed before the move, or the file is still in use.
                     _Writer.Close();
-                    fi.MoveTo(name);
+                    try
+                    {
+                        fi.MoveTo(name);
+                    }
+                    catch (IOException)
+                    {
+                        // log.txt is still in use elsewhere; entries go on at its end and the roll is tried again later.
+                        SystemSettings.NotificationRollBackupIndex--;
+                    }
                     Encoding encoding = new UTF8Encoding(false);
-                    // log.txt is recreated empty for the following entries.
-                    _Writer = new StreamWriter(_fileName, false, encoding);
+                    // log.txt is reopened for the following entries; after a move it starts empty.
+                    _Writer = new StreamWriter(_fileName, true, encoding);
                     _Writer.AutoFlush = true;
                 }
             }
