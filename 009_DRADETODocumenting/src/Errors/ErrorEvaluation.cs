@@ -38,11 +38,11 @@ namespace DRADETO.Documenting.Errors
                 double errOffest = 0;
                 if (errToleranceLow > 0)
                 {
-                    errOffest = errToleranceHigh - errToleranceLow;
+                    errOffest = (errToleranceHigh + errToleranceLow) / 2;
                 }
                 else
                 {
-                    errOffest = errToleranceLow - errToleranceHigh;
+                    errOffest = (errToleranceLow + errToleranceHigh) / 2;
                 }
                 return errValue > errOffest ? (errValue - errOffest) / (errToleranceHigh - errOffest) : (errValue - errOffest) / (errToleranceLow - errOffest);
             }
