@@ -126,7 +126,7 @@ namespace DRADETO.FieldBus.HART.DataLink
                 {
                     dataBuffer = new Byte[DLinkParam.RequestDataHeads.Length + buffer.Length];
                     System.Array.Copy(DLinkParam.RequestDataHeads, dataBuffer, DLinkParam.RequestDataHeads.Length);
-                    System.Array.Copy(buffer, 0, dataBuffer, 8, buffer.Length);
+                    System.Array.Copy(buffer, 0, dataBuffer, DLinkParam.RequestDataHeads.Length, buffer.Length);
                 }
                 else
                 {
@@ -203,7 +203,7 @@ namespace DRADETO.FieldBus.HART.DataLink
                 {
                     dataBuffer = new Byte[DLinkParam.RequestDataHeads.Length + buffer.Length];
                     System.Array.Copy(DLinkParam.RequestDataHeads, dataBuffer, DLinkParam.RequestDataHeads.Length);
-                    System.Array.Copy(buffer, 0, dataBuffer, 8, buffer.Length);
+                    System.Array.Copy(buffer, 0, dataBuffer, DLinkParam.RequestDataHeads.Length, buffer.Length);
                 }
                 else
                 {
