@@ -36,6 +36,11 @@ namespace Tests.FieldBus
             for (int i = 5; i < buffer.Length - 1; i++) check ^= buffer[i];
             Assert.Equal(check, buffer[buffer.Length - 1]);
 
+            // A request frame parses back with all its data bytes.
+            HartFrame parsed = HartFrame.Parse(buffer, 0, buffer.Length, request);
+            Assert.NotNull(parsed);
+            Assert.Equal(request.Data, parsed.Data);
+
             // The same bytes as a response to it parse; with the check byte changed they do not.
             byte[] reply = new byte[] { 0xFF, 0xFF, 0xFF, 0x06, 0x00, 0x00, 0x02, 0x00, 0x00, 0x00 };
             for (int i = 3; i < reply.Length - 1; i++) reply[reply.Length - 1] ^= reply[i];

@@ -458,7 +458,7 @@ namespace DRADETO.FieldBus.HART
                                             // The top two address bits (master and burst) are
                                             // masked off before comparing with the sent address,
                                             // so only responses to our request are kept.
-                                            if ((frame.Address[0] & 0x3F) != hart_frame_send.Address[0] ||
+                                            if ((frame.Address[0] & 0x3F) != (hart_frame_send.Address[0] & 0x3F) ||
                                                  frame.Address[1] != hart_frame_send.Address[1] ||
                                                  frame.Address[2] != hart_frame_send.Address[2] ||
                                                  frame.Address[3] != hart_frame_send.Address[3] ||
@@ -599,7 +599,7 @@ namespace DRADETO.FieldBus.HART
                     //响应数据域
                     case RCVState.RCV_DATA:
                         if (frame.Data == null)
-                            frame.Data = new byte[Math.Max(0, frame.ByteCount - 2)];
+                            frame.Data = new byte[frame.DataCount];
 
                         if (frame.Command == 31 && !sdcFrameFlag) /*hart7扩展bytes*/
                         {
@@ -635,9 +635,9 @@ namespace DRADETO.FieldBus.HART
                         parity_temp ^= u8_data;
                         field_idx++;
 
-                        // Ends the data field after ByteCount - 2 bytes, so request frames, which
-                        // have no status bytes, stop two bytes short.
-                        if (field_idx >= (frame.ByteCount - 2))
+                        // Ends the data field after DataCount bytes, which excludes the status
+                        // bytes only for frames that carry them.
+                        if (field_idx >= frame.DataCount)
                         {
                             field_idx = 0;
                             rcv_state = RCVState.RCV_CHK;
