@@ -53,6 +53,7 @@ namespace DRADETO.FieldBus.HARTDD.Parser.Common
         public EnumParam(string name, string label, ushort size, StoreType storeage)
             : base(name, label, size, storeage)
         {
+            this.size = size;
             if (this.size > 4)
                 this.size = 4;
         }
