@@ -22,9 +22,9 @@ namespace DRADETO.FieldBus.HARTDD.Parser.Common
 
         public override byte[] ToBigEndianBytes()
         {
-            // The value is widened to short first, so two sign-extended bytes are returned; for
-            // example, -2 becomes FF FE after the reverse.
-            byte[] btarr = BitConverter.GetBytes((short)value);
+            // The value is returned as its single two's complement byte; for
+            // example, -2 becomes FE.
+            byte[] btarr = new byte[] { (byte)value };
             Array.Reverse(btarr);
             return btarr;
         }
