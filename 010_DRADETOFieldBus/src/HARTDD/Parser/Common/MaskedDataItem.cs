@@ -131,9 +131,9 @@ namespace DRADETO.FieldBus.HARTDD.Parser.Common
             if (isReplyPacket)
             {
                 Byte[] temp = new Byte[4];
-                // Copies Size bytes into the start of a 4-byte buffer; after reversing, the value
-                // ends up in the high bytes for Size below 4.
-                Array.Copy(bigEndianBytes, startIndex, temp, 0, Size);
+                // Copies Size bytes into the end of a 4-byte buffer; after reversing, the value
+                // ends up in the low bytes.
+                Array.Copy(bigEndianBytes, startIndex, temp, 4 - Size, Size);
                 Array.Reverse(temp);
                 UInt32 tempVal = BitConverter.ToUInt32(temp, 0);
 
@@ -148,11 +148,10 @@ namespace DRADETO.FieldBus.HARTDD.Parser.Common
                     Byte[] paramOldValBytes = paramArray[i].ToBigEndianBytes();
                     Array.Reverse(paramOldValBytes);
 
-                    // ANDs the extracted field into the param's current bytes, so bits can be
-                    // cleared but never set.
+                    // Writes the extracted field into the param's current bytes.
                     for (int j = 0; j < paramOldValBytes.Length && j < valBytes.Length && j < Size; j++)
                     {
-                        paramOldValBytes[j] &= valBytes[j];
+                        paramOldValBytes[j] = valBytes[j];
                     }
 
                     Array.Reverse(paramOldValBytes);
@@ -198,7 +197,7 @@ namespace DRADETO.FieldBus.HARTDD.Parser.Common
             // The sum has to reduce to 0xFF, otherwise the size is 0; 0xFF itself gives 1.
             while (maskSum > 0xFF)
             {
-                maskSum = (maskSum % 0xFF);
+                maskSum >>= 8;
                 result++;
             }
 
