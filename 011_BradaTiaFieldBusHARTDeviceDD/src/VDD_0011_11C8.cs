@@ -619,11 +619,19 @@ namespace BradaTia.FieldBus.HART.Device.DD
         private HartError WriteBiasValue(float value)
         {
             // Both reads must happen before the write. The trim value cached here and the fresh PV
-            // below are the two inputs of the offset formula. Their error results are not checked,
-            // so the formula uses whatever the cached trim and preVal hold after the calls.
-            ReadBiasValue();
+            // below are the two inputs of the offset formula. If either read fails, its error is
+            // returned and nothing is written.
+            var err = ReadBiasValue();
+            if (!HartError.IsNullOrNoError(err) && !err.IsWarning)
+            {
+                return err;
+            }
             float preVal = 0f;
-            ReadPV(true, out preVal);
+            err = ReadPV(true, out preVal);
+            if (!HartError.IsNullOrNoError(err) && !err.IsWarning)
+            {
+                return err;
+            }
 
             DebugEx.TraceLine(string.Format("PV = {0}", preVal));
 
