@@ -184,12 +184,12 @@ namespace BradaTia.FieldBus.HART.Device.DD
                 // nothing.
                 switch ((rcvFrame.Data[0] << 8) | rcvFrame.Data[1])
                 {
-                    // 6148 = 0x1804.
-                    case 6148:
+                    // 6164 = 0x1814, the second byte that WriteSensorType sends.
+                    case 6164:
                         _iSensor_Type_01.Value = rcvFrame.Data[2];
                         _iSensor_Type_01.Status = HValueStatus.Good;
                         break;
-                    case 6404:
+                    case 6420:
                         _iSensor_Type_02.Value = rcvFrame.Data[2];
                         _iSensor_Type_02.Status = HValueStatus.Good;
                         break;
@@ -879,9 +879,7 @@ namespace BradaTia.FieldBus.HART.Device.DD
         }
 
         /// <summary>
-        /// Sets trim mode 0 for sensor 1 and then assigns 0 to the single trim point. That
-        /// assignment goes through WriteBiasValue, which sends mode 0 again, waits 500 ms and reads
-        /// the device twice before writing.
+        /// Sets trim mode 0 for sensor 1 and then writes 0 directly as the single trim point.
         /// </summary>
         public override Byte SensorTrimRestore01
         {
@@ -891,7 +889,11 @@ namespace BradaTia.FieldBus.HART.Device.DD
 
                 ManagerPropertyHartError("SensorTrimRestore01", returnError, true);
                 // This runs even if SetTrimMode reported an error.
-                SensorTrimSinglePoint01 = 0.0f;
+                _iSensor_Trim_Single_Point_01.Status = HValueStatus.Updating;
+                List<Byte> wDataList = new List<Byte>() { 0x18, 0x0A };
+                wDataList.AddRange(Hart.FloatToBytes(0.0f));
+                returnError = SendCommand(171, wDataList.ToArray());
+                ManagerPropertyHartError("SensorTrimSinglePoint01", returnError, true);
             }
         }
 
@@ -904,7 +906,11 @@ namespace BradaTia.FieldBus.HART.Device.DD
                
 
                 ManagerPropertyHartError("SensorTrimRestore02", returnError, true);
-                SensorTrimSinglePoint02 = 0.0f;
+                _iSensor_Trim_Single_Point_02.Status = HValueStatus.Updating;
+                List<Byte> wDataList = new List<Byte>() { 0x19, 0x0A };
+                wDataList.AddRange(Hart.FloatToBytes(0.0f));
+                returnError = SendCommand(171, wDataList.ToArray());
+                ManagerPropertyHartError("SensorTrimSinglePoint02", returnError, true);
             }
         }
 
