@@ -10,10 +10,10 @@ namespace BradaTia.FieldBus.HART.Device.DD
     public class VDD_0014_38:HartTemperatureTransmitterDevice
     {
         #region Fields
-        protected HValueStatus<byte> _iMeasurement_Type;
-        protected HValueStatus<byte> _iMeter_Option;
-        protected HValueStatus<float> _iRTD_Factor;
-        protected HValueStatus<float> _iAbs_Max_Value;
+        protected HValueStatus<byte> _iMeasurement_Type = new HValueStatus<byte>();
+        protected HValueStatus<byte> _iMeter_Option = new HValueStatus<byte>();
+        protected HValueStatus<float> _iRTD_Factor = new HValueStatus<float>();
+        protected HValueStatus<float> _iAbs_Max_Value = new HValueStatus<float>();
         private Dictionary<byte, string> supportSensors01 = new Dictionary<byte, string>()
         {
             { 0,"Ohms"},

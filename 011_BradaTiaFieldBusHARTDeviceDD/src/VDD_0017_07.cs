@@ -12,10 +12,10 @@ namespace BradaTia.FieldBus.HART.Device.DD
     /// </summary>
     public class VDD_0017_07 : HartTemperatureTransmitterDevice
     {
-        protected HValueStatus<byte> _iMeasurement_Type;
-        protected HValueStatus<byte> _iMeter_Option;
-        protected HValueStatus<float> _iRTD_Factor;
-        protected HValueStatus<float> _iAbs_Max_Value;
+        protected HValueStatus<byte> _iMeasurement_Type = new HValueStatus<byte>();
+        protected HValueStatus<byte> _iMeter_Option = new HValueStatus<byte>();
+        protected HValueStatus<float> _iRTD_Factor = new HValueStatus<float>();
+        protected HValueStatus<float> _iAbs_Max_Value = new HValueStatus<float>();
 
         public VDD_0017_07(Hart hart, UniqueIdentifier uniqIdentifier)
             : base(hart, uniqIdentifier)

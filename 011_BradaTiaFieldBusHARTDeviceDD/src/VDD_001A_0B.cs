@@ -9,12 +9,12 @@ namespace BradaTia.FieldBus.HART.Device.DD
     public class VDD_001A_0B : HartTemperatureTransmitterDevice
     {
         #region [var] Bias,Input,Output
-        protected HValueStatus<float> _iSensor_Bias_01;
-        protected HValueStatus<float> _iSensor_Bias_02;
-        protected HValueStatus<byte> _iSensor_Input_Unit_01;
-        protected HValueStatus<byte> _iSensor_Input_Unit_02;
-        protected HValueStatus<byte> _iSensor_Output_Unit_01;
-        protected HValueStatus<byte> _iSensor_Output_Unit_02;
+        protected HValueStatus<float> _iSensor_Bias_01 = new HValueStatus<float>();
+        protected HValueStatus<float> _iSensor_Bias_02 = new HValueStatus<float>();
+        protected HValueStatus<byte> _iSensor_Input_Unit_01 = new HValueStatus<byte>();
+        protected HValueStatus<byte> _iSensor_Input_Unit_02 = new HValueStatus<byte>();
+        protected HValueStatus<byte> _iSensor_Output_Unit_01 = new HValueStatus<byte>();
+        protected HValueStatus<byte> _iSensor_Output_Unit_02 = new HValueStatus<byte>();
         #endregion
 
         private Dictionary<byte, string> supportSensors;

@@ -15,9 +15,9 @@ namespace BradaTia.FieldBus.HART.Device.DD
     public class VDD_001A_0D : HartTemperatureTransmitterDevice
     {
         #region ...Variables...
-        protected HValueStatus<float> _iSensor_Bias_01;
-        protected HValueStatus<byte> _iSensor_Input_Unit_01;
-        protected HValueStatus<byte> _iSensor_Output_Unit_01;       
+        protected HValueStatus<float> _iSensor_Bias_01 = new HValueStatus<float>();
+        protected HValueStatus<byte> _iSensor_Input_Unit_01 = new HValueStatus<byte>();
+        protected HValueStatus<byte> _iSensor_Output_Unit_01 = new HValueStatus<byte>();       
 
         private Dictionary<byte, string> supportSensors = null;
         private Dictionary<byte, string> supportWires1 = null;
