@@ -15,7 +15,7 @@ namespace BradaTia.FieldBus.HART.Device.DD
     public class VDD_0017_09_02 : HartTemperatureTransmitterDevice
     {
         #region Attributes
-        protected HValueStatus<byte> _iLinear_Mode;
+        protected HValueStatus<byte> _iLinear_Mode = new HValueStatus<byte>();
         protected Dictionary<byte, string> d;
         private Dictionary<byte, string> supportWires1;
         private Dictionary<byte, string> supportCJCTypes01;
@@ -458,7 +458,7 @@ namespace BradaTia.FieldBus.HART.Device.DD
                 {
                     return SensorClass.Thermocouple;
                 }
-                else if ((sensorType >= 9 && sensorType <= 10) || sensorType == 13)
+                else if ((sensorType >= 9 && sensorType <= 11) || sensorType == 13)
                 {
                     return SensorClass.RTD;
                 }
