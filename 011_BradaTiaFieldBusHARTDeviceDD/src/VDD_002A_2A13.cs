@@ -19,12 +19,12 @@ namespace BradaTia.FieldBus.HART.Device.DD
         /// <summary>
         /// sensor lower range limit
         /// </summary>
-        private HValueStatus<float> _iSensor_Trim_Lower_Limit_Range;
+        private HValueStatus<float> _iSensor_Trim_Lower_Limit_Range = new HValueStatus<float>();
 
         /// <summary>
         /// sensor upper range limit
         /// </summary>
-        private HValueStatus<float> _iSensor_Trim_Upper_Limit_Range;
+        private HValueStatus<float> _iSensor_Trim_Upper_Limit_Range = new HValueStatus<float>();
 
         Dictionary<byte, string> supportSensors;
         /// <summary>
@@ -566,7 +566,7 @@ namespace BradaTia.FieldBus.HART.Device.DD
                     {
                         return this._iSensor_Type_02.Value != 0;
                     }
-                    else
+                    else if (SensorClassType01 != SensorClass.THERMOCOUPLE)
                     {
                         return false;
                     }
@@ -982,7 +982,7 @@ namespace BradaTia.FieldBus.HART.Device.DD
                 //写完type2后正常设置2线制和diff2wire，STT3000 BUG
                 if (this.SensorClassType01 == SensorClass.TEMPERATURE_RESISTANCE || this.SensorClassType01 == SensorClass.TEMPERATURE_RESISTANCE_2)
                 {
-                    if (this._iSensor_Class_Type_02.Value == 0)
+                    if (this._iSensor_Type_02.Value == 0)
                     {
                         this.Wires01 = 0x02;
                     }
@@ -993,11 +993,11 @@ namespace BradaTia.FieldBus.HART.Device.DD
                 }
                 else
                 {
-                    if (this._iSensor_Class_Type_02.Value > 0)
+                    if (this._iSensor_Type_02.Value > 0)
                     {
                         this.Wires01 = 0x05;
                     }
-                    else if (this._iSensor_Class_Type_02.Value == 0 && this._iWire_01.Value == 0x05)
+                    else if (this._iSensor_Type_02.Value == 0 && this._iWire_01.Value == 0x05)
                     {
                         this.Wires01 = 0x02;
                     }
@@ -1011,7 +1011,7 @@ namespace BradaTia.FieldBus.HART.Device.DD
                 Thread.Sleep(500);
                 // External Pt100 cold-junction types (0x02, 0x04) need the second input, so once
                 // sensor 2 is in use the CJC type is switched to Internal.
-                if (this._iSensor_Class_Type_02.Value != 0 && (this._iCJC_Type_01.Value == 0x02 || this._iCJC_Type_01.Value == 0x04))
+                if (this._iSensor_Type_02.Value != 0 && (this._iCJC_Type_01.Value == 0x02 || this._iCJC_Type_01.Value == 0x04))
                 {
                     this.CJCType01 = 0x01;
                 }
@@ -1132,8 +1132,7 @@ namespace BradaTia.FieldBus.HART.Device.DD
         {
             HartError error = HartError.NoError;
             // The case labels are the same numbers as the hex codes the callers pass (0xc8 = 200
-            // and so on). 0xfc and 0xfe match no case, so reading the single trim points sends
-            // nothing and returns the cached value.
+            // and so on), including 0xfc = 252 and 0xfe = 254 for the single trim points.
             switch (transactionNo)
             {
                 case 200:
@@ -1159,6 +1158,14 @@ namespace BradaTia.FieldBus.HART.Device.DD
                 case 250:
                     _iSensor_Trim_Upper_Limit_Range.Status = HValueStatus.Invalid;
                     error = this.SendCommand(0x9c, (byte)250);
+                    break;
+                case 252:
+                    _iSensor_Trim_Single_Point_01.Status = HValueStatus.Invalid;
+                    error = this.SendCommand(0x9c, (byte)252);
+                    break;
+                case 254:
+                    _iSensor_Trim_Single_Point_02.Status = HValueStatus.Invalid;
+                    error = this.SendCommand(0x9c, (byte)254);
                     break;                       
                 default:
                     break;
