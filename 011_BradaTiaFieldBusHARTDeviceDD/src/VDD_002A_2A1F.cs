@@ -15,8 +15,8 @@ namespace BradaTia.FieldBus.HART.Device.DD
     {
 
         //DD特有的变量
-        private HValueStatus<float> _iSensor_Trim_Lower_Limit_Range;
-        private HValueStatus<float> _iSensor_Trim_Upper_Limit_Range;
+        private HValueStatus<float> _iSensor_Trim_Lower_Limit_Range = new HValueStatus<float>();
+        private HValueStatus<float> _iSensor_Trim_Upper_Limit_Range = new HValueStatus<float>();
 
         private Dictionary<byte, string> supportSensors;
         private Dictionary<byte, string> supportSensors02;
@@ -551,7 +551,8 @@ namespace BradaTia.FieldBus.HART.Device.DD
         {
             get
             {
-                if (this.iSensor_Type_01.IsGood && this.iWire_01.IsGood && this.iSensor_Type_02.IsGood)
+                if (this.iSensor_Type_01.IsGood && this.iWire_01.IsGood && this.iSensor_Type_02.IsGood
+                    && this.SensorClassType01 != SensorClass.Thermocouple)
                 {
                     return (this.SensorClassType01 == SensorClass.RTD || this.SensorClassType01 == SensorClass.Resistance)
                         && (this.iWire_01.Value == (byte)Wire.DifferentTwo || this.iWire_01.Value == (byte)Wire.Two)
@@ -1137,6 +1138,14 @@ namespace BradaTia.FieldBus.HART.Device.DD
                     this._iSensor_Trim_Upper_Limit_Range.Status = HValueStatus.Waiting;
                     error = this.SendCommand(0x9c, new byte[] { 250 });//传感器校正上限值范围  
                     break;
+                case 252:
+                    this._iSensor_Trim_Single_Point_01.Status = HValueStatus.Waiting;
+                    error = this.SendCommand(0x9c, new byte[] { 252 });
+                    break;
+                case 254:
+                    this._iSensor_Trim_Single_Point_02.Status = HValueStatus.Waiting;
+                    error = this.SendCommand(0x9c, new byte[] { 254 });
+                    break;
                 // Codes not listed here send no request, return NoError, and leave the field
                 // unchanged.
                 default:
@@ -1225,9 +1234,8 @@ namespace BradaTia.FieldBus.HART.Device.DD
                 }
                 else
                 {
-                    // The getter sends command 156 with code 252, but ReadSensorTrimInfo has no
-                    // case for 252 or 254. It sends nothing and returns the cached value as it
-                    // stands.
+                    // The getter sends command 156 with code 252 and returns the value parsed
+                    // from the reply.
                     Trim_Val_01 = this.SensorTrimSinglePoint01;
                 }
                 if (this._iSensor_Trim_Single_Point_02.IsGood)
