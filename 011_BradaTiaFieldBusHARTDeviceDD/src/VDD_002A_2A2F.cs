@@ -518,17 +518,17 @@ namespace BradaTia.FieldBus.HART.Device.DD
                                 break;
                         }
                         break;
-                    // A CJC type write echoes the type in byte 2, the same position as in the 1026
-                    // reply.
+                    // A CJC type write echoes the type in byte 1, one byte earlier than in the
+                    // 1026 reply.
                     case 1155:
                         switch (rcvFrame.Data[0])
                         {
                             case 0:
-                                _iCJC_Type_01.Value = rcvFrame.Data[2];
+                                _iCJC_Type_01.Value = rcvFrame.Data[1];
                                 _iCJC_Type_01.Status = HValueStatus.Good;
                                 break;
                             case 1:
-                                _iCJC_Type_02.Value = rcvFrame.Data[2];
+                                _iCJC_Type_02.Value = rcvFrame.Data[1];
                                 _iCJC_Type_02.Status = HValueStatus.Good;
                                 break;
                         }
