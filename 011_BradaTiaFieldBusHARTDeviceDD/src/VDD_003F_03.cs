@@ -9,13 +9,13 @@ namespace BradaTia.FieldBus.HART.Device.DD
 {
     public class VDD_003F_03 : HartTemperatureTransmitterDevice
     {
-        protected HValueStatus<byte> _iLinear_Mode;
-        protected HValueStatus<byte> _iMeter_Option;
-        protected HValueStatus<byte> _iBreak_Detection;
-        protected HValueStatus<float> _iSensor_Trim_X0;
-        protected HValueStatus<float> _iSensor_Trim_X1;
-        protected HValueStatus<float> _iSensor_Trim_X2;
-        protected HValueStatus<float> _iSensor_Trim_X3;
+        protected HValueStatus<byte> _iLinear_Mode = new HValueStatus<byte>();
+        protected HValueStatus<byte> _iMeter_Option = new HValueStatus<byte>();
+        protected HValueStatus<byte> _iBreak_Detection = new HValueStatus<byte>();
+        protected HValueStatus<float> _iSensor_Trim_X0 = new HValueStatus<float>();
+        protected HValueStatus<float> _iSensor_Trim_X1 = new HValueStatus<float>();
+        protected HValueStatus<float> _iSensor_Trim_X2 = new HValueStatus<float>();
+        protected HValueStatus<float> _iSensor_Trim_X3 = new HValueStatus<float>();
 
         /// <summary>
         /// Sensor 1 type codes: 0x00 to 0x07 are resistive, 0x40 is mV and 0x41 to 0x4C are
@@ -660,12 +660,14 @@ namespace BradaTia.FieldBus.HART.Device.DD
         }
         /// <summary>
         /// Index 0 and 1 are the lower and upper points of sensor 1, and 2 and 3 those of sensor 2.
-        /// Only the error of the last command sent is returned, so an earlier failure in the
-        /// sequence is lost when a later one succeeds.
+        /// A failed write of the requested point is returned; otherwise only the error of the
+        /// last command sent is returned, so an earlier failure of another point's write is lost
+        /// when a later one succeeds.
         /// </summary>
         private HartError WriteTrimPoint(byte index, float refValue)
         {
             HartError err = HartError.NoError;
+            HartError pointErr = HartError.NoError;
             float realValue = float.NaN;
             // The branch below depends on the second-sensor code, so that code is read from the
             // device first if it is not marked good.
@@ -701,6 +703,7 @@ namespace BradaTia.FieldBus.HART.Device.DD
                         data.AddRange(Hart.FloatToBytes(realValue));
                         data.AddRange(Hart.FloatToBytes(refValue));
                         err = base.SendCommand(0xC6, data.ToArray());
+                        pointErr = err;
                         System.Threading.Thread.Sleep(500);
 
                         data.Clear();
@@ -743,6 +746,7 @@ namespace BradaTia.FieldBus.HART.Device.DD
                         data.AddRange(Hart.FloatToBytes(realValue));
                         data.AddRange(Hart.FloatToBytes(refValue));
                         err = base.SendCommand(0xC6, data.ToArray());
+                        pointErr = err;
                         System.Threading.Thread.Sleep(500);
 
                         data.Clear();
@@ -785,6 +789,7 @@ namespace BradaTia.FieldBus.HART.Device.DD
                         data.AddRange(Hart.FloatToBytes(realValue));
                         data.AddRange(Hart.FloatToBytes(refValue));
                         err = base.SendCommand(0xC6, data.ToArray());
+                        pointErr = err;
                         System.Threading.Thread.Sleep(500);
 
                         data.Clear();
@@ -845,6 +850,7 @@ namespace BradaTia.FieldBus.HART.Device.DD
                         data.AddRange(Hart.FloatToBytes(realValue));
                         data.AddRange(Hart.FloatToBytes(refValue));
                         err = base.SendCommand(0xC6, data.ToArray());
+                        pointErr = err;
                         System.Threading.Thread.Sleep(500);
 
                         data.Clear();
@@ -872,6 +878,10 @@ namespace BradaTia.FieldBus.HART.Device.DD
                         err = base.SendCommand(0xC6, data.ToArray());
                         break;
                 }
+            }
+            if (!HartError.IsNullOrNoError(pointErr) && !pointErr.IsWarning)
+            {
+                err = pointErr;
             }
             return err;
         }
