@@ -71,19 +71,22 @@ namespace BradaTia.FieldBus.HART.Device.DD
             byte type = 0xFF;
             byte wire = 0xFF;
 
-            // When neither value is Good, only the type is taken from the property and wire stays
-            // 0xFF. When only the wire is not Good, type stays 0xFF instead.
+            // A value that is not Good is taken from its property; a Good one from the cache.
             if (!_iSensor_Type_01.IsGood)
             {
                 type = SensorType01;
             }
-            else if (!_iWire_01.IsGood)
+            else
+            {
+                type = _iSensor_Type_01.Value;
+            }
+
+            if (!_iWire_01.IsGood)
             {
                 wire = Wires01;
             }
             else
             {
-                type = _iSensor_Type_01.Value;
                 wire = _iWire_01.Value;
             }
 
