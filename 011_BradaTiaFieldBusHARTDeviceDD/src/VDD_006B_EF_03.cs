@@ -17,11 +17,11 @@ namespace BradaTia.FieldBus.HART.Device.DD
     /// </summary>
     public class VDD_006B_EF_03 : HartTemperatureTransmitterDevice
     {
-        protected HValueStatus<byte> _iSensor_Mode;
-        protected HValueStatus<UInt16> _iPtx_Value;
-        protected HValueStatus<byte>   _iPot_Value;
-        protected HValueStatus<byte> _iTemperature_Unit;
-        protected HValueStatus<float> _iCJC_Offset_Value;
+        protected HValueStatus<byte> _iSensor_Mode = new HValueStatus<byte>();
+        protected HValueStatus<UInt16> _iPtx_Value = new HValueStatus<UInt16>();
+        protected HValueStatus<byte>   _iPot_Value = new HValueStatus<byte>();
+        protected HValueStatus<byte> _iTemperature_Unit = new HValueStatus<byte>();
+        protected HValueStatus<float> _iCJC_Offset_Value = new HValueStatus<float>();
 
         protected Dictionary<byte, string> supportSensors01;
         protected Dictionary<byte, string> supportSensors02;
@@ -899,6 +899,12 @@ namespace BradaTia.FieldBus.HART.Device.DD
         {
             if (sensorNo == 1)
             {
+                if (!this._iSensor_2Wire_Offset_02.IsGood)
+                {
+                    HartError err = this.ReadSensorInfo();
+                    this.ManagerPropertyHartError("Sensor2WireOffset01", err);
+                }
+
                 this._iSensor_2Wire_Offset_01.Status = HValueStatus.Bad;
                 this._iSensor_2Wire_Offset_02.Status = HValueStatus.Bad;
 
@@ -910,6 +916,12 @@ namespace BradaTia.FieldBus.HART.Device.DD
             }
             else if (sensorNo == 2)
             {
+                if (!this._iSensor_2Wire_Offset_01.IsGood)
+                {
+                    HartError err = this.ReadSensorInfo();
+                    this.ManagerPropertyHartError("Sensor2WireOffset02", err);
+                }
+
                 this._iSensor_2Wire_Offset_01.Status = HValueStatus.Bad;
                 this._iSensor_2Wire_Offset_02.Status = HValueStatus.Bad;
 
@@ -957,6 +969,12 @@ namespace BradaTia.FieldBus.HART.Device.DD
         protected HartError ResetTemperatureOffset()
         {
             List<byte> buffer = new List<byte>();
+
+            if (!this._iTemperature_Unit.IsGood)
+            {
+                HartError err = this.ReadSensorInfo();
+                this.ManagerPropertyHartError("SensorTrimRestore01", err);
+            }
 
             buffer.Add(this._iTemperature_Unit.Value);
             buffer.AddRange(Hart.FloatToBytes(0));
