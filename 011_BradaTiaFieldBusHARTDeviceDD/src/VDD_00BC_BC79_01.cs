@@ -394,10 +394,9 @@ namespace BradaTia.FieldBus.HART.Device.DD
             {
                 if (!_iSensor_Damping_01.IsGood)
                 {
-                    // Damping is mirrored only by the command 15/34 parsers, which ReadSensorInfo
-                    // does not trigger. A Bad damping value can therefore stay Bad after this
-                    // read.
-                    HartError error = ReadSensorInfo();
+                    // Damping is mirrored only by the command 15/34 parsers; the output info read
+                    // triggers the command 15 reply.
+                    HartError error = ReadOutputInfo();
                     ManagerPropertyHartError("SensorDamping01", error, false);
                 }
 
@@ -479,7 +478,7 @@ namespace BradaTia.FieldBus.HART.Device.DD
                 // reply does.
                 if (!_iCJC_Fixed_Value_01.IsGood)
                 {
-                    HartError error = this.ReadMainConfiguration();
+                    HartError error = this.ReadSensorCompensationInfo();
                     ManagerPropertyHartError("CJCUnit01", error, false);
                 }
 
