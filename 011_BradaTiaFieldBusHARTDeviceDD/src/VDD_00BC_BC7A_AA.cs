@@ -13,13 +13,13 @@ namespace BradaTia.FieldBus.HART.Device.DD
 
         #region Privates
 
-        protected HValueStatus<byte> _iInputRange;
-        protected HValueStatus<byte> _iSensorMeasureType;   // Sensor1 Type         
+        protected HValueStatus<byte> _iInputRange = new HValueStatus<byte>();
+        protected HValueStatus<byte> _iSensorMeasureType = new HValueStatus<byte>();   // Sensor1 Type         
 
 
-        protected HValueStatus<byte> _iBiasUnit;
-        protected HValueStatus<float> _iBias1;
-        protected HValueStatus<float> _iBias2;
+        protected HValueStatus<byte> _iBiasUnit = new HValueStatus<byte>();
+        protected HValueStatus<float> _iBias1 = new HValueStatus<float>();
+        protected HValueStatus<float> _iBias2 = new HValueStatus<float>();
 
         protected Dictionary<byte, string> supportSensors;
         private Dictionary<byte, string> supportRTDWires;
@@ -140,6 +140,9 @@ namespace BradaTia.FieldBus.HART.Device.DD
 
             // 命令143：读取输出和补偿参数
             TemperatureSensorsCommandParsers[143] = Command143_ParseData;
+
+            // 命令144：写输出和补偿参数
+            TemperatureSensorsCommandParsers[144] = Command144_ParseData;
 
             // 命令145：读取通用配置参数
             TemperatureSensorsCommandParsers[145] = Command145_ParseData;
@@ -666,7 +669,7 @@ namespace BradaTia.FieldBus.HART.Device.DD
             {
                 if (!_iSensor_Damping_01.IsGood)
                 {
-                    HartError hartError = ReadSensorInfo();
+                    HartError hartError = ReadOutputInfo();
                     ManagerPropertyHartError("SensorDamping01", hartError);
                 }
                 return _iSensor_Damping_01.Value;
