@@ -213,6 +213,9 @@ namespace DRADETO.LiveDataLog
                     InitializeWriter();
                 }
 
+                if (Writer == null)
+                    return;
+
                 // 파일크기가 0일때 (새로운 파일을 생성했거나 시작할때) Column을 써준다.
                 if (FileSize == 0)
                 {
@@ -469,8 +472,8 @@ namespace DRADETO.LiveDataLog
             try
             {
                 // Any failure while renaming is swallowed, so a new writer is still returned; it
-                // is opened with append=false, so whatever still holds the bare date name is
-                // overwritten.
+                // is opened with append=true, so whatever still holds the bare date name is
+                // kept and appended to.
                 if (matchedFiles != null && matchedFiles.Length > 0)
                 {
                     // 동일 날짜 명의 로그 파일이 있으면 가이름을 날짜 뒤에 숫자를 붙여 바꾼다.
@@ -481,7 +484,7 @@ namespace DRADETO.LiveDataLog
             {
             }
 
-            return new StreamWriter(fileNameWithPath, false, Encoding.ASCII);
+            return new StreamWriter(fileNameWithPath, true, Encoding.ASCII);
         }
 
         public static StreamWriter GetCurrentWriter(DateTime curDate, out string fileNameWithPath)
