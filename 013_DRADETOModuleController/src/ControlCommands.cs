@@ -642,10 +642,10 @@ namespace DRADETO.Module.Controller
 			iCppiTelegram telegram = base.Dispatcher.Execute(
 				new iCppiTelegram(base.Address, (ushort)643, verticalCalInfo.Datagram)
 			) as iCppiTelegram;
-			// Unlike every other setter here, success is tested with IsStatusCError rather than
-			// IsStatusOk. Changing the test flips which device replies this method reports as
+			// As with every other setter here, success is tested with IsStatusOk. Changing the
+			// test flips which device replies this method reports as
 			// true.
-			if (iCppiTelegram.IsStatusCError(telegram))
+			if (iCppiTelegram.IsStatusOk(telegram))
 			{
 				return true;
 			}

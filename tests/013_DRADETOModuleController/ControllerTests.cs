@@ -253,6 +253,19 @@ namespace Tests.Controller
         }
 
         [Fact]
+        public void UhFieldDataIsReportedStoredAndReadsBack()
+        {
+            ControlCommands commands = NewCommands("TEST-CB-FIELD-UH", new ControllerBoard());
+            TemperatureField_UHCalibrationData uh = new TemperatureField_UHCalibrationData
+            { EnvironmentTemperature = 21.5f, CalPoints = new[] { 50f }, VOL = new[] { 0.1f }, VOM = new[] { 0.2f }, VOH = new[] { 0.3f } };
+
+            Assert.True(commands.SetAxialTempCorrectionAbsolute_UH(uh, SelreFen.Application.Core.CalibrationRole.User));
+            TemperatureField_UHCalibrationData back;
+            Assert.True(commands.GetAxialTempCorrection_UH(out back, SelreFen.Application.Core.CalibrationRole.User));
+            Assert.Equal(uh.VOH, back.VOH);
+        }
+
+        [Fact]
         public void RangeLowerIsWrittenOnlyBehindTheGuardWord()
         {
             ControlCommands commands = NewCommands("TEST-CB-FRAM", new ControllerBoard());
