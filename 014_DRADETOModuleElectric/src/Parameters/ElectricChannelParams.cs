@@ -126,12 +126,16 @@ namespace DRADETO.Module.Electric.Parameters
         /// <returns>Cloned profile object</returns>
         public virtual ElectricChannelParams Clone()
         {
-            return new ElectricChannelParams(IsCHAGroup,Wire);
+            ElectricChannelParams clone = new ElectricChannelParams(IsCHAGroup,Wire);
+            clone.Item = Item;
+            return clone;
         }
 
         public virtual ElectricChannelParams Copy(ChannelGroup isCHAGroup)
         {
-            return new ElectricChannelParams(isCHAGroup, Wire);
+            ElectricChannelParams copy = new ElectricChannelParams(isCHAGroup, Wire);
+            copy.Item = Item;
+            return copy;
         }
 
         /// <summary>
@@ -142,9 +146,9 @@ namespace DRADETO.Module.Electric.Parameters
 
         public static bool IsNullOrEmpty(ElectricChannelParams config)
         {
-            // Uses the overloaded ==, so any group A two-wire instance of this exact type also
-            // counts as empty.
-            if (config == null || config == Empty)
+            // Uses the overloaded ==, so any group A two-wire instance of this exact type with no
+            // item also counts as empty.
+            if (config == null || (config == Empty && config.Item == Empty.Item))
                 return true;
             return false;
         }
