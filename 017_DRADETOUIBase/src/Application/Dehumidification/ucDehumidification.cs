@@ -161,9 +161,11 @@ namespace DRADETO.UI.Base.Application.Dehumidification
         {
             // The water level animates only after the target is reached. The rods and arrow
             // animate either way.
+            var waters = this.Waters;
+            var rods = this.heatingRods;
             if (this.IsTargetArrived)
             {
-                if (this.Waters != null && this.Waters.Count > 0)
+                if (waters != null && waters.Count > 0)
                 {
                     // The water level advances only every third tick. At the 200 ms interval that
                     // is one level every 600 ms, so the five levels cycle every 3 s.
@@ -173,7 +175,7 @@ namespace DRADETO.UI.Base.Application.Dehumidification
                     }
                     else
                     {
-                        if ((this.index + 1) < this.Waters.Count)
+                        if ((this.index + 1) < waters.Count)
                         {
                             this.index++;
                         }
@@ -188,10 +190,10 @@ namespace DRADETO.UI.Base.Application.Dehumidification
                     }
                 }
             }
-            if (this.heatingRods != null && this.heatingRods.Count > 0)
+            if (rods != null && rods.Count > 0)
             {
                 // The rods switch image on every tick, giving a 200 ms glow.
-                if ((this.rodIndex + 1) < this.heatingRods.Count)
+                if ((this.rodIndex + 1) < rods.Count)
                 {
                     this.rodIndex++;
                 }
