@@ -1,8 +1,12 @@
 using System;
 using System.Runtime.CompilerServices;
 using System.Windows.Forms;
+using DRADETO.Core.Settings;
 using DRADETO.Module.Controller.Blocks;
 using DRADETO.UI.Base.Block;
+using DRADETO.UI.Components;
+using DRADETO.Windows.Forms;
+using SelreFen.Application.Core;
 using Tests.Windows;
 using Xunit;
 
@@ -38,6 +42,41 @@ namespace Tests.UIBase
             finally
             {
                 BlockMgr.DeleteBlock(name);
+            }
+        }
+
+        [Fact]
+        public void PointConfirmedUnchangedInFahrenheitKeepsItsValue()
+        {
+            RuntimeHelpers.RunClassConstructor(typeof(Tests.Controller.ControllerTests).TypeHandle);
+            TemperatureUnit before = SystemSettings.SystemTemperatureUnit;
+            DRADETO.Module.Controller.Controller c = DRADETO.Module.Controller.Controller.Entity;
+            TemperatureUnit controllerBefore = c.TemperatureUnit;
+            BlockStyle block = new BlockStyle { Name = "Block F", CalPoints = new[] { 50f, 100f }, Actuals = new[] { 50.2f, 100.4f } };
+            double shown = double.NaN;
+            // The program sets the controller's unit with the system unit.
+            SystemSettings.SystemTemperatureUnit = c.TemperatureUnit = TemperatureUnit.F;
+            try
+            {
+                using (BlockCalibrationForm form = new BlockCalibrationForm(block))
+                {
+                    form.Show();
+                    Finger.WhenOpens<NumericBox>(f =>
+                    {
+                        shown = f.Value;
+                        Finger.Tap(Finger.FindAll<ucToolBar>(f)[0].BottomButton);
+                        if (f.DialogResult != DialogResult.OK) Finger.Tap(Finger.FindAll<ucToolBar>(f)[0].TopButton);
+                    });
+                    Finger.Tap(Finger.FindAll<ucButton>(form).Find(b => b.Left == 85 && b.Tag is int && (int)b.Tag == 0));
+                }
+                // 50 °C is offered as 122 °F and stays 50 °C.
+                Assert.Equal(122, shown, 1);
+                Assert.Equal(50f, block.CalPoints[0], 2);
+            }
+            finally
+            {
+                SystemSettings.SystemTemperatureUnit = before;
+                c.TemperatureUnit = controllerBefore;
             }
         }
     }

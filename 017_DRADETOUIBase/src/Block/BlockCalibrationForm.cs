@@ -135,6 +135,7 @@ namespace DRADETO.UI.Base.Block
             btnPrevStep.Tapped += btnPrevStep_Click;
 
             btnEdit.Image = DRADETO.Resources.ImagesManager.Edit;
+            btnEdit.Tapped -= btnEdit_Click;
             btnEdit.Tapped += btnEdit_Click;
 
             #region 自动抓单位，不再吃资源码
@@ -493,9 +494,9 @@ namespace DRADETO.UI.Base.Block
 
             using (DRADETO.UI.Components.NumericBox dialog = new DRADETO.UI.Components.NumericBox())
             {
-                // The dialog starts from the stored Celsius value, while its limits come from the
-                // controller range.
-                dialog.Value = currentBlock.CalPoints[calIndex];
+                // The dialog starts from the stored value shown in the system unit, while its limits
+                // come from the controller range.
+                dialog.Value = (float)TemperatureUnit.ConvertFromCelsius(currentBlock.CalPoints[calIndex], DRADETO.Core.Settings.SystemSettings.SystemTemperatureUnit);
                 dialog.Decimals = controller.Decimals;
                 dialog.LowLimit = Math.Round(controller.LRV, controller.Decimals);
                 dialog.HighLimit = Math.Round(controller.URV, controller.Decimals);
@@ -540,7 +541,7 @@ namespace DRADETO.UI.Base.Block
             int calIndex = (int)btn.Tag;
             using (DRADETO.UI.Components.NumericBox dialog = new DRADETO.UI.Components.NumericBox())
             {
-                dialog.Value = currentBlock.Actuals[calIndex];
+                dialog.Value = (float)TemperatureUnit.ConvertFromCelsius(currentBlock.Actuals[calIndex], DRADETO.Core.Settings.SystemSettings.SystemTemperatureUnit);
 
                 dialog.Decimals = controller.Decimals;
                 dialog.LowLimit = Math.Round(controller.LRV, controller.Decimals);
