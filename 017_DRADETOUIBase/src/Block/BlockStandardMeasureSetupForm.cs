@@ -116,10 +116,10 @@ namespace DRADETO.UI.Base.Block
                         {
                             liWires.Visible = false;
                             liCJCType.Visible = true;
-                            liCJCType.SelectedIndex = (int)((CurrentChannel as TCChannel).TCParams.CJCType);
+                            liCJCType.SelectedIndex = (int)((currentParams as TCParams).CJCType);
                             liCJCFixedValue.Visible = liCJCType.SelectedIndex == 1;
                             liCJCFixedValue.TailText =
-                                TextConverter.Format(TemperatureUnit.ConvertFromCelsius((CurrentChannel as TCChannel).TCParams.FixedCelsius, SystemSettings.SystemTemperatureUnit), 2);
+                                TextConverter.Format(TemperatureUnit.ConvertFromCelsius((currentParams as TCParams).FixedCelsius, SystemSettings.SystemTemperatureUnit), 2);
                         }
                     });
                 }
@@ -289,9 +289,9 @@ namespace DRADETO.UI.Base.Block
                 if (f.ShowDialog() == DialogResult.OK)
                 {
                     TCParams param = this.CurrentParams as TCParams;
-                    // Entering a value also forces the CJC type to Fixed; the value goes back in
-                    // through ValueF.
-                    this.CurrentParams = new TCParams(param.IsCHAGroup, CJCType.Fixed, f.ValueF, param.Sensor);
+                    // Entering a value also forces the CJC type to Fixed; the value entered in the
+                    // system unit is converted back to Celsius.
+                    this.CurrentParams = new TCParams(param.IsCHAGroup, CJCType.Fixed, TemperatureUnit.ConvertToCelsius(f.ValueF, SystemSettings.SystemTemperatureUnit), param.Sensor);
                 }
             }
         }
