@@ -706,6 +706,7 @@ namespace DRADETO.UI.Base
         /// </summary>
         private void DehumidificationForm_Closing(object sender, CancelEventArgs e)
         {
+                Controller.OnControllerInitialized -= OnControllerInitialized;
                 RegisterEvents(false);
                 ClearTimer();
                 controller.SetMeasure();
