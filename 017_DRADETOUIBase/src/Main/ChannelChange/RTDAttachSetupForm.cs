@@ -27,6 +27,8 @@ namespace DRADETO.UI.Base.Main.ChannelChange
             this.RTDConfiguration2.SensorSN = rConfiguration2.SensorSN;
             this.Sensor1 = RTDConfiguration1.Sensor;
             this.Sensor2 = RTDConfiguration2.Sensor;
+            this.sn1 = RTDConfiguration1.SensorSN;
+            this.sn2 = RTDConfiguration2.SensorSN;
 
             liRTDSensor1.TailText = GetSesnorTailText(Sensor1);
             liRTDSensor2.TailText = GetSesnorTailText(Sensor2);
