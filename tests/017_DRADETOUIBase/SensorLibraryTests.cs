@@ -4,9 +4,11 @@ using System.Linq;
 using System.Windows.Forms;
 using DRADETO.Module.Controller;
 using DRADETO.UI.Base.Main;
+using DRADETO.UI.Base.Main.ChannelChange;
 using DRADETO.UI.Base.Sensors;
 using DRADETO.UI.Components;
 using DRADETO.Windows.Forms;
+using SelreFen.Formulae.Temperature.RTDS;
 using SelreFen.SensorLib;
 using SelreFen.SensorLib.DataAccess;
 using SelreFen.SensorLib.Enums;
@@ -59,6 +61,19 @@ namespace Tests.UIBase
                 }));
 
                 Assert.Equal(1, list.TotalItemCount);
+            }
+        }
+
+        [Fact]
+        public void RtdPickerOffersTheStandardCurves()
+        {
+            TableUUTSensor.DataSource = Path.Combine(Path.GetTempPath(), "UUTSensor-" + Guid.NewGuid().ToString("N") + ".db");
+            using (RTDSensorSelectForm picker = new RTDSensorSelectForm(true))
+            {
+                // Limited to sensors that give a temperature: every curve but the resistance ranges.
+                ucListBox list = Finger.FindAll<ucListBox>(picker).Find(l => l.Name == "lbPRT");
+                Assert.Equal(RTD.UserRTDs.Count(r => r.IsTemperatureConvertible), list.TotalItemCount);
+                Assert.True(list.TotalItemCount > 0);
             }
         }
 

@@ -329,16 +329,15 @@ namespace DRADETO.UI.Base.Main.ChannelChange
                 {
                     SensorLib.TemperatureSensorInfo sensorInfo = DataAccess.TableUUTSensor.GetSensor(tsInfo.Id);
 
-                    // The outer test also lets NTC_H and NTC_SH3 through, but only Thermistor and
-                    // NTC_SH2 are added here. The other two are loaded and then dropped, so they
-                    // never show on the NTC page.
+                    // The outer test lets all four thermistor types through, and each of them is
+                    // added to the NTC page here.
                     if (sensorInfo.Type == SensorLib.Enums.SensorType.Thermistor)
                     {
                         SensorLib.Sensors.NTCSensor sensor = sensorInfo as SensorLib.Sensors.NTCSensor;
                         sensorThermistors.Insert(0, sensorInfo);
                         sensorsType.Add(sensorInfo, SensorInfosMgr.NTCHead); ;
                     }
-                    else if (tsInfo.Type == SensorLib.Enums.SensorType.NTC_SH2)
+                    else
                     {
                         SensorLib.Sensors.NTC_SH2Sensor sensor = sensorInfo as SensorLib.Sensors.NTC_SH2Sensor;
                         sensorThermistors.Insert(0, sensorInfo);
@@ -356,10 +355,10 @@ namespace DRADETO.UI.Base.Main.ChannelChange
             #region 添加工业铂电阻
             foreach (RTDS.RTD rtd in RTDS.RTD.UserRTDs)
             {
-                // The parameter hides the field of the same name. A user RTD is listed only when
-                // this dialog is not limited to temperature-convertible sensors and the RTD itself
-                // is not convertible.
-                if (!IsTemperatureConvertible && !rtd.IsTemperatureConvertible)
+                // The parameter hides the field of the same name. A user RTD is listed when this
+                // dialog is not limited to temperature-convertible sensors or the RTD itself is
+                // convertible.
+                if (!IsTemperatureConvertible || rtd.IsTemperatureConvertible)
                 {
                     // An empty head marks an industrial RTD. PageList_OnDrawItem turns it into
                     // StandardRTDHead drawn in the industrial colour.
@@ -502,10 +501,9 @@ namespace DRADETO.UI.Base.Main.ChannelChange
             DRADETO.UI.Base.Sensors.SensorsCheck sensorUsage = DRADETO.UI.Base.Sensors.SensorsCheck.RTDs;
 
             string sensorType=string.Empty;
-            // This switch goes by SelectedIndex, not by the page Tag. With the second constructor
-            // a removed tab shifts the indices: if the RTD page is removed, the ITS-90 page sits
-            // at index 0 and opens sensor management for RTDs.
-            switch (tabControl.SelectedIndex)
+            // This switch goes by the page Tag, not by SelectedIndex, so pages removed by the
+            // second constructor do not shift which sensor type is opened.
+            switch ((int)tabControl.SelectedTab.Tag)
             {
                 case 0:
                     sensorUsage = DRADETO.UI.Base.Sensors.SensorsCheck.RTDs;
