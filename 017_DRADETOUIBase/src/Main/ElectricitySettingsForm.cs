@@ -386,14 +386,13 @@ namespace DRADETO.UI.Base.Main
 
         private void liElectricSignalResolution_Click(object sender, EventArgs e)
         {
-            int oCurrentVoltageResolution = ElectricitySettings.CurrentVoltageResolution;
+            int oCurrentVoltageResolution = this._CurrentVoltageResolution;
 
             
             int nValue=  this.ShowResolutionForm(this.liElectricSignalResolution.HeadText,
                             this.liElectricSignalResolution.TailText, CurrentVoltageResolutions);
-            // The new index is compared with the saved setting rather than with this form's
-            // pending value, so choosing the saved value again after another change does not
-            // update the row or decimals.
+            // The new index is compared with this form's pending value, so only a changed
+            // choice updates the row and decimals.
             if (!(oCurrentVoltageResolution == nValue))
             {
                 this._CurrentVoltageResolution = nValue;
