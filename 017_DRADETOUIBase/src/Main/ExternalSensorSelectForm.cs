@@ -278,6 +278,7 @@ namespace DRADETO.UI.Base.Main
                 // added, changed or removed.
                 this.SensorsRefresh();
                 this.SuspendLayout();
+                this.lbCurrentSensors.TotalItemCount = this.sensors.Count;
                 this.lbCurrentSensors.Update();
                 this.ResumeLayout(false);
             }
