@@ -146,6 +146,7 @@ namespace DRADETO.UI.Base.Main
         {
             // Which branch runs depends on which info object was last selected. If neither column
             // is selected, neither branch runs and the dialog stays open.
+            if (CurrentSensorInfo == null) return;
             if (CurrentSensorInfo.Equals(exSensroInfo))
             {
                 if (DRADETO.UI.Components.IMessageBox.Show(
