@@ -688,6 +688,7 @@ namespace DRADETO.UI.Base.Main
                         this.lblPV.Text = NumericLabel.NULLText;
                         this.ViewMode = ControllerViewMode.Single;
                     }
+                    this.noIsOnline = false;
                     this.OnPRTOnlineChanged(ExternalReferenceChannel.Entity, ExternalReferenceChannel.Entity.IsOnline);
                     this.lblRefUnit.Text = ExternalReferenceChannel.Entity.UnitName;
 
