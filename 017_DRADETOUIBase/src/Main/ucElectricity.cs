@@ -2554,7 +2554,10 @@ namespace DRADETO.UI.Base.Main
                 AsyncHartWorker.Entity.ClearList();
 
                 if (!ch.IsHartConnected)
+                {
+                    ch.SetProccessItem(ch.PreProcessItem);
                     return;
+                }
 
                 if (ch.HART.OnlineHartDDDevice != null)
                 {
@@ -2581,6 +2584,7 @@ namespace DRADETO.UI.Base.Main
                         ch.StartToPollDevice();
 
                         ch.RestartToReadHart();
+                        ch.SetProccessItem(ch.PreProcessItem);
                         return;
                     }
 
@@ -2601,6 +2605,8 @@ namespace DRADETO.UI.Base.Main
 
                     return;
                 }
+
+                ch.SetProccessItem(ch.PreProcessItem);
             }
             catch (Exception ex)
             {
