@@ -442,6 +442,10 @@ namespace DRADETO.UI.Base.Sensors
                         throw new Exception("Name repetition");
                     }
                     temperatureSensorInfo = new SelreFen.SensorLib.Sensors.RTDSensor(Guid.NewGuid(), liName.TailText , dtNow, (int)time.TotalDays, liSN.TailText,liNote.TailText, double.Parse(liR0.TailText), baseSensor);
+                    temperatureSensorInfo.TMin = tMin;
+                    temperatureSensorInfo.TMax = tMax;
+                    temperatureSensorInfo.eMin = r.ConvertToElectrical(tMin);
+                    temperatureSensorInfo.eMax = r.ConvertToElectrical(tMax);
                     temperatureSensorInfo.TemperatureUnitId = unit.Id;
                     temperatureSensorInfo.IsReadOnly = false;
                     TableUUTSensor.AddSensor(this.temperatureSensorInfo);
