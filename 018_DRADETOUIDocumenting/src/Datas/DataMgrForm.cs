@@ -596,9 +596,9 @@ namespace DRADETO.UI.Documenting.Datas
             if (IMessageBox.Show(StringsManager.GetString("DRADETO_Task_Msg_AskToExportAllResults"),
                 StringsManager.GetString("DRADETO_Task_Title"), MessageBoxButtons.OKCancel, MessageBoxIcon.Question) == DialogResult.OK)
             {
-                // Only the first 21 headers matching the current condition are loaded for this
+                // Every header matching the current condition is loaded for this
                 // export.
-                List<DIResult> mm = ResultManager.LoadSearchResultHeaders(0, 21, _searchCondition).ConvertAll<DIResult>(task => { return task; });
+                List<DIResult> mm = ResultManager.LoadSearchResultHeaders(0, ResultManager.GetSearchResultCount(_searchCondition), _searchCondition).ConvertAll<DIResult>(task => { return task; });
                 using (ExportUForm form = new ExportUForm(mm))
                 {
                     form.ShowDialog();
