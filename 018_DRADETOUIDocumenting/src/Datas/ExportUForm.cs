@@ -26,6 +26,7 @@ namespace DRADETO.UI.Documenting.Datas
         List<DIResult> results = null;
         System.Windows.Forms.Timer timer = null;
         private int tickCount = 0;
+        private volatile bool exporting = false;
         private IContainer components = null;
         public ExportUForm(List<DIResult> selectedItems)
         {
@@ -53,6 +54,7 @@ namespace DRADETO.UI.Documenting.Datas
                 // The timer is stopped before the export starts, so a later tick cannot queue a
                 // second export while one is running.
                 timer.Enabled = false;
+                exporting = true;
                 lblMsg.LocalizableTextKeyword = "DRADETO_Apps_Exporting";
                 liExportFile_Click();
             } else {
@@ -76,12 +78,13 @@ namespace DRADETO.UI.Documenting.Datas
             SelreFen.OS.UIThreadDelegate updateDelegate = delegate
             {
                 // Every attach or removal restarts the ten-second count. An attach only re-enables
-                // polling; the export itself starts on the next tick that finds the disk.
+                // polling, unless an export is already running; the export itself starts on the
+                // next tick that finds the disk.
                 tickCount = 0;
                 if (bAttached)
                 {
                     lblMsg.LocalizableTextKeyword = "DRADETO_Apps_Exporting";
-                    timer.Enabled =true;
+                    timer.Enabled = !exporting;
                 }
                 else
                 {
@@ -140,6 +143,8 @@ namespace DRADETO.UI.Documenting.Datas
 
                 }
                 else {
+                    // Cleared first, so a disk attached while the message shows restarts polling.
+                    exporting = false;
                     IMessageBox.Show(
                                      StringsManager.GetString("DRADETO_Apps_USBNotFound"),
                                      StringsManager.GetString("DRADETO_Applications_TemperatureControlDataLogging"),
