@@ -50,6 +50,35 @@ namespace Tests.DocumentingScreens
         }
 
         [Fact]
+        public void RtdToleranceIsKeptWhenItsRangeMovesToFahrenheit()
+        {
+            using (RTDForm form = new RTDForm("RTD", null, CreationMode.New, string.Empty))
+                Finger.Tap(Finger.FindAll<ucToolBar>(form)[0].BottomButton);
+            TInstrument rtd = InstrumentManager.Load(InstrumentManager.LoadInstrumentHeaders(0, 1)[0].Id);
+
+            using (RTDForm form = new RTDForm("RTD", rtd, CreationMode.Edit, rtd.Name))
+            {
+                form.Show();
+                using (Finger.WhenOpens<NumericRangeBox>(box =>
+                {
+                    using (Finger.WhenOpens<RadioListForm>(f => Finger.Tap(Finger.FindAll<ucRadioButton>(f)[1])))
+                        Finger.Tap(box.Controls["btnUnit"]);
+                    Finger.Tap(Finger.FindAll<ucToolBar>(box)[0].BottomButton);
+                }))
+                {
+                    Finger.Tap(Finger.FindAll<ucListItem>(form).Find(i => i.Name == "liRange"));
+                }
+                Finger.Tap(Finger.FindAll<ucToolBar>(form)[0].BottomButton);
+            }
+
+            // The default "± (0.1+0.002*|t|) °C": the fixed 0.1 °C is 0.18 °F, the |t| coefficient has no unit.
+            TReadingError error = Assert.IsType<TReadingError>(TErrorHelper.Parse(InstrumentManager.Load(rtd.Id).ErrorInfo.ErrorDataInfo.SegmentErrorStrs[0]));
+            Assert.Equal(0.18, error.FixValue, 6);
+            Assert.Equal(0.002, (double)error.Tolerance.Value, 6);
+            Assert.Equal(TemperatureUnit.F.Name, error.UnitText);
+        }
+
+        [Fact]
         public void HartOutputIsPickedByNameSavedAndOpenedAgain()
         {
             using (TransmitterForm form = new TransmitterForm("Transmitter", null, CreationMode.New, string.Empty))
@@ -131,6 +160,42 @@ namespace Tests.DocumentingScreens
                 File.Delete(file);
                 if (created) Directory.Delete("\\Hard Disk");
             }
+        }
+
+        [Fact]
+        public void ResultTickedOnTheSecondPageOfATaskIsTheOneDeleted()
+        {
+            TRange range = new TRange(IOType.Temperature, new TValue(0.01, 2), 0, 200, TemperatureUnit.C);
+            TErrorDataInfo tolerance = new TErrorDataInfo(InstrumentCategory.RTD, ErrorSegmentMethod.Simple, ErrorMode.Absolute,
+                null, new[] { "± 0.5 °C" }, new[] { "± 0.5 °C" }, ErrorType.Normal, null);
+            TInstrument instrument = new SurfaceInstrument(InstrumentCategory.SurfaceThermometer, "ST8", "SN8", "Lab", "QA", "",
+                CreationFlag.None, range, "0.5", tolerance, DateTime.Now, DateTime.Now, 1, 0.1);
+            TProcessTestSettings process = new TProcessTestSettings(ProcessMode.NUp, 1, 60, 1, 0,
+                new List<TPoint> { new TPoint(Guid.NewGuid(), true, new TValue(50, 1)) });
+            TTask task = new TTask("Paged", "", new TTestInfo(process, new TStandardSettings(0, 0.05f, 120, 0.1f, 5f, true, 0.05f, 60)),
+                new List<TInstrument> { instrument });
+            List<Guid> ids = new List<Guid>();
+            for (int day = 1; day <= 9; day++)
+            {
+                TResult result = new TResult(TResultType.AsLeft, true, "Ann", new DateTime(2026, 1, day), Guid.NewGuid(),
+                    new TResultData(new List<TProcessResultPointList> { new TProcessResultPointList() }, null), task, instrument, null);
+                ResultManager.Add(result);
+                ids.Add(result.Id);
+            }
+
+            using (ResultDeleteMgrForm form = new ResultDeleteMgrForm(null, ResultMgrFormType.Task, task.Id))
+            {
+                form.Show();
+                // Nine rows of 60 in a 420 high list: row 8 (the oldest, 1 January) is on the list's second page.
+                ucListBox list = Finger.FindAll<ucListBox>(form)[0];
+                list.ScrollerPos = 120;
+                Finger.Tap(list, new System.Drawing.Point(100, 390));
+                using (Finger.WhenOpens<IMessageBox>(m => Finger.Tap(m.Controls["btn" + DialogResult.OK])))
+                    Finger.Tap(Finger.FindAll<ucToolBar>(form)[0].BottomButton);
+            }
+
+            Assert.Null(ResultManager.Load(ids[0]));
+            Assert.Equal(8, ResultManager.GetTaskResultCount(task.Id));
         }
 
         private static TProcessRunningPoint Point(double setpoint)

@@ -443,7 +443,9 @@ namespace DRADETO.UI.Documenting.Instrument.Creation
                 ToleranceSegmentInfo segment;
                 // In reading mode the FixValue feeds the segment's Tolerance argument, and the
                 // error's Tolerance feeds the fixed part.
-                double tolerance = isReadingError ? (errors[i] as TReadingError).FixValue : errors[i].Tolerance.ToDouble();
+                // Amounts carrying a unit are converted as spans, so offset units are not added
+                // to them.
+                double tolerance = ConvertSpan(isReadingError ? (errors[i] as TReadingError).FixValue : errors[i].Tolerance.ToDouble(), oldUnit, range.Unit);
                 double fixed_err = isReadingError ? errors[i].Tolerance : 0;
 
                 // The boundaries are converted from the unit named in the error strings into the
@@ -454,6 +456,11 @@ namespace DRADETO.UI.Documenting.Instrument.Creation
                                                    tolerance, fixed_err);
                 segments.Add(segment);
             }
+        }
+
+        private static double ConvertSpan(double amount, Unit from, Unit to)
+        {
+            return Math.Round(Unit.Convert(amount, from, to) - Unit.Convert(0.0, from, to), 10);
         }
 
         private void liRtdType_Tapped(object sender, EventArgs e)
