@@ -585,7 +585,7 @@ namespace DRADETO.UI.Documenting.Instrument.Creation
                     // For absolute errors the stored string holds only the fixed amount, and that
                     // is what AnalyzeErrorDataInfo parses back.
                     tols[i] = string.Format("± {0} {1}", segments[i].FixedError, range.UnitText);
-                    displayTols[i] = string.Format("± ({0}*|t|) {1}", segments[i].Tolerance, range.UnitText);
+                    displayTols[i] = string.Format("± {0} {1}", segments[i].FixedError, range.UnitText);
                     errors.Add(new TAbsoluteError((TValue)segments[i].FixedError, range.UnitText));
 
                 }
@@ -618,6 +618,8 @@ namespace DRADETO.UI.Documenting.Instrument.Creation
                 double fixedError = (isReadingError) ?
                     ((TReadingError)errors[i]).FixValue :
                     (errors[i]).Tolerance.ToDouble();
+                fixedError = Math.Round(Unit.Convert(fixedError, errorUnit, range.Unit) -
+                    Unit.Convert(0.0, errorUnit, range.Unit), 10);
 
                 double tol = (isReadingError) ?
                     errors[i].Tolerance.ToDouble() : 0;
