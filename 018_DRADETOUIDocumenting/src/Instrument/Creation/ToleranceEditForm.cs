@@ -628,9 +628,11 @@ namespace DRADETO.UI.Documenting.Instrument.Creation
             _listBox.Location = new Point(0, 55);
             _listBox.Size = new Size(540, 425);
             _listBox.Visible = true;
-            // The total item count comes from the whole category, while GetData pages pressure
-            // items by type mark as well, so the two counts can differ.
-            _listBox.TotalItemCount = TableErrors.GetCategoryCount((int)category);
+            // The total item count uses the same filter as GetData: category only for surface
+            // thermometers, and category plus type mark for the others.
+            _listBox.TotalItemCount = category == InstrumentCategory.SurfaceThermometer
+                ? TableErrors.GetCategoryCount((int)category)
+                : TableErrors.GetCountByMark((int)category, this.typeMark);
             _listBox.Parent = this;
         }
 
