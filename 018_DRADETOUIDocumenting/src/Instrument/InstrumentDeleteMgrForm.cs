@@ -131,12 +131,16 @@ namespace DRADETO.UI.Documenting.Instrument {
                 this.selectedItems.Add(item.BindingContext as DIInstrumentHeader);
             } else {
                 item.TailImage = ImagesManager.List_UnChecked;
-                this.selectedItems.Remove(item.BindingContext as DIInstrumentHeader);
+                DIInstrumentHeader header = item.BindingContext as DIInstrumentHeader;
+                this.selectedItems.RemoveAll(x => header != null && x.Id == header.Id);
             }
         }
 
         private Image GetTailImage(LBItem item) {
-            // Every row starts unchecked when drawn or fetched again.
+            // A row fetched again shows ticked when its instrument is already in the selection.
+            DIInstrumentHeader header = item.BindingContext as DIInstrumentHeader;
+            if (header != null && this.selectedItems.Exists(x => x.Id == header.Id))
+                return ImagesManager.List_Checked;
             return ImagesManager.List_UnChecked;
         }
 
