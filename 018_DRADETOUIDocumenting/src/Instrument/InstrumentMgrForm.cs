@@ -160,8 +160,11 @@ namespace DRADETO.UI.Documenting.Instrument
             CategoryForm newFrom = new CategoryForm();
             if (newFrom.ShowDialog() == DialogResult.OK)
             {
-                // After an add, the count is taken from all records even when a search is active.
-                _listBox.TotalItemCount = InstrumentManager.GetInstrumentCount();
+                // After an add, the count is taken from the same source the pages come from.
+                if (InstrumentManager.IsSearchState)
+                    _listBox.TotalItemCount = InstrumentManager.GetSearchInstrumentCount(searchCondition);
+                else
+                    _listBox.TotalItemCount = InstrumentManager.GetInstrumentCount();
                 _listBox.ScrollerPos = 0;
                 _listBox.Update();
             }
