@@ -35,6 +35,15 @@ namespace DRADETO.UI.Documenting.Print
             {
                 this.components.Dispose();
             }
+            if (disposing && previewMaps != null)
+            {
+                foreach (Bitmap map in previewMaps)
+                {
+                    if (map != null)
+                        map.Dispose();
+                }
+                previewMaps.Clear();
+            }
             base.Dispose(disposing);
         }
 
@@ -256,7 +265,7 @@ namespace DRADETO.UI.Documenting.Print
         private void PrintPreviewForm_Load(object sender, EventArgs e)
         {
             // 组织设备页面
-            pb.PictureSize = new Size(540, _pageSize.Height / (_pageSize.Width / 540));
+            pb.PictureSize = new Size(540, (int)((long)_pageSize.Height * 540 / _pageSize.Width));
 
             DialogResult result = IWaitingMessageBox.Show(StringsManager.GetString("DRADETO_Printer_MsgInitializing"),"",false,
                 new IWaitingMessageBox.BackgroundCallback((ib) =>
