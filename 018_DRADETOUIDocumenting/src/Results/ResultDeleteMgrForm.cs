@@ -155,7 +155,7 @@ namespace DRADETO.UI.Documenting.Results
 
         /// <summary>
         /// Returns the rows the list asks for. The Normal branch pages with index and count; the
-        /// instrument and task branches ignore both and load every result for _conditionID.
+        /// instrument and task branches load every result for _conditionID and return the requested page.
         /// </summary>
         private List<object> GetData(int index, int count)
         {
@@ -168,10 +168,17 @@ namespace DRADETO.UI.Documenting.Results
                     lstResults = ResultManager.LoadResultHeaders(index, count).ConvertAll(x => (object)x);
             }
             else if (_type == ResultMgrFormType.Instrument)
-                lstResults = ResultManager.LoadInstrumentResult(_conditionID).ConvertAll(x => (object)x);
+                lstResults = PageOf(ResultManager.LoadInstrumentResult(_conditionID).ConvertAll(x => (object)x), index, count);
             else
-                lstResults = ResultManager.LoadTaskResult(_conditionID).ConvertAll(x => (object)x);
+                lstResults = PageOf(ResultManager.LoadTaskResult(_conditionID).ConvertAll(x => (object)x), index, count);
             return lstResults;
+        }
+
+        private static List<object> PageOf(List<object> all, int index, int count)
+        {
+            if (index >= all.Count)
+                return new List<object>();
+            return all.GetRange(index, Math.Min(count, all.Count - index));
         }
 
         /// <summary>
@@ -190,14 +197,18 @@ namespace DRADETO.UI.Documenting.Results
             else
             {
                 item.TailImage = ImagesManager.List_UnChecked;
-                this.selectedItems.Remove(item.BindingContext as DIResult);
+                DIResult result = item.BindingContext as DIResult;
+                this.selectedItems.RemoveAll(x => result != null && x.Id == result.Id);
             }
         }
         /// <summary>
-        /// Every row is first drawn unchecked.
+        /// A row is drawn ticked when its result is already in the selection.
         /// </summary>
         private Image GetTailImage(LBItem item)
         {
+            DIResult result = item.BindingContext as DIResult;
+            if (result != null && this.selectedItems.Exists(x => x.Id == result.Id))
+                return ImagesManager.List_Checked;
             return ImagesManager.List_UnChecked;
         }
 
