@@ -194,7 +194,7 @@ namespace DRADETO.UI.Documenting.Results
             if (_type == ResultMgrFormType.Normal)
             {
                 // Only the Normal type pages with index and count; Instrument and task lists load
-                // the full set on each call and ignore both.
+                // the full set on each call and return the requested slice of it.
                 if (ResultManager.IsSearchState)
                 {
                     List<DIResult> results = ResultManager.LoadSearchResultHeaders(index, count, searchCondition);
@@ -209,11 +209,13 @@ namespace DRADETO.UI.Documenting.Results
             else if (_type == ResultMgrFormType.Instrument)
             {
                 List<DIResult> results = ResultManager.LoadInstrumentResult(_conditionID);
+                results = results.GetRange(Math.Min(index, results.Count), Math.Max(0, Math.Min(count, results.Count - index)));
                 gsObj = results.ConvertAll(task => (Object)task);
             }
             else
             {
                 List<DIResult> results = ResultManager.LoadTaskResult(_conditionID);
+                results = results.GetRange(Math.Min(index, results.Count), Math.Max(0, Math.Min(count, results.Count - index)));
                 gsObj = results.ConvertAll(task => (Object)task);
             }
 
