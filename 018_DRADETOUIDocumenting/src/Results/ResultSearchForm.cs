@@ -271,7 +271,7 @@ namespace DRADETO.UI.Documenting.Results
                     _SearchCondition.ExecutedStartTime = dialog.StartTime;
                 else
                     _SearchCondition.ExecutedStartTime = new DateTime?();
-                if (dialog.StartTimeEnable)
+                if (dialog.EndTimeEnable)
                     _SearchCondition.ExecutedEndTime = dialog.EndTime;
                 else
                     _SearchCondition.ExecutedEndTime = new DateTime?();
