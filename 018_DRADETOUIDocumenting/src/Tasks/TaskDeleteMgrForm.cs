@@ -189,7 +189,8 @@ namespace DRADETO.UI.Documenting.Tasks
             else
             {
                 item.TailImage = DRADETO.Resources.ImagesManager.List_UnChecked;
-                this.selectedItems.Remove(item.BindingContext as DRADETO.Documenting.Serialization.DITasks.DITask);
+                DRADETO.Documenting.Serialization.DITasks.DITask task = item.BindingContext as DRADETO.Documenting.Serialization.DITasks.DITask;
+                this.selectedItems.RemoveAll(t => t != null && task != null && t.Id == task.Id);
             }
         }
         /// <summary>
@@ -199,8 +200,11 @@ namespace DRADETO.UI.Documenting.Tasks
         /// <returns></returns>
         private Image GetTailImage(LBItem item)
         {
-           // Every row is drawn unchecked, even if its task is already in selectedItems, so rows
-           // drawn again after scrolling can show unchecked while still selected.
+           // A row whose task is already in selectedItems is drawn checked, so rows drawn again
+           // after scrolling keep their selected state.
+           DRADETO.Documenting.Serialization.DITasks.DITask task = item.BindingContext as DRADETO.Documenting.Serialization.DITasks.DITask;
+           if (task != null && this.selectedItems.Exists(t => t != null && t.Id == task.Id))
+               return DRADETO.Resources.ImagesManager.List_Checked;
            return  DRADETO.Resources.ImagesManager.List_UnChecked;
         }
         #endregion
