@@ -117,6 +117,7 @@ namespace DRADETO.UI.Documenting.Tasks.TaskDetail
 			// The count shown comes from First; Second is expected to have the same length.
 			btnCount.Text = First.Count.ToString();
 			btnCount.Tag = First.Count;
+			_pointsCount = First.Count;
 			ShowPoints();
 
 			this.ResumeLayout(false);
@@ -131,9 +132,10 @@ namespace DRADETO.UI.Documenting.Tasks.TaskDetail
 			//显示测试点的面板
 			int pointsCount = First.Count;
 			pnlPoints.SuspendLayout();
-			// The current scroll position is kept, and rows are placed relative to it so a redraw
-			// does not jump back to the top.
+			// The current scroll position is kept within the new content height, and rows are placed
+			// relative to it so a redraw does not jump back to the top.
 			int scrollpos = pnlPoints.GetScrollInfo().nPos;
+			scrollpos = Math.Max(0, Math.Min(scrollpos, 5 + (10 + btnheight) * pointsCount - pnlPoints.Height));
 			int top = -scrollpos;
 
 			pnlPoints.Controls.Clear();
