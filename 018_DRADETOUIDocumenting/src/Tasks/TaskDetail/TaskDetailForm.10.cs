@@ -44,12 +44,12 @@ namespace DRADETO.UI.Documenting.Tasks.TaskDetail
 
         private void GetTCTaskParam()
         {
-            // Both devices must report in the same unit. On a mismatch the method returns before
-            // processSetting, standardSetting and testInfo are rebuilt, so they keep their earlier
-            // values.
+            // Both devices must report in the same unit. On a mismatch testInfo is cleared and the
+            // method returns, so callers stop.
             if(_firstInstrument != null && _secondInstrument != null && _firstInstrument.InputInfo.Unit.Id != _secondInstrument.InputInfo.Unit.Id)
             {
                 IMessageBox.Show(StringsManager.GetString("DRADETO_Task_TwoDeviceUnitDiff"), StringsManager.GetString("DRADETO_Task_Title"), MessageBoxButtons.OK, MessageBoxIcon.Information);
+                testInfo = null;
                 return; 
             }
                         
@@ -194,6 +194,7 @@ namespace DRADETO.UI.Documenting.Tasks.TaskDetail
         {
             SaveTCProfile();
             GetTCTaskParam();
+            if (testInfo == null) return;
             // A new task is built from the current form values and reuses the instrument list of
             // the existing _task, so _task must already be set. The new task is added to the table
             // before any channels are loaded.
@@ -206,6 +207,7 @@ namespace DRADETO.UI.Documenting.Tasks.TaskDetail
         {
             SaveTCProfile();
             GetTCTaskParam();
+            if (testInfo == null) return;
             _task = new TTask(_taskName, _taskNote, testInfo, _task.Instruments);
             TableTasks.Add(_task);
             // The task is already stored when this runs. If loading the channels fails, the method
@@ -235,6 +237,7 @@ namespace DRADETO.UI.Documenting.Tasks.TaskDetail
         {
             SaveTCProfile();
             GetTCTaskParam();
+            if (testInfo == null) return;
             _task.Name = _taskName;
             _task.Notes = _taskNote;
             _task.TestInfo = testInfo;
@@ -257,6 +260,7 @@ namespace DRADETO.UI.Documenting.Tasks.TaskDetail
         {
             SaveTCProfile();
             GetTCTaskParam();
+            if (testInfo == null) return;
             _task = new TTask(_taskName, _taskNote, testInfo, _task.Instruments);
             TableTasks.Add(_task);
             if(!LoadTCCH()) return;
@@ -280,6 +284,7 @@ namespace DRADETO.UI.Documenting.Tasks.TaskDetail
         private void ContinueTCTask_Tapped(object sender, EventArgs e)
         {
             GetTCTaskParam();
+            if (testInfo == null) return;
             if(!LoadTCCH()) return;
 
             GetTCRunpointList();
@@ -393,7 +398,7 @@ namespace DRADETO.UI.Documenting.Tasks.TaskDetail
                 _stability = ConvertDiffToInsUnit(_task.TestInfo.StandardSettings.ControllerStabilityTolerance);
                 _stableTime = _task.TestInfo.StandardSettings.ControllerStabilityTimeSeconds;
                 _controlOffset = ConvertDiffToInsUnit(_task.TestInfo.StandardSettings.ControllerTargetDeviation);
-                _controlSlewRate = ConvertDiffToInsUnit(_task.TestInfo.ContactTestSettingList == null || _task.TestInfo.ContactTestSettingList.Count <= 0 ? ConvertDiffToInsUnit(_bimetalProfile.ControlSpeed) :
+                _controlSlewRate = ConvertDiffToInsUnit(_task.TestInfo.ContactTestSettingList == null || _task.TestInfo.ContactTestSettingList.Count <= 0 ? _bimetalProfile.ControlSpeed :
                     _task.TestInfo.ContactTestSettingList[0].SlewRate);
                 _deviceStability = ConvertDiffToInsUnit(_task.TestInfo.StandardSettings.DUTStatbilityTolerance);
                 _deviceStableTime = _task.TestInfo.StandardSettings.DUTStabilityTimeSeconds;
@@ -563,7 +568,7 @@ namespace DRADETO.UI.Documenting.Tasks.TaskDetail
                     firstContact = ConverToCelsius((_firstInstrument as BimetallicThermometerInstrument).FirstContact);
                     firstContactLower = ConverToCelsius((_firstInstrument as BimetallicThermometerInstrument).FirstContactLower);
                     firstContactUpper = ConverToCelsius((_firstInstrument as BimetallicThermometerInstrument).FirstContactUpper);
-                    contactSetting.Add(new TContactTestSettings((float)_controlSlewRate, (float)firstContactLower, (float)firstContactUpper));
+                    contactSetting.Add(new TContactTestSettings((float)ConvertDiffToCelsius(_controlSlewRate), (float)firstContactLower, (float)firstContactUpper));
                 }
                 else if (_contactCount == 2)
                 {
@@ -575,8 +580,8 @@ namespace DRADETO.UI.Documenting.Tasks.TaskDetail
                     secondContactLower = ConverToCelsius((_firstInstrument as BimetallicThermometerInstrument).SecondContactLower);
                     secondContactUpper = ConverToCelsius((_firstInstrument as BimetallicThermometerInstrument).SecondContactUpper);
 
-                    contactSetting.Add(new TContactTestSettings((float)_controlSlewRate, (float)firstContactLower, (float)firstContactUpper));
-                    contactSetting.Add(new TContactTestSettings((float)_controlSlewRate, (float)secondContactLower, (float)secondContactUpper));
+                    contactSetting.Add(new TContactTestSettings((float)ConvertDiffToCelsius(_controlSlewRate), (float)firstContactLower, (float)firstContactUpper));
+                    contactSetting.Add(new TContactTestSettings((float)ConvertDiffToCelsius(_controlSlewRate), (float)secondContactLower, (float)secondContactUpper));
                 }
                 testInfo = new TTestInfo(processSetting, standardSetting, contactSetting);
             }

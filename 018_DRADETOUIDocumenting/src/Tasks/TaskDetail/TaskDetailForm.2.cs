@@ -52,7 +52,7 @@ namespace DRADETO.UI.Documenting.Tasks.TaskDetail
                     // All contact entries share the controller slew rate, and only the limits
                     // differ per contact. The entries are in first-then-second order, which the
                     // later running-point list relies on before it re-sorts.
-                    contactSetting.Add(new TContactTestSettings((float)_controlSlewRate, (float)firstContactLower, (float)firstContactUpper));
+                    contactSetting.Add(new TContactTestSettings((float)ConvertDiffToCelsius(_controlSlewRate), (float)firstContactLower, (float)firstContactUpper));
                 }
                 else if (_contactCount == 2)
                 {
@@ -64,8 +64,8 @@ namespace DRADETO.UI.Documenting.Tasks.TaskDetail
                     secondContact = ConverToCelsius((_firstInstrument as DigitGaugeInstrument).SecondContact);
                     secondContactLower = ConverToCelsius((_firstInstrument as DigitGaugeInstrument).SecondContactLower);
                     secondContactUpper = ConverToCelsius((_firstInstrument as DigitGaugeInstrument).SecondContactUpper);
-                    contactSetting.Add(new TContactTestSettings((float)_controlSlewRate, (float)firstContactLower, (float)firstContactUpper));
-                    contactSetting.Add(new TContactTestSettings((float)_controlSlewRate, (float)secondContactLower, (float)secondContactUpper));
+                    contactSetting.Add(new TContactTestSettings((float)ConvertDiffToCelsius(_controlSlewRate), (float)firstContactLower, (float)firstContactUpper));
+                    contactSetting.Add(new TContactTestSettings((float)ConvertDiffToCelsius(_controlSlewRate), (float)secondContactLower, (float)secondContactUpper));
                 }
 
                 // The contact-enabled path hands over the contact list. The enable flags are set

@@ -606,7 +606,7 @@ namespace DRADETO.UI.Documenting.Tasks.TaskDetail {
                     // Each contact gets its own settings entry, built from its lower and upper
                     // switch limits in Celsius. All entries share the same slew rate.
                     contactSetting.Add(new TContactTestSettings(
-                        (float)_controlSlewRate,
+                        (float)ConvertDiffToCelsius(_controlSlewRate),
                         (float)firstContactLower,
                         (float)firstContactUpper));
                 } else if (_contactCount == 2) {
@@ -629,11 +629,11 @@ namespace DRADETO.UI.Documenting.Tasks.TaskDetail {
                         ConverToCelsius((_firstInstrument as ThermometersForTransformerWindingsInstrument)
                             .SecondContactUpper);
                     contactSetting.Add(new TContactTestSettings(
-                        (float)_controlSlewRate,
+                        (float)ConvertDiffToCelsius(_controlSlewRate),
                         (float)firstContactLower, 
                         (float)firstContactUpper));
                     contactSetting.Add(new TContactTestSettings(
-                        (float)_controlSlewRate,
+                        (float)ConvertDiffToCelsius(_controlSlewRate),
                         (float)secondContactLower,
                         (float)secondContactUpper));
                 }

@@ -108,9 +108,8 @@ namespace DRADETO.UI.Documenting.Tasks.TaskDetail
                     firstContact = ConverToCelsius(((TemperatureControllerInstrument)_firstInstrument).FirstContact);
                     firstContactLower = ConverToCelsius(((TemperatureControllerInstrument)_firstInstrument).FirstContactLower);
                     firstContactUpper = ConverToCelsius(((TemperatureControllerInstrument)_firstInstrument).FirstContactUpper);
-                    // Each contact uses the control slew rate unconverted, while its limits are in
-                    // Celsius.
-                    contactSetting.Add(new TContactTestSettings((float)_controlSlewRate, (float)firstContactLower, (float)firstContactUpper));
+                    // Each contact uses the control slew rate and its limits in Celsius.
+                    contactSetting.Add(new TContactTestSettings((float)ConvertDiffToCelsius(_controlSlewRate), (float)firstContactLower, (float)firstContactUpper));
                 }
                 else if (_contactCount == 2)
                 {
@@ -120,8 +119,8 @@ namespace DRADETO.UI.Documenting.Tasks.TaskDetail
                     secondContact = ConverToCelsius(((TemperatureControllerInstrument)_firstInstrument).SecondContact);
                     secondContactLower = ConverToCelsius(((TemperatureControllerInstrument)_firstInstrument).SecondContactLower);
                     secondContactUpper = ConverToCelsius(((TemperatureControllerInstrument)_firstInstrument).SecondContactUpper);
-                    contactSetting.Add(new TContactTestSettings((float)_controlSlewRate, (float)firstContactLower, (float)firstContactUpper));
-                    contactSetting.Add(new TContactTestSettings((float)_controlSlewRate, (float)secondContactLower, (float)secondContactUpper));
+                    contactSetting.Add(new TContactTestSettings((float)ConvertDiffToCelsius(_controlSlewRate), (float)firstContactLower, (float)firstContactUpper));
+                    contactSetting.Add(new TContactTestSettings((float)ConvertDiffToCelsius(_controlSlewRate), (float)secondContactLower, (float)secondContactUpper));
                 }
                 testInfo = new TTestInfo(processSetting, standardSetting, contactSetting);
             }

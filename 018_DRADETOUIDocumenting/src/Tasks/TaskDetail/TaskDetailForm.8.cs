@@ -86,7 +86,7 @@ namespace DRADETO.UI.Documenting.Tasks.TaskDetail
             _switchProfile.Stability = ConvertDiffToCelsius(_stability);
             _switchProfile.StableTime = _stableTime;
             _switchProfile.ControlOffset = ConvertDiffToCelsius(_controlOffset);
-            _switchProfile.ControlSpeed = _controlSlewRate;
+            _switchProfile.ControlSpeed = ConvertDiffToCelsius(_controlSlewRate);
             _switchProfile.IsFirstCH1Group = _isFirstCH1;
 
             using (StreamWriter writer = new StreamWriter(SwitchTaskProfile.FILEPATH, false))
@@ -105,9 +105,8 @@ namespace DRADETO.UI.Documenting.Tasks.TaskDetail
             standardSetting = new TStandardSettings(_controlRefType, (float)(ConvertDiffToCelsius(_stability)), (ushort)_stableTime, (float)(ConvertDiffToCelsius(_controlOffset)), (float)(ConvertDiffToCelsius(_controlSlewRate)), _isFirstCH1, (float)(ConvertDiffToCelsius(_deviceStability)), (ushort)_deviceStableTime);
             processSetting = new TProcessTestSettings(ProcessMode.NUp, (ushort)_repeat, 0, 1, 1, null);
             contactSetting.Clear();
-            // The lower and upper setpoints are converted to Celsius, and the slew rate is passed
-            // without conversion.
-            contactSetting.Add(new TContactTestSettings((float)_controlSlewRate, (float)(ConverToCelsius(((SwitchInstrument)_firstInstrument).SetpointLower)), (float)(ConverToCelsius(((SwitchInstrument)_firstInstrument).SetpointUpper))));
+            // The lower and upper setpoints and the slew rate are converted to Celsius.
+            contactSetting.Add(new TContactTestSettings((float)ConvertDiffToCelsius(_controlSlewRate), (float)(ConverToCelsius(((SwitchInstrument)_firstInstrument).SetpointLower)), (float)(ConverToCelsius(((SwitchInstrument)_firstInstrument).SetpointUpper))));
             testInfo = new TTestInfo(processSetting, standardSetting, contactSetting);
         }
 
@@ -565,14 +564,15 @@ namespace DRADETO.UI.Documenting.Tasks.TaskDetail
         }
 
         /// <summary>
-        /// If the two instruments use different units, the user is only informed. processSetting,
-        /// standardSetting and testInfo then keep whatever values they held before.
+        /// If the two instruments use different units, the user is informed and testInfo is
+        /// cleared, so callers stop.
         /// </summary>
         private void GetThermisterTaskParam()
         {
             if (_firstInstrument != null && _secondInstrument != null && _firstInstrument.InputInfo.Unit.Id != _secondInstrument.InputInfo.Unit.Id)
             {
                 IMessageBox.Show(StringsManager.GetString("DRADETO_Task_TwoDeviceUnitDiff"), StringsManager.GetString("DRADETO_Task_Title"), MessageBoxButtons.OK, MessageBoxIcon.Information);
+                testInfo = null;
             }
             else
             {

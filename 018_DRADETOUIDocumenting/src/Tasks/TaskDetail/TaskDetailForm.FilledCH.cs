@@ -49,7 +49,7 @@ namespace DRADETO.UI.Documenting.Tasks.TaskDetail
                     firstContactUpper = ConverToCelsius((_firstInstrument as FilledSystemThermometerInstrument).FirstContactUpper);
                     // Only the lower and upper limits go into the contact settings; the nominal
                     // contact value is kept in fields for GetFilledRunpointList.
-                    contactSetting.Add(new TContactTestSettings((float)_controlSlewRate, (float)firstContactLower, (float)firstContactUpper));
+                    contactSetting.Add(new TContactTestSettings((float)ConvertDiffToCelsius(_controlSlewRate), (float)firstContactLower, (float)firstContactUpper));
                 }
                 else if (_contactCount == 2)
                 {
@@ -59,8 +59,8 @@ namespace DRADETO.UI.Documenting.Tasks.TaskDetail
                     secondContact = ConverToCelsius((_firstInstrument as FilledSystemThermometerInstrument).SecondContact);
                     secondContactLower = ConverToCelsius((_firstInstrument as FilledSystemThermometerInstrument).SecondContactLower);
                     secondContactUpper = ConverToCelsius((_firstInstrument as FilledSystemThermometerInstrument).SecondContactUpper);
-                    contactSetting.Add(new TContactTestSettings((float)_controlSlewRate, (float)firstContactLower, (float)firstContactUpper));
-                    contactSetting.Add(new TContactTestSettings((float)_controlSlewRate, (float)secondContactLower, (float)secondContactUpper));
+                    contactSetting.Add(new TContactTestSettings((float)ConvertDiffToCelsius(_controlSlewRate), (float)firstContactLower, (float)firstContactUpper));
+                    contactSetting.Add(new TContactTestSettings((float)ConvertDiffToCelsius(_controlSlewRate), (float)secondContactLower, (float)secondContactUpper));
                 }
                 // With contacts enabled but a contact count outside one or two, the contact list
                 // stays empty and the task is still built with it.
