@@ -31,12 +31,12 @@ namespace DRADETO.UI.Documenting.Tasks.TaskDetail
   {
     private void GetRTDTaskParam()
     {
-      // Two instruments in one task must report in the same unit. A mismatch leaves
-      // processSetting, standardSetting and testInfo unchanged, and callers still go on to use
-      // whatever testInfo already holds.
+      // Two instruments in one task must report in the same unit. A mismatch clears testInfo,
+      // and callers stop.
       if (_firstInstrument != null && _secondInstrument != null && _firstInstrument.InputInfo.Unit.Id != _secondInstrument.InputInfo.Unit.Id)
       {
         IMessageBox.Show(StringsManager.GetString("DRADETO_Task_TwoDeviceUnitDiff"), StringsManager.GetString("DRADETO_Task_Title"), MessageBoxButtons.OK, MessageBoxIcon.Information);
+        testInfo = null;
         return;
       }
 
@@ -211,6 +211,7 @@ namespace DRADETO.UI.Documenting.Tasks.TaskDetail
       SaveRTDProfile();
 
       GetRTDTaskParam();
+      if (testInfo == null) return;
       // A new task record is created rather than editing _task, so the instruments of the current
       // task carry over to the new record.
       _task = new TTask(_taskName, _taskNote, testInfo, _task.Instruments);
@@ -223,6 +224,7 @@ namespace DRADETO.UI.Documenting.Tasks.TaskDetail
       SaveRTDProfile();
 
       GetRTDTaskParam();
+      if (testInfo == null) return;
       _task = new TTask(_taskName, _taskNote, testInfo, _task.Instruments);
       TableTasks.Add(_task);
 
@@ -252,6 +254,7 @@ namespace DRADETO.UI.Documenting.Tasks.TaskDetail
       SaveRTDProfile();
 
       GetRTDTaskParam();
+      if (testInfo == null) return;
       // Editing and running changes the existing record in place instead of adding a new one.
       _task.Name = _taskName;
       _task.Notes = _taskNote;
@@ -280,6 +283,7 @@ namespace DRADETO.UI.Documenting.Tasks.TaskDetail
       SaveRTDProfile();
 
       GetRTDTaskParam();
+      if (testInfo == null) return;
       _task = new TTask(_taskName, _taskNote, testInfo, _task.Instruments);
       TableTasks.Add(_task);
 
@@ -305,6 +309,7 @@ namespace DRADETO.UI.Documenting.Tasks.TaskDetail
     private void ContinueRTDTask_Tapped(object sender, EventArgs e)
     {
       GetRTDTaskParam();
+      if (testInfo == null) return;
 
       if (!LoadRTDCH())
         return;

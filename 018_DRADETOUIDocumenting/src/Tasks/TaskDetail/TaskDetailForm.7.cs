@@ -263,6 +263,7 @@ namespace DRADETO.UI.Documenting.Tasks.TaskDetail
             if (this._firstInstrument != null && this._secondInstrument != null && this._firstInstrument.InputInfo.Unit.Id != this._secondInstrument.InputInfo.Unit.Id)
             {
                 IMessageBox.Show(StringsManager.GetString("DRADETO_Task_TwoDeviceUnitDiff"), StringsManager.GetString("DRADETO_Task_Title"), MessageBoxButtons.OK, MessageBoxIcon.Information);
+                this.testInfo = null;
                 return;
             }
 
@@ -389,6 +390,7 @@ namespace DRADETO.UI.Documenting.Tasks.TaskDetail
         {
             this.SaveSurfaceProfile();
             this.GetSurfaceTaskParam();
+            if (this.testInfo == null) return;
 
             // A new task reuses the instrument list of the task the form was opened with.
             this._task = new TTask(this._taskName, this._taskNote, this.testInfo, this._task.Instruments);
@@ -401,6 +403,7 @@ namespace DRADETO.UI.Documenting.Tasks.TaskDetail
         {
             this.SaveSurfaceProfile();
             this.GetSurfaceTaskParam();
+            if (this.testInfo == null) return;
 
             this._task = new TTask(this._taskName, this._taskNote, this.testInfo, this._task.Instruments);
             TableTasks.Add(this._task);
@@ -430,6 +433,7 @@ namespace DRADETO.UI.Documenting.Tasks.TaskDetail
         {
             this.SaveSurfaceProfile();
             this.GetSurfaceTaskParam();
+            if (this.testInfo == null) return;
 
             this._task.Name = this._taskName;
             this._task.Notes = this._taskNote;
@@ -459,6 +463,7 @@ namespace DRADETO.UI.Documenting.Tasks.TaskDetail
         {
             this.SaveSurfaceProfile();
             this.GetSurfaceTaskParam();
+            if (this.testInfo == null) return;
 
             this._task = new TTask(this._taskName, this._taskNote, this.testInfo, this._task.Instruments);
             TableTasks.Add(this._task);
@@ -486,6 +491,7 @@ namespace DRADETO.UI.Documenting.Tasks.TaskDetail
         private void ContinueSurfaceTask_Tapped(object sender, EventArgs e)
         {
             this.GetSurfaceTaskParam();
+            if (this.testInfo == null) return;
 
             if(!this.LoadSurfaceCH()) return;
 			

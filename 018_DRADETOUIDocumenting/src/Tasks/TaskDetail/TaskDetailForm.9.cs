@@ -186,6 +186,7 @@ namespace DRADETO.UI.Documenting.Tasks.TaskDetail
         {
             this.SaveThermisterProfile();
             this.GetThermisterTaskParam();
+            if (this.testInfo == null) return;
 
             // The new task keeps the instruments of the current _task but takes fresh settings. It
             // must be built after GetThermisterTaskParam has refreshed testInfo.
@@ -200,6 +201,7 @@ namespace DRADETO.UI.Documenting.Tasks.TaskDetail
         {
             this.SaveThermisterProfile();
             this.GetThermisterTaskParam();
+            if (this.testInfo == null) return;
 
             this._task = new TTask(this._taskName, this._taskNote, this.testInfo, this._task.Instruments);
 
@@ -227,6 +229,7 @@ namespace DRADETO.UI.Documenting.Tasks.TaskDetail
         {
             this.SaveThermisterProfile();
             this.GetThermisterTaskParam();
+            if (this.testInfo == null) return;
             // Edit mode updates the existing task record in place instead of adding a new one.
             this._task.Name = this._taskName;
             this._task.Notes = this._taskNote;
@@ -255,6 +258,7 @@ namespace DRADETO.UI.Documenting.Tasks.TaskDetail
         {
             this.SaveThermisterProfile();
             this.GetThermisterTaskParam();
+            if (this.testInfo == null) return;
             this._task = new TTask(this._taskName, this._taskNote, this.testInfo, this._task.Instruments);
             DRADETO.Documenting.DataAccess.TableTasks.Add(this._task);
 
@@ -278,6 +282,7 @@ namespace DRADETO.UI.Documenting.Tasks.TaskDetail
             // Continue does not save the profile, so resuming a task does not overwrite the stored
             // defaults.
             this.GetThermisterTaskParam();
+            if (this.testInfo == null) return;
 
             if (!this.LoadThermisterCH()) return;
 
