@@ -131,11 +131,11 @@ namespace DRADETO.UI.Documenting.Tasks.TaskDetail
         /// <summary>
         /// Builds testInfo from the editor fields. If both instruments exist and their input units
         /// differ, it shows a message and returns early. In that case processSetting,
-        /// standardSetting and testInfo keep their previous values, and callers continue with them.
+        /// standardSetting and testInfo keep their previous values, and callers stop.
         /// </summary>
         private void GetLiquidTaskParam()
         {
-            if (_firstInstrument != null && _secondInstrument != null && _firstInstrument.InputInfo.Unit.Id != _secondInstrument.InputInfo.Unit.Id)
+            if (LiquidUnitsDiffer())
             {
                 IMessageBox.Show(StringsManager.GetString("DRADETO_Task_TwoDeviceUnitDiff"),
                     StringsManager.GetString("DRADETO_Task_Title"), MessageBoxButtons.OK,
@@ -158,6 +158,11 @@ namespace DRADETO.UI.Documenting.Tasks.TaskDetail
                 (float)ConvertDiffToCelsius(_deviceStability), (ushort)_deviceStableTime);
 
             testInfo = new TTestInfo(processSetting, standardSetting);
+        }
+
+        private bool LiquidUnitsDiffer()
+        {
+            return _firstInstrument != null && _secondInstrument != null && _firstInstrument.InputInfo.Unit.Id != _secondInstrument.InputInfo.Unit.Id;
         }
 
         private void GetLiquidRunpointList()
@@ -250,14 +255,16 @@ namespace DRADETO.UI.Documenting.Tasks.TaskDetail
         }
 
         /// <summary>
-        /// Saves a new task without running it. Even if GetLiquidTaskParam rejects mismatched
-        /// units, the task is still added with the previous testInfo.
+        /// Saves a new task without running it. If GetLiquidTaskParam rejects mismatched
+        /// units, no task is added.
         /// </summary>
         private void NewLiquidTask_Tapped(object sender, EventArgs e)
         {
             SaveLiquidProfile();
 
             GetLiquidTaskParam();
+            if (LiquidUnitsDiffer())
+                return;
 
             _task = new TTask(_taskName, _taskNote, testInfo, _task.Instruments);
 
@@ -271,6 +278,8 @@ namespace DRADETO.UI.Documenting.Tasks.TaskDetail
             SaveLiquidProfile();
 
             GetLiquidTaskParam();
+            if (LiquidUnitsDiffer())
+                return;
             _task = new TTask(_taskName, _taskNote, testInfo, _task.Instruments);
             TableTasks.Add(_task);
 
@@ -307,6 +316,8 @@ namespace DRADETO.UI.Documenting.Tasks.TaskDetail
             SaveLiquidProfile();
 
             GetLiquidTaskParam();
+            if (LiquidUnitsDiffer())
+                return;
 
             _task.Name = _taskName;
             _task.Notes = _taskNote;
@@ -339,6 +350,8 @@ namespace DRADETO.UI.Documenting.Tasks.TaskDetail
             SaveLiquidProfile();
 
             GetLiquidTaskParam();
+            if (LiquidUnitsDiffer())
+                return;
             _task = new TTask(_taskName, _taskNote, testInfo, _task.Instruments);
             TableTasks.Add(_task);
 
@@ -368,6 +381,8 @@ namespace DRADETO.UI.Documenting.Tasks.TaskDetail
         private void ContinueLiquidTask_Tapped(object sender, EventArgs e)
         {
             GetLiquidTaskParam();
+            if (LiquidUnitsDiffer())
+                return;
 
             if (!LoadLiquidCH())
                 return;
