@@ -100,8 +100,8 @@ namespace DRADETO.UI.Documenting.Tasks.TaskDetail
                 _stableTime = _task.TestInfo.StandardSettings.ControllerStabilityTimeSeconds;
                 _controlOffset = ConvertDiffToInsUnit( _task.TestInfo.StandardSettings.ControllerTargetDeviation);
                 // Slew rate comes from the first contact setting when present, else the profile
-                // speed; in the fallback the conversion is applied twice.
-                _controlSlewRate = ConvertDiffToInsUnit((_task.TestInfo.ContactTestSettingList != null && _task.TestInfo.ContactTestSettingList.Count > 0) ? _task.TestInfo.ContactTestSettingList[0].SlewRate : ConvertDiffToInsUnit( _temControlProfile.ControlSpeed));
+                // speed.
+                _controlSlewRate = ConvertDiffToInsUnit((_task.TestInfo.ContactTestSettingList != null && _task.TestInfo.ContactTestSettingList.Count > 0) ? _task.TestInfo.ContactTestSettingList[0].SlewRate : _temControlProfile.ControlSpeed);
 
                 _deviceStability = ConvertDiffToInsUnit(_task.TestInfo.StandardSettings.DUTStatbilityTolerance);
                 _deviceStableTime = _task.TestInfo.StandardSettings.DUTStabilityTimeSeconds;
