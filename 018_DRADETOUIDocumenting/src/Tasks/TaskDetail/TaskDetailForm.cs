@@ -460,7 +460,7 @@ namespace DRADETO.UI.Documenting.Tasks.TaskDetail
                     }
                     else liVoltageType.Visible = false;
                 }
-                else liDevice1CH.Visible = false;
+                else liDevice1CH.Visible = liVoltageType.Visible = false;
                 liContactEnable.Visible = liDevice2CH.Visible = false;
             }
             else
