@@ -144,9 +144,11 @@ public class TaskMgrForm : ucForm
 
         if (addForm.ShowDialog() == DialogResult.OK)
         {
-            // The count is reset from GetTaskCount even while IsSearchState is true, so after an
-            // add the total can differ from the number GetData returns under the filter.
-            _listBox.TotalItemCount = TaskManager.GetTaskCount();
+            // The count is reset from the same source as GetData, search or full list.
+            if (TaskManager.IsSearchState)
+                _listBox.TotalItemCount = TaskManager.GetSearchTaskCount(searchCondition);
+            else
+                _listBox.TotalItemCount = TaskManager.GetTaskCount();
             _listBox.ScrollerPos = 0;
             _listBox.Update();
         }
