@@ -278,7 +278,7 @@ namespace DRADETO.UI.Documenting.Tasks
             {
                 if (f.StartTimeEnable) _SearchCondition.CreateStartTime =f.StartTime;
                 else _SearchCondition.CreateStartTime =null;
-                if (f.StartTimeEnable) _SearchCondition.CreateEndTime = f.EndTime;
+                if (f.EndTimeEnable) _SearchCondition.CreateEndTime = f.EndTime;
                 else _SearchCondition.CreateEndTime =null;
 
                 // The label is rebuilt here in the same format as RefreshItems, so both paths show
@@ -305,7 +305,7 @@ namespace DRADETO.UI.Documenting.Tasks
             {
                 if (f.StartTimeEnable) _SearchCondition.UpdateStartTime =f.StartTime;
                 else _SearchCondition.UpdateStartTime =null;
-                if (f.StartTimeEnable) _SearchCondition.UpdateEndTime = f.EndTime;
+                if (f.EndTimeEnable) _SearchCondition.UpdateEndTime = f.EndTime;
                 else _SearchCondition.UpdateEndTime =null;
 
                 if (_SearchCondition.UpdateStartTime == null && _SearchCondition.UpdateEndTime == null)
