@@ -57,7 +57,7 @@ namespace DRADETO.UI.Documenting.Test.Methods
                 List<TRunningProcessResultPoint> afterRecordedResultPoint = null;
 
                 if (RunningInfo.FirstRunningResultPointList != null)
-                    RecordPoint(runningPoint, RunningInfo.FirstRunningResultPointList, instrument.ErrorInfo, input, output);
+                    beforeRecordedResultPoint = RecordPoint(runningPoint, RunningInfo.FirstRunningResultPointList, instrument.ErrorInfo, input, output);
 
                 // The second output is recorded only for a digit gauge, and its error uses the
                 // analog error info.
@@ -65,7 +65,7 @@ namespace DRADETO.UI.Documenting.Test.Methods
                 {
                     DRADETO.Documenting.Instruments.DigitGaugeInstrument meter = instrument as DRADETO.Documenting.Instruments.DigitGaugeInstrument;
                     TErrorInfo errorInfo = meter.AnalogErrorInfo;
-                    RecordPoint(runningPoint, RunningInfo.SecondRunningResultPointList, errorInfo, input, secondOutput);
+                    afterRecordedResultPoint = RecordPoint(runningPoint, RunningInfo.SecondRunningResultPointList, errorInfo, input, secondOutput);
                 }
 
                 //2.record running process result point information
