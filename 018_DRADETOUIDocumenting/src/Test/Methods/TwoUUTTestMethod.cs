@@ -116,8 +116,8 @@ namespace DRADETO.UI.Documenting.Test.Methods
         {
             TProcessRunningPoint point = (RunningInfo.RunningPoints.Current as TProcessRunningPoint);
             
-            // 被检单机仪表类型设备
-            if (point.UUTType == RunningPointUUTType.FirstUUTWithRef)
+            // 被检单机仪表类型设备或双机设备
+            if (point.UUTType == RunningPointUUTType.FirstUUTWithRef || point.UUTType == RunningPointUUTType.BothUUTWithRef)
             {
                 if (point != null && point.RecordAble)
                 {
@@ -149,8 +149,8 @@ namespace DRADETO.UI.Documenting.Test.Methods
         {
             TProcessRunningPoint point = (RunningInfo.RunningPoints.Current as TProcessRunningPoint);
 
-            // 被检单机仪表类型设备
-            if (point.UUTType == RunningPointUUTType.SecondUUTWithRef)
+            // 被检单机仪表类型设备或双机设备
+            if (point.UUTType == RunningPointUUTType.SecondUUTWithRef || point.UUTType == RunningPointUUTType.BothUUTWithRef)
             {
                 if (point != null && point.RecordAble)
                 {
