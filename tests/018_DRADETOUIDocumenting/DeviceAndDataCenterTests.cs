@@ -198,6 +198,60 @@ namespace Tests.DocumentingScreens
             Assert.Equal(8, ResultManager.GetTaskResultCount(task.Id));
         }
 
+        [Fact]
+        public void SavingARunKeepsTheSecondInstrumentsResultsWhenTheFirstHasNone()
+        {
+            TRange range = new TRange(IOType.Temperature, new TValue(0.01, 2), 0, 100, TemperatureUnit.C);
+            TErrorDataInfo tolerance = new TErrorDataInfo(InstrumentCategory.SurfaceThermometer, ErrorSegmentMethod.Simple, ErrorMode.Absolute,
+                null, new[] { "± 0.5 °C" }, new[] { "± 0.5 °C" }, ErrorType.Normal, null);
+            List<TInstrument> instruments = new List<TInstrument>();
+            for (int i = 1; i <= 2; i++)
+            {
+                instruments.Add(new SurfaceInstrument(InstrumentCategory.SurfaceThermometer, "ST" + i, "SN" + i, "Lab", "QA", "",
+                    CreationFlag.None, range, "0.5", tolerance, DateTime.Now, DateTime.Now, 1, 0.01));
+                InstrumentManager.Add(instruments[i - 1]);
+            }
+            List<TPoint> setpoints = new List<TPoint> { new TPoint(Guid.NewGuid(), true, new TValue(40, 1)) };
+            TTask task = new TTask("Two", "", new TTestInfo(new TProcessTestSettings(ProcessMode.NUp, 1, 0, 1, 0, setpoints),
+                new TStandardSettings(0, 0.05f, 0, 0.1f, 5f, true, 0.05f, 0)), instruments);
+            TRunningPointList points = new TRunningPointList(setpoints, ProcessMode.NUp, 1, 0, 1, 0, 0, 100);
+            TRunningInfo run = new TRunningInfo(null, StabilityCriteria.Reference, task, points, null, null);
+            // Only the second instrument was read.
+            TProcessRunningPoint point = (TProcessRunningPoint)points[0];
+            run.SecondRunningResultPointList[point] = new TRunningProcessResultPoint(point, instruments[1].ErrorInfo, new TValue(40.00, 2), new TValue(40.20, 2));
+
+            using (DRADETO.UI.Documenting.Test.SaveInfoForm form = new DRADETO.UI.Documenting.Test.SaveInfoForm(run, false, true))
+            {
+                form.Show();
+                Finger.Tap(Finger.FindAll<ucToolBar>(form)[0].BottomButton);
+            }
+            Assert.Equal(1, ResultManager.GetInstrumentResultCount(instruments[1].Id));
+        }
+
+        [Fact]
+        public void NoTaskIsSavedForTwoInstrumentsOfDifferentUnits()
+        {
+            List<TInstrument> instruments = new List<TInstrument>();
+            foreach (TemperatureUnit unit in new[] { TemperatureUnit.C, TemperatureUnit.F })
+            {
+                TErrorDataInfo tolerance = new TErrorDataInfo(InstrumentCategory.SurfaceThermometer, ErrorSegmentMethod.Simple, ErrorMode.Absolute,
+                    null, new[] { "± 0.5" }, new[] { "± 0.5" }, ErrorType.Normal, null);
+                instruments.Add(new SurfaceInstrument(InstrumentCategory.SurfaceThermometer, "ST" + unit, "SN", "Lab", "QA", "", CreationFlag.None,
+                    new TRange(IOType.Temperature, new TValue(0.01, 2), 0, 100, unit), "0.5", tolerance, DateTime.Now, DateTime.Now, 1, 0.01));
+            }
+            TTask task = new TTask();
+            task.Instruments.AddRange(instruments);
+
+            using (TaskDetailForm form = new TaskDetailForm(task, CreationMode.New))
+            using (Finger.WhenOpens<IMessageBox>(box => Finger.Tap(box.Controls["btnOK"])))
+            {
+                form.Show();
+                Finger.Tap(Finger.FindAll<ucToolBar>(form)[0].BottomButton);
+                Assert.NotEqual(DialogResult.OK, form.DialogResult);
+            }
+            Assert.Equal(0, TaskManager.GetTaskCount());
+        }
+
         private static TProcessRunningPoint Point(double setpoint)
         {
             return new TProcessRunningPoint(Guid.NewGuid(), new TValue(setpoint, 1), 0, 1, ProcessDirection.UP, 0, 1, 0, RunningPointUUTType.FirstUUTWithRef);

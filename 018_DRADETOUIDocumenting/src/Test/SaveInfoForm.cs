@@ -231,11 +231,11 @@ namespace DRADETO.UI.Documenting.Test
                 List<DRADETO.Documenting.Results.TContactResultPointList> contactResultPointLists = _RunningInfo.ConvertToContactResultPointLists();
                 #endregion
 
-                // When an instrument has neither process nor contact data, the loop stops, and
-                // later instruments are neither saved nor marked executed.
+                // When an instrument has neither process nor contact data, it is skipped, and
+                // later instruments are still saved and marked executed.
                 if(processResultPointLists.Count <= 0 && contactResultPointLists.Count <= 0)
                 {
-                    break;
+                    continue;
                 }
 
                 DRADETO.Documenting.Results.TResultData resultPointDatas = new DRADETO.Documenting.Results.TResultData(processResultPointLists, contactResultPointLists);
