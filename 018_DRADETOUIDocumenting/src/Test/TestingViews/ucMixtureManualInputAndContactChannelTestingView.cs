@@ -264,6 +264,14 @@ namespace DRADETO.UI.Documenting.Test.TestingViews
                 // Recorded even while hidden, so the Visible setter picks the right control when
                 // the view is shown later.
                 IsProcessPointTest = (curPoint is TProcessRunningPoint);
+                if (!IsProcessPointTest)
+                {
+                    TContactRunningPoint contactRunningPoint = curPoint as TContactRunningPoint;
+                    // Only a contact point with ProcessIndex 1 selects the second switch
+                    // control. Any other index, or a point that isn't a TContactRunningPoint,
+                    // falls back to the first.
+                    IsFirstContact = (contactRunningPoint != null && contactRunningPoint.ProcessIndex == 1) ? false : true;
+                }
                 
                 if (Visible)
                 {
@@ -275,12 +283,6 @@ namespace DRADETO.UI.Documenting.Test.TestingViews
                     }
                     else
                     {
-                        TContactRunningPoint contactRunningPoint = curPoint as TContactRunningPoint;
-                        // Only a contact point with ProcessIndex 1 selects the second switch
-                        // control. Any other index, or a point that isn't a TContactRunningPoint,
-                        // falls back to the first.
-                        IsFirstContact = (contactRunningPoint != null && contactRunningPoint.ProcessIndex == 1) ? false : true;
-
                         InputChannelControl.Visible = false;
                         if (IsFirstContact)
                         {
