@@ -150,7 +150,7 @@ namespace DRADETO.UI.Documenting.Test.TestingViews
                 // before touching controls.
                 UIHelper.UIThread(TestForm, () =>
                 {
-                    if (Visible && RefChannel.Controller.TargetArrived)
+                    if (Visible && InputTestCh != null && RefChannel.Controller.TargetArrived)
                     {
                         textPV_Tapped(null, EventArgs.Empty);
                     }
