@@ -144,9 +144,9 @@ namespace DRADETO.UI.Documenting.Test
                 else if (this.CurrentPoint is TContactRunningPoint)
                 {
                     TContactRunningPoint cPoint = (this.CurrentPoint as TContactRunningPoint);
-                    // This box starts at the same x as the repeat text and is wider, so the switch
-                    // type is drawn over the repeat area.
-                    Rectangle r1 = new Rectangle(210, 0, 300, this.Height);
+                    // This box starts after the repeat text, so the switch type is drawn in the
+                    // area the reading counter uses.
+                    Rectangle r1 = new Rectangle(350, 0, 160, this.Height);
                     string contactTypeString = StringsManager.GetString(EnumDescription.GetEnumDescription(cPoint.SwitchType));
                     g.DrawString(contactTypeString, this.Font, new SolidBrush(this.ForeColor), r1, sf);
                 }
