@@ -117,9 +117,9 @@ namespace DRADETO.UI.HART.Components
                     btnRange.Text = string.Format(
                         "HART-{0}", StringsManager.GetString("DRADETO_HART_" + hartProcessName));
 
-					// The background worker is used only for a channel whose code is HART. For
-					// other codes, the value and unit labels are not updated here.
-					if (hartChannel.ChannelCode == ElectricalChannelCode.HART)
+					// The background worker is used without a channel or for a channel whose code is
+					// HART. For other codes, the value and unit labels are not updated here.
+					if (hartChannel == null || hartChannel.ChannelCode == ElectricalChannelCode.HART)
 					{
                         AsyncHartWorker.Entity.ClearListA();
 					}
@@ -133,7 +133,7 @@ namespace DRADETO.UI.HART.Components
                     XAsyncCall callValue = new XAsyncCall(process, 
                         new XAsyncCallBack(this.GetProcessValueText), -1, lblValue);
 
-					if (hartChannel.ChannelCode == ElectricalChannelCode.HART)
+					if (hartChannel == null || hartChannel.ChannelCode == ElectricalChannelCode.HART)
 					{
 						AsyncHartWorker.Entity.AddA(callValue);
 					}
@@ -150,7 +150,7 @@ namespace DRADETO.UI.HART.Components
                         XAsyncCall callUnit = new XAsyncCall(processUnit,
                             new XAsyncCallBack(this.GetProcessValueText), 1, lblUnit);
 
-						if (hartChannel.ChannelCode == ElectricalChannelCode.HART)
+						if (hartChannel == null || hartChannel.ChannelCode == ElectricalChannelCode.HART)
 						{
 							AsyncHartWorker.Entity.AddA(callUnit);
 						}
