@@ -397,10 +397,14 @@ namespace DRADETO.UI.HART
                 // count of three attempts.
                 XAsyncCall call = new XAsyncCall(param, new XAsyncCallBack(ExitDACallBack), 1, 3, null);
                 // The call is queued only on HART4 channels. On any other channel nothing is sent
-                // and no DialogResult is set, so the form stays open under the splash.
+                // and the form is closed with Cancel.
                 if (hartChannel.ChannelCode == ElectricalChannelCode.HART4)
                 {
                     AsyncHartWorker.Entity.AddA(call);
+                }
+                else
+                {
+                    this.DialogResult = DialogResult.Cancel;
                 }
             }
             else

@@ -26,17 +26,22 @@ namespace Tests.HART
     public class HartScreensTests
     {
         /// <summary>
-        /// A CH1 HART channel talking through the electrical board stand-in (with its simulated
-        /// transmitter at polling address 0), connected through the search screen.
+        /// A CH1 (or the given group's) HART channel talking through the electrical board stand-in
+        /// (with its simulated transmitter at polling address 0), connected through the search screen.
         /// </summary>
         private static ElectricalHartChannel Connected()
+        {
+            return ConnectedIn(ChannelGroup.CHA);
+        }
+
+        private static ElectricalHartChannel ConnectedIn(ChannelGroup group)
         {
             // The electrical module's tests put the board stand-in on the module's port and start
             // the module; that one start serves these tests too.
             RuntimeHelpers.RunClassConstructor(typeof(Tests.Electric.ElectricityTests).TypeHandle);
             Assert.True(Electricity.IsElectricityInitializedOk);
 
-            ElectricalHartChannel channel = new ElectricalHartChannel(ChannelGroup.CHA);
+            ElectricalHartChannel channel = new ElectricalHartChannel(group);
             // Silent addresses are given up after one short try, so the search of 0-15 is quick; a
             // search that a busy machine's link misses is done again, as the screen's search button
             // does, and the device is then talked to with the channel's own retries.
@@ -154,6 +159,51 @@ namespace Tests.HART
                     // The screen's PVAO display is read by the worker until the screen closes.
                     AsyncHartWorker.Entity.ClearListA();
                 }
+            }
+        }
+
+        [Fact]
+        public void LeavingTheLoopTestOnTheSecondChannelClosesTheScreen()
+        {
+            ElectricalHartChannel channel = ConnectedIn(ChannelGroup.CHB);
+            using (DAService service = new DAService(DAType.Loop_Test, channel))
+            {
+                try
+                {
+                    // The exit button on the toolbar.
+                    typeof(DAService).GetMethod("LeftButton_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(service, new object[] { null, EventArgs.Empty });
+                    Assert.Equal(DialogResult.Cancel, service.DialogResult);
+                }
+                finally
+                {
+                    ISplashingBox.CloseBox();
+                    AsyncHartWorker.Entity.ClearListA();
+                }
+            }
+        }
+
+        [Fact]
+        public void ALowTrimTargetsTheRangeStartInTheControllersUnit()
+        {
+            ElectricalHartChannel channel = Connected();
+            try
+            {
+                // The transmitter shows its 0 ~ 200 °C range in °F, the controller keeps its own unit.
+                Assert.True(channel.SetPVUnit(TemperatureUnit.F));
+                Assert.True(channel.RefreshParam(TemperatureUnit.F));
+                using (SensorTrimService form = new SensorTrimService(TrimType.Low_Trim, channel))
+                {
+                    typeof(SensorTrimService).GetMethod("OnLoad", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { EventArgs.Empty });
+                    Unit controllerUnit = DRADETO.Module.Controller.Controller.Entity.Unit;
+                    Assert.Equal(Unit.Convert(0.0, TemperatureUnit.C, controllerUnit), form.TargetValue, 3);
+                    // Closing lets go of the controller's events.
+                    typeof(SensorTrimService).GetMethod("OnClosing", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { new System.ComponentModel.CancelEventArgs() });
+                }
+            }
+            finally
+            {
+                AsyncHartWorker.Entity.ClearListA();
+                channel.SetPVUnit(TemperatureUnit.C);
             }
         }
 
