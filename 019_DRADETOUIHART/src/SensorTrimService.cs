@@ -231,6 +231,8 @@ namespace DRADETO.UI.HART
                         _targetValue = pvLower;
                     else
                         _targetValue = pvUpper;
+                    if (!_HartUnitAvailable)
+                        _targetValue = Unit.Convert(_targetValue, hartUnit, _Controller.Unit);
                 }
 
                 if (_TrimType != TrimType.Single_Trim)
@@ -344,6 +346,7 @@ namespace DRADETO.UI.HART
                     Sound.Error();
                 }
                 _Controller.OnControllingStatusChanged -= new OnControllingStatusChangedEventHandler(_Controller_OnControllingStatusChanged);
+                Controller.Entity.OnControllingStatusChanged -= new OnControllingStatusChangedEventHandler(Entity_OnControllingStatusChanged);
             }
         }
 
