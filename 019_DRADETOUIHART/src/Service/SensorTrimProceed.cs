@@ -126,7 +126,7 @@ namespace DRADETO.UI.HART.Service
                 // The switch has no default case. An unlisted trim type leaves paramName empty,
                 // and FindParam is then called with an empty name. The sensor number set here
                 // decides which sensor ReadingSensorInfo reads.
-                this.trimTarget = ((HartDDDevice)this.targetDevice).FindParam(paramName);
+                this.trimTarget = (this.targetDevice != null) ? ((HartDDDevice)this.targetDevice).FindParam(paramName) : null;
             }
         }
 
