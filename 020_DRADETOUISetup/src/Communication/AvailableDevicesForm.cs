@@ -43,7 +43,7 @@ namespace DRADETO.UI.Setup.Communication
             // stay null.
             try
             {
-                devicesMacKey = Registry.LocalMachine.OpenSubKey(devicesPath);
+                devicesMacKey = Registry.LocalMachine.OpenSubKey(devicesPath, true);
                 devicesMac.AddRange(devicesMacKey.GetSubKeyNames());
             }
             catch { }
@@ -116,6 +116,7 @@ namespace DRADETO.UI.Setup.Communication
 
                     devicesMac.Clear();
                     devicesMac.AddRange(devicesMacKey.GetSubKeyNames());
+                    listBox.TotalItemCount = devicesMac.Count;
                     listBox.Update();
                 }
                 catch(Exception){}                
