@@ -104,8 +104,8 @@ namespace DRADETO.UI.Setup.Communication
 				numBox.Title = this.liRadioMode.HeadText;
 				if (numBox.ShowDialog() == DialogResult.OK)
 				{
-					// The values skip numbers, but the selected index, not the value, is what gets
-					// cast and stored below.
+					// The values skip numbers. The form gives the picked entry's value, which is
+					// applied and stored; the shown name is the entry's text.
 					RadioListForm.RadioListItem[] items=new RadioListForm.RadioListItem[]{
 						new RadioListForm.RadioListItem("B", 0),
 						new RadioListForm.RadioListItem("BG",1),
@@ -120,7 +120,7 @@ namespace DRADETO.UI.Setup.Communication
 					{
 						if (form.ShowDialog() == DialogResult.OK)
 						{
-							liRadioMode.TailText = ((WifiRadioMode)form.SelectedIndex).ToString();
+							liRadioMode.TailText = Array.Find(items, item => item.Value == form.SelectedIndex).Text;
 							WLAN.DefaultRadioMode=(RADIOMODE)form.SelectedIndex;
 							Core.Configs.Settings.WLANSettingProfile.RadioMode = form.SelectedIndex;
 							// Reopens the radio asynchronously and connects only if the open
