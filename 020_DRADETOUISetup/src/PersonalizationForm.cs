@@ -181,7 +181,6 @@ namespace DRADETO.UI.Setup
             // settings event.
             UIHelper.UIThread(this, () => { liTemperatureUnit.TailText = unit.Name; },
             () => { Core.Settings.SystemSettings.OnSystemTemperatureUnitChanged -= new Core.Settings.SystemSettings.SystemSettingTemperatureUnitChangedEventHandler(SystemSettings_OnSystemTemperatureUnitChanged); });
-            liTemperatureUnit.TailText = SystemSettings.SystemTemperatureUnit.Name;
         }
 
         private void liLanguages_Click(object sender, EventArgs e)
