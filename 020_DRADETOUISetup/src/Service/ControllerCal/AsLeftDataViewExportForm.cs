@@ -93,7 +93,7 @@ namespace DRADETO.UI.Setup.Service.ControllerCal {
 			table.ColumnHeadHeight = 40;
 			table.ColumnHeadAlwaysVisible = false;
 			if (userShow != null) {
-				for (int i = 0; i < userShow.CalPointCount; i++) {
+				for (int i = 0; i < Math.Min(userShow.CalPointCount, dataCount); i++) {
 					// Error is actual minus set point in Celsius. It is converted as a difference,
 					// so a unit change scales it without adding an offset.
 					double diff = userShow.Actuals[i] - userShow.CalPoints[i];
