@@ -147,11 +147,12 @@ namespace DRADETO.UI.Setup.Service.ControllerCal
         }
 
         /// <summary>
-        /// Every row starts unticked; ticking only changes the row's image on click.
+        /// A row shows ticked when its header is selected; clicking changes the row's image.
         /// </summary>
-        private static Image GetTailImage(LBItem item)
+        private Image GetTailImage(LBItem item)
         {
-            return ImagesManager.List_UnChecked;
+            return selectedHeaders.Contains(item.BindingContext as CalibrationHeader)
+                ? ImagesManager.List_Checked : ImagesManager.List_UnChecked;
         }
         private void PageList_OnItemClicked(LBItem item)
         {
