@@ -391,7 +391,7 @@ namespace DRADETO.UI.Setup.Service.ControllerCal
             DRADETO.Module.Controller.Controller.Commands.GetSelfCalibrationFinally(out selfCal, SelreFen.Application.Core.CalibrationRole.factory);
             DRADETO.Module.Controller.ControllerCalibrationData axialTempCal = null;
             DRADETO.Module.Controller.Controller.Entity.GetAxialTempCorrection(out axialTempCal, SelreFen.Application.Core.CalibrationRole.factory);
-            if (controllerData == null || axialTempCal == null)
+            if (controllerData == null)
             {
                 float[] val = new float[2] { DRADETO.Module.Controller.Controller.Entity.InnerLRV, DRADETO.Module.Controller.Controller.Entity.InnerURV };
                 controllerData = new DRADETO.Module.Controller.ControllerCalibrationData((ushort)SelreFen.Application.Core.TemperatureUnit.C.Id, val, val, SelreFen.Application.Core.DateTimeEx.Now.Date);
@@ -411,7 +411,7 @@ namespace DRADETO.UI.Setup.Service.ControllerCal
             {
                 if (DRADETO.UI.Components.IMessageBox.Show(DRADETO.Resources.StringsManager.GetString("DRADETO_Calibration_Msg_AskResotre"), DRADETO.Resources.StringsManager.GetString("DRADETO_Services_Calibration"), System.Windows.Forms.MessageBoxButtons.OKCancel, System.Windows.Forms.MessageBoxIcon.Question) == System.Windows.Forms.DialogResult.OK)
                 {
-                    if (DRADETO.Module.Controller.Controller.Entity.SetAxialTempCorrectionAbsolute(axialTempCal, _role) &&
+                    if ((axialTempCal == null || DRADETO.Module.Controller.Controller.Entity.SetAxialTempCorrectionAbsolute(axialTempCal, _role)) &&
                         DRADETO.Module.Controller.Controller.Commands.SetSelfCalibrationAbsolute(controllerData, _role))
                     {
                         DRADETO.UI.Components.IMessageBox.Show(DRADETO.Resources.StringsManager.GetString("DRADETO_Calibration_Msg_ResotreSuccess"), DRADETO.Resources.StringsManager.GetString("DRADETO_Services_Calibration"), System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Exclamation);
