@@ -245,7 +245,8 @@ namespace DRADETO.UI.Setup.Service.ControllerCal
 
                 // Stability is judged only once all four windows have reached their required
                 // count, so a new point cannot advance on a partly filled window.
-                if (extvalue.IsCountEnough && intvalue.IsCountEnough && dtvalue.IsCountEnough && intShowValue.IsCountEnough)
+                if (calIndex >= 0 && calIndex < correctPointsCount
+                    && extvalue.IsCountEnough && intvalue.IsCountEnough && dtvalue.IsCountEnough && intShowValue.IsCountEnough)
                 {
                     double stability = Controller.Entity.TempFieldTolerance;
                     // External, displayed and raw internal readings must each settle around the
@@ -1068,8 +1069,8 @@ namespace DRADETO.UI.Setup.Service.ControllerCal
             else
             {
                 ControllerCalibrationData manufactoryTempCorrData = null;
-                Controller.Entity.GetAxialTempCorrection(out manufactoryTempCorrData, CalibrationRole.Customer);
-                // A non-manufactory role can write only if the customer axial correction has
+                Controller.Entity.GetAxialTempCorrection(out manufactoryTempCorrData, CalibrationRole.Manufactory);
+                // A non-manufactory role can write only if the manufactory axial correction has
                 // points. It then writes the manufactory calibration and updates the factory
                 // record.
                 if (manufactoryTempCorrData != null && manufactoryTempCorrData.CalPointCount != 0)
@@ -1121,8 +1122,8 @@ namespace DRADETO.UI.Setup.Service.ControllerCal
                        MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 }
             }
-            // Reached when a write or its readback fails, the customer role has no axial
-            // correction, or the manufactory path saves locally without a successful write.
+            // Reached when a write or its readback fails, the manufactory axial correction is
+            // missing, or the manufactory path saves locally without a successful write.
             return false;
 
 
