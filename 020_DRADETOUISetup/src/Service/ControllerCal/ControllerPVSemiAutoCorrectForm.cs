@@ -644,7 +644,7 @@ namespace DRADETO.UI.Setup.Service.ControllerCal
                         DRADETO.Module.Controller.Controller.Commands.GetAxialTempCorrection(out data, global::SelreFen.Application.Core.CalibrationRole.User);
 
                         //保存当前数据包
-                        inf.IndicationData = recData.Datagram;
+                        inf.IndicationData = recData != null ? recData.Datagram : new ControllerCalibrationData((ushort)global::SelreFen.Application.Core.TemperatureUnit.C.Id, new float[] { controller.InnerLRV, controller.InnerURV }, new float[] { controller.InnerLRV, controller.InnerURV }, DateTime.Now.Date).Datagram;
                         inf.IndicationShowData = currentCalShowData.Datagram;
                         inf.TempFieldData = data.Datagram;
                         if (ExternalReferenceChannel.Entity.TemperatureParams != null && ExternalReferenceChannel.Entity.TemperatureParams.Sensor != null)
@@ -698,7 +698,7 @@ namespace DRADETO.UI.Setup.Service.ControllerCal
                         DRADETO.Module.Controller.Controller.Commands.GetAxialTempCorrection(out tempData, global::SelreFen.Application.Core.CalibrationRole.User);
 
                         //保存当前数据包
-                        inf.IndicationData = recData.Datagram;
+                        inf.IndicationData = recData != null ? recData.Datagram : new ControllerCalibrationData((ushort)global::SelreFen.Application.Core.TemperatureUnit.C.Id, new float[] { controller.InnerLRV, controller.InnerURV }, new float[] { controller.InnerLRV, controller.InnerURV }, DateTime.Now.Date).Datagram;
                         inf.IndicationShowData = currentCalShowData.Datagram;
                         inf.TempFieldData = tempData.Datagram;
                         if (ExternalReferenceChannel.Entity.TemperatureParams != null && ExternalReferenceChannel.Entity.TemperatureParams.Sensor != null)
