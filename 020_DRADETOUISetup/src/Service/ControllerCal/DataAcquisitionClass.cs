@@ -52,11 +52,12 @@ namespace DRADETO.UI.Setup.Service.ControllerCal
                 // average below uses a consistent copy.
                 if (currentData.Count > 0)
                 {
-                    double[] ybuf = new double[currentData.Count];
+                    double[] ybuf;
                     double[] ydat;
                     lock (locker)
                     {
                         ydat = currentData.ToArray();
+                        ybuf = new double[ydat.Length];
                         Array.Copy(ydat, ybuf, ybuf.Length);
                     }
                     double sum = 0;
