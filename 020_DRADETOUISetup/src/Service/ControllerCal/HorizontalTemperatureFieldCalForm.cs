@@ -518,16 +518,16 @@ namespace DRADETO.UI.Setup.Service.ControllerCal
                 if (numeric.ShowDialog() == DialogResult.OK)
                 {
                     // The cell shows the rounded value, but the stored value is the unrounded
-                    // ValueF in the dialog's unit.
+                    // ValueF converted to Celsius.
                     this.table.SetCellText(cell, TextConverter.Format((float)Math.Round(numeric.ValueF, 3), 3), this.defautForeColor);
 
                     switch (flag)
                     {
                         case 1:
-                            this.tempFieldDataSave.HoExtRefValues[index] = numeric.ValueF;
+                            this.tempFieldDataSave.HoExtRefValues[index] = sysUnit.ConvertToCelsius(numeric.ValueF);
                             break;
                         case 2:
-                            this.tempFieldDataSave.HoMoveValues[index] = numeric.ValueF;
+                            this.tempFieldDataSave.HoMoveValues[index] = sysUnit.ConvertToCelsius(numeric.ValueF);
                             break;
                     }
 
@@ -564,8 +564,8 @@ namespace DRADETO.UI.Setup.Service.ControllerCal
 
                 numeric.Decimals = 3;
                 // Manual differences are limited to -15 to 15, converted into the display unit.
-                numeric.LowLimit = sysUnit.ConvertFromCelsius(-15);
-                numeric.HighLimit = sysUnit.ConvertFromCelsius(15);
+                numeric.LowLimit = TemperatureUnit.ConvertDiffFromCelsius(-15f, sysUnit);
+                numeric.HighLimit = TemperatureUnit.ConvertDiffFromCelsius(15f, sysUnit);
                 numeric.IsScientificNum = false;
 
                 numeric.Title = StringsManager.GetString("DRADETO_Calibration_TempField_DiffTemp");
@@ -576,7 +576,7 @@ namespace DRADETO.UI.Setup.Service.ControllerCal
 
                     int index = this.dtpointsCell.ToList<TableCell>().IndexOf(cell);
 
-                    this.tempFieldDataSave.HoIntDiffValues[index] = numeric.ValueF;
+                    this.tempFieldDataSave.HoIntDiffValues[index] = TemperatureUnit.ConvertDiffToCelsius(numeric.ValueF, sysUnit);
 
                     if (CheckShowValues(index))
                     {
