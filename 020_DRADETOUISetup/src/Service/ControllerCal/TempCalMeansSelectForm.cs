@@ -505,7 +505,7 @@ namespace DRADETO.UI.Setup.Service.ControllerCal
 				// This estimates the character index at 95% of the box width, assuming characters
 				// of even width. For example, 80 characters measuring 600 px in a 400 px box give
 				// 80/600*400*0.95 ≈ 51. The loop then walks back to the nearest space.
-				int splitIndex = (int)Math.Round((decimal)text.Length / (decimal)textSize.Width * (decimal)textRect.Width * 0.95m);
+				int splitIndex = Math.Min(text.Length - 1, (int)Math.Round((decimal)text.Length / (decimal)textSize.Width * (decimal)textRect.Width * 0.95m));
 				for (int i = splitIndex; i > 0; i--)
 				{
 					if (text[i] == ' ')
