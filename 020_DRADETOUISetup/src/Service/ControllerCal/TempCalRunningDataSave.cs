@@ -449,8 +449,12 @@ namespace DRADETO.UI.Setup.Service.ControllerCal
                 {
                     // Created on first use; the directory is not created here, so logging before
                     // any Initialize call fails and is swallowed.
-                    FileStream fs = File.Create(ErrorFilePath);
-                    fs.Close();
+                    try
+                    {
+                        FileStream fs = File.Create(ErrorFilePath);
+                        fs.Close();
+                    }
+                    catch { }
                 }
                 // Write the text to the file
                 try
