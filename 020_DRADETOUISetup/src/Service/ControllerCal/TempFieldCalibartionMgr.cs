@@ -156,7 +156,10 @@ namespace DRADETO.UI.Setup.Service.ControllerCal
 
                             TempCalibrationDataMgr.UpdateOtherCalDataInfo(caldataInfo, CalibrationDataInfo.FactoryGuid);
                         }
-                        catch { }
+                        catch
+                        {
+                            isOK = false;
+                        }
                     }
 
 
@@ -290,8 +293,7 @@ namespace DRADETO.UI.Setup.Service.ControllerCal
         /// </summary>
         private static void phOneStart()
         {
-            // If construction fails the exception is swallowed and the UIThread call below
-            // receives whatever Entity held before.
+            // If construction fails, Phase returns to None and no dialog is shown.
             try
             {
                 HorizontalTemperatureFieldCalForm.Entity = new HorizontalTemperatureFieldCalForm(
@@ -307,7 +309,11 @@ namespace DRADETO.UI.Setup.Service.ControllerCal
                 HorizontalTemperatureFieldCalForm.Entity.Title = string.Format("{0}", StringsManager.GetString("DRADETO_Calibration_TempField_Phase1"));
 
             }
-            catch { }
+            catch
+            {
+                Phase = CalPhase.None;
+                return;
+            }
 
             SelreFen.OS.UIHelper.UIThread(HorizontalTemperatureFieldCalForm.Entity, () =>
             {
