@@ -630,6 +630,10 @@ namespace DRADETO.UI.Setup.Service.ControllerCal
             // and with the DDTR rows included.
             Array.Copy(dataSave.SetPoints, setPoints, setPoints.Length);
             Array.Copy(dataSave.SetDiffPoints, diffSetpoints, diffSetpoints.Length);
+            if (Role != CalibrationRole.ControllerCalibration)
+            {
+                baseDdtrpoint = new float[] { setPoints.Min(), setPoints.Max() };
+            }
             #endregion
             #region 用于计算的数据
             if (Role == CalibrationRole.ControllerCalibration)
@@ -1752,7 +1756,7 @@ namespace DRADETO.UI.Setup.Service.ControllerCal
                 // The internal reference is stored as the measured offset from the external
                 // reference added to the setpoint. Example: internal 301.2, external 300.5 and
                 // setpoint 300 give 300.7.
-                datashowInRef[i] = sysUnit.ConvertToCelsius(float.Parse(innerTempCells[caliIndex].Text) - float.Parse(exTempCells[caliIndex].Text)) + setPoints[caliIndex];
+                datashowInRef[i] = TemperatureUnit.ConvertDiffToCelsius(float.Parse(innerTempCells[caliIndex].Text) - float.Parse(exTempCells[caliIndex].Text), sysUnit) + setPoints[caliIndex];
                 datashowIntShow[i] = sysUnit.ConvertToCelsius(float.Parse(intShowCells[caliIndex].Text));
                 //测量平均tair
                 datashowAverageTair += sysUnit.ConvertToCelsius(float.Parse(tairTempCells[caliIndex].Text));
@@ -1928,8 +1932,8 @@ namespace DRADETO.UI.Setup.Service.ControllerCal
             if (DRADETO.UI.Components.IMessageBox.Show(string.Format("{0}\r\n{1}", StringsManager.GetString("DRADETO_Calibration_Msg_AskToSave"),StringsManager.GetString("DRADETO_Calibration_TempFieldAuto_Msg_CoverAsk")),
                 StringsManager.GetString("DRADETO_Services_Calibration"), MessageBoxButtons.OKCancel, MessageBoxIcon.Question) == DialogResult.OK)
             {
-                // Detached before the save attempt. If the save fails, the button no longer saves
-                // again.
+                // Detached before the save attempt. It is attached again when the save does not
+                // complete.
                 toolBar.BottomButton.Tapped -= new EventHandler(btnSaveDataClick);
 
                 DataSaveAsCalData();
@@ -1951,7 +1955,10 @@ namespace DRADETO.UI.Setup.Service.ControllerCal
                             calibrationData.Note = dataForm.DataNote;
                         }
                         else
+                        {
+                            toolBar.BottomButton.Tapped += new EventHandler(btnSaveDataClick);
                             return;
+                        }
                     }
 
                     // && short-circuits, so the self-calibration is only written if the field
@@ -2055,6 +2062,7 @@ namespace DRADETO.UI.Setup.Service.ControllerCal
 
                 if (!result)
                 {
+                    toolBar.BottomButton.Tapped += new EventHandler(btnSaveDataClick);
                     DRADETO.UI.Components.IMessageBox.Show(StringsManager.GetString("DRADETO_Calibration_Msg_SaveFailed"),
                         StringsManager.GetString("DRADETO_Services_Calibration"), MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 }
