@@ -1,3 +1,5 @@
+using System.IO;
+using DRADETO.Core;
 using SelreFen.Application.Core;
 using DRADETO.UI.Setup.Service;
 using DRADETO.UI.Setup.Service.ControllerCal;
@@ -22,6 +24,23 @@ namespace Tests.Setup
             {
                 form.Show();
                 Assert.NotNull(Finger.Opens<TempCalMeansSelectForm>(() => Finger.Tap(Item(form, "liTempCal"))));
+            }
+        }
+
+        [Fact]
+        public void CutTemperatureFieldCacheLoadsAsNone()
+        {
+            string folder = FilePath.Profiles + @"\ControllerCalibration", file = folder + @"\TempFieldUser.JSon";
+            string kept = File.Exists(file) ? File.ReadAllText(file) : null;
+            Directory.CreateDirectory(folder);
+            File.WriteAllText(file, "{\"SetPoints\": [100.0, 20");
+            try
+            {
+                Assert.Null(TemperatureFieldDataSave.Load(CalibrationRole.User));
+            }
+            finally
+            {
+                if (kept != null) File.WriteAllText(file, kept); else File.Delete(file);
             }
         }
 

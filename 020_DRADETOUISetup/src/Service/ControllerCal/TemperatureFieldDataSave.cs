@@ -355,11 +355,12 @@ namespace DRADETO.UI.Setup.Service.ControllerCal
 
             // Every role other than User writes the factory file.
             string fileName = role == CalibrationRole.User ? UserFileName : FacFileName;
-            if (File.Exists(fileName))
+            string tempName = fileName + ".tmp";
+            if (File.Exists(tempName))
             {
-                // The old file is deleted before writing, because CreateNew throws if the file
-                // still exists. If the write then fails, no file is left.
-                File.Delete(fileName);
+                // A leftover temporary file is deleted before writing, because CreateNew throws if
+                // the file still exists. The old file is replaced only after the write succeeds.
+                File.Delete(tempName);
             }
 
             JsonSerializerSettings setting = new JsonSerializerSettings
@@ -371,7 +372,7 @@ namespace DRADETO.UI.Setup.Service.ControllerCal
 
             try
             {
-                FileStream fs = new FileStream(fileName, FileMode.CreateNew);
+                FileStream fs = new FileStream(tempName, FileMode.CreateNew);
                 StreamWriter sw = new StreamWriter(fs);
                 sw.Write(jStr);
                 sw.Flush();
@@ -379,6 +380,12 @@ namespace DRADETO.UI.Setup.Service.ControllerCal
                 // until finalization.
                 sw.Close();
                 fs.Close();
+
+                if (File.Exists(fileName))
+                {
+                    File.Delete(fileName);
+                }
+                File.Move(tempName, fileName);
 
                 return true;
             }
@@ -429,7 +436,14 @@ namespace DRADETO.UI.Setup.Service.ControllerCal
             // Json.NET reuses arrays created by the constructor unless told otherwise. Check that
             // arrays from the file keep their saved length and are not merged with the default
             // ten-item arrays.
-            dataSave = (TemperatureFieldDataSave)JsonConvert.DeserializeObject(jStr, typeof(TemperatureFieldDataSave), setting);
+            try
+            {
+                dataSave = (TemperatureFieldDataSave)JsonConvert.DeserializeObject(jStr, typeof(TemperatureFieldDataSave), setting);
+            }
+            catch
+            {
+                return null;
+            }
 
             return dataSave;
         }
