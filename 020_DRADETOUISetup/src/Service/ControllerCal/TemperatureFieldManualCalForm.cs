@@ -74,6 +74,7 @@ namespace DRADETO.UI.Setup.Service.ControllerCal
         private TemperatureUnit sysUnit = TemperatureUnit.C; // 当前系统单位
         private bool _isNeedControl = false;
         private long tickCounter = 0;
+        private DateTimeEx calDate = DateTimeEx.Now; // 校准日期
         #endregion
 
         #region 初始化
@@ -180,7 +181,8 @@ namespace DRADETO.UI.Setup.Service.ControllerCal
             // NaN marks "not entered"; CheckInputValues rejects a save while the air temperature
             // is still NaN or infinite.
             tairPoint = float.NaN; // 设置为NaN, 便于检查输入值是否有效
-            lblDateTime.Text = DateTimeEx.Now.ToDateString();
+            calDate = DateTimeEx.Now;
+            lblDateTime.Text = calDate.ToDateString();
             // 初始化校准点数
             extpoints = new float[calpointsCount];
             lowpoints = new float[calpointsCount];
@@ -440,7 +442,10 @@ namespace DRADETO.UI.Setup.Service.ControllerCal
             {
                 dateform.Title = StringsManager.GetString("DRADETO_CalDate");
                 if (dateform.ShowDialog() == System.Windows.Forms.DialogResult.OK)
+                {
+                    calDate = dateform.CurrentDateEx;
                     lblDateTime.Text = dateform.CurrentDateEx.ToDateString();
+                }
             }
         }
 
@@ -515,13 +520,13 @@ namespace DRADETO.UI.Setup.Service.ControllerCal
                                                                         tairPoint,
                                                                         extValues,
                                                                         calpoints,
-                                                                        DateTimeEx.Now.Date);
+                                                                        calDate.Date);
                 // With isSave, the record goes to the calibration database and becomes the used
                 // row, and UserCalibrated is cleared. Otherwise the data is kept through
                 // UserDataSave and UserCalibrated is set.
                 if (isSave)//是保存到数据库中的
                 {
-                    var saveData = new CalibrationDataInfo(Guid.NewGuid(), DataType.FloatingTempFieldCalUserCal, string.Empty, string.Empty, string.Empty, new byte[0], new byte[0], new byte[0], DateTimeEx.Now.Date);
+                    var saveData = new CalibrationDataInfo(Guid.NewGuid(), DataType.FloatingTempFieldCalUserCal, string.Empty, string.Empty, string.Empty, new byte[0], new byte[0], new byte[0], calDate.Date);
                     using (var form = new CalibrationDataSaveForm())
                     {
                         // Cancelling the name/operator dialog aborts before anything is written to
@@ -576,7 +581,7 @@ namespace DRADETO.UI.Setup.Service.ControllerCal
                     if (Controller.Commands.SetAxialTempCorrectionIncrement(currentTempFieldCalData))
                     {
                         ControllerCalibrationSetting.UserCalibrated = true;
-                        var saveData = new CalibrationDataInfo(Guid.NewGuid(), DataType.FloatingTempFieldCalUserCal, string.Empty, string.Empty, string.Empty, new byte[0], new byte[0], new byte[0], DateTimeEx.Now.Date);
+                        var saveData = new CalibrationDataInfo(Guid.NewGuid(), DataType.FloatingTempFieldCalUserCal, string.Empty, string.Empty, string.Empty, new byte[0], new byte[0], new byte[0], calDate.Date);
                         TemperatureFieldCalibrationData data0 = null;
                         Controller.Commands.GetAxialTempCorrection(out data0, role);
                         ControllerCalibrationData data1 = null;
