@@ -278,15 +278,20 @@ namespace DRADETO.UI.Setup.Service.ElectricalCalibration
                 switch ( ChCJC )
                 {
                     case CjcChType.CHA:
-                        factoryR0 = cjcaR0;
+                        factoryR0 = calRole == CalibrationRole.MT ? cjcamtRTDR0 : cjcaR0;
                         break;
                     case CjcChType.CHB:
-                        factoryR0 = cjcbR0;
+                        factoryR0 = calRole == CalibrationRole.MT ? cjcbmtRTDR0 : cjcbR0;
                         break;
                 }
-                // The factory value is written only to the code for the current role.
+                // The factory value is written to the code for the current role. A non-MT restore
+                // also writes the MT factory value to the MT code.
                 if ( DRADETO.Module.Electric.Electricity.Commands.SetCJCRTDR0( GetCjcChannelCode( ChCJC, calRole ), factoryR0 ) )
                 {
+                    if ( calRole != CalibrationRole.MT )
+                    {
+                        DRADETO.Module.Electric.Electricity.Commands.SetCJCRTDR0( GetCjcChannelCode( ChCJC, CalibrationRole.MT ), ChCJC == CjcChType.CHA ? cjcamtRTDR0 : cjcbmtRTDR0 );
+                    }
                     DRADETO.Module.Electric.Electricity.Entity.InitializeCJCChannels();
                     // The asterisks mark the date as factory data rather than a calibration date.
                     lblCalDate.Text = FactoryDataString;
