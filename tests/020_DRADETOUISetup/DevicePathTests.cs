@@ -54,6 +54,17 @@ namespace Tests.Setup
         }
 
         [Fact]
+        public void SaveTappedInTheFolderListWritesNothing()
+        {
+            using (EditConfigFileForm form = new EditConfigFileForm(0, "Edit"))
+            using (Finger.WhenOpens<IMessageBox>(box => Finger.Tap(box.Controls["btnOK"])))
+            {
+                Finger.Tap(Finger.FindAll<ucToolBar>(form)[0].BottomButton);
+                Assert.Contains("Config", Shown(form));
+            }
+        }
+
+        [Fact]
         public void ProfileSavedUnchangedInTheEditorKeepsItsFirstSection()
         {
             string name = "Edit" + Guid.NewGuid().ToString("N").Substring(0, 8) + ".config";

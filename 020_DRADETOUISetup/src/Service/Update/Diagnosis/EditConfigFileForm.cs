@@ -519,6 +519,8 @@ namespace DRADETO.UI.Setup.Service.Update.Diagnosis
         /// </summary>
         private void btnSave_Click(object sender, EventArgs e)
         {
+            if (!File.Exists(currentPath))
+                return;
             if (DialogResult.OK == IMessageBox.Show("Do you want to save the modification ?", "", MessageBoxButtons.OKCancel, MessageBoxIcon.Hand))
             {
                 SelreFen.IO.Log.LogHelper.WriteInfo(this.GetType(), "Local: Edit ConfigFile");
