@@ -169,12 +169,12 @@ namespace DRADETO.UI.Setup.Service.Update
         }
         /// <summary>
         /// The list box pages through showLogs. The last page is clipped to what remains. Example:
-        /// 1000 logs, index 990, count 20: 990/20*20+20 = 1000, which is not above 1000, so 20 are
+        /// 1000 logs, index 990, count 20: 990+20 = 1010, which is above 1000, so 10 are
         /// requested; with 995 logs only 5 are returned.
         /// </summary>
         private List<object> OnGetData(int index, int count)
         {
-            List<string> showData = showLogs.GetRange(index, showLogs.Count < index / count * count + count ? showLogs.Count - index : count);
+            List<string> showData = showLogs.GetRange(index, showLogs.Count < index + count ? showLogs.Count - index : count);
 
             return showData.ConvertAll(fromLog => (object)fromLog);
         }
