@@ -110,7 +110,7 @@ namespace DRADETO.UI.Setup.Service.Update
                 ddlibFiles.CopyTo(fsis, contentUpdateFiles.Length);
                 languagePackFiles.CopyTo(fsis, contentUpdateFiles.Length + ddlibFiles.Length);
                 // A picker is shown only when more than one package exists; a single package is
-                // used directly, and none leaves an empty path.
+                // used directly, and none shows the not-found message.
                 if (fsis.Length > 1)
                 {
                     using (PackageSelect pkgSelect = new PackageSelect(fsis))
@@ -126,7 +126,12 @@ namespace DRADETO.UI.Setup.Service.Update
                             return;
                         }
                     }
-                } else  BIN = fsis.Length == 1 ? fsis[0].FullName : string.Empty;
+                } else if (fsis.Length == 1) BIN = fsis[0].FullName;
+                else
+                {
+                    IMessageBox.Show(StringsManager.GetString("DRADETO_Update_USBNotFound"), StringsManager.GetString("DRADETO_Update_Service_Update"), MessageBoxButtons.OK, MessageBoxIcon.Information);
+                    return;
+                }
             }
             else
             {
