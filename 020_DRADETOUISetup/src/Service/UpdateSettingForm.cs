@@ -131,6 +131,11 @@ namespace DRADETO.UI.Setup.Service
                         info = Newtonsoft.Json.JsonConvert.DeserializeObject<UpdateInfo>(infojson);
                     }
                 }
+                if (info == null)
+                {
+                    Setbtn_downLoadImage();
+                    return;
+                }
                 Thread.Sleep(10);
                 new Thread(() =>
                     {//创建一个新的线程去重新下载文件
