@@ -404,9 +404,10 @@ namespace DRADETO.UI.Setup
         private void CloudUserRelationInfoForm_Closing(object sender, CancelEventArgs e)
         {
             // The static ClientWrapper events would otherwise keep this form alive and call it
-            // after it closes. OnQRcodeRequestInfoChanged is not removed here.
+            // after it closes.
             ClientWrapper.DevRelationReflesh -= DrawRelation;
             ClientWrapper.OnClientStateChanged -= StateChanged;
+            ClientWrapper.OnQRcodeRequestInfoChanged -= OnQRInfoChanged;
         }
 
         private void btn_QRcode_Tapped(object sender, EventArgs e)
@@ -419,14 +420,18 @@ namespace DRADETO.UI.Setup
                 var rsl = QRCodeBox.qrcodeBox.ShowDialog();
                 if (rsl == DialogResult.OK)
                 {
-                    // The flag is cleared only when the dialog returns OK; any other result leaves
-                    // requests accepted.
+                    // The flag is cleared on OK here, and on any other result in the finally
+                    // block below.
                     ClientWrapper.IsAcceptQRRequest = false;
                 }
             }
             catch (Exception)
             {
 
+            }
+            finally
+            {
+                ClientWrapper.IsAcceptQRRequest = false;
             }
         }
 
