@@ -283,6 +283,9 @@ namespace DRADETO.UI.SmartDiagnosisCenter
             }
 
             alarmTextClr.Dispose();
+            textBrush.Dispose();
+            textFont.Dispose();
+            headFormat.Dispose();
         }
 
         private void DiagnosisCenterForm_Closing(object sender, CancelEventArgs e)

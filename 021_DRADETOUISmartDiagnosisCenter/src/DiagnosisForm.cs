@@ -282,6 +282,9 @@ namespace DRADETO.UI.SmartDiagnosisCenter
             StringFormat strformat = new StringFormat();
             strformat.Alignment = StringAlignment.Far;
             g.DrawString(listItem.TailText, listItem.Font, ForeBrush, new Rectangle(itemRect.Width / 2, (int)(itemRect.Height - HeadsizeF.Height) / 2, itemRect.Width / 2 - (image2.Width + 5), itemRect.Height), strformat);
+            strformat.Dispose();
+            BackBrush.Dispose();
+            ForeBrush.Dispose();
         }
 
         /// <summary>
