@@ -202,9 +202,11 @@ namespace DRADETO.UI.SmartDiagnosisCenter
             // The row is split into thirds: the top third shows tokens 1 and 0 side by side, and
             // the lower two thirds show token 2. With ItemHeight 75, each third is 25 pixels.
             int mItemHeight = rect.Height / 3;
-            // Each line needs at least three fields separated by non-breaking spaces; with fewer,
-            // the token indexing below throws.
+            // Each line normally has three fields separated by non-breaking spaces; a line with
+            // fewer is shown whole as the message text.
             String[] logTokens = log.Split(new char[] { '\xa0' });
+            if (logTokens.Length < 3)
+                logTokens = new String[] { String.Empty, String.Empty, log };
             g.DrawString(logTokens[1], lbItem.SecondTextFont, tBrush, new Rectangle(rect.Left + 4, rect.Top, rect.Width / 2, mItemHeight), ucGenericPageList<ucListItem, ucListItem>.MiddleLeftFormat);
             g.DrawString(logTokens[0], lbItem.SecondTextFont, tBrush, new Rectangle(rect.Left + rect.Width / 2, rect.Top, rect.Width / 2, mItemHeight), ucGenericPageList<ucListItem, ucListItem>.MiddleRightFormat);
             StringFormat stringFormat = new StringFormat();
@@ -215,6 +217,7 @@ namespace DRADETO.UI.SmartDiagnosisCenter
             // show only entire lines that can fit into the layout rectangle
             stringFormat.FormatFlags = StringFormatFlags.LineLimit;
             g.DrawString(logTokens[2], lbItem.SecondTextFont, tBrush, new Rectangle(rect.Left + 4, rect.Top + mItemHeight, rect.Width, mItemHeight * 2), stringFormat);
+            stringFormat.Dispose();
 
         } 
 

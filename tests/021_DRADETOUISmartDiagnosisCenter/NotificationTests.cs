@@ -75,5 +75,19 @@ namespace Tests.SmartDiagnosisCenter
                 }
             }
         }
+
+        [Fact]
+        public void LogViewDrawsTheLineOfACausesSecondLine()
+        {
+            // The second line of the cause stands in the file as a line of its own, with the solution.
+            SelfTestManager._diagnosisLogger.LogFunc(new DRADETO.Diagnosis.Log.DiagnosisLog(
+                (SelreFen.Application.Core.DateTimeEx)System.DateTime.Now, 997, "Test fault", "cause one\ncause two", "solution"));
+            using (ViewLogForm form = new ViewLogForm("View log"))
+            using (Bitmap bitmap = new Bitmap(640, 480))
+            {
+                ucListBox list = Finger.FindAll<ucListBox>(form)[0];
+                list.DrawToBitmap(bitmap, new Rectangle(Point.Empty, list.Size));
+            }
+        }
     }
 }

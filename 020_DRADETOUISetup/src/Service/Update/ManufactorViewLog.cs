@@ -156,6 +156,8 @@ namespace DRADETO.UI.Setup.Service.Update
             int textHeight = rect.Height / 4;
 
             string[] strs = content.Split('\xa0');
+            if (strs.Length < 3)
+                strs = new string[] { string.Empty, string.Empty, content };
             g.DrawString(strs[1], lbItem.SecondTextFont, brush, new Rectangle(rect.Left + 4, rect.Top, rect.Width / 2, textHeight), ucGenericPageList<ucListItem, ucListItem>.MiddleLeftFormat);
 
             g.DrawString(strs[0], lbItem.SecondTextFont, brush, new Rectangle(rect.Left + rect.Width / 2, rect.Top, (rect.Width - 40) / 2, textHeight), ucGenericPageList<ucListItem, ucListItem>.MiddleRightFormat);
@@ -165,6 +167,7 @@ namespace DRADETO.UI.Setup.Service.Update
             turnLeft.LineAlignment = StringAlignment.Near;
             turnLeft.FormatFlags = StringFormatFlags.NoWrap;
             g.DrawString(strs[2], lbItem.SecondTextFont, brush, new Rectangle(rect.Left + 4, rect.Top + textHeight, rect.Width - 20, textHeight * 2), turnLeft);
+            turnLeft.Dispose();
 
         }
         /// <summary>
