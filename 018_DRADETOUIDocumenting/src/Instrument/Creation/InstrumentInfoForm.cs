@@ -218,6 +218,15 @@ namespace DRADETO.UI.Documenting.Instrument.Creation
 
         #region Methods
         /// <summary>
+        /// Converts an amount, such as a tolerance, as a span: offset units are not added to it.
+        /// The result is rounded to 10 decimals, so the conversion leaves no float noise.
+        /// </summary>
+        protected static double ConvertSpan(double amount, Unit from, Unit to)
+        {
+            return Math.Round(Unit.Convert(amount, from, to) - Unit.Convert(0.0, from, to), 10);
+        }
+
+        /// <summary>
         /// 提取输入值区间。
         /// </summary>
         /// <param name="profile">包含数据的仪表资料对象。</param>

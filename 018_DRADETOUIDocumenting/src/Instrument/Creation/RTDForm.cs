@@ -458,11 +458,6 @@ namespace DRADETO.UI.Documenting.Instrument.Creation
             }
         }
 
-        private static double ConvertSpan(double amount, Unit from, Unit to)
-        {
-            return Math.Round(Unit.Convert(amount, from, to) - Unit.Convert(0.0, from, to), 10);
-        }
-
         private void liRtdType_Tapped(object sender, EventArgs e)
         {
             List<string> strs = new List<string>();

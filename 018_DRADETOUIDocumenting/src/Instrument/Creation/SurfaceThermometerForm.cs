@@ -322,7 +322,7 @@ namespace DRADETO.UI.Documenting.Instrument.Creation
             for (int errorIndex = 0; errorIndex < this.tolerance.SegmentErrorStrs.Length; errorIndex++)
             {
                 double fixedError = this.isReadingError ? (this.errors[errorIndex] as TReadingError).FixValue : this.errors[errorIndex].Tolerance.ToDouble();
-                fixedError = Math.Round(Unit.Convert(fixedError, eiUnit, this.range.Unit) - Unit.Convert(0.0, eiUnit, this.range.Unit), 10);
+                fixedError = ConvertSpan(fixedError, eiUnit, this.range.Unit);
                 double tolerance = (double)(double)(this.isReadingError ? this.errors[errorIndex].Tolerance : 0);
                 double realLow = Unit.Convert(this.tolerance.SegmentPoints[errorIndex], eiUnit, this.range.Unit);
                 double realHigh = Unit.Convert(this.tolerance.SegmentPoints[errorIndex + 1], eiUnit, this.range.Unit);

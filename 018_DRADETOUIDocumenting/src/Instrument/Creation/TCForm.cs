@@ -618,8 +618,7 @@ namespace DRADETO.UI.Documenting.Instrument.Creation
                 double fixedError = (isReadingError) ?
                     ((TReadingError)errors[i]).FixValue :
                     (errors[i]).Tolerance.ToDouble();
-                fixedError = Math.Round(Unit.Convert(fixedError, errorUnit, range.Unit) -
-                    Unit.Convert(0.0, errorUnit, range.Unit), 10);
+                fixedError = ConvertSpan(fixedError, errorUnit, range.Unit);
 
                 double tol = (isReadingError) ?
                     errors[i].Tolerance.ToDouble() : 0;

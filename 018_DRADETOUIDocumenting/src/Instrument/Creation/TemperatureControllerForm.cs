@@ -699,7 +699,7 @@ namespace DRADETO.UI.Documenting.Instrument.Creation
                 // error keeps its value as the fixed part with a coefficient of 0, e.g. "±0.2"
                 // becomes fixed 0.2, coefficient 0.
                 double fixedError = isReadingError ? (errors[i] as TReadingError).FixValue : errors[i].Tolerance.ToDouble();
-                fixedError = Math.Round(Unit.Convert(fixedError, unit, range.Unit) - Unit.Convert(0.0, unit, range.Unit), 10);
+                fixedError = ConvertSpan(fixedError, unit, range.Unit);
                 double tolerance = (double)(isReadingError ? errors[i].Tolerance : (TValue)0d);
 
                 // Segment end points are converted from the unit stored in the error strings to

@@ -361,7 +361,7 @@ namespace DRADETO.UI.Documenting.Instrument.Creation
             for (int i = 0; i < this.tolerance.SegmentErrorStrs.Length; i++)
             {
                 double fixedError = this.isReadingError ? (this.errors[i] as TReadingError).FixValue : this.errors[i].Tolerance.ToDouble();
-                fixedError = Math.Round(Unit.Convert(fixedError, eiUnit, this.range.Unit) - Unit.Convert(0.0, eiUnit, this.range.Unit), 10);
+                fixedError = ConvertSpan(fixedError, eiUnit, this.range.Unit);
                 double tol = this.isReadingError ? (double)this.errors[i].Tolerance : 0;
                 double low = Unit.Convert(this.tolerance.SegmentPoints[i], eiUnit, this.range.Unit);
                 double high = Unit.Convert(this.tolerance.SegmentPoints[i + 1], eiUnit, this.range.Unit);
