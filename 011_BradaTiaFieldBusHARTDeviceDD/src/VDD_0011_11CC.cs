@@ -889,10 +889,7 @@ namespace BradaTia.FieldBus.HART.Device.DD
 
                 ManagerPropertyHartError("SensorTrimRestore01", returnError, true);
                 // This runs even if SetTrimMode reported an error.
-                _iSensor_Trim_Single_Point_01.Status = HValueStatus.Updating;
-                List<Byte> wDataList = new List<Byte>() { 0x18, 0x0A };
-                wDataList.AddRange(Hart.FloatToBytes(0.0f));
-                returnError = SendCommand(171, wDataList.ToArray());
+                returnError = WriteTrimSinglePoint(1, 0.0f);
                 ManagerPropertyHartError("SensorTrimSinglePoint01", returnError, true);
             }
         }
@@ -906,10 +903,7 @@ namespace BradaTia.FieldBus.HART.Device.DD
                
 
                 ManagerPropertyHartError("SensorTrimRestore02", returnError, true);
-                _iSensor_Trim_Single_Point_02.Status = HValueStatus.Updating;
-                List<Byte> wDataList = new List<Byte>() { 0x19, 0x0A };
-                wDataList.AddRange(Hart.FloatToBytes(0.0f));
-                returnError = SendCommand(171, wDataList.ToArray());
+                returnError = WriteTrimSinglePoint(2, 0.0f);
                 ManagerPropertyHartError("SensorTrimSinglePoint02", returnError, true);
             }
         }
@@ -1119,15 +1113,7 @@ namespace BradaTia.FieldBus.HART.Device.DD
                 // as the device reports it now, with the current trim already applied.
                 value = value - iTemp2 + iTemp;
 
-                _iSensor_Trim_Single_Point_01.Status = HValueStatus.Updating;
-
-                Byte[] wData = Hart.FloatToBytes(value);
-                List<Byte> wDataList = new List<Byte>();
-                wDataList.Add(0x18);
-                wDataList.Add(0x0A);
-                wDataList.AddRange(wData);
-
-                return SendCommand(171, wDataList.ToArray());
+                return WriteTrimSinglePoint(1, value);
             }
             else if (sensorNo == 2)
             {
@@ -1142,19 +1128,25 @@ namespace BradaTia.FieldBus.HART.Device.DD
 
                 value = value - iTemp2 + iTemp;
 
-                _iSensor_Trim_Single_Point_02.Status = HValueStatus.Updating;
-
-                Byte[] wData = Hart.FloatToBytes(value);
-                List<Byte> wDataList = new List<Byte>();
-
-                wDataList.Add(0x19);
-                wDataList.Add(0x0A);
-                wDataList.AddRange(wData);
-
-                return SendCommand(171, wDataList.ToArray());
+                return WriteTrimSinglePoint(2, value);
             }
 
             return HartError.NoError;
+        }
+
+        /// <summary>
+        /// Writes the single trim point of a sensor as it is given (command 171, 0x0A).
+        /// </summary>
+        private HartError WriteTrimSinglePoint(Int32 sensorNo, Single value)
+        {
+            if (sensorNo == 1)
+                _iSensor_Trim_Single_Point_01.Status = HValueStatus.Updating;
+            else
+                _iSensor_Trim_Single_Point_02.Status = HValueStatus.Updating;
+
+            List<Byte> wDataList = new List<Byte>() { (Byte)(sensorNo == 1 ? 0x18 : 0x19), 0x0A };
+            wDataList.AddRange(Hart.FloatToBytes(value));
+            return SendCommand(171, wDataList.ToArray());
         }
 
         /// <summary>
