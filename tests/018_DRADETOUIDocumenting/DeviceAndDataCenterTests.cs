@@ -105,6 +105,20 @@ namespace Tests.DocumentingScreens
         }
 
         [Fact]
+        public void LastStandardVoltageOutputIsOneToFiveVolts()
+        {
+            using (TransmitterForm form = new TransmitterForm("Transmitter", null, CreationMode.New, string.Empty))
+            {
+                form.Show();
+                ucListItem output = Finger.FindAll<ucListItem>(form).Find(i => i.Name == "liOutput");
+                using (Finger.WhenOpens<TransmitterOutputForm>(f => Finger.Tap(Finger.FindAll<ucRadioButton>(f).FindLast(b => b.Tag is TRange))))
+                    Finger.Tap(output);
+                Assert.Equal("1.0000~5.0000", output.TailText);
+                Assert.Equal(ElectricUnit.V.Name, output.TailAdditionalText);
+            }
+        }
+
+        [Fact]
         public void TaskScreenOpensForTheInstrumentPicked()
         {
             using (RTDForm form = new RTDForm("RTD", null, CreationMode.New, string.Empty))

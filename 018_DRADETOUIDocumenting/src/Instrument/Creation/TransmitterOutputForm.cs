@@ -316,7 +316,7 @@ namespace DRADETO.UI.Documenting.Instrument.Creation
 				new TRange(new TValue(0,4),new TValue(20,4), ElectricUnit.mA),
 				new TRange(new TValue(0,4),new TValue(5,4), ElectricUnit.V),
 				new TRange(new TValue(0,4),new TValue(10,4), ElectricUnit.V),
-				new TRange(new TValue(4,4),new TValue(20,4), ElectricUnit.V)
+				new TRange(new TValue(1,4),new TValue(5,4), ElectricUnit.V)
 			};
         #endregion
     }
