@@ -870,7 +870,7 @@ namespace BradaTia.FieldBus.HART.Device.DD
 
         /// <summary>
         /// Returns Undefined for codes missing from supportSensors01. Code 0 (Ohms) is reported as
-        /// RTD, while 1, 2 and 5 are reported as Resistance.
+        /// Resistance, while 1, 2 and 5 are reported as RTD.
         /// </summary>
         protected SensorClass GetSensorClass(byte sensorType)
         {
@@ -881,7 +881,7 @@ namespace BradaTia.FieldBus.HART.Device.DD
             {
                 if (sensorType == 0)
                 {
-                    return SensorClass.Type_RTD;
+                    return SensorClass.Type_Resistance;
                 }
 
                 if (sensorType == 128)
@@ -896,7 +896,7 @@ namespace BradaTia.FieldBus.HART.Device.DD
 
                 if (sensorType == 1 || sensorType == 2 || sensorType == 0x5)
                 {
-                    return SensorClass.Type_Resistance;
+                    return SensorClass.Type_RTD;
                 }
             }
 
