@@ -203,15 +203,16 @@ namespace BradaTia.FieldBus.HART.Device.DD
 
         protected HartError Command145_ParseData(HartFrame rcvFrame)
         {
-            // Only bytes 0 to 2 are read here, yet the length test demands more than 5 bytes.
-            // Nothing in this parser sets _iWire_01, so Wires01 depends on other code to fill it.
+            // The reply holds range mode (the sensor class), wire, CJC type, sensor type and
+            // measure type in that order; the measure type is not stored.
             if (rcvFrame.DataCount > 5)
             {
                 _iSensor_Class_Type_01.Value = rcvFrame.Data[0];
-                _iCJC_Type_01.Value = rcvFrame.Data[1];
-                _iSensor_Type_01.Value = rcvFrame.Data[2];
+                _iWire_01.Value = rcvFrame.Data[1];
+                _iCJC_Type_01.Value = rcvFrame.Data[2];
+                _iSensor_Type_01.Value = rcvFrame.Data[3];
 
-                _iSensor_Class_Type_01.Status = _iCJC_Type_01.Status = _iSensor_Type_01.Status = HValueStatus.Good;
+                _iSensor_Class_Type_01.Status = _iWire_01.Status = _iCJC_Type_01.Status = _iSensor_Type_01.Status = HValueStatus.Good;
             }
 
             return HartError.NoError;
