@@ -1380,8 +1380,10 @@ namespace BradaTia.FieldBus.HART.Device.DD
         {
             // Command 144 rewrites the whole compensation block, so every field except the one
             // being changed is filled from the cache that command 143 last read; the frame matches
-            // the layout parsed in Command143_ParseData. If the cache was never read, default
-            // values are written to the device.
+            // the layout parsed in Command143_ParseData. If the cache was never read, it is read
+            // first.
+            if (!_iCJC_Fixed_Value_01.IsGood)
+                ManagerPropertyHartError("Sensor2WireOffset0" + sensorNo, ReadSensorCompensationInfo());
             var data = new List<byte>();
             data.Add(_iCJC_Unit_01.Value);
             data.AddRange(Hart.FloatToBytes(_iCJC_Fixed_Value_01.Value));
@@ -1416,6 +1418,8 @@ namespace BradaTia.FieldBus.HART.Device.DD
         /// <returns>错误码</returns>
         private HartError WriteCJCUnit(byte unit)//写CJC补偿单位
         {
+            if (!_iCJC_Fixed_Value_01.IsGood)
+                ManagerPropertyHartError("CJCUnit01", ReadSensorCompensationInfo());
             var data = new List<byte>();
             data.Add(unit);
             data.AddRange(Hart.FloatToBytes(_iCJC_Fixed_Value_01.Value));
@@ -1436,6 +1440,8 @@ namespace BradaTia.FieldBus.HART.Device.DD
         /// <returns>错误码</returns>
         private HartError WriteCJCValue(float value)//写CJC补偿值
         {
+            if (!_iCJC_Unit_01.IsGood)
+                ManagerPropertyHartError("CJCFixedValue01", ReadSensorCompensationInfo());
             var data = new List<byte>();
             data.Add(_iCJC_Unit_01.Value);
             data.AddRange(Hart.FloatToBytes(value));
