@@ -766,11 +766,15 @@ namespace BradaTia.FieldBus.HART.Device.DD
         /// <summary>
         /// Writes one edited field by rebuilding and sending the full command 141 block, since the
         /// device takes the whole record at once. The unedited fields come from the cached values,
-        /// so a read should precede the first write. The boxed value must be exactly a byte, or a
-        /// float for CJCValue, or the unboxing cast throws an InvalidCastException.
+        /// which are read first when they are not known. The boxed value must be exactly a byte,
+        /// or a float for CJCValue, or the unboxing cast throws an InvalidCastException.
         /// </summary>
         private HartError WriteSensorType(SensorConfigEditType type, object value)
         {
+            if (!this._iMeasurement_Type.IsGood)
+            {
+                ManagerPropertyHartError(type.ToString(), this.ReadSensorConfigData(), false);
+            }
 
             switch (type)
             {

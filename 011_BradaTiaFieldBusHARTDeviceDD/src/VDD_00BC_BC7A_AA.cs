@@ -965,7 +965,9 @@ namespace BradaTia.FieldBus.HART.Device.DD
         {
             // The cached configuration is marked dirty before the write, so the next getter
             // refetches it even if the write fails; the Value fields are still read below as the
-            // current configuration.
+            // current configuration, which is read first when it is not known.
+            if (!_iWire_01.IsGood || !_iCJC_Type_01.IsGood)
+                ManagerPropertyHartError("SensorType01", ReadMainConfiguration());
             _iInputRange.Status = _iSensor_Type_01.Status = _iWire_01.Status = _iCJC_Type_01.Status = HValueStatus.IsDirty;
 
             var rangeMode = _iInputRange.Value;
@@ -1078,8 +1080,7 @@ namespace BradaTia.FieldBus.HART.Device.DD
             }
             // Command 146 always carries all five fields: range mode, wire, CJC type, device-local
             // sensor type and measure type. The fields not being changed come from cached values,
-            // so they should have been read by command 145 first or they go out as whatever the
-            // cache holds.
+            // which command 145 has read.
             return SendCommand(146, new[] { rangeMode, wire, cjcType, sensorType, _iSensorMeasureType.Value });
         }
 
@@ -1090,6 +1091,8 @@ namespace BradaTia.FieldBus.HART.Device.DD
         /// <returns>错误码</returns>
         private HartError WriteWires(byte wires)//选择传感器1的传感器接线方式
         {
+            if (!_iSensor_Type_01.IsGood || !_iCJC_Type_01.IsGood)
+                ManagerPropertyHartError("Wires01", ReadMainConfiguration());
             _iInputRange.Status = _iSensor_Type_01.Status = _iWire_01.Status = _iCJC_Type_01.Status = HValueStatus.IsDirty;
 
             var rangeMode = _iInputRange.Value;
@@ -1187,6 +1190,8 @@ namespace BradaTia.FieldBus.HART.Device.DD
         /// <returns>错误码</returns>
         private HartError WriteCJCTypes(byte cjctypes)
         {
+            if (!_iSensor_Type_01.IsGood || !_iWire_01.IsGood)
+                ManagerPropertyHartError("CJCType01", ReadMainConfiguration());
             _iInputRange.Status = _iSensor_Type_01.Status = _iWire_01.Status = _iCJC_Type_01.Status = HValueStatus.IsDirty;
 
             var rangeMode = _iInputRange.Value;
