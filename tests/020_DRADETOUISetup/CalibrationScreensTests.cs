@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.IO;
 using DRADETO.Core;
 using SelreFen.Application.Core;
@@ -37,6 +38,26 @@ namespace Tests.Setup
             try
             {
                 Assert.Null(TemperatureFieldDataSave.Load(CalibrationRole.User));
+            }
+            finally
+            {
+                if (kept != null) File.WriteAllText(file, kept); else File.Delete(file);
+            }
+        }
+
+        [Fact]
+        public void SavedReadingCorrectionLoadsBack()
+        {
+            string file = FilePath.Profiles + @"\ControllerCalibration\PVCorrect.JSon";
+            string kept = File.Exists(file) ? File.ReadAllText(file) : null;
+            ControllerPVCorrectDataSave data = new ControllerPVCorrectDataSave();
+            data.SetPoints.Add(50f);
+            data.ExtRefValues.Add(50.2f);
+            data.IntRefValues.Add(49.9f);
+            try
+            {
+                Assert.True(data.Save());
+                Assert.Equal(new List<float> { 50.2f }, ControllerPVCorrectDataSave.Load().ExtRefValues);
             }
             finally
             {

@@ -74,9 +74,9 @@ namespace DRADETO.UI.Setup.Service.ControllerCal
         ///Loads the data from the file
         ///</summary>
         ///<returns> The loaded data, or null. </returns>
-        public static TemperatureFieldDataSave Load()
+        public static ControllerPVCorrectDataSave Load()
         {
-            TemperatureFieldDataSave fd = new TemperatureFieldDataSave();
+            ControllerPVCorrectDataSave fd = new ControllerPVCorrectDataSave();
             // A missing file, a read error or an empty file all give null, so callers must handle
             // null as "no calibration saved".
             if (!File.Exists(FileName)) return null;
@@ -95,7 +95,7 @@ namespace DRADETO.UI.Setup.Service.ControllerCal
             }
             if (string.IsNullOrEmpty(strRead)) return null;
             JsonSerializerSettings settings = new JsonSerializerSettings { TypeNameHandling = TypeNameHandling.All };
-            fd = (TemperatureFieldDataSave)JsonConvert.DeserializeObject(strRead, typeof(TemperatureFieldDataSave), settings);
+            fd = (ControllerPVCorrectDataSave)JsonConvert.DeserializeObject(strRead, typeof(ControllerPVCorrectDataSave), settings);
             return fd;
         }
 
