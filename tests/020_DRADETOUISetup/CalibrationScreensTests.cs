@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.IO;
 using DRADETO.Core;
+using DRADETO.UI.Components;
 using SelreFen.Application.Core;
 using DRADETO.UI.Setup.Service;
 using DRADETO.UI.Setup.Service.ControllerCal;
@@ -62,6 +63,19 @@ namespace Tests.Setup
             finally
             {
                 if (kept != null) File.WriteAllText(file, kept); else File.Delete(file);
+            }
+        }
+
+        [Fact]
+        public void SetpointCountConfirmedUnchangedKeepsTheListedPoints()
+        {
+            float[] points = { -25f, 10f, 50f, 100f, 150f };
+            using (SetpointListEditForm form = new SetpointListEditForm(-30f, 155f, 2, new List<float>(points), 3, 7, null))
+            {
+                form.Show();
+                Finger.WhenOpens<NumericBox>(f => Finger.Tap(Finger.FindAll<ucToolBar>(f)[0].BottomButton));
+                Finger.Tap(form.Controls.Find("btnCount", true)[0]);
+                Assert.Equal(points, form.Points);
             }
         }
 

@@ -136,10 +136,11 @@ namespace DRADETO.UI.Setup.Service.ControllerCal
 			this.btnCountUp.Image = ImagesManager.SpinUp;
             
 			// btnCount.Tag holds the current count as a boxed int; the tap handlers cast it back.
-			// _pointsCount stays 0 here, so the first count change always regenerates.
+			// _pointsCount starts at the loaded count, so confirming it unchanged keeps the list.
 			this.btnCount.Text = pointList.Count.ToString();
             
 			this.btnCount.Tag = pointList.Count;
+			this._pointsCount = pointList.Count;
 
 		    this._points.Clear();
 		    this._points.AddRange(pointList);
