@@ -80,6 +80,17 @@ namespace Tests.Setup
         }
 
         [Fact]
+        public void SetpointCountRaisedSpreadsThePointsOverTheRange()
+        {
+            using (SetpointListEditForm form = new SetpointListEditForm(-30f, 155f, 2, new List<float> { -25f, 0f, 50f, 100f, 150f }, 3, 7, null))
+            {
+                form.Show();
+                Finger.Tap(form.Controls.Find("btnCountUp", true)[0]);
+                Assert.Equal(new float[] { -30f, 0f, 40f, 80f, 120f, 155f }, form.Points);
+            }
+        }
+
+        [Fact]
         public void BoardReplacementRowOpensOnATapBesideItsText()
         {
             using (RunInfoForm form = new RunInfoForm(CalibrationRole.Manufacturing))

@@ -198,6 +198,7 @@ namespace DRADETO.UI.Setup.Service.ControllerCal
                     points.Add(vurv);
                     break;
                 case Module.Controller.ControllerType.Hydr:     //液压
+                default:
                     if (vlrv < 0)
                     {
                         float neglrv = 0 - vlrv;
