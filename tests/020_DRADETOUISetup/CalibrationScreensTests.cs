@@ -1,5 +1,8 @@
+using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Runtime.CompilerServices;
+using System.Windows.Forms;
 using DRADETO.Core;
 using DRADETO.UI.Components;
 using SelreFen.Application.Core;
@@ -88,6 +91,48 @@ namespace Tests.Setup
                 Finger.Tap(form.Controls.Find("btnCountUp", true)[0]);
                 Assert.Equal(new float[] { -30f, 0f, 40f, 80f, 120f, 155f }, form.Points);
             }
+        }
+
+        /// <summary>
+        /// Runs the controller calibration screen with the taps (message boxes answered Yes or OK)
+        /// until it closes, then gives the controller a reading before the screen is disposed.
+        /// </summary>
+        private static void RunControllerProcessForm(CalibrationRole role, Action<ControllerProcessForm> taps)
+        {
+            RuntimeHelpers.RunClassConstructor(typeof(Tests.Controller.ControllerTests).TypeHandle);
+            Timer answer = new Timer { Interval = 200 };
+            answer.Tick += delegate
+            {
+                foreach (Form f in Application.OpenForms)
+                {
+                    if (f is IMessageBox) { Finger.Tap(f.Controls["btnYes"] ?? f.Controls["btnOK"]); return; }
+                }
+            };
+            answer.Start();
+            try
+            {
+                using (ControllerProcessForm form = new ControllerProcessForm(CalItem.mV, role))
+                {
+                    Finger.WhenOpens<ControllerProcessForm>(taps);
+                    form.ShowDialog();
+                    DRADETO.Module.Controller.Controller c = DRADETO.Module.Controller.Controller.Entity;
+                    c.SetProcessValues(c.PV);
+                }
+            }
+            finally
+            {
+                answer.Dispose();
+            }
+        }
+
+        [Fact]
+        public void ControllerCalibrationCancelledAtAPointHearsNoMoreReadings()
+        {
+            RunControllerProcessForm(CalibrationRole.Manufacturing, f =>
+            {
+                Finger.Tap(Finger.FindAll<ucToolBar>(f)[0].BottomButton);
+                Finger.Tap(Finger.FindAll<ucToolBar>(f)[0].TopButton);
+            });
         }
 
         [Fact]

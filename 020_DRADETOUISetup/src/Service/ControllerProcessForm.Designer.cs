@@ -641,6 +641,7 @@ namespace DRADETO.UI.Setup.Service {
         private void ControllerProcessForm_Closed(object sender, EventArgs e) {
 
             Controller.Entity.OnPVValueChanged -= new OnPVValueChangedEventHandler(Controller_OnMeasuringValueChanged);
+            Controller.Entity.OnPVValueChanged -= new OnPVValueChangedEventHandler(MeasuringValueChanging);
 
             if (this.valueButtons != null) {
                 for (int i = this.valueButtons.Length - 1; i >= 0; i--) {
