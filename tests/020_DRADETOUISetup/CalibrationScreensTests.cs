@@ -126,6 +126,16 @@ namespace Tests.Setup
         }
 
         [Fact]
+        public void ControllerCalibrationClosedAfterRestoreHearsNoMoreReadings()
+        {
+            RunControllerProcessForm(CalibrationRole.Customer, f =>
+            {
+                Finger.Tap(f.Controls.Find("btnRestore", true)[0]);
+                Finger.Tap(Finger.FindAll<ucToolBar>(f)[0].TopButton);
+            });
+        }
+
+        [Fact]
         public void ControllerCalibrationCancelledAtAPointHearsNoMoreReadings()
         {
             RunControllerProcessForm(CalibrationRole.Manufacturing, f =>

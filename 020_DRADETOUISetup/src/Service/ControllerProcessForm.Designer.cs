@@ -456,6 +456,7 @@ namespace DRADETO.UI.Setup.Service {
 
                 this.calData = currentCalData;
                 this.ShowCaliData(this.isCalibrated, currentCalData);
+                Controller.Entity.OnPVValueChanged -= new OnPVValueChangedEventHandler(Controller_OnMeasuringValueChanged);
                 Controller.Entity.OnPVValueChanged += new OnPVValueChangedEventHandler(Controller_OnMeasuringValueChanged);
             }
         }
