@@ -134,11 +134,12 @@ namespace DRADETO.UI.HART
 		protected override void OnClosing(CancelEventArgs e)
 		{
 			#region Channel
-			// Each handler added in OnLoad is removed here so the channel stops calling into a
-			// closed form.
+			// Each handler and poll added in OnLoad is removed here so neither the channel nor the
+			// HART worker calls into a closed form.
 			this._Channel.OnPVUnitChanged -= new OnPVUnitChangedEventHandler(_Channel_OnPVUnitChanged);
 			this._Channel.OnPVValueChanged -= new OnPVValueChangedEventHandler(_Channel_OnPVValueChanged);
 			this._Channel.OnPVStabledChanged -= new OnPVStabledChangedEventHandler(_Channel_OnPVStabledChanged);
+			AsyncHartWorker.Entity.ClearListA();
 			#endregion
 		}
 			

@@ -5,6 +5,7 @@ using System.Reflection;
 using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 using DRADETO.FieldBus.HART;
+using DRADETO.FieldBus.HART.Common;
 using DRADETO.FieldBus.HART.DataLink;
 using DRADETO.FieldBus.HART.Device;
 using DRADETO.FieldBus.HARTDD.Parser.Common;
@@ -297,6 +298,36 @@ namespace Tests.HART
                 timer.Dispose();
                 service.Dispose();
                 e.LoadChannels(before, null, e.CHB, null);
+            }
+        }
+
+        [Fact]
+        public void LeavingTheTemperatureZeroScreenStopsItsPVReads()
+        {
+            ElectricalHartChannel channel = Connected();
+            Param pv = channel.HART.OnlineHartDDDevice.FindParam("PV");
+            try
+            {
+                using (TemperatureZeroService form = new TemperatureZeroService(DRADETO.Module.Controller.Controller.Entity, channel))
+                {
+                    Timer timer = Finger.WhenOpens<TemperatureZeroService>(f => f.Close());
+                    try
+                    {
+                        form.ShowDialog();
+                    }
+                    finally
+                    {
+                        timer.Dispose();
+                    }
+                }
+                // A read under way when the screen closed ends; then nothing reads the PV again.
+                Finger.WaitFor(() => false, 1);
+                pv.Status = HValueStatus.NotGood;
+                Assert.False(Finger.WaitFor(() => pv.IsGood, 2));
+            }
+            finally
+            {
+                AsyncHartWorker.Entity.ClearListA();
             }
         }
 
