@@ -197,13 +197,14 @@ namespace DRADETO.UI.HART
 					#region Response Good
 					if(error.IsNoError && pvParam.IsGood)
 					{
-						// A unit poll only replaces pvUnit and never marks the call Good; the
-						// label keeps "----" because valueText is not updated on this branch.
+						// A unit poll replaces pvUnit and shows its name on the unit label.
 						if(pvParam.Name.Equals("PVUnit"))
 						{
 							ushort	sVUnit;
 							sVUnit	=	(ushort)((EnumParam)pvParam).Value;
 							this.pvUnit = HUnitMaps.GetSystemUnitId(sVUnit);
+							valueText = this.pvUnit.Name;
+							callResult = XAsyncCallResult.Good ;
 						}
 						else 
 						{

@@ -302,6 +302,28 @@ namespace Tests.HART
         }
 
         [Fact]
+        public void TheTemperatureZeroScreenShowsThePVUnitItReads()
+        {
+            // Just connected through the search screen, the channel has no PV unit yet.
+            ElectricalHartChannel channel = Connected();
+            Assert.Equal("", channel.PVUnit.Name);
+            using (TemperatureZeroService form = new TemperatureZeroService(DRADETO.Module.Controller.Controller.Entity, channel))
+            {
+                try
+                {
+                    IntPtr handle = form.Handle;
+                    typeof(TemperatureZeroService).GetMethod("OnLoad", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { EventArgs.Empty });
+                    ucLabel unit = (ucLabel)typeof(TemperatureZeroService).GetField("lbUnit1", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+                    Assert.True(Finger.WaitFor(() => unit.Text == "°C", 5));
+                }
+                finally
+                {
+                    AsyncHartWorker.Entity.ClearListA();
+                }
+            }
+        }
+
+        [Fact]
         public void LeavingTheTemperatureZeroScreenStopsItsPVReads()
         {
             ElectricalHartChannel channel = Connected();
