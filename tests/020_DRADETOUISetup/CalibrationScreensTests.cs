@@ -4,10 +4,12 @@ using System.IO;
 using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 using DRADETO.Core;
+using DRADETO.Module.Electric;
 using DRADETO.UI.Components;
 using SelreFen.Application.Core;
 using DRADETO.UI.Setup.Service;
 using DRADETO.UI.Setup.Service.ControllerCal;
+using DRADETO.UI.Setup.Service.ElectricalCalibration;
 using DRADETO.UI.Setup.Service.Update;
 using DRADETO.Windows.Forms;
 using Tests.Windows;
@@ -30,6 +32,58 @@ namespace Tests.Setup
                 form.Show();
                 Assert.NotNull(Finger.Opens<TempCalMeansSelectForm>(() => Finger.Tap(Item(form, "liTempCal"))));
             }
+        }
+
+        /// <summary>
+        /// Opens the field user's CH1 mA calibration over a stored one with the points 5, 10 and
+        /// 15 (the module on the electrical board stand-in), does the steps and closes it.
+        /// </summary>
+        private static void InMACalibration(Action<ElecCalProcessForm> steps)
+        {
+            RuntimeHelpers.RunClassConstructor(typeof(Tests.Electric.ElectricityTests).TypeHandle);
+            Electricity e = Electricity.Entity;
+            ElectricalChannel beforeA = e.CHA, beforeB = e.CHB;
+            Assert.True(Electricity.Commands.SetCalibrationData(CalibrationRole.User, new ElectricCalibrationData((ushort)ElectricalChannelCode.CHA_mA,
+                (ushort)ElectricalChannel.CHA_mA.Unit.Id, new[] { 5f, 10f, 15f }, new[] { 5f, 10f, 15f }, new DateTime(2026, 1, 5))));
+            try
+            {
+                using (ElecCalProcessForm form = new ElecCalProcessForm((ushort)ElectricalChannelCode.CHA_mA, CalibrationRole.Field, "mA", null))
+                {
+                    form.Show();
+                    steps(form);
+                }
+            }
+            finally
+            {
+                Electricity.Commands.RestoreCalibration((ushort)ElectricalChannelCode.CHA_mA);
+                e.LoadChannels(beforeA, null, beforeB, null);
+            }
+        }
+
+        private static ucButton PointButton(System.Windows.Forms.Form form, int row)
+        {
+            return Finger.FindAll<ucButton>(form).Find(b => b.Left == 85 && b.Tag is int && (int)b.Tag == row);
+        }
+
+        [Fact]
+        public void PointTappedAfterGoingBackToTheStartOffersTheShownValue()
+        {
+            double offered = double.NaN;
+            InMACalibration(form =>
+            {
+                ucToolBar toolBar = Finger.FindAll<ucToolBar>(form)[0];
+                // The first point is changed to 6, then the calibration is started and left
+                // again from its first point: the stored points are shown anew.
+                Finger.WhenOpens<NumericBox>(f => { f.Value = 6; Finger.Tap(Finger.FindAll<ucToolBar>(f)[0].BottomButton); });
+                Finger.Tap(PointButton(form, 0));
+                Finger.Tap(toolBar.BottomButton);
+                Finger.Tap(form.Controls["btnPrevStep"]);
+                Assert.Equal("5.0000", PointButton(form, 0).Text);
+
+                Finger.WhenOpens<NumericBox>(f => { offered = f.Value; Finger.Tap(Finger.FindAll<ucToolBar>(f)[0].TopButton); });
+                Finger.Tap(PointButton(form, 0));
+            });
+            Assert.Equal(5, offered, 3);
         }
 
         [Fact]

@@ -640,10 +640,12 @@ namespace DRADETO.UI.Setup.Service.ElectricalCalibration
 
             if (calData == null || calData.CalPointCount == 0)
             {
-                // Empty or missing data is replaced by defaults, and the field is updated too so
-                // later steps index the same arrays that are shown here.
-                this.calData = calData = GetOCal(Channel, calChannelCode);
+                // Empty or missing data is replaced by defaults.
+                calData = GetOCal(Channel, calChannelCode);
             }
+            // The field always takes the shown data, so later edits, steps and the save use the
+            // same arrays that are shown here.
+            this.calData = calData;
 
             // At most seven rows exist. A point count above seven would index past the button
             // arrays.
