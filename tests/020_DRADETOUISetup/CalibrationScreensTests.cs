@@ -87,6 +87,19 @@ namespace Tests.Setup
         }
 
         [Fact]
+        public void EditAndCancelZeroComeBackWhenTheFirstPointIsLeft()
+        {
+            InMACalibration(form =>
+            {
+                Finger.Tap(Finger.FindAll<ucToolBar>(form)[0].BottomButton);
+                Assert.False(form.Controls["btnRestore"].Visible);
+                Finger.Tap(form.Controls["btnPrevStep"]);
+                Assert.True(form.Controls["btnRestore"].Visible);
+                Assert.True(form.Controls["btnCancelZero"].Visible);
+            });
+        }
+
+        [Fact]
         public void CutTemperatureFieldCacheLoadsAsNone()
         {
             string folder = FilePath.Profiles + @"\ControllerCalibration", file = folder + @"\TempFieldUser.JSon";

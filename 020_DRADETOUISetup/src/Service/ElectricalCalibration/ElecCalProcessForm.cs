@@ -1036,8 +1036,11 @@ namespace DRADETO.UI.Setup.Service.ElectricalCalibration
                 calIndex = -1;
                 lblMeasuringValue.Visible = false;
 
+                btnRestore.Visible = true;
                 if (calRole == CalibrationRole.MTE)
                     btnRestore.Image = ImagesManager.Restore;
+                else if (calRole == CalibrationRole.Customer)
+                    btnRestore.Image = ImagesManager.Edit;
                 else
                 {
                     btnRestore.Image = null;
@@ -1046,6 +1049,7 @@ namespace DRADETO.UI.Setup.Service.ElectricalCalibration
 
                 btnPrevStep.Visible = false;
                 btnCancelZero.Image = ImagesManager.CancelZero;
+                btnCancelZero.Visible = GetCancelZeroVisible(calChannelCode);
                 toolBar.BottomButton.Image = ImagesManager.Start;
                 // Read errors are swallowed, so the last known values of isCalibrated and
                 // currentCalData are kept and shown.
