@@ -144,6 +144,7 @@ namespace DRADETO.UI.Setup
             this.liPowerGrid.Size = new System.Drawing.Size(530, 55);
             this.liPowerGrid.TabIndex = 7;
             this.liPowerGrid.Text = "ucListItem1";
+            this.liPowerGrid.Tapped += new System.EventHandler(this.liPowerGrid_Click);
 
 
             // 
@@ -340,6 +341,14 @@ namespace DRADETO.UI.Setup
                 if (IMessageBox.Show(StringsManager.GetString("DRADETO_ResetParameterTip"), this.liFacRestore.HeadText,
                     MessageBoxButtons.OKCancel, MessageBoxIcon.Question) != DialogResult.OK) return;
                 FactoryRestore.Reset(box.ValueText);
+            }
+        }
+
+        private void liPowerGrid_Click(object sender, EventArgs e)
+        {
+            using (PowerGridSettingsForm frmPower = new PowerGridSettingsForm(this.liPowerGrid.HeadText))
+            {
+                frmPower.ShowDialog();
             }
         }
 

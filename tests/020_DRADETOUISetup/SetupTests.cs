@@ -181,6 +181,26 @@ namespace Tests.Setup
         }
 
         [Fact]
+        public void PowerGridRowOpensThePowerGridSettings()
+        {
+            DRADETO.Module.Controller.Controller c = DRADETO.Module.Controller.Controller.Entity;
+            ControllerType before = c.ControllerType;
+            c.ControllerType = ControllerType.PowerGrid;
+            try
+            {
+                using (SafetyDataMgrForm form = new SafetyDataMgrForm())
+                {
+                    form.Show();
+                    Assert.NotNull(Finger.Opens<PowerGridSettingsForm>(() => Finger.Tap(form.Controls["liPowerGrid"])));
+                }
+            }
+            finally
+            {
+                c.ControllerType = before;
+            }
+        }
+
+        [Fact]
         public void WrongServicePasswordOpensNothing()
         {
             using (ServiceForm form = new ServiceForm())
