@@ -121,5 +121,16 @@ namespace Tests.Diagnosis
                 SelfTestManager.SuspendRunningDiagnosis();
             }
         }
+
+        [Fact]
+        public void LogBrowserParsesALoggedLineIntoItsEntry()
+        {
+            DRADETO.Diagnosis.Log.DiagnosisLog log;
+            string line = string.Join(((char)160).ToString(), "2024-05-06 07:08:09", "201", "Storage", "Cause", "Fix");
+            Assert.True(DRADETO.Diagnosis.Log.DiagnosisLogManager.GetLogBrowser(string.Empty).TryParse(line, out log));
+            Assert.Equal(new DateTime(2024, 5, 6, 7, 8, 9), (DateTime)log.Datetime);
+            Assert.Equal(201, log.ErrorCode);
+            Assert.Equal("Fix", log.ErrorSolution);
+        }
     }
 }

@@ -121,6 +121,7 @@ namespace DRADETO.Diagnosis.Log
                     // The int is cast to ushort, so a code outside the ushort range does not fail
                     // the parse.
                     ushort level = (ushort)int.Parse(logProperty[1].ToString());
+                    log = new DiagnosisLog(t, level, logProperty[2], logProperty[3], logProperty.Length > 4 ? logProperty[4] : string.Empty);
                     return true;
                 }
                 catch
