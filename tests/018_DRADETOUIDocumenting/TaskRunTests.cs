@@ -10,9 +10,13 @@ using DRADETO.Documenting.Instruments;
 using DRADETO.Documenting.Runtime;
 using DRADETO.Documenting.Tasks;
 using DRADETO.Documenting.Types;
+using DRADETO.Module.Controller;
+using DRADETO.Module.Electric;
+using DRADETO.UI.Components;
 using DRADETO.UI.Documenting.Test;
 using DRADETO.Windows.Forms;
 using SelreFen.Application.Core;
+using SelreFen.Comm.Core;
 using Tests.Windows;
 using Xunit;
 using Block = DRADETO.Module.Controller.Controller;
@@ -151,6 +155,93 @@ namespace Tests.DocumentingScreens
                 form.Close();
             }
             ClearResultCache();
+        }
+
+        private static ControlCommands _switchBlock;
+
+        /// <summary>
+        /// A switch on CH2 (the electrical board stand-in's, open above 100 °C of its own block),
+        /// tested once between 40 and 60 °C at 1 °C/s; the switch starts closed.
+        /// </summary>
+        private static TRunningInfo NewSwitchRun()
+        {
+            RuntimeHelpers.RunClassConstructor(typeof(Tests.Electric.ElectricityTests).TypeHandle);
+            if (_switchBlock == null)
+            {
+                iSerialCommClient client = new iSerialCommClient("TEST-EB-BLOCK");
+                client.Connect();
+                _switchBlock = new ControlCommands(client, 0);
+            }
+            Assert.True(Electricity.Entity.LoadChannels(Electricity.Entity.CHA, null, ElectricalChannel.CHB_Switch, null));
+            SetSwitch(false);
+            TRange range = new TRange(IOType.Temperature, new TValue(0.1, 1), 0, 100, TemperatureUnit.C);
+            TErrorDataInfo tolerance = new TErrorDataInfo(InstrumentCategory.Switch, ErrorSegmentMethod.Simple, ErrorMode.Absolute,
+                null, new[] { "± 3 °C" }, new[] { "± 3 °C" }, ErrorType.Normal, null);
+            SwitchInstrument sw = new SwitchInstrument(InstrumentCategory.Switch, "SW1", "SN1", "Lab", "QA", "", CreationFlag.None,
+                range, "0.5", 50, 3, tolerance, SwitchType.NO, 40, 60, DRADETO.Module.Electric.Enums.SwitchCategory.Switch, 0, 0, 0.1);
+            TTask task = new TTask("Switch", "", new TTestInfo(new TProcessTestSettings(ProcessMode.NUp, 1, 0, 1, 1, null),
+                new TStandardSettings(0, 0.05f, 0, 0.1f, 60f, true, 0.05f, 0)), new List<TInstrument> { sw });
+            TContactRunningPoint point = new TContactRunningPoint(Guid.NewGuid(), new TValue(50, 1), 40, 60, 60);
+            TRunningPointList points = new TRunningPointList(point, SwitchType.NO, ElectricalChannel.CHB_Switch, sw.ErrorInfo, 0, 100);
+            return new TRunningInfo(null, StabilityCriteria.Reference, task, points, Block.Entity, null);
+        }
+
+        /// <summary>
+        /// Opens or closes the switch (its block to 120 or 80 °C) and waits until CH2 reads so.
+        /// </summary>
+        private static void SetSwitch(bool open)
+        {
+            Assert.True(_switchBlock.SetControlParams(new AutoControlParams(ControlStatus.Control, open ? 120f : 80f, 0f, 0f)));
+            Assert.True(Finger.WaitFor(() => ElectricalChannel.CHB_Switch.PV == (open ? 1 : 0), 5));
+        }
+
+        private static void EndSwitchRun()
+        {
+            _switchBlock.SetControlParams(new AutoControlParams(ControlStatus.Control, 150f, 0f, 0f));
+            Electricity.Entity.LoadChannels(Electricity.Entity.CHA, null, ElectricalChannel.CHB_None, null);
+        }
+
+        /// <summary>
+        /// Sets the block at the set value (as the user does) and waits until it is there.
+        /// </summary>
+        private static void BlockTo(double setValue)
+        {
+            Assert.True(Block.Entity.SetTargetValue(setValue));
+            Assert.True(Finger.WaitFor(() => Block.Entity.TargetArrived && Block.Entity.TargetValue == setValue, 10));
+        }
+
+        /// <summary>
+        /// Starts the switch run with the block at 41 °C and waits until it ramps up from 40 °C.
+        /// </summary>
+        private static void StartSwitchRun(SwitchTestForm form)
+        {
+            form.Show();
+            BlockTo(41);
+            Finger.Tap(Key(form, "btnF6"));
+            Assert.True(Finger.WaitFor(() => Block.Entity.TargetValue == 60, 10));
+        }
+
+        [Fact]
+        public void SwitchRunLeftWhileRunningStopsTheBlockAndLeavesItToTheUser()
+        {
+            StartBlock();
+            TRunningInfo run = NewSwitchRun();
+            try
+            {
+                using (SwitchTestForm form = new SwitchTestForm("Switch", run))
+                {
+                    StartSwitchRun(form);
+                    using (Finger.WhenOpens<IMessageBox>(box => Finger.Tap(box.Controls["btnOK"])))
+                        Finger.Tap(Key(form, "btnF1"));
+                    Assert.False(Block.Entity.IsControlling);
+                }
+                BlockTo(42);
+                Assert.False(Finger.WaitFor(() => Block.Entity.TargetValue != 42, 2));
+            }
+            finally
+            {
+                EndSwitchRun();
+            }
         }
     }
 }

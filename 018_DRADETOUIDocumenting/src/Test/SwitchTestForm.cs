@@ -434,6 +434,8 @@ namespace DRADETO.UI.Documenting.Test
             _runningCH.OnSwitchStatusChanged -= new DRADETO.Core.Module.OnSwitchStatusChangedEventHandler(runningCH_OnSwitchStatusChanged);
             //取消绑定数据曲线绘制
             Controller.Entity.OnPVValueChanged -= Entity_OnPVValueChanged;
+            Controller.Entity.OnTargetArrivalChanged -= Controller_OnTargetArrivalChanged;
+            Controller.Entity.SetMeasure();
 
             //询问是否保存测试数据
             if (_closePoints.Count > 0 || _openPoints.Count > 0)
