@@ -243,5 +243,27 @@ namespace Tests.DocumentingScreens
                 EndSwitchRun();
             }
         }
+
+        [Fact]
+        public void StoppedSwitchRunLeavesTheBlockToTheUser()
+        {
+            StartBlock();
+            TRunningInfo run = NewSwitchRun();
+            try
+            {
+                using (SwitchTestForm form = new SwitchTestForm("Switch", run))
+                {
+                    StartSwitchRun(form);
+                    Finger.Tap(Key(form, "btnF6"));
+                    Assert.Equal(TRunningState.Finished, run.State);
+                }
+                BlockTo(42);
+                Assert.False(Finger.WaitFor(() => Block.Entity.TargetValue != 42, 2));
+            }
+            finally
+            {
+                EndSwitchRun();
+            }
+        }
     }
 }

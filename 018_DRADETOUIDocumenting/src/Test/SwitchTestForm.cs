@@ -376,6 +376,7 @@ namespace DRADETO.UI.Documenting.Test
         {
             //取消绑定数据曲线绘制
             Controller.Entity.OnPVValueChanged -= Entity_OnPVValueChanged;
+            Controller.Entity.OnTargetArrivalChanged -= Controller_OnTargetArrivalChanged;
             // State changes before SetMeasure so that late switch events are already ignored by
             // the Running check.
             RunningInfo.State = TRunningState.Finished;
