@@ -265,5 +265,32 @@ namespace Tests.DocumentingScreens
                 EndSwitchRun();
             }
         }
+
+        [Fact]
+        public void RestartedSwitchRunRecordsNoActionWhileTheBlockGoesBackToTheLowerSetpoint()
+        {
+            StartBlock();
+            TRunningInfo run = NewSwitchRun();
+            try
+            {
+                using (SwitchTestForm form = new SwitchTestForm("Switch", run))
+                {
+                    StartSwitchRun(form);
+                    Assert.True(Finger.WaitFor(() => Block.Entity.PV > 45, 10));
+                    Finger.Tap(Key(form, "btnF6"));
+                    Finger.Tap(Key(form, "btnF5"));
+                    // Started again, the block goes down to 40 °C first; the switch opens meanwhile.
+                    Finger.Tap(Key(form, "btnF6"));
+                    SetSwitch(true);
+                    Assert.False(Finger.WaitFor(() => run.ContactRunningResultPointListArray[0].ActualRunningResultPointCount > 0, 2));
+                    Assert.True(Finger.WaitFor(() => Block.Entity.TargetValue == 60, 10));
+                    Finger.Tap(Key(form, "btnF6"));
+                }
+            }
+            finally
+            {
+                EndSwitchRun();
+            }
+        }
     }
 }

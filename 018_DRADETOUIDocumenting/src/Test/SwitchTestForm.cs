@@ -237,8 +237,9 @@ namespace DRADETO.UI.Documenting.Test
 
         void runningCH_OnSwitchStatusChanged(object sender, ref SwitchAction swAction)
         {
-            // Switch changes arriving while not Running are ignored, so actions during the
-            // approach or after stop are never recorded.
+            // The handler is attached from the end of the approach (StartAutoTest) until StopTest
+            // or ExitTest, so actions during the approach are never recorded; changes arriving
+            // while not Running are ignored.
             if (RunningInfo.State == TRunningState.AutoRunning)
             {
                 if (_ctrlSegment.SwitchStatusChanged != null)
@@ -374,6 +375,8 @@ namespace DRADETO.UI.Documenting.Test
         
         void StopTest()
         {
+            //取消绑定数据
+            _runningCH.OnSwitchStatusChanged -= new DRADETO.Core.Module.OnSwitchStatusChangedEventHandler(runningCH_OnSwitchStatusChanged);
             //取消绑定数据曲线绘制
             Controller.Entity.OnPVValueChanged -= Entity_OnPVValueChanged;
             Controller.Entity.OnTargetArrivalChanged -= Controller_OnTargetArrivalChanged;
