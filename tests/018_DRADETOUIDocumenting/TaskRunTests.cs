@@ -292,5 +292,40 @@ namespace Tests.DocumentingScreens
                 EndSwitchRun();
             }
         }
+
+        [Fact]
+        public void SwitchRunSavedOnLeavingClosesAsSaved()
+        {
+            StartBlock();
+            TRunningInfo run = NewSwitchRun();
+            // Answers OK to leaving and to saving, then saves on the save screen.
+            System.Windows.Forms.Timer answering = new System.Windows.Forms.Timer { Interval = 200 };
+            answering.Tick += delegate
+            {
+                foreach (Form f in Application.OpenForms)
+                {
+                    if (f is IMessageBox && f.Visible) { Finger.Tap(f.Controls["btnOK"]); return; }
+                    if (f is SaveInfoForm && f.Visible) { Finger.Tap(Finger.FindAll<ucToolBar>(f)[0].BottomButton); return; }
+                }
+            };
+            try
+            {
+                using (SwitchTestForm form = new SwitchTestForm("Switch", run))
+                {
+                    StartSwitchRun(form);
+                    SetSwitch(true);
+                    Assert.True(Finger.WaitFor(() => run.ContactRunningResultPointListArray[0].ActualRunningResultPointCount == 1, 5));
+                    answering.Start();
+                    Finger.Tap(Key(form, "btnF1"));
+                    Assert.Equal(DialogResult.OK, form.DialogResult);
+                }
+            }
+            finally
+            {
+                answering.Dispose();
+                EndSwitchRun();
+                ClearResultCache();
+            }
+        }
     }
 }

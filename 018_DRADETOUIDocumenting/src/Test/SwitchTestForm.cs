@@ -452,9 +452,8 @@ namespace DRADETO.UI.Documenting.Test
                     {
                         if (siForm.ShowDialog() == DialogResult.OK)
                         {
-                            // This OK is replaced by Cancel just below, so the form always closes
-                            // with Cancel from this path.
                             DialogResult = System.Windows.Forms.DialogResult.OK;
+                            return;
                         }
                     }
                 }   
