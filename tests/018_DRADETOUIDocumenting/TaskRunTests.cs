@@ -221,8 +221,11 @@ namespace Tests.DocumentingScreens
             Assert.True(Finger.WaitFor(() => Block.Entity.TargetValue == 60, 10));
         }
 
-        [Fact]
-        public void SwitchRunLeftWhileRunningStopsTheBlockAndLeavesItToTheUser()
+        /// <summary>
+        /// Starts a switch run, ends it with the taps, then sets the block as the user does: the
+        /// ended run must not take the block over when it arrives.
+        /// </summary>
+        private static void AssertBlockIsLeftToTheUserAfter(Action<SwitchTestForm, TRunningInfo> end)
         {
             StartBlock();
             TRunningInfo run = NewSwitchRun();
@@ -231,9 +234,7 @@ namespace Tests.DocumentingScreens
                 using (SwitchTestForm form = new SwitchTestForm("Switch", run))
                 {
                     StartSwitchRun(form);
-                    using (Finger.WhenOpens<IMessageBox>(box => Finger.Tap(box.Controls["btnOK"])))
-                        Finger.Tap(Key(form, "btnF1"));
-                    Assert.False(Block.Entity.IsControlling);
+                    end(form, run);
                 }
                 BlockTo(42);
                 Assert.False(Finger.WaitFor(() => Block.Entity.TargetValue != 42, 2));
@@ -245,25 +246,24 @@ namespace Tests.DocumentingScreens
         }
 
         [Fact]
+        public void SwitchRunLeftWhileRunningStopsTheBlockAndLeavesItToTheUser()
+        {
+            AssertBlockIsLeftToTheUserAfter((form, run) =>
+            {
+                using (Finger.WhenOpens<IMessageBox>(box => Finger.Tap(box.Controls["btnOK"])))
+                    Finger.Tap(Key(form, "btnF1"));
+                Assert.False(Block.Entity.IsControlling);
+            });
+        }
+
+        [Fact]
         public void StoppedSwitchRunLeavesTheBlockToTheUser()
         {
-            StartBlock();
-            TRunningInfo run = NewSwitchRun();
-            try
+            AssertBlockIsLeftToTheUserAfter((form, run) =>
             {
-                using (SwitchTestForm form = new SwitchTestForm("Switch", run))
-                {
-                    StartSwitchRun(form);
-                    Finger.Tap(Key(form, "btnF6"));
-                    Assert.Equal(TRunningState.Finished, run.State);
-                }
-                BlockTo(42);
-                Assert.False(Finger.WaitFor(() => Block.Entity.TargetValue != 42, 2));
-            }
-            finally
-            {
-                EndSwitchRun();
-            }
+                Finger.Tap(Key(form, "btnF6"));
+                Assert.Equal(TRunningState.Finished, run.State);
+            });
         }
 
         [Fact]
