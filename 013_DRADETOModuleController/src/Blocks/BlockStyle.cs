@@ -51,5 +51,16 @@ namespace DRADETO.Module.Controller.Blocks
                 return points;
             }
         }
+
+        /// <summary>
+        /// A copy with its own arrays, to be edited without changing this block.
+        /// </summary>
+        public BlockStyle Clone()
+        {
+            BlockStyle copy = (BlockStyle)MemberwiseClone();
+            copy.CalPoints = (float[])CalPoints.Clone();
+            copy.Actuals = (float[])Actuals.Clone();
+            return copy;
+        }
     }
 }

@@ -114,7 +114,9 @@ namespace DRADETO.UI.Base.Block
 
             DrawButtons();
 
-            currentBlock = oBlock = style;
+            // The form edits a copy, so stepping back from the first point can restore the block passed in.
+            oBlock = style;
+            currentBlock = style.Clone();
             liName.TailText = currentBlock.Name;
             liNote.TailText = currentBlock.Note;
 
@@ -754,9 +756,7 @@ namespace DRADETO.UI.Base.Block
 
 
                 this.StopCalibration();
-                // oBlock and currentBlock start out as the same reference, so edits made to
-                // currentBlock's arrays before the run may already be present in oBlock.
-                currentBlock = oBlock;
+                currentBlock = oBlock.Clone();
                 this.ShowCaliData(currentBlock);
                 return;
             }
