@@ -67,7 +67,7 @@ namespace Tests.UIBase
                 using (BlockCalibrationForm form = new BlockCalibrationForm(block))
                 {
                     form.Show();
-                    ucButton point = Finger.FindAll<ucButton>(form).Find(b => b.Left == 85 && b.Tag is int && (int)b.Tag == 0);
+                    ucButton point = Tests.Setup.CalibrationScreensTests.PointButton(form, 0);
                     for (int i = 0; i < 2; i++)
                     {
                         Finger.WhenOpens<NumericBox>(f =>
@@ -104,7 +104,7 @@ namespace Tests.UIBase
                 using (BlockCalibrationForm form = new BlockCalibrationForm(block))
                 {
                     form.Show();
-                    ucButton point = Finger.FindAll<ucButton>(form).Find(b => b.Left == 85 && b.Tag is int && (int)b.Tag == 0);
+                    ucButton point = Tests.Setup.CalibrationScreensTests.PointButton(form, 0);
                     Finger.WhenOpens<NumericBox>(f =>
                     {
                         offered = f.Value;

@@ -298,16 +298,7 @@ namespace Tests.DocumentingScreens
         {
             StartBlock();
             TRunningInfo run = NewSwitchRun();
-            // Answers OK to leaving and to saving, then saves on the save screen.
-            System.Windows.Forms.Timer answering = new System.Windows.Forms.Timer { Interval = 200 };
-            answering.Tick += delegate
-            {
-                foreach (Form f in Application.OpenForms)
-                {
-                    if (f is IMessageBox && f.Visible) { Finger.Tap(f.Controls["btnOK"]); return; }
-                    if (f is SaveInfoForm && f.Visible) { Finger.Tap(Finger.FindAll<ucToolBar>(f)[0].BottomButton); return; }
-                }
-            };
+            System.Windows.Forms.Timer answering = null;
             try
             {
                 using (SwitchTestForm form = new SwitchTestForm("Switch", run))
@@ -315,14 +306,17 @@ namespace Tests.DocumentingScreens
                     StartSwitchRun(form);
                     SetSwitch(true);
                     Assert.True(Finger.WaitFor(() => run.ContactRunningResultPointListArray[0].ActualRunningResultPointCount == 1, 5));
-                    answering.Start();
+                    // Answers OK to leaving and to saving, then saves on the save screen.
+                    answering = Finger.Answering(f => !f.Visible ? null
+                        : f is IMessageBox ? f.Controls["btnOK"]
+                        : f is SaveInfoForm ? Finger.FindAll<ucToolBar>(f)[0].BottomButton : null);
                     Finger.Tap(Key(form, "btnF1"));
                     Assert.Equal(DialogResult.OK, form.DialogResult);
                 }
             }
             finally
             {
-                answering.Dispose();
+                if (answering != null) answering.Dispose();
                 EndSwitchRun();
                 ClearResultCache();
             }

@@ -60,7 +60,10 @@ namespace Tests.Setup
             }
         }
 
-        private static ucButton PointButton(System.Windows.Forms.Form form, int row)
+        /// <summary>
+        /// The point button of the row on a calibration screen (the block's uses the same layout).
+        /// </summary>
+        internal static ucButton PointButton(System.Windows.Forms.Form form, int row)
         {
             return Finger.FindAll<ucButton>(form).Find(b => b.Left == 85 && b.Tag is int && (int)b.Tag == row);
         }
@@ -167,15 +170,7 @@ namespace Tests.Setup
         private static void RunControllerProcessForm(CalibrationRole role, Action<ControllerProcessForm> taps)
         {
             RuntimeHelpers.RunClassConstructor(typeof(Tests.Controller.ControllerTests).TypeHandle);
-            Timer answer = new Timer { Interval = 200 };
-            answer.Tick += delegate
-            {
-                foreach (Form f in Application.OpenForms)
-                {
-                    if (f is IMessageBox) { Finger.Tap(f.Controls["btnYes"] ?? f.Controls["btnOK"]); return; }
-                }
-            };
-            answer.Start();
+            Timer answer = Finger.Answering(f => f is IMessageBox ? f.Controls["btnYes"] ?? f.Controls["btnOK"] : null);
             try
             {
                 using (ControllerProcessForm form = new ControllerProcessForm(CalItem.mV, role))

@@ -46,19 +46,7 @@ namespace Tests.Windows
         /// </summary>
         public static T BuildAnsweringNo<T>(Func<T> build)
         {
-            System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 200 };
-            timer.Tick += delegate
-            {
-                foreach (Form f in Application.OpenForms)
-                {
-                    if (f is DRADETO.UI.Components.IMessageBox)
-                    {
-                        Tap(f.Controls["btn" + DialogResult.No]);
-                        return;
-                    }
-                }
-            };
-            timer.Start();
+            System.Windows.Forms.Timer timer = Answering(f => f is DRADETO.UI.Components.IMessageBox ? f.Controls["btn" + DialogResult.No] : null);
             try
             {
                 return build();
@@ -67,6 +55,28 @@ namespace Tests.Windows
             {
                 timer.Stop();
             }
+        }
+
+        /// <summary>
+        /// Answers each window that opens from now on (it may be modal: a timer of this thread
+        /// looks for it) by tapping the control that answer picks in it (null for a window left
+        /// alone); the timer is given back, started.
+        /// </summary>
+        public static System.Windows.Forms.Timer Answering(Func<Form, Control> answer)
+        {
+            System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 200 };
+            timer.Tick += delegate
+            {
+                foreach (Form f in Application.OpenForms)
+                {
+                    Control picked = answer(f);
+                    if (picked == null) continue;
+                    Tap(picked);
+                    return;
+                }
+            };
+            timer.Start();
+            return timer;
         }
 
         /// <summary>
